@@ -1,0 +1,246 @@
+using System;
+using System.IO;
+using System.Security;
+
+public partial class CacheManager : ManifestItem
+{
+    public AccountInfo Location()
+    {
+        AccountInfo accountInfo = AccountInfo.b();
+        PatchNode.ReportFailure(PatchNode.InfoPrefix + Title());
+        try
+        {
+            FileScope fileScope = Reply();
+            if (fileScope == FileScope.File)
+            {
+                return AccountInfo.d();
+            }
+            if (fileScope >= FileScope.Directory && fileScope <= FileScope.Shortcut)
+            {
+                DirectoryInfo directoryInfo = new DirectoryInfo(Key());
+                if (!directoryInfo.Exists)
+                {
+                    PatchNode.ReportInfo(PatchNode.ErrorPrefix + Logger.Decode("", 11) + Key());
+                    return ResolvePath(Key());
+                }
+                if ((directoryInfo.Attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                {
+                    PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + Key());
+                    PatchNode.ReportDebug(PatchNode.ErrorPrefix + Logger.Decode("", 11));
+                    return AccountInfo.a();
+                }
+                string value = Key().ToLower();
+                string text2 = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
+                if (!string.IsNullOrEmpty(text2) && PathResolver.LastError() == 0)
+                {
+                    text2 = text2.ToLower();
+                    if (value.StartsWith(text2))
+                    {
+                        return AccountInfo.c();
+                    }
+                }
+                string text = PathResolver.GetFolderByKind(PathResolver.FolderKind.None);
+                if (string.IsNullOrEmpty(text))
+                {
+                    return AccountInfo.d();
+                }
+                text = PathUtil.JoinPath(PathUtil.RemoveTrailingSegment(PathUtil.SplitPath(text))).ToLower();
+                if (!value.StartsWith(text))
+                {
+                    return AccountInfo.d();
+                }
+                return AccountInfo.c();
+            }
+        }
+        catch (Exception ex)
+        {
+            PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + Key());
+            PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + ex.Message);
+            accountInfo = AccountInfo.a();
+        }
+        return accountInfo;
+    }
+
+    private static AccountInfo ResolvePath(string A_0)
+    {
+        AccountInfo accountInfo = AccountInfo.b();
+        try
+        {
+            if (!string.IsNullOrEmpty(A_0))
+            {
+                string value = A_0.ToLower();
+                string value2 = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86).ToLower();
+                if (!string.IsNullOrEmpty(value2))
+                {
+                    value2 = value2.ToLower();
+                    if (value.StartsWith(value2))
+                    {
+                        return AccountInfo.d();
+                    }
+                }
+                string text = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).ToLower();
+                if (!string.IsNullOrEmpty(text))
+                {
+                    text = text.Replace(Logger.Decode("", 19), "");
+                    text = text.ToLower();
+                    if (value.Length > text.Length && !text.EndsWith(Logger.Decode("", 19)))
+                    {
+                        text += Logger.Decode("", 19);
+                    }
+                    if (value.StartsWith(text))
+                    {
+                        return AccountInfo.d();
+                    }
+                }
+            }
+        }
+        catch
+        {
+        }
+        return accountInfo;
+    }
+
+    public bool Folder()
+    {
+        try
+        {
+            PatchNode.ReportFailure(PatchNode.InfoPrefix + Title() + Logger.Decode("", 5) + basePath);
+            if (!File.Exists(Release()))
+            {
+                PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 5) + Release());
+                return false;
+            }
+            ArchiveScanner archiveScanner = new ArchiveScanner();
+            if (archiveScanner.ScanEntry(Release(), basePath))
+            {
+                State2 = ExecutionState.Loaded;
+            }
+            else
+            {
+                foreach (string item in archiveScanner.ErrorLog())
+                {
+                    PatchNode.ReportWarning(PatchNode.ErrorPrefix + item);
+                    if (archiveScanner.State() != null && archiveScanner.State().a != null && archiveScanner.State().a.Message != null)
+                    {
+                        PatchNode.ReportDebug(PatchNode.ErrorPrefix + Logger.Decode("", 5));
+                    }
+                }
+            }
+        }
+        catch (Exception ex2)
+        {
+            PatchNode.ReportWarning(PatchNode.InfoPrefix + Logger.Decode("", 5) + Title() + Logger.Decode("", 5) + ex2.Message);
+        }
+        return State2 >= ExecutionState.Loaded;
+    }
+
+    public bool Order()
+    {
+        if (State2 >= ExecutionState.Failed)
+        {
+            return true;
+        }
+        State2 = ExecutionState.Idle;
+        string text = null;
+        try
+        {
+            text = pagePath;
+            if (!Directory.Exists(text))
+            {
+                Directory.CreateDirectory(text);
+            }
+            PatchNode.ReportTrace(PatchNode.InfoPrefix + Title());
+            if (Reply() == FileScope.File)
+            {
+                text = basePath;
+                if (Directory.Exists(text))
+                {
+                    DirectoryOps.DeleteDirectory(text, true);
+                }
+                DirectoryOps.EnsureDirectory(text);
+                State2 = ExecutionState.Failed;
+            }
+            else if (Reply() == FileScope.RootFiles || Reply() == FileScope.OnlyFiles)
+            {
+                text = basePath;
+                if (Directory.Exists(text))
+                {
+                    DirectoryOps.DeleteDirectory(text, true);
+                }
+                DirectoryOps.EnsureDirectory(text);
+                text = backupPath;
+                if (Directory.Exists(text))
+                {
+                    DirectoryOps.DeleteDirectory(text, true);
+                }
+                DirectoryOps.EnsureDirectory(text);
+                text = null;
+                FileCopier.a(Key(), backupPath);
+                State2 = ExecutionState.Failed;
+            }
+            else
+            {
+                text = basePath;
+                if (Directory.Exists(text))
+                {
+                    DirectoryOps.DeleteDirectory(text, true);
+                }
+                DirectoryOps.EnsureDirectory(text);
+                text = backupPath;
+                if (Directory.Exists(text))
+                {
+                    DirectoryOps.DeleteDirectory(text, true);
+                }
+                State2 = ExecutionState.Failed;
+            }
+        }
+        catch (SecurityException ex)
+        {
+            PatchNode.ReportWarning(Logger.Decode("", 6) + Title() + Logger.Decode("", 6));
+            PatchNode.ReportWarning(Logger.Decode("", 6));
+            if (text != null)
+            {
+                PatchNode.ReportWarning(Logger.Decode("", 6) + text);
+            }
+            try
+            {
+                PatchNode.ReportWarning(Logger.Decode("", 6) + ex.Demanded.ToString());
+                PatchNode.ReportWarning(Logger.Decode("", 6) + ex.FirstPermissionThatFailed.ToString());
+            }
+            catch
+            {
+            }
+            PatchNode.ReportWarning(Logger.Decode("", 6) + ex.Message);
+        }
+        catch (UnauthorizedAccessException ex2)
+        {
+            PatchNode.ReportWarning(Logger.Decode("", 6) + Title() + Logger.Decode("", 6));
+            PatchNode.ReportWarning(Logger.Decode("", 6));
+            if (text != null)
+            {
+                PatchNode.ReportWarning(Logger.Decode("", 6) + text);
+            }
+            PatchNode.ReportWarning(Logger.Decode("", 6) + ex2.Message);
+        }
+        catch (DirectoryNotFoundException ex3)
+        {
+            PatchNode.ReportWarning(Logger.Decode("", 6) + Title() + Logger.Decode("", 6));
+            PatchNode.ReportWarning(Logger.Decode("", 6));
+            if (text != null)
+            {
+                PatchNode.ReportWarning(Logger.Decode("", 6) + text);
+            }
+            PatchNode.ReportWarning(Logger.Decode("", 6) + ex3.Message);
+        }
+        catch (Exception ex4)
+        {
+            PatchNode.ReportWarning(Logger.Decode("", 6) + Title() + Logger.Decode("", 6));
+            if (text != null)
+            {
+                PatchNode.ReportWarning(Logger.Decode("", 6) + text);
+            }
+            PatchNode.ReportWarning(Logger.Decode("", 6) + ex4.Message);
+        }
+        return State2 >= ExecutionState.Failed;
+    }
+}

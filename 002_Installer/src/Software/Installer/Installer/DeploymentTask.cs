@@ -1,0 +1,176 @@
+using System;
+using System.Collections;
+using System.IO;
+
+public abstract partial class DeploymentTask
+{
+	public ArrayList Items;
+
+	private static readonly Version appVersion;
+
+	public abstract ConfigChecker FindNode(string A_0);
+
+	protected abstract bool Localizer(ConfigChecker A_0);
+
+	private bool InstallPackage(ConfigChecker A_0)
+	{
+		string str = null;
+		if (!this.IsStandaloneRun())
+		{
+			if (!Directory.Exists(this.GetAppDirectory()))
+			{
+				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摑潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖇ뻲뿱▻츯詹", 4));
+				return false;
+			}
+			if (!File.Exists(Path.Combine(this.GetSharedDocumentsPath(), Logger.Decode("Ő뻏픙ꮇ鯋ꊳ摷潙秛ﶝ῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4))))
+			{
+				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4));
+				return false;
+			}
+		}
+		this.LogInfo(Logger.Decode("ő뻊픏ꮁ鯓ꊕ摑潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖫ뻶뿿△츥詳", 4));
+		if (A_0 == null)
+		{
+			this.WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
+			return false;
+		}
+		if (string.IsNullOrEmpty(A_0.GetName()))
+		{
+			this.LogInfo(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖫ뻶뿿▻츥詳", 4));
+			return false;
+		}
+		if (string.IsNullOrEmpty(A_0.GetPackageId()))
+		{
+			this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊕ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯редದﴳ笵胷콹ퟻ퇽눿", 4));
+			return false;
+		}
+		try
+		{
+			str = RegistrySettings.ReadSetting(A_0);
+		}
+		catch (Exception ex)
+		{
+			this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꭭돤", 4) + ex.Message);
+			return false;
+		}
+		if (string.IsNullOrEmpty(str))
+		{
+			str = A_0.GetDefaultLocation();
+			if (string.IsNullOrEmpty(str))
+			{
+				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
+				return false;
+			}
+		}
+		try
+		{
+			if (!Directory.Exists(this.GetSharedDocumentsPath()))
+			{
+				Directory.CreateDirectory(this.GetSharedDocumentsPath());
+			}
+		}
+		catch (Exception ex)
+		{
+			this.WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4) + ex.Message);
+			return false;
+		}
+		return true;
+	}
+
+	private bool CheckPackage(ConfigChecker A_0)
+	{
+		bool result = true;
+		if (this.IsStandaloneRun() && !this.CopyNewerFiles())
+		{
+			return false;
+		}
+		if (!this.SaveToRegistry(A_0))
+		{
+			return false;
+		}
+		return result;
+	}
+
+	private bool CopyNewerFiles()
+	{
+		this.LogInfo(Logger.Decode("$⌦☨☢♪♸⚾♾♨♦♪☠♦♤⌦☸☾⚬⚦⚪", 15));
+		try
+		{
+			this.LogInfo(Logger.Decode("$⌦☨☢♪♸⚾♾♨♦♪☠♦♤⌦☸☾⚬⚦⚪", 15));
+			this.GetAppDirectory();
+			this.GetSharedDocumentsPath();
+			string[] files = Directory.GetFiles(this.GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
+			string[] files2 = Directory.GetFiles(this.GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
+			if (StringArrays.Count(files) == 0)
+			{
+				this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
+				return false;
+			}
+			string text = files[0];
+			string text2 = Path.Combine(this.GetSharedDocumentsPath(), Path.GetFileName(text));
+			FileInfo fileInfo = new FileInfo(text);
+			FileInfo fileInfo2 = new FileInfo(text2);
+			bool flag = false;
+			try
+			{
+				if (fileInfo2 == null || !fileInfo2.Exists)
+				{
+					flag = true;
+				}
+				else if (FileAccessTools.CompareFileVersions(text, text2) > 0)
+				{
+					flag = true;
+				}
+				else if (fileInfo.Length > fileInfo2.Length)
+				{
+					flag = true;
+				}
+				else
+				{
+					DateTime dateTime = EnumTextExtensions.GetFileTime(fileInfo);
+					if (dateTime.CompareTo(EnumTextExtensions.GetFileTime(fileInfo2)) > 0)
+					{
+						flag = true;
+					}
+				}
+			}
+			catch
+			{
+			}
+			if (!flag)
+			{
+				this.LogInfo(Logger.Decode("$⌦☨♦♰♷⚼♳♮⚩⚦♡♷", 15));
+				return true;
+			}
+			string[] array = StringArrays.Concat(files, files2);
+			if (StringArrays.Count(array) < 3)
+			{
+				this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
+				return false;
+			}
+			for (int i = 0; i < array.Length; i++)
+			{
+				string source = array[i];
+				string fileName = Path.GetFileName(source);
+				string target = Path.Combine(this.GetSharedDocumentsPath(), fileName);
+				this.LogInfo(string.Format(Logger.Decode("ῥ∵☲♦〈㵿☟䇽㯿ꍉꪸ懅㮿愍瑗漿㗿搿熿旧⶿⧿⎿㽿㫿ツ쌿Ꜹ摖慃꼽簿䧾💿鍿紿螿骿᭿ῡ∹⦶⡷┑墕⬗◙", 15), Logger.Decode("☜㽁ᭃ绅扇殉⥋Ⓧⱏⱑⳓ⣕⻗⋙⧛♝⋟⏡⚣⚥✧╩", 15), fileName));
+				try
+				{
+					File.Copy(source, target, true);
+				}
+				catch (Exception ex)
+				{
+					this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
+					return false;
+				}
+			}
+			this.LogInfo(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡♷", 15));
+			return true;
+		}
+		catch (Exception ex)
+		{
+			this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
+		}
+		return false;
+	}
+}

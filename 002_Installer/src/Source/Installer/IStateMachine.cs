@@ -1,0 +1,6 @@
+public interface IStateMachine
+{
+  void Initialize();
+  void Shutdown();
+  void Refresh();
+}

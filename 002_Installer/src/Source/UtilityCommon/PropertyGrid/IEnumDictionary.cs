@@ -1,0 +1,8 @@
+namespace UtilityCommon.PropertyGrid
+{
+  public interface IEnumDictionary
+  {
+    object GetDefault();
+    object CreateDictionary();
+  }
+}

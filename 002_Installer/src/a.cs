@@ -1,0 +1,613 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Net.NetworkInformation;
+using System.Text;
+using System.Windows.Forms;
+
+public abstract partial class DeploymentTask
+{
+    [DebuggerStepThrough]
+    private ExportResult RunUpdateFlow(string source, string overrideSource, string options, bool askConfirmation, bool forceFull)
+    {
+        const int textKey = 2;
+
+        string target = string.IsNullOrEmpty(overrideSource) ? source : overrideSource;
+        Reset();
+        Publish(Logger.Decode("", textKey) + target, true);
+        Reset();
+
+        if (TryNotify(source))
+        {
+            WarnAbout(Logger.Decode("", textKey));
+            return ExportResult.i;
+        }
+
+        if (!ValidatePath(source, Logger.Decode("", textKey), Phase.Second))
+        {
+            return ExportResult.i;
+        }
+
+        if (!IsSupportedOs(Phase.Second))
+        {
+            return ExportResult.i;
+        }
+
+        #region NETWORK
+
+        if ((Context == Corner.Second || Context == Corner.Third) && !NetworkInterface.GetIsNetworkAvailable())
+        {
+            WarnAbout(Logger.Decode("", textKey));
+            return ExportResult.i;
+        }
+
+        #endregion
+
+        #region CONFIRMATION
+
+        if (askConfirmation)
+        {
+            string title = Logger.Decode("", textKey);
+            DialogResult answer = MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), target), title,
+                MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, DialogResult.OK);
+            OnRefreshed();
+
+            if (answer == DialogResult.Cancel)
+            {
+                l(Logger.Decode("", textKey));
+                return ExportResult.Skipped;
+            }
+        }
+
+        #endregion
+
+        #region LOAD CONFIGURATION
+
+        if (!EnsureDirectory(""))
+        {
+            return ExportResult.g;
+        }
+
+        this.Root = LoadItem(source);
+
+        if (this.Current == null)
+        {
+            this.Current = FindNode(source);
+        }
+
+        if (this.Current == null)
+        {
+            return ExportResult.i;
+        }
+
+        this.Current.g(options);
+
+        if (!this.Current.ah())
+        {
+            WarnAbout(Logger.Decode("", textKey));
+            return ExportResult.i;
+        }
+
+        if (b(this.Current, Logger.Decode("", textKey)) != 0)
+        {
+            return ExportResult.i;
+        }
+
+        if (!a(this.Current, Logger.Decode("", textKey)))
+        {
+            return ExportResult.i;
+        }
+
+        EnvironmentPaths.Active = true;
+        EnvironmentPaths.Mode = Source2.Second;
+        ActionRouter.e = false;
+        NodeTree.Enabled = false;
+        AppFlags.ad = false;
+        InstalledSoftwareScanner.IsReady = false;
+
+        #endregion
+
+        #region SETTINGS
+
+        int issueCount = 0;
+        bool hasWarnings = false;
+
+        if (((BaseConfigNode)this.Current).g() > 0)
+        {
+            EnvironmentPaths.Report(null);
+            Reset();
+            Publish(Logger.Decode("", textKey), true);
+            Reset();
+
+            if (EnvironmentPaths.get_quinaryList() == null || EnvironmentPaths.get_quinaryList().Count == 0)
+            {
+                l(Logger.Decode("", textKey));
+            }
+            else
+            {
+                foreach (string entry in EnvironmentPaths.get_quinaryList())
+                {
+                    l(Logger.Decode("", textKey) + entry);
+                }
+            }
+
+            Reset();
+            l(Logger.Decode("", textKey));
+            Reset();
+
+            XmlSettingNode2[] settings = this.Current.o();
+
+            for (int index = 0; index < settings.Length; index++)
+            {
+                XmlSettingNode2 setting = settings[index];
+
+                try
+                {
+                    StringBuilder details = new StringBuilder();
+
+                    if (!setting.TryWrite(details, Logger.Decode("", textKey)))
+                    {
+                        l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                            EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
+                        WarnAbout(details.ToString());
+                        hasWarnings = true;
+                    }
+                    else if (setting.IsNameDefault())
+                    {
+                        if (!setting.HasUpdate())
+                        {
+                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                                EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
+                        }
+                        else if (!setting.IsNodeMissing())
+                        {
+                            WarnAbout("");
+                        }
+                        else
+                        {
+                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                                EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
+                            issueCount++;
+                        }
+                    }
+                    else if (setting.MatchesName())
+                    {
+                        string itemName = Logger.Decode("", textKey);
+
+                        if (!setting.HasUpdate())
+                        {
+                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
+                        }
+                        else if (!setting.IsNodeMissing())
+                        {
+                            string message = string.Format(Logger.Decode("", textKey),
+                                Logger.Decode("", textKey), itemName, setting.MinVersion(), ((UpdateItem)setting).IsNodeMissing());
+
+                            if (setting.IsRequired())
+                            {
+                                WarnAbout(message);
+                                hasWarnings = true;
+                            }
+                            else
+                            {
+                                ReportWarning(message);
+                            }
+                        }
+                        else
+                        {
+                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
+                            issueCount++;
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    WarnAbout(Logger.Decode("", textKey) + e.Message);
+                }
+            }
+
+            if (hasWarnings &&
+                MessageBoxHelper.ShowMessage(Logger.Decode("", textKey), ResourceStrings.ErrorText,
+                    MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
+            {
+                RaiseFailed(ErrorCode2.Code32510);
+                return ExportResult.i;
+            }
+        }
+
+        if (((BaseConfigNode)this.Current).g() > 0 && issueCount > 0)
+        {
+            Reset();
+            l(Logger.Decode("", textKey));
+            Reset();
+            NotifyError(Logger.Decode("", textKey));
+
+            if (!VisitMethods(this.Current) &&
+                MessageBoxHelper.ShowMessage(Logger.Decode("", textKey), ResourceStrings.ErrorText,
+                    MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
+            {
+                RaiseFailed(ErrorCode2.Code32509);
+                return ExportResult.i;
+            }
+
+            if (isBusy)
+            {
+                MessageBoxHelper.ShowMessage(RootPath, ResourceStrings.ErrorText);
+                isFailed = true;
+            }
+
+            CompatibilityGate.Initialize();
+        }
+
+        #endregion
+
+        #region PREREQUISITES
+
+        Reset();
+        l(Logger.Decode("", textKey));
+
+        ArrayList redistList = this.Current.i();
+        DotNetVersion framework = this.Current.j();
+        Version requiredVersion = this.Current.h();
+        Version targetVersion = this.Current.g();
+        bool needsPrerequisites = false;
+
+        if (redistList != null && redistList.Count > 0)
+        {
+            needsPrerequisites = true;
+        }
+
+        if (framework != default(DotNetVersion))
+        {
+            needsPrerequisites = true;
+        }
+
+        if (requiredVersion != null)
+        {
+            needsPrerequisites = true;
+        }
+
+        if (targetVersion != null && targetVersion.CompareTo(new Version(0, 0, 0, 0)) > 0)
+        {
+            needsPrerequisites = true;
+        }
+
+        if (needsPrerequisites)
+        {
+            Reset();
+            EnvironmentPaths.Emit(Logger.Decode("", textKey), false, false, true, false, false, false, false, false);
+        }
+
+        if (redistList != null && redistList.Count > 0)
+        {
+            Reset();
+
+            foreach (VcRedistVersion redist in redistList)
+            {
+                if (redist == default(VcRedistVersion))
+                {
+                    continue;
+                }
+
+                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToVersionName(redist)));
+
+                if (CompatibilityGate.IsEntryValid(redist))
+                {
+                    continue;
+                }
+
+                CompatibilityGate.Initialize();
+                WarnAbout(Logger.Decode("", textKey));
+
+                StringBuilder redistLink = new StringBuilder();
+                redistLink.AppendFormat(Logger.Decode("", textKey) + EnumTextExtensions.ToVersionName(redist) + Logger.Decode("", textKey));
+
+                if (Context == default(Corner) && IsVerbose)
+                {
+                    Status(ErrorCode2.Code32512);
+                    return ExportResult.Error;
+                }
+
+                if (!new BrowserLauncher(redistLink.ToString(), AppFlags.a(redist)).OpenInBrowser())
+                {
+                    return ExportResult.i;
+                }
+
+                Reset();
+                ReportDebug(Logger.Decode("", textKey));
+                return ExportResult.k;
+            }
+        }
+
+        if (framework != default(DotNetVersion))
+        {
+            Reset();
+            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToDisplayName(framework)));
+
+            if (!CompatibilityGate.IsPermitted(framework))
+            {
+                CompatibilityGate.Initialize();
+                WarnAbout(Logger.Decode("", textKey));
+
+                if (Context == default(Corner) && IsVerbose)
+                {
+                    Status(ErrorCode2.Code32513);
+                    return ExportResult.Error;
+                }
+
+                StringBuilder frameworkLink = new StringBuilder();
+                frameworkLink.AppendFormat(Logger.Decode("", textKey) + EnumTextExtensions.ToDisplayName(framework) + Logger.Decode("", textKey));
+
+                if (!new BrowserLauncher(frameworkLink.ToString(), DotNetFrameworkInfo.ToVersionName(framework)).OpenInBrowser())
+                {
+                    return ExportResult.i;
+                }
+
+                Reset();
+                ReportDebug(Logger.Decode("", textKey));
+                return ExportResult.k;
+            }
+        }
+
+        if (requiredVersion != null)
+        {
+            Reset();
+            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), requiredVersion));
+
+            if (!CompatibilityGate.IsVersionSupported(requiredVersion))
+            {
+                CompatibilityGate.Initialize();
+                WarnAbout(Logger.Decode("", textKey));
+
+                if (Context == default(Corner) && IsVerbose)
+                {
+                    Status(ErrorCode2.Code32514);
+                    return ExportResult.Error;
+                }
+
+                MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), requiredVersion), ResourceStrings.ErrorText);
+                return ExportResult.k;
+            }
+        }
+
+        if (targetVersion != null)
+        {
+            Reset();
+            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), targetVersion));
+
+            if (!CompatibilityGate.IsVersionCurrent(targetVersion))
+            {
+                CompatibilityGate.Initialize();
+                WarnAbout(Logger.Decode("", textKey));
+
+                if (Context == default(Corner) && IsVerbose)
+                {
+                    Status(ErrorCode2.Code32515);
+                    return ExportResult.Error;
+                }
+
+                MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), targetVersion), ResourceStrings.ErrorText);
+                return ExportResult.k;
+            }
+        }
+
+        if (!string.IsNullOrEmpty(this.Current.at()))
+        {
+            if (this.Current.@as())
+            {
+                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
+            }
+            else if (this.Current.ar())
+            {
+                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
+            }
+            else
+            {
+                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), this.Current.at()));
+            }
+        }
+
+        #endregion
+
+        #region ACCESS
+
+        AccessControl2.Initialize();
+        l(Logger.Decode("", textKey));
+        AccessLevel accessLevel = AccessText.a(this.Current.ao(), AccessLevel.Admin);
+
+        if (!AccessControl2.HasAccess(accessLevel))
+        {
+            StringBuilder accessMessage = new StringBuilder();
+
+            if (accessLevel != AccessLevel.Admin)
+            {
+                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.a(accessLevel), this.Current.a2());
+            }
+            else
+            {
+                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.a(accessLevel), this.Current.a2());
+            }
+
+            Report(null, accessMessage.ToString());
+            RaiseFailed(ErrorCode2.Code31019);
+            string caption = ResourceStrings.ErrorText;
+            MessageBoxHelper.ShowMessage(accessMessage.ToString().Trim(), caption, MessageBoxButtons.OK);
+            OnRefreshed();
+            return ExportResult.i;
+        }
+
+        if ((this.Current != null && ((BaseConfigNode)this.Current).k() > 0) ||
+            (this.Root != null && ((BaseConfigNode)this.Root).k() > 0))
+        {
+            if (!CanCreateShell())
+            {
+                WarnAbout(Logger.Decode("", textKey) + ProbeShellError());
+                return ExportResult.i;
+            }
+        }
+
+        #endregion
+
+        #region CHANGES
+
+        l(Logger.Decode("", textKey));
+
+        ChangeSet changes = forceFull
+            ? this.Current.k((BaseConfigNode)null, CompareMode.b)
+            : this.Current.k((BaseConfigNode)this.Root, CompareMode.b);
+
+        if (changes.Revision < 0)
+        {
+            WarnAbout(Logger.Decode("", textKey));
+            WarnAbout(Logger.Decode("", textKey) + this.Root.af());
+            WarnAbout(Logger.Decode("", textKey) + this.Current.af());
+            return ExportResult.f;
+        }
+
+        if (this.Current.an() == Polarity.Second)
+        {
+            ExportResult exportResult = ExportSelection(this.Current);
+
+            if (exportResult != ExportResult.Cancelled)
+            {
+                return exportResult;
+            }
+        }
+
+        if (IsVerbose && !this.Current.b())
+        {
+            return ExportResult.i;
+        }
+
+        bool isSecondary = this.Current.an() == Polarity.Second;
+        Alignment diffResult = Alignment.First;
+
+        if (changes.Revision != 0 || changes.HasPending())
+        {
+            if (changes.IsLocked)
+            {
+                l(Logger.Decode("", textKey));
+            }
+            else if (this.Current.an() == Polarity.Second)
+            {
+                l(Logger.Decode("", textKey));
+            }
+            else if (forceFull)
+            {
+                l(Logger.Decode("", textKey));
+            }
+            else
+            {
+                l(Logger.Decode("", textKey));
+            }
+        }
+        else
+        {
+            diffResult = Diff(this.Current, "", false, true, isSecondary, forceFull, changes);
+
+            if (diffResult == Alignment.Second)
+            {
+                Report(null, Logger.Decode("", textKey));
+                return ExportResult.i;
+            }
+
+            if (diffResult == Alignment.Fourth)
+            {
+                l(Logger.Decode("", textKey));
+
+                if (this.Current.an() == default(Polarity) && this.Current.am() == 0)
+                {
+                    Visit(this.Current);
+                }
+
+                if (this.Current.an() != default(Polarity))
+                {
+                    return ExportResult.f;
+                }
+
+                InstallShortcut(this.Current);
+
+                if (this.Current.@as() && !Logger2.IsEnabled())
+                {
+                    Reset();
+                    Logger2.Run();
+                }
+
+                ArrayList paths = new ArrayList();
+
+                if (this.Current.aq() && !FileSystemPaths.CollectPaths(paths) && paths.Count > 0)
+                {
+                    Reset();
+                    l(Logger.Decode("", textKey));
+
+                    foreach (string path in paths)
+                    {
+                        l(Logger.Decode("", textKey) + path);
+                    }
+
+                    Reset();
+                    l(Logger.Decode("", textKey));
+                    int processedCount = FileSystemPaths.ProcessItems();
+
+                    if (processedCount > 0)
+                    {
+                        WarnAbout(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), processedCount));
+                    }
+                    else
+                    {
+                        l(Logger.Decode("", textKey));
+                    }
+                }
+
+                ValidateItem(this.Current);
+                return ExportResult.f;
+            }
+
+            if (diffResult == Alignment.Third)
+            {
+                if (this.Current.an() == Polarity.Second)
+                {
+                    l(Logger.Decode("", textKey));
+                }
+                else
+                {
+                    l(Logger.Decode("", textKey));
+                }
+            }
+        }
+
+        if (diffResult == default(Alignment))
+        {
+            diffResult = Diff(this.Current, "", true, true, isSecondary, forceFull, changes);
+
+            if (diffResult == Alignment.Second)
+            {
+                Report(null, Logger.Decode("", textKey));
+                return ExportResult.i;
+            }
+        }
+
+        l(Logger.Decode("", textKey));
+        changes.CommitAll();
+
+        if (!this.Current.d())
+        {
+            HostInfo host = Resolve(this.Current, true);
+
+            if (host.d() == HostInfo.md.c)
+            {
+                return ExportResult.g;
+            }
+
+            if (host.d() == default(HostInfo.md))
+            {
+                WarnAbout(Logger.Decode("", textKey) + this.Current.a3() + Logger.Decode("", textKey));
+                return ExportResult.g;
+            }
+        }
+
+        return ExportResult.Cancelled;
+
+        #endregion
+    }
+}

@@ -1,0 +1,362 @@
+using System;
+using System.IO;
+using System.Text;
+
+public class FileUpdater : FileDownloaderBase
+{
+    private ChannelOptions channelOptions;
+    private DataPageReader reader;
+    private int pageSize = 4096;
+    private static bool messageHandlerAdded;
+
+    [NonSerialized]
+    internal string savedPath;
+
+    public FileUpdater()
+    {
+        int num = 7;
+        d(Localizer.b("UC.updates", num));
+        c(Localizer.b("UC.updates", num));
+        channelOptions = null;
+        reader = null;
+    }
+
+    public FileUpdater(ClientContext context, ChannelOptions options)
+    {
+        int num = 1;
+        d(Localizer.b("UC.updates", num));
+        c(Localizer.b("UC.updates", num));
+        a(context);
+        channelOptions = options;
+        reader = null;
+    }
+
+    public override bool ae(string localPath, string remoteName, int length, string hash)
+    {
+        int num = 17;
+        ValidateSettings();
+        if (string.IsNullOrEmpty(p))
+        {
+            throw new Exception(Localizer.b("UC.msg.connectionError", num));
+        }
+        if (string.IsNullOrEmpty(remoteName))
+        {
+            throw new Exception(Localizer.b("UC.zipFileDownload.error1", num));
+        }
+        if (string.IsNullOrEmpty(localPath))
+        {
+            throw new Exception(Localizer.b("UC.localFile.error1", num));
+        }
+        try
+        {
+            string directoryName = Path.GetDirectoryName(localPath);
+            if (!Directory.Exists(directoryName))
+            {
+                Directory.CreateDirectory(directoryName);
+            }
+        }
+        catch (Exception ex)
+        {
+            throw new Exception(Localizer.b("UC.createDirectory.error", num) + ex.Message);
+        }
+        try
+        {
+            if (File.Exists(localPath))
+            {
+                File.Delete(localPath);
+            }
+        }
+        catch (Exception ex2)
+        {
+            throw new Exception(Localizer.b("UC.updateFile.Name.error", num) + localPath + Localizer.b("UC.arguments.sep", num) + ex2.Message);
+        }
+        bool result = false;
+        try
+        {
+            OpenReader(true);
+            SetTransferFlag();
+            ErrorCode2 errorCode = reader.Open(channelOptions.ab(), channelOptions.aa(), p, pageSize, channelOptions);
+            ReportOpenResult(base.c(), errorCode);
+            if (errorCode != 0)
+            {
+                throw new Exception(Localizer.b("UC.open.error", num) + ConfigStrings.c(errorCode));
+            }
+            byte[] data = null;
+            errorCode = reader.ReadRange(remoteName, length, hash, out data);
+            ReportReadResult(base.c(), errorCode);
+            if (errorCode != 0)
+            {
+                throw new Exception(ConfigStrings.c(errorCode));
+            }
+            File.WriteAllBytes(localPath, data);
+            if (!File.Exists(localPath))
+            {
+                ReportMessage(base.c(), base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.File.Missing", num));
+                return false;
+            }
+            if (FileDownloaderBase.i)
+            {
+                if (length >= 0)
+                {
+                    FileInfo fileInfo = new FileInfo(localPath);
+                    if (fileInfo.Length != length)
+                    {
+                        ReportMessage(base.c(), string.Format(base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.FileLengths.Differ", num), fileInfo.Length, length));
+                        return false;
+                    }
+                }
+                if (!string.IsNullOrEmpty(hash))
+                {
+                    string text = PathHelper.b(localPath);
+                    if (string.Compare(hash, text, false) != 0)
+                    {
+                        ReportMessage(base.c(), base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.Hashes.Differ", num));
+                        return false;
+                    }
+                }
+            }
+            result = true;
+        }
+        catch (Exception ex)
+        {
+            ReportException(base.c(), ex);
+            result = false;
+            FileDownloaderBase.a(base.e() + Localizer.b("UC.updateFile.Name.error", num) + ex.Message);
+        }
+        finally
+        {
+            af();
+            if (base.c() != null)
+            {
+                base.c().e();
+            }
+            FlushLog("");
+        }
+        return result;
+    }
+
+    public static bool a(string A_0, ClientContext A_1, ChannelOptions A_2, string A_3, string A_4, int A_5, string A_6, string A_7)
+    {
+        FileUpdater updater = null;
+        try
+        {
+            updater = new FileUpdater(A_1, A_2);
+            updater.e(A_7);
+            updater.p = A_0;
+            return updater.ae(A_3, A_4, A_5, A_6);
+        }
+        finally
+        {
+            if (updater != null)
+            {
+                updater.af();
+            }
+        }
+    }
+
+    protected override void af()
+    {
+        if (reader != null)
+        {
+            try
+            {
+                reader.Close();
+            }
+            catch
+            {
+            }
+            reader = null;
+        }
+    }
+
+    private void OpenReader(bool useConsole)
+    {
+        if (reader == null)
+        {
+            CreateReader();
+        }
+        if (reader != null)
+        {
+            AttachLogging(useConsole);
+            PrepareChannel();
+        }
+    }
+
+    private void CreateReader()
+    {
+        int num = 13;
+        reader = null;
+        if (FileDownloaderBase.f)
+        {
+            FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("UC.proxy.in.use", num));
+        }
+        reader = new DataPageReader();
+        base.a((HostListSource)null);
+    }
+
+    private void PrepareChannel()
+    {
+    }
+
+    private void AttachLogging(bool useConsole)
+    {
+        int num = 0;
+        if (!messageHandlerAdded)
+        {
+            DataPageReader.MessageLogged += new DataPageReader.LogHandler(OnMessageLogged);
+            messageHandlerAdded = true;
+        }
+        if (FileDownloaderBase.h && useConsole)
+        {
+            if (k)
+            {
+                base.c().b();
+                return;
+            }
+            FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("UC.console.log.enabled", num));
+            base.a(new ConsoleStatusReporter());
+            base.c().f();
+            base.c().c = true;
+            base.c().b();
+            k = true;
+        }
+    }
+
+    private void SetTransferFlag()
+    {
+        q = true;
+    }
+
+    private void ValidateSettings()
+    {
+        ValidateServer();
+        ValidateChannel();
+    }
+
+    private void ValidateServer()
+    {
+        int num = 8;
+        if (base.d() == null)
+        {
+            throw new Exception(Localizer.b("UC.error.SSLInfo.null", num));
+        }
+        if (string.IsNullOrEmpty(base.d().k()))
+        {
+            throw new Exception(Localizer.b("UC.cn.value.null", num));
+        }
+        if (string.Compare(base.d().k(), Localizer.b("UC.cch.default", num), true) != 0)
+        {
+            throw new Exception(Localizer.b("UC.failed.equality.check", num) + base.d().k() + Localizer.b("UC.no.default.check", num));
+        }
+    }
+
+    private void ValidateChannel()
+    {
+        ErrorCode2 errorCode = default(ErrorCode2);
+        if (channelOptions == null)
+        {
+            throw new Exception(Localizer.b("UC.error.fi.sig.object.null", 1));
+        }
+        StringBuilder stringBuilder = new StringBuilder();
+        errorCode = ChannelOptions.a(channelOptions, true, true, stringBuilder);
+        if (errorCode != 0)
+        {
+            throw new Exception(ConfigStrings.c(errorCode));
+        }
+    }
+
+    private static void ReportOpenResult(HostListSource source, ErrorCode2 errorCode)
+    {
+        int num = 4;
+        if (source != null)
+        {
+            if (errorCode != 0)
+            {
+                source.a(string.Format(Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
+            }
+            else
+            {
+                source.a(Localizer.b("UC.success.error.string", num));
+            }
+        }
+    }
+
+    private static void ReportReadResult(HostListSource source, ErrorCode2 errorCode)
+    {
+        int num = 12;
+        if (source != null)
+        {
+            if (errorCode != 0)
+            {
+                source.a(string.Format(FileDownloaderBase.s + Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
+            }
+            else
+            {
+                source.a(FileDownloaderBase.s + Localizer.b("UC.success.error.string", num));
+            }
+        }
+    }
+
+    private static void ReportMessage(HostListSource source, string message)
+    {
+        if (source != null && !string.IsNullOrEmpty(message))
+        {
+            source.a(FileDownloaderBase.s + message);
+        }
+    }
+
+    private static void ReportException(HostListSource source, Exception exception)
+    {
+        if (source != null && exception != null)
+        {
+            source.c = true;
+            source.b();
+            source.a(FileDownloaderBase.s + ExceptionFormatter.Describe(exception, null));
+        }
+    }
+
+    public void OnMessageLogged(object sender, LogEntry entry)
+    {
+        if (base.c() != null && entry != null)
+        {
+            base.c().a(entry.d());
+        }
+    }
+
+    private void FlushLog(string message)
+    {
+        int num = 15;
+        if (base.c() == null)
+        {
+            return;
+        }
+        string[] lines = base.c().a();
+        if (lines == null || lines.Length == 0)
+        {
+            return;
+        }
+        FileDownloaderBase.a();
+        FileDownloaderBase.b(Localizer.b("UC.reset.count.message", num));
+        base.a(LogLevel.c);
+        for (int i = 0; i < lines.Length; i++)
+        {
+            string line = lines[i];
+            if (line != null && line.Contains(Localizer.b("UC.ps.string", num)))
+            {
+                int index = line.IndexOf(Localizer.b("UC.ds.string", num));
+                if (index > 0)
+                {
+                    int start = index + 5;
+                    int count = line.Length - start;
+                    if (count < 1)
+                    {
+                        count = 1;
+                    }
+                    line = line.Substring(0, start) + new string('*', count);
+                }
+            }
+            FileDownloaderBase.b(line);
+        }
+        base.a(LogLevel.d);
+    }
+}

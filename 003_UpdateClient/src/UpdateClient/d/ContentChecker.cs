@@ -1,0 +1,194 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+public partial class ContentChecker : ConfigItem
+{
+    public bool ExportDocument(bool A_0, bool A_1, ContentChecker A_2, bool? A_3)
+    {
+        if (string.IsNullOrEmpty(this.aa()))
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(this.Title()))
+                {
+                    this.f(base.Title());
+                }
+                else
+                {
+                    this.f(this.Title());
+                }
+                string initialPath = null;
+                bool askUser = false;
+                if (string.IsNullOrEmpty(this.aa()) || this.aa().Contains(Localizer.b("欁൶ㄭがꡙꝛ", 11)))
+                {
+                    askUser = true;
+                    initialPath = "";
+                }
+                if (!string.IsNullOrEmpty(this.aa()))
+                {
+                    bool pathSet = false;
+                    if (PathTokenExpander.ContainsAnyToken(this.aa()))
+                    {
+                        this.f(PathTokenExpander.ExpandTokens(this.aa()));
+                        pathSet = true;
+                    }
+                    else if (this.aa().Contains(Localizer.b("敮਽ⓘ", 11)))
+                    {
+                        this.f("");
+                        pathSet = true;
+                    }
+                    if (!pathSet && string.IsNullOrEmpty(this.Title()))
+                    {
+                        this.f(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), base.Title()));
+                    }
+                    initialPath = this.aa();
+                }
+                if (base.ReadSwitch() && !A_3.GetValueOrDefault())
+                {
+                    askUser = true;
+                }
+                if (this.IsValidPath(this.aa()))
+                {
+                    askUser = true;
+                }
+                if (askUser)
+                {
+                    string storedPath = ConfigReader.b(this);
+                    if (!string.IsNullOrEmpty(storedPath))
+                    {
+                        this.f(storedPath);
+                    }
+                    else if (this.TryAdopt(A_2))
+                    {
+                        ConfigItem.a(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                    }
+                    else if (!A_0)
+                    {
+                        this.f("");
+                        return false;
+                    }
+                    else
+                    {
+                        bool retry = true;
+                        while (retry)
+                        {
+                            FileSaveDialog modalWindow = new FileSaveDialog();
+                            modalWindow.a = this.Name();
+                            modalWindow.b = initialPath;
+                            modalWindow.d();
+                            if (modalWindow.ShowDialog() != DialogResult.OK)
+                            {
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏conte₡€₮┱┳┯┽❵❵❟❷❼革", 11) + this.Name());
+                                ConfigItem.TrySetPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                this.f(null);
+                                return false;
+                            }
+                            this.f(modalWindow.b);
+                            ConfigItem.FromXml(string.Format(Localizer.b("⁷㶺ၵ⇿⁻┿✳⑽┴㵹㱶ักꤑꚠៅ㲽ⳮばꯩ壝募ෂพఽ泊", 11), ConfigItem.FallbackPath, this.aa()));
+                            if (this.IsValidPath(this.aa()))
+                            {
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.aa());
+                                MessageDialog.ShowMessageWithIcon(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.aa(), Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                this.f(null);
+                            }
+                            else
+                            {
+                                retry = false;
+                            }
+                        }
+                        if (string.IsNullOrEmpty(this.aa()))
+                        {
+                            ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                            ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                            ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
+                            this.f(null);
+                            return false;
+                        }
+                    }
+                }
+                else if (string.IsNullOrEmpty(this.aa()))
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
+                    ConfigItem.TrySetPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                    this.f(null);
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                this.f(null);
+                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ex.Message);
+                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
+                return false;
+            }
+        }
+
+        bool result = true;
+        foreach (EnvironmentVariableNode variable in this.Separator())
+        {
+            if (!variable.LogAtLevelD(this.aa()))
+            {
+                if (A_1)
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((EnvVarEntry)variable).ReadName());
+                }
+                result = false;
+            }
+        }
+        foreach (CopyOperation operation in this.Filter())
+        {
+            if (!operation.RunOperation(this.aa(), this.Key(), false))
+            {
+                if (A_1)
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + operation.z());
+                }
+                result = false;
+            }
+        }
+        foreach (Element element in this.Tag())
+        {
+            if (!element.a(this.aa()))
+            {
+                if (A_1)
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((RegistryItem)element).Node());
+                }
+                result = false;
+            }
+        }
+        foreach (ShortcutItem2 shortcut in this.SelectAttributes())
+        {
+            if (!shortcut.LogAtLevelG(this.aa()))
+            {
+                if (A_1)
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + shortcut.m());
+                }
+                result = false;
+            }
+        }
+        foreach (AttributeRef attribute in this.AttributeCount())
+        {
+            if (!attribute.f(this.aa()))
+            {
+                if (A_1)
+                {
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + attribute.k());
+                }
+                result = false;
+            }
+        }
+        return result;
+    }
+}
