@@ -35,6 +35,7 @@ public static class Logger
         Write(Decode("", 6));
     }
 
+#if RUN_SESSION // joins the build with MainForm, DataStore, PageCacheStore, TreeController (WP9) and DeploymentTask (WP6)
     [DebuggerHidden]
     public static FlagPair RunSession(string target, ArrayList primaryItems, ArrayList secondaryItems, bool force)
     {
@@ -89,6 +90,7 @@ public static class Logger
         WriteSeparator();
         return result;
     }
+#endif
 
     public static void AddMessageHandler(NameHolder handler)
     {
@@ -116,6 +118,7 @@ public static class Logger
         while ((object)current != (object)previous);
     }
 
+#if RUN_SESSION // TreeController (WP9)
     private static void RaiseMessage(PageEventArgs args)
     {
         try
@@ -138,6 +141,7 @@ public static class Logger
         {
         }
     }
+#endif
 
     public static void AddStatusHandler(NoteHolder handler)
     {

@@ -91,6 +91,7 @@ public enum WriteMode
 {
   Update = 0,
   Append = 1,
+  Overwrite = 2,
 }
 
 public enum Stage
@@ -130,6 +131,7 @@ public enum Polarity
 {
   First = 0,
   Second = 1,
+  Leaf = Second,
 }
 
 public enum Corner
@@ -179,6 +181,7 @@ public enum InstallAction
 {
   Install = 0,
   Copy = 1,
+  None = 2,
 }
 
 public enum FileScope
@@ -187,6 +190,9 @@ public enum FileScope
   RootFiles = 1,
   OnlyFiles = 2,
   AllFiles = 3,
+  File = SystemFiles,
+  Directory = RootFiles,
+  Shortcut = AllFiles,
 }
 
 public enum Strategy
@@ -295,6 +301,9 @@ public enum Scope
   First = 0,
   Second = 1,
   Third = 2,
+  Applied = First,
+  Skipped = Second,
+  Failed = Third,
 }
 
 public enum Severity

@@ -1,14 +1,8 @@
-public sealed class NameHolder
-{
-}
+public delegate void NameHolder(object sender, PageEventArgs e);
 
-public sealed class NoteHolder
-{
-}
+public delegate void NoteHolder(object sender, StatusEventArgs e);
 
-public sealed class ValueHolder
-{
-}
+public delegate bool ValueHolder(System.Xml.XmlNode root, string name);
 
 public sealed class TextHolder
 {

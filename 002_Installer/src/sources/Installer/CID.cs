@@ -1,4 +1,4 @@
-public static class EnumTextExtensions
+public static partial class EnumTextExtensions
 {
     public static string ToVersionName(this VcRedistVersion version)
     {

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 
-public static class EnumTextExtensions
+public static partial class EnumTextExtensions
 {
 	public static DotNetVersion ParseFrameworkVersion(string text, DotNetVersion defaultValue)
 	{

@@ -1,0 +1,52 @@
+using System;
+
+public static class PathResolver
+{
+    public enum FolderKind
+    {
+        None,
+        CommonDocuments,
+        Music,
+        Recent,
+        Roaming,
+        Fonts2
+    }
+
+    private static int lastError;
+
+    public static string GetFolderByKind(FolderKind kind)
+    {
+        lastError = 0;
+        try
+        {
+            switch (kind)
+            {
+                case FolderKind.CommonDocuments:
+                    return Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+                case FolderKind.Music:
+                    return Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+                case FolderKind.Recent:
+                    return Environment.GetFolderPath(Environment.SpecialFolder.Recent);
+                case FolderKind.Roaming:
+                    return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                case FolderKind.Fonts2:
+                    return Environment.GetFolderPath(Environment.SpecialFolder.Fonts);
+            }
+        }
+        catch (Exception ex)
+        {
+            lastError = System.Runtime.InteropServices.Marshal.GetHRForException(ex);
+        }
+        return "";
+    }
+
+    public static int LastError()
+    {
+        return lastError;
+    }
+
+    public static string EnvPath()
+    {
+        return Environment.CurrentDirectory;
+    }
+}
