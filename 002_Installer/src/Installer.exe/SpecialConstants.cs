@@ -80,7 +80,7 @@ public static class Logger
 
         if (counter.HasFirst())
         {
-            MessageBoxHelper.ShowMessage(DeploymentTask.ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageDialog.ShowMessageWithIcon(DeploymentTask.ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         if (counter.HasSecond())
         {
@@ -258,6 +258,11 @@ public static class Logger
         }
 
         return string.Intern(new string(chars));
+    }
+
+    internal static string Decode2(string text, int seed)
+    {
+        return Decode(text, seed);
     }
 
     public delegate void LogHandler(object sender, LogEntry entry);
