@@ -12,4 +12,22 @@ public class SemicolonListTests
         Assert.False(SemicolonList.ContainsItem(items, "delta"));
         Assert.Equal(new[] { "alpha", "Beta" }, SemicolonList.TrimLastEntry(items));
     }
+
+    [Fact]
+    public void EmptyInputsGiveEmptyResults()
+    {
+        Assert.Empty(SemicolonList.SplitBySemicolon(";;"));
+        Assert.Empty(SemicolonList.SplitBySemicolon(null));
+        Assert.Empty(SemicolonList.TrimLastEntry(null));
+        Assert.Empty(SemicolonList.TrimLastEntry(new[] { "only" }));
+        Assert.False(SemicolonList.ContainsItem(new[] { "alpha" }, ""));
+        Assert.False(SemicolonList.ContainsItem(null, "alpha"));
+    }
+
+    [Fact]
+    public void CompactNonEmptyKeepsOrderAndDropsBlanks()
+    {
+        Assert.Equal(new[] { "a", "c" }, SemicolonList.CompactNonEmpty(new[] { null, "a", "", "c" }));
+        Assert.Null(SemicolonList.CompactNonEmpty(null));
+    }
 }

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class LoggerTests
+{
+    [Fact]
+    public void InitializeWritesTheStartBannerToLogHandlers()
+    {
+        List<LogEntry> entries = new List<LogEntry>();
+        Logger.LogHandler handler = (sender, entry) => entries.Add(entry);
+        Logger.AddLogHandler(handler);
+        try
+        {
+            Logger.Initialize();
+        }
+        finally
+        {
+            Logger.RemoveLogHandler(handler);
+        }
+        Logger.Initialize();
+
+        Assert.Equal(15, entries.Count);
+        Assert.True(entries[1].c());
+        Assert.False(entries[2].c());
+        Assert.All(entries, e => Assert.Equal(LogLevel.Info, e.e()));
+        Assert.EndsWith(StateFlags.SecondaryLabel, entries[9].d());
+    }
+
+    [Fact]
+    public void StatusIsAnErrorForAnyCodeButZero()
+    {
+        Assert.False(new StatusEventArgs(ErrorCode2.Code0).IsError());
+        Assert.True(new StatusEventArgs(ErrorCode2.Code32501).IsError());
+    }
+}
