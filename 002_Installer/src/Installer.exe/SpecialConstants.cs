@@ -35,7 +35,7 @@ public static class Logger
         Write(Decode("", 6));
     }
 
-#if RUN_SESSION // joins the build with MainForm, DataStore, PageCacheStore, TreeController (WP9) and DeploymentTask (WP6)
+#if RUN_SESSION // joins the build with MainForm, DataStore, PageCacheStore, TreeController, Bootstrap, PageCache3 (WP9), DeploymentTask (WP6) and AppFlags (WP7)
     [DebuggerHidden]
     public static FlagPair RunSession(string target, ArrayList primaryItems, ArrayList secondaryItems, bool force)
     {
