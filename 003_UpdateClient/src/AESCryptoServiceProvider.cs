@@ -9,7 +9,7 @@ public sealed class WrappedSymmetricAlgorithm : SymmetricAlgorithm {
 
     private static string secondText;
 
-    public WrappedSymmetricAlgorithm() { }
+    public WrappedSymmetricAlgorithm() { this.inner = new AesCryptoServiceProvider(); }
 
     public override int BlockSize {
         get {

@@ -141,50 +141,50 @@ public static class ProgressTracker
     {
         if (args == null)
             return;
-        if (args.Mode() == 0)
+        if (args.Mode == 0)
         {
             ProgressTracker.RefreshProgressBar();
             return;
         }
-        if (args.Mode() == LimitMode.Started)
+        if (args.Mode == LimitMode.Started)
         {
             ProgressTracker.RefreshProgressBar();
-            if (args.Remaining() != 0L)
+            if (args.Remaining != 0L)
             {
-                ProgressTracker.SetTotal(args.Remaining());
+                ProgressTracker.SetTotal(args.Remaining);
                 return;
             }
             ProgressTracker.SetTotal(100L);
             return;
         }
-        if (args.Mode() != LimitMode.Changed)
+        if (args.Mode != LimitMode.Changed)
             return;
 
-        if (args.Limit() == 0L && args.Used() == 0L && args.Remaining() == 0L && args.Rate() == 0.0)
+        if (args.Limit == 0L && args.Used == 0L && args.Remaining == 0L && args.Rate == 0.0)
         {
             ProgressTracker.SetCurrent(0L);
         }
-        else if (args.Limit() == 0L && args.Used() == 0L && args.Remaining() > 0L && args.Rate() == 0.0)
+        else if (args.Limit == 0L && args.Used == 0L && args.Remaining > 0L && args.Rate == 0.0)
         {
             ProgressTracker.SetCurrent(0L);
-            ProgressTracker.SetTotal(args.Remaining());
+            ProgressTracker.SetTotal(args.Remaining);
         }
-        else if (args.Rate() > 0.0)
+        else if (args.Rate > 0.0)
         {
             ProgressTracker.SetTotal(100L);
-            ProgressTracker.SetCurrent((long)(args.Rate() + 0.5));
+            ProgressTracker.SetCurrent((long)(args.Rate + 0.5));
         }
-        else if (args.Remaining() != 0L)
+        else if (args.Remaining != 0L)
         {
-            if (args.Used() > 0L)
+            if (args.Used > 0L)
             {
                 ProgressTracker.SetTotal(100L);
-                ProgressTracker.SetCurrent((long)((float)args.Used() / (float)args.Remaining() + 0.5));
+                ProgressTracker.SetCurrent((long)((float)args.Used / (float)args.Remaining + 0.5));
             }
-            else if (args.Limit() > 0L)
+            else if (args.Limit > 0L)
             {
-                ProgressTracker.SetTotal(args.Remaining());
-                ProgressTracker.SetCurrent(ProgressTracker.GetCurrent() + args.Limit());
+                ProgressTracker.SetTotal(args.Remaining);
+                ProgressTracker.SetCurrent(ProgressTracker.GetCurrent() + args.Limit);
                 if (ProgressTracker.GetCurrent() > ProgressTracker.GetTotal())
                     ProgressTracker.SetCurrent(ProgressTracker.GetTotal());
             }
@@ -214,38 +214,38 @@ public static class ProgressTracker
     {
         if (args == null)
             return;
-        if (args.Mode() == 0)
+        if (args.Mode == 0)
         {
             ProgressTracker.RefreshProgressBar();
             return;
         }
-        if (args.Mode() == LimitMode.Started)
+        if (args.Mode == LimitMode.Started)
         {
             ProgressTracker.RefreshProgressBar();
-            if (args.Remaining() != 0L)
+            if (args.Remaining != 0L)
             {
-                ProgressTracker.SetTotal(args.Remaining());
+                ProgressTracker.SetTotal(args.Remaining);
                 return;
             }
             ProgressTracker.SetTotal(100L);
             return;
         }
-        if (args.Mode() != LimitMode.Changed)
+        if (args.Mode != LimitMode.Changed)
             return;
 
-        if (args.Rate() > 0.0)
+        if (args.Rate > 0.0)
         {
             ProgressTracker.SetTotal(100L);
-            ProgressTracker.SetCurrent((long)(args.Rate() + 0.5));
+            ProgressTracker.SetCurrent((long)(args.Rate + 0.5));
         }
         else
         {
-            if (args.Remaining() > 0L)
-                ProgressTracker.SetTotal(args.Remaining());
-            if (args.Used() > 0L)
-                ProgressTracker.SetCurrent(args.Used());
-            else if (args.Limit() > 0L)
-                ProgressTracker.SetCurrent(ProgressTracker.GetCurrent() + args.Limit());
+            if (args.Remaining > 0L)
+                ProgressTracker.SetTotal(args.Remaining);
+            if (args.Used > 0L)
+                ProgressTracker.SetCurrent(args.Used);
+            else if (args.Limit > 0L)
+                ProgressTracker.SetCurrent(ProgressTracker.GetCurrent() + args.Limit);
         }
 
         int previous = ProgressTracker.progressBar.Value;

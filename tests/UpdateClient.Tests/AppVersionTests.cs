@@ -13,4 +13,31 @@ public class AppVersionTests
         Assert.False(AppVersion.Parse("0.0.0").IsValid);
         Assert.Null(AppVersion.Parse("not a version"));
     }
+
+    [Fact]
+    public void VersionInfoCountsTheServicePackOnlyBeforeVista()
+    {
+        VersionInfo xpSp3 = new VersionInfo(new Version(5, 1, 2600), "Service Pack 3");
+        VersionInfo xpSp2 = new VersionInfo(new Version(5, 1, 2600), "Service Pack 2");
+        VersionInfo win7Sp1 = new VersionInfo(new Version(6, 1, 7601), "Service Pack 1");
+
+        Assert.Equal(3, xpSp3.GetMinor());
+        Assert.True(xpSp3.CompareVersions(xpSp2) > 0);
+        Assert.True(xpSp2.CompareVersions(xpSp3) < 0);
+        Assert.Equal(0, win7Sp1.GetMinor());
+        Assert.True(win7Sp1.CompareVersions(xpSp3) > 0);
+        Assert.True(win7Sp1.CompareVersions(null) > 0);
+    }
+
+    [Fact]
+    public void VersionInfoListSkipsSeparatorsAndKeepsDefaultsForEmptyText()
+    {
+        VersionInfo[] defaults = new VersionInfo[0];
+        VersionInfo[] list = VersionInfo.ParseList("6.1.7601, 10.0;5.1.2600 | bad", defaults);
+
+        Assert.Equal(4, list.Length);
+        Assert.Equal(new Version(10, 0), list[1].GetVersion());
+        Assert.Equal(new Version(1, 0, 0), list[3].GetVersion());
+        Assert.Same(defaults, VersionInfo.ParseList("", defaults));
+    }
 }

@@ -55,6 +55,13 @@ namespace UpdateClient.Properties {
             }
         }
         
+        internal static global::System.Drawing.Icon belveliaIcon {
+            get {
+                object obj = ResourceManager.GetObject("belveliaIcon", resourceCulture);
+                return ((global::System.Drawing.Icon)(obj));
+            }
+        }
+        
         internal static global::System.Drawing.Bitmap Refresh {
             get {
                 object obj = ResourceManager.GetObject("Refresh", resourceCulture);

@@ -1,0 +1,10 @@
+namespace UtilityCommon
+{
+	public enum eUserType
+	{
+		Guest,
+		User,
+		PowerUser,
+		Admin
+	}
+}

@@ -1,0 +1,6 @@
+public enum CultureInfoHolder
+{
+	a,
+	Primary,
+	Secondary
+}

@@ -1,0 +1,8 @@
+public enum ActionKind
+{
+	Unknown,
+	Offline,
+	Online,
+	Connected,
+	b
+}

@@ -1,0 +1,6 @@
+public class InfoStep : TimedEntry
+{
+	public InfoStep()
+	{
+	}
+}

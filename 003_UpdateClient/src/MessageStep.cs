@@ -1,0 +1,6 @@
+public class MessageStep : TimedEntry
+{
+	public MessageStep()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public enum WorkerState
+{
+	a,
+	b,
+	c
+}
