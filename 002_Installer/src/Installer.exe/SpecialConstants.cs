@@ -35,6 +35,7 @@ public static class Logger
         Write(Decode("", 6));
     }
 
+#if RUN_SESSION // joins the build with MainForm, DataStore, PageCacheStore, TreeController, Bootstrap, PageCache3 (WP9), DeploymentTask (WP6) and AppFlags (WP7)
     [DebuggerHidden]
     public static FlagPair RunSession(string target, ArrayList primaryItems, ArrayList secondaryItems, bool force)
     {
@@ -79,7 +80,7 @@ public static class Logger
 
         if (counter.HasFirst())
         {
-            MessageBoxHelper.ShowMessage(DeploymentTask.ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            MessageDialog.ShowMessageWithIcon(DeploymentTask.ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
         if (counter.HasSecond())
         {
@@ -89,6 +90,7 @@ public static class Logger
         WriteSeparator();
         return result;
     }
+#endif
 
     public static void AddMessageHandler(NameHolder handler)
     {
@@ -116,6 +118,7 @@ public static class Logger
         while ((object)current != (object)previous);
     }
 
+#if RUN_SESSION // TreeController (WP9)
     private static void RaiseMessage(PageEventArgs args)
     {
         try
@@ -138,6 +141,7 @@ public static class Logger
         {
         }
     }
+#endif
 
     public static void AddStatusHandler(NoteHolder handler)
     {
@@ -254,6 +258,11 @@ public static class Logger
         }
 
         return string.Intern(new string(chars));
+    }
+
+    internal static string Decode2(string text, int seed)
+    {
+        return Decode(text, seed);
     }
 
     public delegate void LogHandler(object sender, LogEntry entry);
