@@ -81,11 +81,11 @@ public static partial class ExceptionFormatter
 		}
 		if (type == typeof(EndpointNotFoundException))
 		{
-			return FormatEndpointNotFoundDetails((EndpointNotFoundException)exception, context, level);
+			return Gist((EndpointNotFoundException)exception, context, level);
 		}
 		if (type == typeof(FaultException))
 		{
-			return FormatFault((FaultException)exception, context, level);
+			return Gist((FaultException)exception, context, level);
 		}
 		if (type == typeof(SecurityNegotiationException))
 		{

@@ -1,0 +1,24 @@
+using Xunit;
+
+public class ProcessRunnerTests
+{
+    [Fact]
+    public void RunReportsTheExitCodeOfTheCommand()
+    {
+        ProcessRunner runner = new ProcessRunner();
+
+        StatusRecord record = runner.Run("/bin/sh", "-c \"exit 3\"", false, 0, "sh");
+
+        Assert.Equal(3, record.OptionalValue());
+        Assert.Equal(3, runner.GetExitCode());
+        Assert.True(runner.GetElapsed().HasValue);
+    }
+
+    [Fact]
+    public void RunOfAMissingProgramReportsNoExitCode()
+    {
+        StatusRecord record = new ProcessRunner().Run("/nonexistent/program", null, false, 0, null);
+
+        Assert.Equal((int)ErrorCode2.Code32600, record.OptionalValue());
+    }
+}
