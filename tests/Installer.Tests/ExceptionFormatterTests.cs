@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.ServiceModel;
 using System.Threading;
 using Xunit;
 
@@ -23,6 +24,20 @@ public class ExceptionFormatterTests
         }
         Assert.Contains("while saving", detailed);
         Assert.DoesNotContain("while saving", summary);
+    }
+
+    [Fact]
+    public void WcfFailuresAreReportedWithTheirFaultDetails()
+    {
+        Exception chain = new EndpointNotFoundException("no endpoint listening",
+            new FaultException(new FaultReason("fault reason"), FaultCode.CreateSenderFaultCode("Busy", "urn:test")));
+
+        string report = ExceptionFormatter.FormatException(chain);
+
+        Assert.Contains("Message: no endpoint listening", report);
+        Assert.Contains("Message: fault reason", report);
+        Assert.Contains("IsSenderFault: True", report);
+        Assert.Contains("Name: Sender", report);
     }
 
     [Fact]

@@ -21,4 +21,15 @@ public class ProcessRunnerTests
 
         Assert.Equal((int)ErrorCode2.Code32600, record.OptionalValue());
     }
+
+    [Fact]
+    public void SuccessAndRebootCodesAreNotRetriedButFailuresAre()
+    {
+        Assert.False(ErrorFormatter.ShouldRetry(0u, true, false, true));
+        Assert.False(ErrorFormatter.ShouldRetry(3010u, false, false, false));
+        Assert.True(ErrorFormatter.ShouldRetry(2u, true, true, false));
+        Assert.False(ErrorFormatter.ShouldRetry(2u, false, true, false));
+        Assert.True(ErrorFormatter.ShouldRetry(1603u, false, false, false));
+        Assert.False(ErrorFormatter.ShouldRetry(1603u, false, false, true));
+    }
 }

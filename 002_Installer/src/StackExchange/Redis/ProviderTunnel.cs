@@ -87,15 +87,15 @@ public static partial class ExceptionFormatter
                 if(!string.IsNullOrEmpty(ex.Message)) strBuilder.AppendLine($"{nameof(ex.Message)}: {ex.Message}");
                 else strBuilder.AppendLine($"{nameof(ex.Message)}:");
 
-                if(ex.Action != null) strBuilder.AppendLine($"{nameof(ex.Action)}: ${ex.Action}");
+                if(ex.Action != null) strBuilder.AppendLine($"{nameof(ex.Action)}: {ex.Action}");
 
                 if(ex.Code != null)
                 {
                     strBuilder.AppendLine($"  {nameof(ex.Code)}: ");
-                    strBuilder.AppendLine($"    {nameof(ex.Code.IsReceiverFault)}: ${ex.Code.IsReceiverFault}");
-                    strBuilder.AppendLine($"    {nameof(ex.Code.IsSenderFault)}: ${ex.Code.IsSenderFault  }");
-                    if(ex.Code.Name       != null) strBuilder.AppendLine($"    {nameof(ex.Code.Name       )}: ${ex.Code.Name       }");
-                    if(ex.Code.Namespace  != null) strBuilder.AppendLine($"    {nameof(ex.Code.Namespace  )}: ${ex.Code.Namespace  }");
+                    strBuilder.AppendLine($"    {nameof(ex.Code.IsReceiverFault)}: {ex.Code.IsReceiverFault}");
+                    strBuilder.AppendLine($"    {nameof(ex.Code.IsSenderFault)}: {ex.Code.IsSenderFault  }");
+                    if(ex.Code.Name       != null) strBuilder.AppendLine($"    {nameof(ex.Code.Name       )}: {ex.Code.Name       }");
+                    if(ex.Code.Namespace  != null) strBuilder.AppendLine($"    {nameof(ex.Code.Namespace  )}: {ex.Code.Namespace  }");
 
                     if(ex.Code.SubCode != null)
                     {
