@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
+[Collection("Log")]
 public class LoggerTests
 {
     [Fact]

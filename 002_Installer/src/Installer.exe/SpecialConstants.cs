@@ -225,7 +225,7 @@ public static class Logger
         }
     }
 
-    private static void Write(LogEntry entry)
+    internal static void Write(LogEntry entry)
     {
         RaiseLog(entry);
     }

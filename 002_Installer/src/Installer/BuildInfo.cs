@@ -6,7 +6,7 @@ public class BuildInfo
 	{
 		this.SetNumber(number);
 		this.SetLabel(label);
-		this.SetSource(EnumTextExtensions.ToName(this.GetLabel(), Channel2.First));
+		this.SetSource((Channel2)EnumTextExtensions.ToName(this.GetLabel(), (Kind)Channel2.First));
 		this.SetVersion(version);
 	}
 

@@ -3,10 +3,6 @@ using Microsoft.Win32;
 
 public partial class NodeTree : IStateMachine
 {
-	private readonly ItemHandler[] handlers;
-
-	private readonly SortedList entries;
-
 	public NodeTree()
 	{
 		handlers = new ItemHandler[]

@@ -1,0 +1,118 @@
+using System;
+using Microsoft.Win32;
+
+public class AppFlags
+{
+	private ItemHandler handler;
+
+	private VcRedistVersion version;
+
+	private bool installed;
+
+	private string label;
+
+	private int level;
+
+	public AppFlags()
+	{
+		version = VcRedistVersion.None;
+		label = "";
+	}
+
+	public bool a(ItemHandler handler)
+	{
+		if (handler == null)
+		{
+			return false;
+		}
+		this.handler = handler;
+		version = handler.c();
+		return true;
+	}
+
+	public VcRedistVersion i()
+	{
+		return version;
+	}
+
+	public bool c()
+	{
+		return installed;
+	}
+
+	public void Initialize()
+	{
+		installed = false;
+		label = "";
+		level = 0;
+		if (handler == null)
+		{
+			return;
+		}
+		if (handler.b() != null)
+		{
+			foreach (RegistryCheck check in handler.b())
+			{
+				string text = Read(check);
+				if (!string.IsNullOrEmpty(text))
+				{
+					label = text;
+					installed = true;
+					break;
+				}
+			}
+		}
+		if (handler.a() != null)
+		{
+			foreach (RegistryCheck check in handler.a())
+			{
+				if (!string.IsNullOrEmpty(Read(check)))
+				{
+					level |= check.e();
+				}
+			}
+		}
+	}
+
+	public void Refresh()
+	{
+		EventBus.a(new object[] { EventBus.age + version.GetDisplayName() + " " + version.GetYear() + ": " + (installed ? label : "-") + " (" + level + ")" });
+	}
+
+	private static string Read(RegistryCheck check)
+	{
+		RegistryKey key = null;
+		try
+		{
+			RegistryKey baseKey = check.d();
+			if (check.c() == RegistryView.Registry32 || check.c() == RegistryView.Registry64)
+			{
+				if (check.d() == Registry.LocalMachine)
+				{
+					baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.c());
+				}
+				if (check.d() == Registry.CurrentUser)
+				{
+					baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, check.c());
+				}
+			}
+			key = baseKey.OpenSubKey(check.b());
+			if (key == null)
+			{
+				return null;
+			}
+			return check.a() == null ? key.Name : Convert.ToString(key.GetValue(check.a()));
+		}
+		catch
+		{
+			return null;
+		}
+		finally
+		{
+			if (key != null)
+			{
+				key.Close();
+			}
+		}
+	}
+}

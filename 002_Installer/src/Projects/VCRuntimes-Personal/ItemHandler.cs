@@ -1,0 +1,30 @@
+public class ItemHandler
+{
+	private readonly VcRedistVersion version;
+
+	private readonly RegistryCheck[] valueChecks;
+
+	private readonly RegistryCheck[] keyChecks;
+
+	public ItemHandler(VcRedistVersion version, RegistryCheck[] valueChecks, RegistryCheck[] keyChecks)
+	{
+		this.version = version;
+		this.valueChecks = valueChecks;
+		this.keyChecks = keyChecks;
+	}
+
+	public RegistryCheck[] a()
+	{
+		return keyChecks;
+	}
+
+	public RegistryCheck[] b()
+	{
+		return valueChecks;
+	}
+
+	public VcRedistVersion c()
+	{
+		return version;
+	}
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Microsoft.Win32;
+using Xunit;
+
+// Registry-backed detection (VC++ runtimes, .NET, installed software). Mono's registry is file-backed:
+// the machine hive goes to a temporary folder, set before the first registry use.
+[Collection("Log")]
+public class PrerequisiteDetectionTests
+{
+    static PrerequisiteDetectionTests()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "installer-tests-registry-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", folder);
+    }
+
+    private static List<string> Capture(Action action)
+    {
+        List<string> lines = new List<string>();
+        Logger.LogHandler handler = (sender, entry) => lines.Add(entry.d());
+        Logger.AddLogHandler(handler);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Logger.RemoveLogHandler(handler);
+        }
+        return lines;
+    }
+
+    private static ItemHandler HandlerOf(NodeTree tree, VcRedistVersion version)
+    {
+        ItemHandler[] handlers = (ItemHandler[])typeof(NodeTree).GetField("handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree);
+        return Array.Find(handlers, h => h != null && h.c() == version);
+    }
+
+    [Fact]
+    public void RuntimeIsDetectedFromItsOwnTableKeyAndUndetectedWhenTheKeyGoes()
+    {
+        NodeTree tree = new NodeTree();
+        RegistryCheck check = HandlerOf(tree, VcRedistVersion.eVCR2008x86).b()[0];
+        Assert.Same(Registry.LocalMachine, check.d());
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(check.b()))
+            {
+                key.SetValue(check.a(), "9.0.30729");
+            }
+            tree.Initialize();
+            foreach (VcRedistVersion version in Enum.GetValues(typeof(VcRedistVersion)))
+            {
+                Assert.Equal(version == VcRedistVersion.eVCR2008x86, NodeTree.IsInstalled(version));
+            }
+            Assert.True(NodeTree.IsRedistInstalled(VcRedistVersion.eVCR2008x86));
+            Assert.False(NodeTree.IsRedistInstalled(VcRedistVersion.eVCR2008x86sp1));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(check.b(), false);
+        }
+        tree.Initialize();
+        Assert.False(NodeTree.IsInstalled(VcRedistVersion.eVCR2008x86));
+    }
+
+    [Fact]
+    public void LaterRuntimeOfTheSameArchitectureSatisfiesAnEarlierOne()
+    {
+        EnvironmentPaths.senaryList.Add(new BuildInfo(2022, "", new Version(14, 38, 33130)));
+        try
+        {
+            Assert.True(NodeTree.IsRedistInstalled(VcRedistVersion.eVCR2015x86));
+            Assert.False(NodeTree.IsRedistInstalled(VcRedistVersion.eVCR2015x64));
+            Assert.True(NodeTree.IsVersionInstalled(VcRedistVersion.eVCR2015x86, new Version(14, 0)));
+            Assert.False(NodeTree.IsVersionInstalled(VcRedistVersion.eVCR2013x86, new Version(12, 0)));
+        }
+        finally
+        {
+            EnvironmentPaths.senaryList.Clear();
+        }
+    }
+
+    // The .NET key path and the names of the Install and Release values all decode to "": the detector reads
+    // the machine hive's default value for both, so Release can only be 1 once Install is 1.
+    [Fact]
+    public void DotNet48NeedsReleaseAtTheThresholdWhichTheDecodedNamesNeverReach()
+    {
+        try
+        {
+            Registry.LocalMachine.SetValue("Version", "4.8.03761");
+            Registry.LocalMachine.SetValue("", 1);
+            DotNetFrameworkInfo below = new DotNetFrameworkInfo();
+            below.UpdateFramework(DotNetVersion.NET_4_8_Full);
+            below.Initialize();
+            Assert.Equal(1, below.GetReleaseKey());
+            Assert.False(below.GetIsEnabled());
+
+            Registry.LocalMachine.SetValue("", 528040);
+            DotNetFrameworkInfo atThreshold = new DotNetFrameworkInfo();
+            atThreshold.UpdateFramework(DotNetVersion.NET_4_8_Full);
+            atThreshold.Initialize();
+            Assert.Equal(0, atThreshold.GetReleaseKey());
+            Assert.False(atThreshold.GetIsEnabled());
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteValue("", false);
+            Registry.LocalMachine.DeleteValue("Version", false);
+        }
+    }
+
+    [Fact]
+    public void DotNet40IsDetectedFromItsVersionRangeAndReported()
+    {
+        try
+        {
+            Registry.LocalMachine.SetValue("", 1);
+            Registry.LocalMachine.SetValue("Version", "4.0.30319");
+            DotNetFrameworkInfo full = new DotNetFrameworkInfo();
+            full.UpdateFramework(DotNetVersion.NET_4_0_Full);
+            full.Initialize();
+            DotNetFrameworkInfo later = new DotNetFrameworkInfo();
+            later.UpdateFramework(DotNetVersion.NET_4_5_Full);
+            later.Initialize();
+
+            Assert.True(full.GetIsEnabled());
+            Assert.Equal("4.0.30319", full.GetPrefix());
+            Assert.False(later.GetIsEnabled());
+            Assert.Equal(EventBus.age + "4.0.30319", full.GetDisplayName());
+            Assert.Single(Capture(full.Refresh));
+            Assert.Empty(Capture(later.Refresh));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteValue("", false);
+            Registry.LocalMachine.DeleteValue("Version", false);
+        }
+    }
+
+    [Fact]
+    public void InstalledSoftwareIsListedWithItsVersion()
+    {
+        string product = "galvilia-client-product";
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "\\InstallProperties"))
+            {
+                key.SetValue("DisplayName", "GALVILIA Client");
+                key.SetValue("DisplayVersion", "2.3.4");
+            }
+            new ScanLauncher().Trigger();
+            List<string> lines = Capture(InstalledSoftwareScanner.GetInstance().Refresh);
+
+            Assert.Contains(EventBus.age + EventBus.age + "|DisplayName|GALVILIA Client", lines);
+            Assert.Contains(EventBus.age + "|DisplayVersion|2.3.4", lines);
+            Assert.True(ScanLauncher.CheckVersion(new Version(2, 3)));
+            Assert.False(ScanLauncher.CheckVersion(new Version(2, 4)));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(product, false);
+        }
+        new ScanLauncher().Trigger();
+        Assert.False(ScanLauncher.CheckVersion(new Version(2, 3)));
+    }
+
+    [Fact]
+    public void VersionCheckerTakesTheRegistryVersionWhenTheCommandGivesNone()
+    {
+        string name = Logger.Decode(",e~\\,e~\u007f)d~,`*\u0014`vcq4`cp(", 15);
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(name))
+            {
+                key.SetValue(name, "3.1.0");
+            }
+            VersionChecker checker = new VersionChecker();
+            checker.Initialize();
+            Assert.Equal("3.1.0", checker.DetectedVersion);
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(name, false);
+        }
+        VersionChecker missing = new VersionChecker();
+        missing.Initialize();
+        Assert.Equal("", missing.DetectedVersion);
+    }
+
+    [Fact]
+    public void WindowsNameFollowsMajorMinorAndBuild()
+    {
+        Assert.Equal("Windows 11", OsInfo.GetWindowsName(new Version(10, 0, 22000)));
+        Assert.Equal("Windows 10", OsInfo.GetWindowsName(new Version(10, 0, 19045)));
+        Assert.Equal("Windows 8.1.3", OsInfo.GetWindowsName(new Version(6, 3, 9603)));
+        Assert.Equal("Windows NT 11.0", OsInfo.GetWindowsName(new Version(11, 0)));
+        Assert.Equal("", OsInfo.ReadWmiOsDetails());
+    }
+}
