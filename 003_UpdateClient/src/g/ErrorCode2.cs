@@ -1,6 +1,7 @@
-// The error codes of this part (Winsock and WebExceptionStatus codes among them). 002 has its own ErrorCode2
-// (Code0..): the same values up to 23034 (ConfigStrings.ResolveMessage and 002 PathSettings.DecodeString agree
-// case for case), other members after that.
+// The error codes of this part. The obfuscated names are ordered by value; up to dn (23034) they carry the values
+// of 002's ErrorCode2 (Code0..), as ConfigStrings.ResolveMessage and 002 PathSettings.DecodeString agree case for
+// case; later names follow an alignment of the two switches (003 has another set of codes there). The descriptive
+// names alias the code of the same meaning (Winsock, WebExceptionStatus); the others have codes of their own.
 public enum ErrorCode2
 {
 	a = 0,
