@@ -42,20 +42,14 @@ public class XmlSettingNode : PatchNode
         this.SetNode(node);
     }
 
-    public string Name
+    public string Name()
     {
-        get
-        {
-            return XmlHelper.ReadAttributeOr(this.Node, NameAttribute, null);
-        }
+        return XmlHelper.ReadAttributeOr(this.Node(), NameAttribute, null);
     }
 
-    protected string Description
+    protected string Description()
     {
-        get
-        {
-            return XmlHelper.ReadAttributeOr(this.Node, DescriptionAttribute, null);
-        }
+        return XmlHelper.ReadAttributeOr(this.Node(), DescriptionAttribute, null);
     }
 
     protected XmlSettingNode.ModuleKind Module
@@ -64,7 +58,7 @@ public class XmlSettingNode : PatchNode
         {
             try
             {
-                string value = XmlHelper.ReadAttributeOr(this.Node, ModuleAttribute, null);
+                string value = XmlHelper.ReadAttributeOr(this.Node(), ModuleAttribute, null);
                 if (!string.IsNullOrEmpty(value))
                 {
                     return XmlSettingNode.ParseModuleKind(value, XmlSettingNode.ModuleKind.Unknown);
@@ -83,7 +77,7 @@ public class XmlSettingNode : PatchNode
         {
             try
             {
-                string value = XmlHelper.ReadAttributeOr(this.Node, OwnerAttribute, null);
+                string value = XmlHelper.ReadAttributeOr(this.Node(), OwnerAttribute, null);
                 if (!string.IsNullOrEmpty(value))
                 {
                     return XmlSettingNode.ParseOwnerKind(value, XmlSettingNode.OwnerKind.Unknown);
@@ -100,7 +94,7 @@ public class XmlSettingNode : PatchNode
     {
         get
         {
-            return XmlHelper.ReadAttributeOr(this.Node, ContentAttribute, null);
+            return XmlHelper.ReadAttributeOr(this.Node(), ContentAttribute, null);
         }
     }
 
@@ -128,37 +122,37 @@ public class XmlSettingNode : PatchNode
                 builder.AppendLine(indent + Logger.Decode("2E3F6D7A776F940DC41C0814CC442FA39A606215", 2));
                 result = false;
             }
-            if (string.IsNullOrEmpty(this.Name))
+            if (string.IsNullOrEmpty(this.Name()))
             {
                 builder.AppendLine(indent + Logger.Decode("E50F8F01887B2AC340339CE59A3EC5E252F4C534", 2));
                 result = false;
             }
-            if (string.IsNullOrEmpty(this.Description))
+            if (string.IsNullOrEmpty(this.Description()))
             {
-                builder.AppendLine(indent + Logger.Decode("F250EA4AA2C9EE498A792EBA7A6647EA5EA501A6", 2) + this.Name + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
+                builder.AppendLine(indent + Logger.Decode("F250EA4AA2C9EE498A792EBA7A6647EA5EA501A6", 2) + this.Name() + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
                 result = false;
             }
             if (this.Owner == XmlSettingNode.OwnerKind.Unknown)
             {
-                builder.AppendLine(indent + Logger.Decode("98C704929803084D775BCC34E3724758E75E2EEF", 2) + this.Name + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
+                builder.AppendLine(indent + Logger.Decode("98C704929803084D775BCC34E3724758E75E2EEF", 2) + this.Name() + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
                 result = false;
             }
             if (this.Module == XmlSettingNode.ModuleKind.Unknown)
             {
-                builder.AppendLine(indent + Logger.Decode("DDECBF6E5082D29AE3FB0187C830A7EC04C522C4", 2) + this.Name + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
+                builder.AppendLine(indent + Logger.Decode("DDECBF6E5082D29AE3FB0187C830A7EC04C522C4", 2) + this.Name() + Logger.Decode("B0C1ED01914C337CCF9182ACADDAFEB46380F8F6", 2));
                 result = false;
             }
             if (string.IsNullOrEmpty(this.Content))
             {
-                builder.AppendLine(indent + Logger.Decode("", 2) + this.Name + Logger.Decode("", 2));
+                builder.AppendLine(indent + Logger.Decode("", 2) + this.Name() + Logger.Decode("", 2));
                 result = false;
             }
             if (keys != null)
             {
-                text = string.Format(Logger.Decode("", 2), this.Name, EnumTextExtensions.ToScopeName(this.Owner), EnumTextExtensions.ToSourceKindName(this.Module));
+                text = string.Format(Logger.Decode("", 2), this.Name(), EnumTextExtensions.ToScopeName(this.Owner), EnumTextExtensions.ToSourceKindName(this.Module));
                 if (keys.Contains(text))
                 {
-                    builder.AppendLine(indent + Logger.Decode("DDECBF6E5082D29AE3FB0187C830A7EC04C522C4", 2) + this.Name + Logger.Decode("30E9B7F144F3E7F05BA0FA52CA938CE5F776A990", 2));
+                    builder.AppendLine(indent + Logger.Decode("DDECBF6E5082D29AE3FB0187C830A7EC04C522C4", 2) + this.Name() + Logger.Decode("30E9B7F144F3E7F05BA0FA52CA938CE5F776A990", 2));
                     result = false;
                 }
                 else
@@ -187,7 +181,7 @@ public class XmlSettingNode : PatchNode
             XmlSettingNode item = array[i];
             try
             {
-                if (string.Compare(item.Name, target.Name, false) == 0 && string.Compare(item.Description, target.Description, false) == 0 && item.Owner == target.Owner)
+                if (string.Compare(item.Name(), target.Name(), false) == 0 && string.Compare(item.Description(), target.Description(), false) == 0 && item.Owner == target.Owner)
                 {
                     return item;
                 }
@@ -207,11 +201,11 @@ public class XmlSettingNode : PatchNode
             return this.State;
         }
         bool changed = false;
-        if (string.Compare(this.Name, other.Name, false) != 0)
+        if (string.Compare(this.Name(), other.Name(), false) != 0)
         {
             changed = true;
         }
-        else if (string.Compare(this.Description, other.Description, false) != 0)
+        else if (string.Compare(this.Description(), other.Description(), false) != 0)
         {
             changed = true;
         }
@@ -259,34 +253,34 @@ public class XmlSettingNode : PatchNode
             switch (item.State)
             {
                 case UpdateStatus.Added:
-                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name + separator);
+                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name() + separator);
                     return;
                 case UpdateStatus.Newer:
-                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name + separator);
+                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name() + separator);
                     return;
                 case UpdateStatus.Patch:
-                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name + separator);
+                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name() + separator);
                     return;
                 case UpdateStatus.Same:
-                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name + separator);
+                    PatchNode.ReportTrace(PatchNode.InfoPrefix + separator + item.Name() + separator);
                     return;
             }
-            PatchNode.ReportInfo(PatchNode.InfoPrefix + separator + item.Name + separator + EnumTextExtensions.DescribeChangeState(item.State));
+            PatchNode.ReportInfo(PatchNode.InfoPrefix + separator + item.Name() + separator + EnumTextExtensions.DescribeChangeState(item.State));
             return;
         }
         switch (item.State)
         {
             case UpdateStatus.Added:
-                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name + separator);
+                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name() + separator);
                 return;
             case UpdateStatus.Newer:
-                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name + separator);
+                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name() + separator);
                 return;
             case UpdateStatus.Patch:
-                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name + separator);
+                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name() + separator);
                 return;
             case UpdateStatus.Deleted:
-                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name + separator);
+                PatchNode.ReportFailure(PatchNode.InfoPrefix + separator + item.Name() + separator);
                 return;
             default:
                 return;

@@ -23,7 +23,7 @@ public class ConfigEntry : PatchNode {
         string value = XmlHelper.ReadAttributeOr(base.Node(), KindAttribute, null);
         if (string.IsNullOrEmpty(value) == false) {
             try {
-                return EnumTextExtensions.ParseKind(value, Kind.Zero);
+                return EnumTextExtensions.ToName(value, Kind.Zero);
             } catch (Exception)  {}
             return Kind.Zero;
         }

@@ -28,7 +28,7 @@ public class XmlSettings : ConfigurationBase
 
         foreach (FieldDescriptor descriptor in descriptors) {
             if (descriptor == null) continue;
-            if (string.Compare(descriptor.Name(), name, true) == 0) return descriptor.Node;
+            if (string.Compare(descriptor.Name, name, true) == 0) return descriptor.Node;
         }
         return null;
     }
@@ -143,16 +143,16 @@ public class XmlSettings : ConfigurationBase
                 while (position < list.Length) {
                     descriptor = list[position];
                     count = 0;
-                    node = XmlHelper.FindNode(root, descriptor.Name());
+                    node = XmlHelper.FindNode(root, descriptor.Name);
                     if (node != null) count = XmlHelper.CountItems(node);
                     nodes[index] = node;
 
                     if ((node == null || count < descriptor.Position) && descriptor.Enabled) {
                         if (descriptor.Container == null) {
-                            throw new Exception(Logger.Decode("aCzttCY3nNzmsAj+SMbBqxOqkyQTKyhUExV9mvQQKOnQDC0zhDkaFEO/usb8NzJR8uxiEhTUV", 9) + descriptor.Name() + Logger.Decode("xIYWVWHeF3BRKNFXq6EjlPSS7OgjKkCh1Et7s", 9));
+                            throw new Exception(Logger.Decode("aCzttCY3nNzmsAj+SMbBqxOqkyQTKyhUExV9mvQQKOnQDC0zhDkaFEO/usb8NzJR8uxiEhTUV", 9) + descriptor.Name + Logger.Decode("xIYWVWHeF3BRKNFXq6EjlPSS7OgjKkCh1Et7s", 9));
                         }
-                        if (descriptor.Container.Invoke(root, descriptor.Name())) changed = true;
-                        nodes[index] = XmlHelper.FindNode(root, descriptor.Name());
+                        if (descriptor.Container.Invoke(root, descriptor.Name)) changed = true;
+                        nodes[index] = XmlHelper.FindNode(root, descriptor.Name);
                     }
 
                     descriptor.Node = nodes[index];
