@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+// A package description (Data/package.xml) read through the node classes, two versions of it compared item by
+// item, and the checks each item writes out.
+[Collection("Log")]
+public class PackageNodeTests
+{
+    private static XmlDocument LoadSample()
+    {
+        XmlDocument document = new XmlDocument();
+        document.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "package.xml"));
+        return document;
+    }
+
+    private static int LineCount(StringBuilder output)
+    {
+        return output.ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None).Length - 1;
+    }
+
+    private static XmlElement SettingOf(XmlDocument document)
+    {
+        return (XmlElement)document.SelectSingleNode("/Package/Settings/Setting");
+    }
+
+    [Fact]
+    public void ItemsOfThePackageAreReadThroughTheNodeClasses()
+    {
+        XmlDocument document = LoadSample();
+        ManifestItem item = new ManifestItem(document.SelectSingleNode("/Package/Items/Item"));
+
+        Assert.Equal(new Version(2, 1, 0, 0), item.Release());
+        Assert.Equal("Runtime files", item.Note());
+        Assert.Equal("core", item.Key());
+        Assert.Equal(DialogResult.No, item.Reply());
+        Assert.Equal(3, item.Order());
+        Assert.Null(item.Title());
+        Assert.Null(item.Path());
+        Assert.Equal(new ArrayList { 0, 1603, 1638, 5100 }, item.Node());
+        Assert.Equal(new ArrayList { 1641, 3010 }, item.IsNodeMissing());
+        Assert.True(((PatchNode)item).HasUpdate());
+        Assert.False(((PatchNode)new ManifestItem(null)).HasUpdate());
+
+        ConfigEntry[] entries = XmlNodeWrapper.ToBaseArray(XmlNodeWrapper.WrapNodes(document.SelectNodes("/Package/Entries/Entry")));
+        Assert.Single(entries);
+        Assert.False(((PatchNode)entries[0]).IsNodeMissing());
+    }
+
+    [Fact]
+    public void TwoVersionsAreComparedItemByItem()
+    {
+        XmlDocument mine = LoadSample();
+        XmlDocument theirs = LoadSample();
+        ManifestItem item = new ManifestItem(mine.SelectSingleNode("/Package/Items/Item"));
+        ManifestItem other = new ManifestItem(theirs.SelectSingleNode("/Package/Items/Item"));
+        ManifestItem match = ManifestItem.FindMatch(new ManifestItem[] { other }, item);
+
+        Assert.Same(other, match);
+        Assert.Equal(UpdateStatus.Same, item.Compare(match));
+        Assert.Equal(UpdateStatus.Same, other.State);
+        Assert.False(((PatchNode)item).HasUpdate());
+
+        mine.SelectSingleNode("/Package/Items/Item/V").InnerText = "2.2.0.0";
+        Assert.Equal(UpdateStatus.Newer, item.Compare(match));
+        Assert.Equal(UpdateStatus.Outdated, other.State);
+        Assert.True(((PatchNode)item).HasUpdate());
+        Assert.Equal(UpdateStatus.Added, item.Compare(null));
+
+        XmlSettingNode setting = new XmlSettingNode(SettingOf(mine));
+        XmlSettingNode theirSetting = new XmlSettingNode(SettingOf(theirs));
+        Assert.Same(theirSetting, XmlSettingNode.Find(new XmlSettingNode[] { theirSetting }, setting));
+        Assert.Equal(UpdateStatus.Same, setting.Compare(theirSetting));
+        SettingOf(mine).SetAttribute("捄", @"%ProgramFiles%\Product\lib");
+        Assert.Equal(UpdateStatus.Newer, setting.Compare(theirSetting));
+        Assert.Equal(UpdateStatus.Outdated, theirSetting.State);
+    }
+
+    [Fact]
+    public void OnlyItemsToApplyAreReported()
+    {
+        XmlDocument document = LoadSample();
+        XmlNode node = document.SelectSingleNode("/Package/Items/Item");
+        ManifestItem changed = new ManifestItem(node) { State = UpdateStatus.Newer };
+        ManifestItem same = new ManifestItem(node) { State = UpdateStatus.Same };
+        ManifestItem missing = new ManifestItem(null) { State = UpdateStatus.Added };
+        List<LogEntry> entries = new List<LogEntry>();
+        Logger.LogHandler handler = (sender, entry) => entries.Add(entry);
+        Logger.AddLogHandler(handler);
+        try
+        {
+            ManifestItem.ReportAll(new ArrayList { changed, same, missing }, false);
+        }
+        finally
+        {
+            Logger.RemoveLogHandler(handler);
+        }
+
+        Assert.Single(entries);
+        Assert.Equal(LogLevel.Error, entries[0].e());
+        Assert.StartsWith(PatchNode.InfoPrefix, entries[0].d());
+    }
+
+    [Fact]
+    public void TryWriteListsWhatEachItemLacks()
+    {
+        XmlDocument document = LoadSample();
+        XmlNode node = document.SelectSingleNode("/Package/Items/Item");
+        StringBuilder output = new StringBuilder();
+        ArrayList seen = new ArrayList();
+
+        Assert.False(new ManifestItem(node).TryWriteItems(output, "  ", seen));
+        Assert.Equal(4, LineCount(output));
+        Assert.False(new ManifestItem(node).TryWriteItems(output, "  ", seen));
+        Assert.Equal(9, LineCount(output));
+
+        output = new StringBuilder();
+        Assert.False(new XmlSettingNode(SettingOf(document)).TryWrite(output, null));
+        Assert.Equal(4, LineCount(output));
+        SettingOf(document).RemoveAttribute("捄");
+        output = new StringBuilder();
+        Assert.False(new XmlSettingNode(SettingOf(document)).TryWrite(output, null));
+        Assert.Equal(5, LineCount(output));
+
+        output = new StringBuilder();
+        Assert.False(new SyncItem(null).TryWrite(output, ""));
+        Assert.Equal(4, LineCount(output));
+    }
+}
