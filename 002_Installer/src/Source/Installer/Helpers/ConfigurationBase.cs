@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Xml;
 
@@ -59,10 +58,6 @@ public class ConfigurationBase
 
 	public void Save(string path)
 	{
-		if (document == null)
-		{
-			throw new InvalidOperationException("No document to save: " + path);
-		}
 		string folder = Path.GetDirectoryName(path);
 		if (!string.IsNullOrEmpty(folder))
 		{
@@ -70,7 +65,6 @@ public class ConfigurationBase
 		}
 		document.Save(path);
 		dirty = false;
-		LogInfo("Saved " + path);
 	}
 
 	public static void LogInfo(string text)
