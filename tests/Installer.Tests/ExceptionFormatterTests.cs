@@ -68,7 +68,7 @@ public class ExceptionFormatterTests
                 listener.Prefixes.Add(prefix);
                 listener.Start();
             }
-            catch (HttpListenerException)
+            catch (Exception)
             {
                 listener = null;
             }
