@@ -13,11 +13,7 @@ public partial class BrowserForm : Form
     [NonSerialized]
     internal string Address;
 
-    public sealed partial class LogContext
-    {
-        [NonSerialized]
-        internal string Text;
-    }
+    public delegate void LogContext(object sender, LogEntry entry);
 
     protected override void Dispose(bool disposing)
     {

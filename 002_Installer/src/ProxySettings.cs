@@ -168,7 +168,7 @@ public class ProxySettings:
 	public bool HttpExpect100Continue { get{return(this.expect100Continue);}	set{this.expect100Continue=value;} }
 
 	[UtilityCommon.PropertyGrid.SerialProperty("HttpProxyType","")]
-	[UtilityCommon.PropertyGrid.SerialTypeConverter(typeof(UtilityCommon.PropertyGrid.EnumNameConverter<ProxyType,al>))]
+	[UtilityCommon.PropertyGrid.SerialTypeConverter(typeof(UtilityCommon.PropertyGrid.EnumNameConverter<ProxyType,ProxyTypeNames>))]
 	[ReadOnly(false), Category("3. Proxy Server (HTTP)"),  DisplayName("Type"), Description("Licensing can contact the server, using the default Internet Explorer proxy settings (if configured), using a user specified proxy, or directly without using any proxy."), TypeConverter(typeof(UtilityCommon.PropertyGrid.EnumNameConverter<ProxyType,ProxyTypeNames>)),  DefaultValue(ProxyType.Default), Browsable(true)]
 	[UtilityCommon.PropertyGrid.PropertyOrder(1)]
 	public ProxyType HttpProxyType { get{return(this.proxyType);}	set{this.proxyType=value;} }

@@ -60,19 +60,19 @@ namespace UtilityCommon.PropertyGrid
                 if (tc != null)
                 {    
                     property_name = "";
-                    property_info.SetValue(obj, tc.ConvertFromString(ps.GetAttribute("")));
+                    property_info.SetValue(obj, tc.ConvertFromString(ps.GetAttribute("value")));
                 }
                 else if (property_info.PropertyType.IsEnum)
                 {                   
                     property_name = "";
-                    property_info.SetValue(obj, Enum.Parse(property_info.PropertyType, ps.GetAttribute("")));
+                    property_info.SetValue(obj, Enum.Parse(property_info.PropertyType, ps.GetAttribute("value")));
                 }
                 else
                 {                   
                     property_name = "";
-                    property_info.SetValue(obj, Convert.ChangeType(ps.GetAttribute(""), property_info.PropertyType));
+                    property_info.SetValue(obj, Convert.ChangeType(ps.GetAttribute("value"), property_info.PropertyType));
                 }
-                property_value = ps.GetAttribute("");
+                property_value = ps.GetAttribute("value");
             }
             catch (Exception e)
             {
@@ -96,7 +96,7 @@ namespace UtilityCommon.PropertyGrid
                 {
                     property_name = "";
                     property_value = serial_attribute.DefaultValue;
-                    ps.SetAttribute("", serial_attribute.DefaultValue);
+                    ps.SetAttribute("value", serial_attribute.DefaultValue);
                 }
                 else
                 {
@@ -104,13 +104,13 @@ namespace UtilityCommon.PropertyGrid
                     {
                         property_name = "";
                         property_value = tc.ConvertToString(value);
-                        ps.SetAttribute("", tc.ConvertToString(value));
+                        ps.SetAttribute("value", tc.ConvertToString(value));
                     }
                     else
                     {
                         property_name = "";
                         property_value = value.ToString();
-                        ps.SetAttribute("", value.ToString());
+                        ps.SetAttribute("value", value.ToString());
                     }
                 }
             }
@@ -128,25 +128,25 @@ namespace UtilityCommon.PropertyGrid
             XmlElement paramlist = null;
 
             if (name == null)
-                paramlist = parent.SelectSingleNode("") as XmlElement;
+                paramlist = parent.SelectSingleNode("paramlist") as XmlElement;
             else
-                paramlist = parent.SelectSingleNode(string.Format("{0}[@name='{1}']", "", name)) as XmlElement;
+                paramlist = parent.SelectSingleNode(string.Format("{0}[@name='{1}']", "paramlist", name)) as XmlElement;
 
             if (paramlist == null)
             {
                 if (!create)
                     return null;
-                paramlist = parent.OwnerDocument.CreateElement("");
+                paramlist = parent.OwnerDocument.CreateElement("paramlist");
                 parent.AppendChild(paramlist);
                 if (name != null)
-                    paramlist.SetAttribute("", name);
+                    paramlist.SetAttribute("name", name);
             }
             return paramlist;
         }
 
         static XmlElement getParam(XmlElement paramlist, string name, bool create)
         {
-            var x = string.Format("{0}[@name='{1}']", "", name);
+            var x = string.Format("{0}[@name='{1}']", "param", name);
             var ps = paramlist.SelectSingleNode(x) as XmlElement;
 
             if (ps != null)
@@ -154,9 +154,9 @@ namespace UtilityCommon.PropertyGrid
             if (!create)
                 return null;
 
-            ps = paramlist.OwnerDocument.CreateElement("");
-            ps.SetAttribute("", name);
-            ps.SetAttribute("", "");
+            ps = paramlist.OwnerDocument.CreateElement("param");
+            ps.SetAttribute("name", name);
+            ps.SetAttribute("value", "");
             paramlist.AppendChild(ps);
             return ps;
         }

@@ -28,7 +28,7 @@ public class ServiceClient : ServiceClientBase
     {
       this.RegisterCertificateCallback();
       ServiceClient.client.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.Custom;
-      ServiceClient.client.ClientCredentials.ServiceCertificate.Authentication.CustomCertificateValidator = (X509CertificateValidator) new ExpectedCertificateValidator(this.Hints, this.ServiceName(), this.Aliases());
+      ServiceClient.client.ClientCredentials.ServiceCertificate.Authentication.CustomCertificateValidator = (X509CertificateValidator) new ExpectedCertificateValidator(this.Hints, this.ServiceName, this.Aliases);
     }
     return (ICommunicationObject) ServiceClient.client;
   }

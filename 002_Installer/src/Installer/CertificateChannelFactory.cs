@@ -35,7 +35,7 @@ public class CertificateChannelFactory : ServiceClientBase
 		{
 			RegisterCertificateCallback();
 			client.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.Custom;
-			client.ClientCredentials.ServiceCertificate.Authentication.CustomCertificateValidator = new ExpectedCertificateValidator(Hints, ServiceName());
+			client.ClientCredentials.ServiceCertificate.Authentication.CustomCertificateValidator = new ExpectedCertificateValidator(Hints, ServiceName);
 		}
 		return client;
 	}

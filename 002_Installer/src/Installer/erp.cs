@@ -157,9 +157,9 @@ public static class ErrorReporter
 						LogInfo(Logger.Decode("", 1));
 						LogInfo(string.Format(Logger.Decode("", 1), Logger.Decode("", 1), address));
 						client = new ServiceClient(settings, context, address);
-						client.SetSource(source);
-						client.Interactive = false;
-						result = client.Connect();
+						client.Configure(source);
+						client.AutoReconnect = false;
+						result = client.Build();
 						if (result == ErrorCode2.Code0) {
 							step = Logger.Decode("", 1);
 							result = client.CreateResult();
@@ -172,7 +172,7 @@ public static class ErrorReporter
 				}
 				finally {
 					if (client != null) {
-						client.Close();
+						client.CloseChannel();
 					}
 				}
 			}
