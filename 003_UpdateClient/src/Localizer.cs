@@ -17,6 +17,12 @@ public static class Localizer
 		return b(text.ToString(), seed);
 	}
 
+	// a text of the obfuscator's string pool by number: the pool is not recoverable, so it reads as the empty text
+	public static string b(int id)
+	{
+		return b(string.Empty, id);
+	}
+
 	public static string GetString(string text, int seed)
 	{
 		return b(text, seed);

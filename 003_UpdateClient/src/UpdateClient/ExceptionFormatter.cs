@@ -9,7 +9,8 @@ public static partial class ExceptionFormatter
 	public enum ReportDetail
 	{
 		Summary,
-		Detailed
+		Detailed,
+		Standard = Detailed
 	}
 
 	public static string BuildExceptionReport(ActionNotSupportedException exception, string context, ReportDetail detail)
