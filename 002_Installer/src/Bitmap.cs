@@ -289,7 +289,7 @@ public class ShortcutItem : ShortcutEntry {
                 if (Location() == ShortcutEntry.ShortcutLocation.StartMenu) {
                     string[] strArray = Directory.GetFileSystemEntries(folderPath);
                     if (strArray != null && strArray.Length == 0)
-                        DirectoryOps.DeleteDirectory(folderPath, false);
+                        DirectoryHelper.DeleteDirectory(folderPath, false);
                 }
             } catch {
             }

@@ -1,4 +1,7 @@
+extern alias Installer;
+
 using Xunit;
+using Localizer = Installer::Localizer;
 
 public class TextTests
 {

@@ -76,14 +76,14 @@ public class EnvironmentSetting : XmlSettingNode
         {
             expandedValue = PathTokens.ExpandTokens(base.Description(), Name());
 
-            if (base.Node() == ModuleKind.Custom)
+            if (base.Module == ModuleKind.Custom)
             {
                 if (HasMultipleEntries(expandedValue) && !expandedValue.EndsWith(Logger.Decode("", 6)))
                 {
                     expandedValue += Logger.Decode("", 6);
                 }
             }
-            else if (base.Node() == ModuleKind.Windows)
+            else if (base.Module == ModuleKind.Windows)
             {
                 if (!expandedValue.EndsWith(Logger.Decode("", 6)))
                 {
@@ -98,14 +98,14 @@ public class EnvironmentSetting : XmlSettingNode
 
         try
         {
-            searchValue = PathTokens.ExpandTokens(base.IsNodeMissing(), Name());
+            searchValue = PathTokens.ExpandTokens(base.Content, Name());
         }
         catch
         {
             result = false;
         }
 
-        OwnerKind owner = base.HasUpdate();
+        OwnerKind owner = base.Owner;
         switch (owner)
         {
             case OwnerKind.User:
@@ -127,7 +127,7 @@ public class EnvironmentSetting : XmlSettingNode
     {
         try
         {
-            if (base.Node() == ModuleKind.Custom)
+            if (base.Module == ModuleKind.Custom)
             {
                 string current = Environment.GetEnvironmentVariable(base.Name(), target);
 
@@ -144,7 +144,7 @@ public class EnvironmentSetting : XmlSettingNode
                 return Weight.Third;
             }
 
-            if (base.Node() == ModuleKind.Windows)
+            if (base.Module == ModuleKind.Windows)
             {
                 string current = Environment.GetEnvironmentVariable(base.Name(), target);
 
@@ -171,7 +171,7 @@ public class EnvironmentSetting : XmlSettingNode
     {
         AccountInfo account = AccountInfo.d();
 
-        if (base.HasUpdate() == OwnerKind.User)
+        if (base.Owner == OwnerKind.User)
         {
             return AccountInfo.c();
         }
@@ -207,7 +207,7 @@ public class EnvironmentSetting : XmlSettingNode
         {
             CheckState(true);
 
-            if (base.Node() == ModuleKind.Custom)
+            if (base.Module == ModuleKind.Custom)
             {
                 if (EnvironmentStore.SyncVariable(base.Name(), expandedValue, target, errors) != 0)
                 {
@@ -221,7 +221,7 @@ public class EnvironmentSetting : XmlSettingNode
                     result = true;
                 }
             }
-            else if (base.Node() == ModuleKind.Windows)
+            else if (base.Module == ModuleKind.Windows)
             {
                 string current = null;
                 try
@@ -305,7 +305,7 @@ public class EnvironmentSetting : XmlSettingNode
 
         try
         {
-            if (base.Node() == ModuleKind.Custom)
+            if (base.Module == ModuleKind.Custom)
             {
                 if (EnvironmentStore.SyncVariable(base.Name(), null, target, errors) != 0)
                 {
@@ -316,7 +316,7 @@ public class EnvironmentSetting : XmlSettingNode
                     failure = errors.ToString();
                 }
             }
-            else if (base.Node() == ModuleKind.Windows)
+            else if (base.Module == ModuleKind.Windows)
             {
                 string current = Environment.GetEnvironmentVariable(base.Name(), target);
 

@@ -119,7 +119,7 @@ public class PatchComponent : SyncItem
 			if (!StringArrays.IsEmpty(commands))
 			{
 				if (!string.IsNullOrEmpty(this.Location()) &&
-					MessageBoxHelper.ShowMessage(this.Location(), ResourceStrings.ErrorText, MessageBoxButtons.YesNo, DialogResult.Yes) != DialogResult.Yes)
+					MessageDialog.ShowMessageForResult(this.Location(), ResourceStrings.ErrorText, MessageBoxButtons.YesNo, DialogResult.Yes) != DialogResult.Yes)
 				{
 					PatchNode.ReportInfo(PatchNode.PageFooter + Logger.Decode("", step));
 					return ErrorCode2.Code0;

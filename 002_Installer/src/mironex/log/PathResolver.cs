@@ -40,6 +40,31 @@ public static class PathResolver
         return "";
     }
 
+    public static string ResolveFolder(Environment.SpecialFolder folder)
+    {
+        lastError = 0;
+        try
+        {
+            return Environment.GetFolderPath(folder);
+        }
+        catch (Exception ex)
+        {
+            lastError = System.Runtime.InteropServices.Marshal.GetHRForException(ex);
+        }
+        return "";
+    }
+
+    // %NAME% markers of environment variables
+    public static bool ContainsMarker(string path)
+    {
+        return !string.IsNullOrEmpty(path) && path.IndexOf('%') >= 0;
+    }
+
+    public static string ExpandVariables(string path)
+    {
+        return Environment.ExpandEnvironmentVariables(path);
+    }
+
     public static int LastError()
     {
         return lastError;

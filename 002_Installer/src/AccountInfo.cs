@@ -1,0 +1,35 @@
+using System;
+
+// The rights a change needs: the access level and whether the run may go on without them.
+public class AccountInfo
+{
+	private AccessLevel level;
+
+	private bool complete;
+
+	public AccountInfo(AccessLevel level, bool complete)
+	{
+		this.level = level;
+		this.complete = complete;
+	}
+
+	public static AccountInfo ForMachine()
+	{
+		return new AccountInfo(AccessLevel.Admin, true);
+	}
+
+	public static AccountInfo ForCurrentUser()
+	{
+		return new AccountInfo(AccessLevel.User, true);
+	}
+
+	public static AccountInfo c()
+	{
+		return ForCurrentUser();
+	}
+
+	public static AccountInfo d()
+	{
+		return ForMachine();
+	}
+}
