@@ -248,7 +248,7 @@ public class RowRecord
 			{
 				throw new ReadOnlyException(Logger.Decode("瑦", 6) + StringTable.Text11 + Logger.Decode("瑦", 6) + messageSuffix);
 			}
-			value = StringHelper.Normalize(value);
+			value = TextNormalizer.NormalizeText(value);
 			DataRowHelper.SetStringValue(Row, StringTable.Text11, value);
 		}
 	}

@@ -223,7 +223,7 @@ public class TreeController
     {
       return;
     }
-    if (ObjectRegistry.IsValid(node.Tag))
+    if (EntryRegistry.IsValid(node.Tag))
     {
       node.Tag = -1;
     }

@@ -113,7 +113,7 @@ public class DataStore {
         DataStore store = new DataStore();
         store.Table = CreateTable(true);
         store.BuildColumns();
-        using (StringReader stringReader = new StringReader(escaped)) {
+        using (StringReader stringReader = new StringReader(xml)) {
             using (XmlReader reader = XmlReader.Create(stringReader)) {
                 store.Table.DataSet.ReadXml(reader, ReadMode);
             }

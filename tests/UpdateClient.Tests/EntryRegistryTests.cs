@@ -1,4 +1,10 @@
+extern alias Installer;
 using Xunit;
+// built in Installer (its TreeController uses them too)
+using EntryRegistry = Installer::EntryRegistry;
+using InfoStep = Installer::InfoStep;
+using PermanentEntry = Installer::PermanentEntry;
+using TimedEntry = Installer::TimedEntry;
 
 public class EntryRegistryTests
 {

@@ -1,4 +1,6 @@
+extern alias Installer;
 using Xunit;
+using TextNormalizer = Installer::TextNormalizer; // built in Installer (its RowRecord uses it too)
 
 public class TextTests
 {

@@ -32,7 +32,7 @@ public static class TextNormalizer
 
 	static TextNormalizer()
 	{
-		placeholder = Localizer.b("", 9);
+		placeholder = Logger.Decode("", 9);
 		emptyText = string.Empty;
 	}
 }
