@@ -2,6 +2,7 @@ extern alias Installer;
 
 using Xunit;
 using Localizer = Installer::Localizer;
+using TextNormalizer = Installer::TextNormalizer; // built in Installer (its RowRecord uses it too)
 
 public class TextTests
 {
