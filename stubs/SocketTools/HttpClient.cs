@@ -4,6 +4,14 @@ namespace SocketTools
 {
     public class HttpClient
     {
+        public enum HttpProxyType
+        {
+            None,
+            Http,
+            Socks4,
+            Socks5
+        }
+
         public enum ErrorCode
         {
             HttpcErrorNone,

@@ -1,4 +1,4 @@
-public static class ConfigValueMapper {
+public static partial class ConfigValueMapper {
     public static UtilityCommon.eNetVersion ParseNetVersion(string value, UtilityCommon.eNetVersion defaultValue) {
         if (string.Compare(value, Localizer.b("\u0014\u001b\n@\u0012\u00020\u000b@\u0005\u0000\u0012\u000e", 0), true) == 0) {
           return UtilityCommon.eNetVersion.NET_2_0;

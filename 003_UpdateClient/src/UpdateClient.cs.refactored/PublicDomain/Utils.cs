@@ -123,7 +123,7 @@ public static class PropertyXmlSerializer
     {
         XmlElement container = (XmlElement)null;
         if (name != null)
-            container = parent.SelectSingleNode(string.Format("./*[@name=\'{0}\']", (object)"", (object)name)) as XmlElement;
+            container = parent.SelectSingleNode(string.Format("./*[@name=\'{1}\']", (object)"", (object)name)) as XmlElement;
         else
             container = parent.SelectSingleNode("./var") as XmlElement;
         if (container == null && create)
@@ -138,13 +138,13 @@ public static class PropertyXmlSerializer
 
     private static XmlElement FindVariable(XmlElement parent, string name, bool create)
     {
-        string path = string.Format("//*[@name=\'{0}\']/*[@name={1}]", (object)"", (object)name);
+        string path = string.Format("./*[@name=\'{1}\']", (object)"", (object)name);
         XmlElement variable = parent.SelectSingleNode(path) as XmlElement;
         if (variable == null && create)
         {
             variable = parent.OwnerDocument.CreateElement("var");
             variable.SetAttribute("name", name);
-            variable.SetAttribute("", "");
+            variable.SetAttribute("value", "");
             parent.AppendChild((XmlNode)variable);
         }
         return variable;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using ComponentPro.Diagnostics;
-using SocketTools.HttpClient;
+using static SocketTools.HttpClient;
 
 /// <summary>
 /// Maps enumeration values to display text and reads them back from configuration strings.

@@ -1,0 +1,8 @@
+namespace UtilityCommon
+{
+	public enum eInternetAccess
+	{
+		Normal,
+		Restricted
+	}
+}

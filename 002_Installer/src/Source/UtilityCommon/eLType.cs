@@ -1,0 +1,10 @@
+namespace UtilityCommon
+{
+	public enum eLType
+	{
+		Unknown,
+		Regular,
+		Compressed,
+		Beta
+	}
+}

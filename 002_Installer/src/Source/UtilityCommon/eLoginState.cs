@@ -1,0 +1,10 @@
+namespace UtilityCommon
+{
+	public enum eLoginState
+	{
+		None,
+		NotLoggedIn,
+		LocalLogin,
+		ServerLogin
+	}
+}

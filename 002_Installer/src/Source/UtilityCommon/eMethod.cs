@@ -1,0 +1,9 @@
+namespace UtilityCommon
+{
+	public enum eMethod
+	{
+		None,
+		Copy,
+		Install
+	}
+}

@@ -1,0 +1,13 @@
+namespace UtilityCommon
+{
+	public enum eModuleType
+	{
+		Unknown,
+		File,
+		Directory,
+		OnlyFiles,
+		RootFiles,
+		AllFiles,
+		SystemFiles
+	}
+}

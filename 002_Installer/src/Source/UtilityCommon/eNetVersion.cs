@@ -1,0 +1,39 @@
+namespace UtilityCommon
+{
+	public enum eNetVersion
+	{
+		Unknown,
+		NET_2_0,
+		NET_3_0,
+		NET_3_5,
+		NET_3_5_SP1,
+		NET_4_0,
+		NET_4_0_Client,
+		NET_4_0_Full,
+		NET_4_5_Client_Beta,
+		NET_4_5_Full_Beta,
+		NET_4_5_Client,
+		NET_4_5_Full,
+		NET_4_5_1_Client,
+		NET_4_5_1_Full,
+		NET_4_5_2_Client,
+		NET_4_5_2_Full,
+		NET_4_6_Client_Beta,
+		NET_4_6_Full_Beta,
+		NET_4_6_Client,
+		NET_4_6_Full,
+		NET_4_6_1_Client,
+		NET_4_6_1_Full,
+		NET_4_6_2_Client,
+		NET_4_6_2_Full,
+		NET_4_7_Client,
+		NET_4_7_Full,
+		NET_4_7_1_Client,
+		NET_4_7_1_Full,
+		NET_4_7_2_Client,
+		NET_4_7_2_Full,
+		NET_4_8_Client,
+		NET_4_8_Full,
+		NET_4_8_1
+	}
+}

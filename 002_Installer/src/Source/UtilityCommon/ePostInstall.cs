@@ -1,0 +1,8 @@
+namespace UtilityCommon
+{
+	public enum ePostInstall
+	{
+		NoAction,
+		Add
+	}
+}

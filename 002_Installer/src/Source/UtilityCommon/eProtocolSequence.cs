@@ -1,0 +1,10 @@
+namespace UtilityCommon
+{
+	public enum eProtocolSequence
+	{
+		HttpsOnly,
+		FtpsOnly,
+		HttpsThenFtps,
+		FtpsThenHttps
+	}
+}

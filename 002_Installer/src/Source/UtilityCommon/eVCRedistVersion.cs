@@ -1,0 +1,37 @@
+namespace UtilityCommon
+{
+	public enum eVCRedistVersion
+	{
+		None,
+		eVCR2005x86sp1,
+		eVCR2005x64sp1,
+		eVCR2008x86,
+		eVCR2008x64,
+		eVCR2008x86sp1,
+		eVCR2008x64sp1,
+		eVCR2010x86,
+		eVCR2010x64,
+		eVCR2010x86SP1Beta,
+		eVCR2010x86sp1,
+		eVCR2010x64sp1,
+		eVCR2012x86,
+		eVCR2012x64,
+		eVCR2012x86up1,
+		eVCR2012x64up1,
+		eVCR2012x86up3,
+		eVCR2012x64up3,
+		eVCR2012x86up4,
+		eVCR2012x64up4,
+		eVCR2013x86,
+		eVCR2013x64,
+		eVCR2015x86,
+		eVCR2015x64,
+		eVCR2017x86,
+		eVCR2017x64,
+		eVCR2019x86,
+		eVCR2019x64,
+		eVCR2022x86,
+		eVCR2022x64,
+		Unknown
+	}
+}

@@ -1,0 +1,9 @@
+namespace UtilityCommon
+{
+	public enum eViewMode
+	{
+		All,
+		x86,
+		x64
+	}
+}

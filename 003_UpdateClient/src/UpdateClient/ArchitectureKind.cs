@@ -1,0 +1,5 @@
+public enum ArchitectureKind
+{
+	a,
+	b
+}

@@ -1,0 +1,7 @@
+public enum ClientProfile
+{
+	Default2,
+	Client,
+	Full,
+	Extended
+}

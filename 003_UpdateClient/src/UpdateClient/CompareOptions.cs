@@ -1,0 +1,8 @@
+public enum CompareOptions
+{
+	Default,
+	Exact,
+	Fixed,
+	a,
+	b
+}

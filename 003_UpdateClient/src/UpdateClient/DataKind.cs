@@ -1,0 +1,11 @@
+public enum DataKind
+{
+	Unknown,
+	Text,
+	Number,
+	Binary,
+	a,
+	b,
+	c,
+	d
+}

@@ -1,0 +1,5 @@
+public enum ScopeKind
+{
+	b = 1,
+	c = 2
+}

@@ -1,0 +1,6 @@
+public enum StoreKind
+{
+	a,
+	b,
+	c
+}
