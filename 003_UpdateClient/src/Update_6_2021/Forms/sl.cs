@@ -30,14 +30,14 @@ public class XmlSetting : ConfigNode
 
 	public XmlSetting(XmlNode node)
 	{
-		base.Node = node;
+		base.Node(node);
 	}
 
 	public string Name
 	{
 		get
 		{
-			return XmlHelper.ReadAttributeOr(base.Node, NameKey, null);
+			return XmlHelper.ReadAttributeOr(base.Node(), NameKey, null);
 		}
 	}
 
@@ -45,7 +45,7 @@ public class XmlSetting : ConfigNode
 	{
 		get
 		{
-			return XmlHelper.ReadAttributeOr(base.Node, TitleKey, null);
+			return XmlHelper.ReadAttributeOr(base.Node(), TitleKey, null);
 		}
 	}
 
@@ -53,7 +53,7 @@ public class XmlSetting : ConfigNode
 	{
 		get
 		{
-			return XmlHelper.ReadAttributeOr(base.Node, SourceKey, null);
+			return XmlHelper.ReadAttributeOr(base.Node(), SourceKey, null);
 		}
 	}
 
@@ -61,7 +61,7 @@ public class XmlSetting : ConfigNode
 	{
 		get
 		{
-			return XmlHelper.ReadAttributeOr(base.Node, PathKey, null);
+			return XmlHelper.ReadAttributeOr(base.Node(), PathKey, null);
 		}
 	}
 
@@ -69,7 +69,7 @@ public class XmlSetting : ConfigNode
 	{
 		get
 		{
-			return XmlHelper.ReadAttributeOr(base.Node, PrefixKey, null);
+			return XmlHelper.ReadAttributeOr(base.Node(), PrefixKey, null);
 		}
 	}
 
@@ -79,7 +79,7 @@ public class XmlSetting : ConfigNode
 		{
 			try
 			{
-				string text = XmlHelper.ReadAttributeOr(base.Node, EnabledKey, null);
+				string text = XmlHelper.ReadAttributeOr(base.Node(), EnabledKey, null);
 				if (text != null)
 				{
 					return bool.Parse(text);
@@ -98,7 +98,7 @@ public class XmlSetting : ConfigNode
 		{
 			try
 			{
-				string text = XmlHelper.ReadAttributeOr(base.Node, RequiredKey, null);
+				string text = XmlHelper.ReadAttributeOr(base.Node(), RequiredKey, null);
 				if (text != null)
 				{
 					return bool.Parse(text);
@@ -118,7 +118,7 @@ public class XmlSetting : ConfigNode
 			int result = 0;
 			try
 			{
-				string text = XmlHelper.ReadAttributeOr(base.Node, OrderKey, null);
+				string text = XmlHelper.ReadAttributeOr(base.Node(), OrderKey, null);
 				if (text != null)
 				{
 					result = int.Parse(text);
@@ -141,7 +141,7 @@ public class XmlSetting : ConfigNode
 		{
 			try
 			{
-				string text = XmlHelper.ReadAttributeOr(base.Node, VisibleKey, null);
+				string text = XmlHelper.ReadAttributeOr(base.Node(), VisibleKey, null);
 				if (text != null)
 				{
 					return bool.Parse(text);
@@ -158,7 +158,7 @@ public class XmlSetting : ConfigNode
 	{
 		get
 		{
-			return XmlHelper.ReadElementInnerText(base.Node, true);
+			return XmlHelper.ReadElementInnerText(base.Node(), true);
 		}
 	}
 

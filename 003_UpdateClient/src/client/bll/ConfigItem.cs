@@ -1024,7 +1024,7 @@ public abstract class ConfigItem
                 builder.Remove(builder.Length - 1, 1);
             }
 
-            result = PathHelper.a(builder.ToString());
+            result = HashHelper.ComputeTextHash(builder.ToString());
             return result;
         }
         catch

@@ -62,7 +62,7 @@ public class RegistryItem : ConfigNode
 
     public RegistryItem(XmlNode In_Node)
     {
-        base.Node = In_Node;
+        base.Node(In_Node);
     }
 
     #region Public Properties
@@ -71,7 +71,7 @@ public class RegistryItem : ConfigNode
     {
         get
         {
-            return XmlHelper.ReadAttributeOrDefault(base.Node, csPathAttribute, null, null);
+            return XmlHelper.ReadAttributeOrDefault(base.Node(), csPathAttribute, null, null);
         }
     }
 
@@ -81,7 +81,7 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                return ConfigValueMapper.ParseHive(XmlHelper.ReadAttributeOr(base.Node, csHiveAttribute, null), RegistryHive2.Unknown);
+                return ConfigValueMapper.ParseHive(XmlHelper.ReadAttributeOr(base.Node(), csHiveAttribute, null), RegistryHive2.Unknown);
             }
             catch { }
             return RegistryHive2.Unknown;
@@ -102,7 +102,7 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                string lsView = XmlHelper.ReadAttributeOr(base.Node, csViewAttribute, null);
+                string lsView = XmlHelper.ReadAttributeOr(base.Node(), csViewAttribute, null);
 
                 if (string.IsNullOrEmpty(lsView))
                 {
@@ -120,7 +120,7 @@ public class RegistryItem : ConfigNode
     {
         get
         {
-            return XmlHelper.ReadAttributeOr(base.Node, csSubKeyAttribute, null);
+            return XmlHelper.ReadAttributeOr(base.Node(), csSubKeyAttribute, null);
         }
     }
 
@@ -130,7 +130,7 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                string lsKind = XmlHelper.ReadAttributeOr(base.Node, csKindAttribute, null);
+                string lsKind = XmlHelper.ReadAttributeOr(base.Node(), csKindAttribute, null);
 
                 if (lsKind == null)
                 {
@@ -150,7 +150,7 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                return XmlHelper.ReadAttributeOr(base.Node, csDefaultValueAttribute, csDefaultValueFallback);
+                return XmlHelper.ReadAttributeOr(base.Node(), csDefaultValueAttribute, csDefaultValueFallback);
             }
             catch { }
             return csDefaultValueFallback;
@@ -165,7 +165,7 @@ public class RegistryItem : ConfigNode
 
             try
             {
-                lsTarget = XmlHelper.ReadAttributeOr(base.Node, csTargetAttribute, "");
+                lsTarget = XmlHelper.ReadAttributeOr(base.Node(), csTargetAttribute, "");
             }
             catch { }
 
@@ -179,9 +179,9 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                if (!string.IsNullOrEmpty(XmlHelper.ReadAttributeOr(base.Node, csEnabledAttribute, null)))
+                if (!string.IsNullOrEmpty(XmlHelper.ReadAttributeOr(base.Node(), csEnabledAttribute, null)))
                 {
-                    return bool.Parse(base.Node.Attributes[csEnabledAttribute].Value);
+                    return bool.Parse(base.Node().Attributes[csEnabledAttribute].Value);
                 }
             }
             catch { }
@@ -198,7 +198,7 @@ public class RegistryItem : ConfigNode
 
             try
             {
-                lsFixed = XmlHelper.ReadAttributeOr(base.Node, csFixedAttribute, "");
+                lsFixed = XmlHelper.ReadAttributeOr(base.Node(), csFixedAttribute, "");
             }
             catch { }
 
@@ -212,7 +212,7 @@ public class RegistryItem : ConfigNode
         {
             try
             {
-                XmlNode lcValueNode = base.Node.SelectSingleNode(Localizer.b("", 11));
+                XmlNode lcValueNode = base.Node().SelectSingleNode(Localizer.b("", 11));
 
                 if (lcValueNode != null)
                 {
@@ -228,7 +228,7 @@ public class RegistryItem : ConfigNode
 
             try
             {
-                string lsValue = base.Node.Attributes[csValueAttribute].Value;
+                string lsValue = base.Node().Attributes[csValueAttribute].Value;
 
                 if (lsValue == null)
                 {
@@ -353,7 +353,7 @@ public class RegistryItem : ConfigNode
 
         try
         {
-            if (base.IsEmpty)
+            if (base.IsEmpty())
             {
                 In_Output.AppendLine(In_Indent + Localizer.b("", liKey));
                 lbResult = false;
@@ -443,7 +443,7 @@ public class RegistryItem : ConfigNode
     {
         loadState = ItemKind.Folder;
 
-        if (In_Right == null || ((ConfigNode)In_Right).IsEmpty)
+        if (In_Right == null || ((ConfigNode)In_Right).IsEmpty())
         {
             return loadState;
         }
@@ -524,7 +524,7 @@ public class RegistryItem : ConfigNode
     {
         foreach (RegistryItem lcItem in In_Items)
         {
-            if (((ConfigNode)lcItem).IsEmpty)
+            if (((ConfigNode)lcItem).IsEmpty())
             {
                 continue;
             }

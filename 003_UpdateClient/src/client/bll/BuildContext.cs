@@ -1,0 +1,7 @@
+// how far ConfigItem.Diff compares two configurations
+public enum BuildContext
+{
+	Default,
+	Full,
+	Update
+}

@@ -1,0 +1,5 @@
+public enum ConnectionState
+{
+	Disabled,
+	Enabled
+}
