@@ -1,4 +1,6 @@
 extern alias Installer;
+using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using Installer::UtilityCommon;
@@ -64,5 +66,23 @@ public class ConfigValueMapperTests
         Assert.Equal(RegistryValueKind.Unknown, ConfigValueMapper.ParseRegistryValueKind("", RegistryValueKind.Unknown));
         Assert.Equal(Architecture.a, ConfigValueMapper.ParseRegistryHive("hkey_users", Architecture.X86));
         Assert.Equal(Architecture.X86, ConfigValueMapper.ParseRegistryHive("HKEY_NONE", Architecture.X86));
+    }
+
+    [Fact]
+    public void LatestActivityIsTheEarlierOfAccessAndWrite()
+    {
+        string path = Path.GetTempFileName();
+        try
+        {
+            File.SetLastWriteTime(path, new DateTime(2020, 1, 1));
+            File.SetLastAccessTime(path, new DateTime(2021, 1, 1));
+            Assert.Equal(new DateTime(2020, 1, 1), new FileInfo(path).GetLatestActivity());
+            File.SetLastAccessTime(path, new DateTime(2019, 1, 1));
+            Assert.Equal(new DateTime(2019, 1, 1), new FileInfo(path).GetLatestActivity());
+        }
+        finally
+        {
+            File.Delete(path);
+        }
     }
 }
