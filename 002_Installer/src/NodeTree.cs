@@ -18,4 +18,9 @@ public partial class NodeTree
 	{
 		EventBus.a();
 	}
+
+	public ItemHandler[] Handlers()
+	{
+		return handlers;
+	}
 }

@@ -3,7 +3,7 @@ using System;
 public partial class VcRedistDetector2 : CacheBase {
 	private static System.Collections.SortedList entryIndex;
 
-	private readonly InstallProbe[] entries;
+	private readonly ItemHandler[] entries;
 
 	private static readonly string StringOne;
 

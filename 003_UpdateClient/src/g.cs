@@ -19,13 +19,13 @@ public class ProcessRunner
 
 	public TimeSpan? Elapsed { get; private set; }
 
-	public OperationState Run(string fileName, string arguments, bool runElevated, int timeoutMilliseconds, string prefix)
+	public StatusRecord Run(string fileName, string arguments, bool runElevated, int timeoutMilliseconds, string prefix)
 	{
 		Process process = null;
 		int maxPolls = 0;
 		int polls = 0;
 		this.startTime = DateTime.Now;
-		OperationState result = new OperationState();
+		StatusRecord result = new StatusRecord();
 		this.output = new StringBuilder();
 		this.errors = new StringBuilder();
 		this.messages = new StringBuilder();
@@ -105,13 +105,13 @@ public class ProcessRunner
 			this.messages.AppendLine(ex.Message);
 		}
 		Thread.Sleep(250);
-		result.a(this.output, this.errors, this.messages);
+		result.ApplyTexts(this.output, this.errors, this.messages);
 		if (!this.ExitCode.HasValue)
 		{
 			ErrorCode2 errorCode = ErrorCode2.j0;
 			this.ExitCode = new int?((int)errorCode);
 		}
-		result.a(this.ExitCode);
+		result.UpdateOptionalValue(this.ExitCode);
 		if (!this.Elapsed.HasValue)
 		{
 			this.Elapsed = new TimeSpan?(DateTime.Now.Subtract(this.startTime));

@@ -11,9 +11,7 @@ public class ConfigNodeTests
 {
     static ConfigNodeTests()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "updateclient-tests-registry-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", folder);
+        TestRegistry.Use();
     }
 
     static XmlNode Node(string xml)

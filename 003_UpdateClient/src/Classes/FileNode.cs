@@ -63,13 +63,13 @@ public class FileNode : PrerequisiteCheck
                 {
                     return false;
                 }
-                if (VersionUtil.IsExcluded(this.InstalledVersion()))
+                if (VersionUtil.b(this.InstalledVersion()))
                 {
                     return false;
                 }
                 return true;
             }
-            if (VersionUtil.IsIncompatible(this.RedistVersion(), this.MinimumVersion()))
+            if (VersionUtil.a(this.RedistVersion(), this.MinimumVersion()))
             {
                 return false;
             }
@@ -101,23 +101,23 @@ public class FileNode : PrerequisiteCheck
         {
             InitialTabs = "";
         }
-        OperationState state = new OperationState();
+        StatusRecord state = new StatusRecord();
         try
         {
             ProcessRunner runner = new ProcessRunner();
             state = runner.Run(base.ResolveFilePath(), this.SecondaryFileName(), this.IsEnabled(), this.ServicePackLevel(), "");
-            if (state.ExitCode().HasValue)
+            if (state.OptionalValue().HasValue)
             {
-                int exitCode = state.ExitCode().Value;
+                int exitCode = state.OptionalValue().Value;
                 if (exitCode == 32600)
                 {
                     ConfigNode.LogAtLevelA(string.Format(Localizer.GetString("", 1), InitialTabs + ConfigNode.SecondKey, exitCode, ConfigStrings.GetMessage((ErrorCode2)exitCode)));
                 }
             }
-            TimeSpan? elapsed = runner.Elapsed();
+            TimeSpan? elapsed = runner.Elapsed;
             if (elapsed.HasValue)
             {
-                ConfigNode.LogAtLevelA(string.Format(Localizer.GetString("", 1), InitialTabs + ConfigNode.SecondKey, runner.Elapsed().Value.TotalSeconds.ToString(Localizer.GetString("", 1))));
+                ConfigNode.LogAtLevelA(string.Format(Localizer.GetString("", 1), InitialTabs + ConfigNode.SecondKey, runner.Elapsed.Value.TotalSeconds.ToString(Localizer.GetString("", 1))));
             }
         }
         catch (Exception e)
@@ -129,7 +129,7 @@ public class FileNode : PrerequisiteCheck
         {
             return true;
         }
-        int? result = state.ExitCode();
+        int? result = state.OptionalValue();
         if (!result.HasValue)
         {
             return false;
@@ -138,11 +138,11 @@ public class FileNode : PrerequisiteCheck
         {
             return true;
         }
-        if (this.RegistryPathList().Contains(state.ExitCode()))
+        if (this.RegistryPathList().Contains(state.OptionalValue()))
         {
             return true;
         }
-        if (this.ExpectedValues().Contains(state.ExitCode()))
+        if (this.ExpectedValues().Contains(state.OptionalValue()))
         {
             FoundUpdateDef = true;
             return true;

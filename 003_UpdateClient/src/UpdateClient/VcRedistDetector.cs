@@ -140,13 +140,13 @@ public class VcRedistDetector : ComponentBase
 		this.installed = installed;
 	}
 
-	internal bool TryInitialize(InstallProbe probe)
+	internal bool TryInitialize(ItemHandler probe)
 	{
 		bool result;
 		try
 		{
 			this.probe = probe;
-			this.SetVersion(this.probe.c());
+			this.SetVersion((UtilityCommon.eVCRedistVersion)this.probe.c());
 			result = true;
 		}
 		catch
@@ -513,7 +513,7 @@ public class VcRedistDetector : ComponentBase
 		}
 	}
 
-	private InstallProbe probe;
+	private ItemHandler probe;
 
 	[NonSerialized]
 	internal string output;
@@ -533,4 +533,10 @@ public class VcRedistDetector : ComponentBase
 	private ArrayList matches;
 
 	public static bool VerboseLogging;
+
+	// the outcome of the scan: installed, and the flags of the keys found
+	private void k()
+	{
+		this.LogMessage(ComponentBase.aae + this.VersionName() + ComponentBase.aae + this.IsInstalled() + ComponentBase.aae + this.Level() + ComponentBase.aae + this.matches.Count);
+	}
 }

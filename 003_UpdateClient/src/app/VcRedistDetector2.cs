@@ -26,7 +26,7 @@ public partial class VcRedistDetector2 : CacheBase
         VcRedistDetector2.entryIndex = new SortedList(20);
         int key = 0;
 
-        foreach (InstallProbe probe in this.entries)
+        foreach (ItemHandler probe in this.entries)
         {
             if (probe == null)
             {

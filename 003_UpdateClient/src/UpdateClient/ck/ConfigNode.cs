@@ -65,6 +65,13 @@ public abstract class ConfigNode
 		return ids;
 	}
 
+	public static int CompareVersions(Version left, Version right)
+	{
+		if (left == null || right == null)
+			return left == null ? (right == null ? 0 : -1) : 1;
+		return left.CompareTo(right);
+	}
+
 	public static void LogAtLevelA(string text)
 	{
 		Publish(new LogEntry(LogLevel2.a, text));

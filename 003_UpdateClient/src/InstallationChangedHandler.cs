@@ -1,0 +1,3 @@
+using System;
+
+public delegate void InstallationChangedHandler(object sender, EventArgs e);

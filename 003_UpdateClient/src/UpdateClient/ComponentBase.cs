@@ -1,0 +1,51 @@
+using System;
+
+public abstract class ComponentBase
+{
+	public static string aae = "    ";
+
+	public virtual void ScanRegistry()
+	{
+	}
+
+	public virtual void Refresh()
+	{
+	}
+
+	protected virtual void OnStart()
+	{
+	}
+
+	public virtual void ReportEntries()
+	{
+	}
+
+	public virtual void WriteReport()
+	{
+	}
+
+	public static string a(string text)
+	{
+		return text ?? "";
+	}
+
+	public static void a(LogEntry entry)
+	{
+		Logger.Write(entry);
+	}
+
+	public static void b()
+	{
+		a(new LogEntry(LogLevel2.a, ""));
+	}
+
+	public static void c(object[] items)
+	{
+		if (items == null || items.Length == 0)
+		{
+			return;
+		}
+		bool emphasize = items.Length > 1 && items[1] is bool && (bool)items[1];
+		a(new LogEntry(LogLevel2.a, Convert.ToString(items[0]), emphasize));
+	}
+}

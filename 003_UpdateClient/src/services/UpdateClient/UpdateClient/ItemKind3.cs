@@ -1,0 +1,7 @@
+public enum ItemKind3
+{
+	Normal,
+	Register,
+	Unregister,
+	Query
+}

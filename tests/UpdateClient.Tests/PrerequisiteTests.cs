@@ -1,0 +1,240 @@
+extern alias Installer;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using System.Xml;
+using Microsoft.Win32;
+using Installer::UtilityCommon;
+using Xunit;
+
+// Prerequisite detection against the (file-backed) registry: VC++ runtimes from the Installer's key table, .NET
+// from its install and version values, installed programs with their versions, and the prerequisite nodes.
+public class PrerequisiteTests
+{
+    const string Uninstall = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+
+    static PrerequisiteTests()
+    {
+        TestRegistry.Use();
+        // the nodes' attribute and element names are encoded and decode to "": name them here
+        string[] fields = { "DetailValueName", "InstallPathValueName", "VersionKeyValueName", "MinimumVersionValueName",
+            "InstalledVersionValueName", "FileNameValueName", "SecondaryFileNameValueName", "ServicePackValueName", "RegistryPathValueName" };
+        string[] names = { "name", "kind", "key", "min", "version", "file", "args", "timeout", "codes" };
+        for (int i = 0; i < fields.Length; i++)
+        {
+            typeof(PrerequisiteCheck).GetField(fields[i], BindingFlags.Public | BindingFlags.Static).SetValue(null, names[i]);
+        }
+    }
+
+    static List<string> Capture(Action action)
+    {
+        List<string> lines = new List<string>();
+        Installer::Logger.LogHandler handler = (sender, entry) => lines.Add(entry.d());
+        Installer::Logger.AddLogHandler(handler);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Installer::Logger.RemoveLogHandler(handler);
+        }
+        return lines;
+    }
+
+    // the key whose presence gives the 2012 x64 Update 1 runtime its flag 16 (no other runtime reads it)
+    static Installer::RegistryCheck Update1Key()
+    {
+        Installer::ItemHandler handler = Array.Find(new Installer::NodeTree().Handlers(), h => h != null && h.c() == Installer::VcRedistVersion.eVCR2012x64up1);
+        return Array.Find(handler.a(), c => c.e() == 16);
+    }
+
+    static RegistryKey BaseKey(Installer::RegistryCheck check)
+    {
+        return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.c());
+    }
+
+    static PrerequisiteCheck Node(string xml)
+    {
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(xml);
+        return new PrerequisiteCheck(doc.DocumentElement);
+    }
+
+    // the runtimes found; those whose table keys decode to "" read the machine hive itself and are always found
+    static List<eVCRedistVersion> Installed()
+    {
+        List<eVCRedistVersion> found = new List<eVCRedistVersion>();
+        foreach (eVCRedistVersion version in Enum.GetValues(typeof(eVCRedistVersion)))
+        {
+            if (VcRedistDetector2.IsInstalled(version))
+            {
+                found.Add(version);
+            }
+        }
+        return found;
+    }
+
+    [Fact]
+    public void RuntimeDetectedFromItsKeyAndUndetectedOnceTheKeyGoes()
+    {
+        Installer::RegistryCheck key = Update1Key();
+        VcRedistDetector2 detector = new VcRedistDetector2();
+        List<eVCRedistVersion> before;
+        try
+        {
+            detector.LoadEntries();
+            before = Installed();
+            BaseKey(key).CreateSubKey(key.b()).Close();
+            detector.LoadEntries();
+            Assert.DoesNotContain(eVCRedistVersion.eVCR2012x64up1, before);
+            before.Add(eVCRedistVersion.eVCR2012x64up1);
+            Assert.Equal(before, Installed());
+            Assert.True(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64));
+            Assert.False(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64up4));
+            Assert.Contains(Capture(detector.DumpEntries), line => line.StartsWith(ComponentBase.aae + "x64") && line.Contains("16"));
+        }
+        finally
+        {
+            BaseKey(key).DeleteSubKeyTree(key.b(), false);
+        }
+        detector.LoadEntries();
+        before.Remove(eVCRedistVersion.eVCR2012x64up1);
+        Assert.Equal(before, Installed());
+        Assert.False(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64));
+    }
+
+    [Fact]
+    public void RuntimeListedAmongInstalledProgramsCoversItsPlatformUpToItsYear()
+    {
+        string entry = Uninstall + "\\{updateclient-tests-vc2022}";
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
+            {
+                key.SetValue("DisplayName", "Microsoft Visual C++ 2015-2022 Redistributable (x64) - 14.38.33130");
+                key.SetValue("DisplayVersion", "14.38.33130.0");
+            }
+            DiagnosticLog.Reset();
+
+            Assert.True(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2017x64));
+            Assert.False(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2017x86));
+            Assert.True(VcRedistDetector2.IsVersionMatch(eVCRedistVersion.eVCR2022x64, new Version(14, 38)));
+            Assert.True(VcRedistDetector2.IsVersionMatch(eVCRedistVersion.eVCR2019x64, new Version(14, 40)));
+            Assert.False(VcRedistDetector2.IsVersionMatch(eVCRedistVersion.eVCR2022x64, new Version(14, 40)));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(entry, false);
+        }
+        DiagnosticLog.Reset();
+        Assert.False(VcRedistDetector2.IsVersionMatch(eVCRedistVersion.eVCR2022x64, new Version(14, 38)));
+    }
+
+    // the .NET key path and the install value's name decode to "": the machine hive's default value is the install flag
+    [Fact]
+    public void DotNetVersionFromItsRegistryValueAndLaterVersionsCoverEarlierOnes()
+    {
+        try
+        {
+            Registry.LocalMachine.SetValue("", 1);
+            Registry.LocalMachine.SetValue("Version", "4.5.50709");
+            FrameworkScanner scanner = new FrameworkScanner();
+            scanner.LoadVersions();
+
+            Assert.True(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_5_Full));
+            Assert.True(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_0_Full));
+            Assert.False(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_5_1_Full));
+            // 2.0, 3.0, 3.5 SP1 (its service pack value is the same install value), 4.0 and 4.5: one report line each
+            Assert.Equal(5, Capture(scanner.Flush).Count);
+
+            Registry.LocalMachine.SetValue("", 0);
+            new FrameworkScanner().LoadVersions();
+            Assert.False(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_2_0));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteValue("", false);
+            Registry.LocalMachine.DeleteValue("Version", false);
+        }
+    }
+
+    [Fact]
+    public void InstalledProgramsAreFoundWithTheirVersions()
+    {
+        string product = "updateclient-tests-product";
+        string entry = Uninstall + "\\{updateclient-tests}";
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product))
+            {
+                key.CreateSubKey("InstallProperties").Close();
+                key.SetValue("DisplayName", "GALVILIA Client");
+                key.SetValue("DisplayVersion", "2.3.4");
+            }
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
+            {
+                key.SetValue("DisplayName", "GALVILIA Client");
+                key.SetValue("DisplayVersion", "2.3.4");
+            }
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry + "-broken"))
+            {
+                key.SetValue("DisplayName", "GALVILIA Client");
+                key.SetValue("DisplayVersion", "two");
+            }
+            new ScanHost().RefreshScan();
+            DiagnosticLog.Reset();
+            new ComponentRegistry().Reload();
+
+            Assert.True(ScanHost.IsVersionPresent(new Version(2, 3)));
+            Assert.False(ScanHost.IsVersionPresent(new Version(2, 4)));
+            Assert.Contains(DiagnosticLog.Pages, page => page.a == "GALVILIA Client" && page.b == "2.3.4");
+            Assert.True(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 4)));
+            Assert.False(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 5)));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(product, false);
+            Registry.LocalMachine.DeleteSubKeyTree(entry, false);
+            Registry.LocalMachine.DeleteSubKeyTree(entry + "-broken", false);
+        }
+        new ScanHost().RefreshScan();
+        Assert.False(ScanHost.IsVersionPresent(new Version(2, 3)));
+    }
+
+    [Fact]
+    public void PrerequisiteNodeNeedsItsInstallerOnlyWhileItsRuntimeOrComponentIsMissing()
+    {
+        Installer::RegistryCheck key = Update1Key();
+        PrerequisiteCheck runtime = Node("<prerequisite name='VC 2012 x64' kind='4' key='vcredist_x64sp1_2012.exe' min='11.0.51106' version='11.0.51106'/>");
+        PrerequisiteCheck component = Node("<prerequisite name='GALVILIA Client' kind='3' min='99.0' version='99.0'/>");
+        try
+        {
+            BaseKey(key).CreateSubKey(key.b()).Close();
+            Assert.Equal(eVCRedistVersion.eVCR2012x64up1, runtime.RedistVersion());
+            Assert.False(runtime.Node());
+            Assert.True(component.Node());
+        }
+        finally
+        {
+            BaseKey(key).DeleteSubKeyTree(key.b(), false);
+        }
+        Assert.False(Node("<prerequisite name='VC 2012 x64' kind='4' key='unknown.exe' min='11.0' version='11.0'/>").Node());
+    }
+
+    // the file and argument elements are looked up between two encoded marks that no XML name can carry: they are
+    // always reported missing, so a complete node is one of those two lines
+    [Fact]
+    public void PrerequisiteNodeReportsEveryMissingPart()
+    {
+        StringBuilder report = new StringBuilder();
+        Assert.False(Node("<prerequisite name='VC 2022 x64' kind='4' key='vc_redist.x64.exe' min='14.38' version='14.38' timeout='600' codes='3010'/>")
+            .TryAppendList(report, "  ", null));
+        Assert.Equal("  VC 2022 x64\n  VC 2022 x64\n", report.ToString().Replace(Environment.NewLine, "\n"));
+
+        report = new StringBuilder();
+        Assert.False(Node("<prerequisite name='VC 2022 x64' timeout='0'/>").TryAppend(report, "  "));
+        Assert.Equal(7, report.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Length);
+    }
+}
