@@ -32,4 +32,14 @@ public class AccountInfo
 	{
 		return ForMachine();
 	}
+
+	public static AccountInfo a()
+	{
+		return new AccountInfo(AccessLevel.Unknown, false);
+	}
+
+	public static AccountInfo b()
+	{
+		return new AccountInfo(AccessLevel.Guest, true);
+	}
 }

@@ -26,4 +26,9 @@ public static partial class EnumTextExtensions
 		}
 		return defaultValue;
 	}
+
+	public static string ToFilterLabel(this FileScope scope)
+	{
+		return scope.ToString();
+	}
 }

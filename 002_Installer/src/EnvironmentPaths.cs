@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Collections.Generic;
 
 public static class EnvironmentPaths
@@ -14,5 +16,12 @@ public static class EnvironmentPaths
 	public static List<BuildInfo> get_senaryList()
 	{
 		return senaryList;
+	}
+
+	// A version is met when the running program is not older (003's DiagnosticLog.IsVersionAllowed).
+	public static bool IsSupported(Version version)
+	{
+		Version installed = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version;
+		return version != null && installed.CompareTo(version) >= 0;
 	}
 }

@@ -40,7 +40,7 @@ public partial class CacheManager : ManifestItem
 			{
 				if (System.IO.Directory.Exists(basePath))
 				{
-					DirectoryOps.DeleteDirectory(basePath, true);
+					DirectoryHelper.DeleteDirectory(basePath, true);
 				}
 			}
 		}
@@ -57,7 +57,7 @@ public partial class CacheManager : ManifestItem
 			{
 				if (System.IO.Directory.Exists(backupPath))
 				{
-					DirectoryOps.DeleteDirectory(backupPath, true);
+					DirectoryHelper.DeleteDirectory(backupPath, true);
 				}
 			}
 		}
@@ -141,7 +141,7 @@ public partial class CacheManager : ManifestItem
 					{
 						throw new Exception(Logger.Decode("", 14));
 					}
-					FileCopier.a(backupPath, this.Key());
+					DirectoryCopier.CopyFiles(backupPath, this.Key());
 				}
 				else if (scope == FileScope.AllFiles)
 				{
@@ -153,12 +153,12 @@ public partial class CacheManager : ManifestItem
 					targetExists = System.IO.Directory.Exists(this.Key());
 					if (backupExists && targetExists)
 					{
-						DirectoryOps.DeleteDirectory(this.Key(), true);
-						DirectoryOps.MoveDirectory(backupPath, this.Key());
+						DirectoryHelper.DeleteDirectory(this.Key(), true);
+						DirectoryHelper.MoveDirectory(backupPath, this.Key());
 					}
 					else if (backupExists)
 					{
-						DirectoryOps.MoveDirectory(backupPath, this.Key());
+						DirectoryHelper.MoveDirectory(backupPath, this.Key());
 					}
 					else if (!targetExists)
 					{
@@ -203,18 +203,18 @@ public partial class CacheManager : ManifestItem
 				{
 					if (System.IO.Directory.Exists(basePath))
 					{
-						DirectoryOps.DeleteDirectory(basePath, true);
+						DirectoryHelper.DeleteDirectory(basePath, true);
 					}
 				}
 				else if (scope == FileScope.RootFiles || scope == FileScope.OnlyFiles)
 				{
 					if (System.IO.Directory.Exists(basePath))
 					{
-						DirectoryOps.DeleteDirectory(basePath, true);
+						DirectoryHelper.DeleteDirectory(basePath, true);
 					}
 					if (System.IO.Directory.Exists(backupPath))
 					{
-						FileCopier.a(backupPath, this.Key());
+						DirectoryCopier.CopyFiles(backupPath, this.Key());
 					}
 				}
 			}
@@ -231,7 +231,7 @@ public partial class CacheManager : ManifestItem
 			{
 				if (System.IO.Directory.Exists(basePath))
 				{
-					DirectoryOps.DeleteDirectory(basePath, true);
+					DirectoryHelper.DeleteDirectory(basePath, true);
 				}
 			}
 			catch (Exception ex)

@@ -3,8 +3,8 @@ using System.IO;
 using System.Collections;
 using System.Runtime.InteropServices;
 
-using SharpZipLib;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib;
+using ICSharpCode.SharpZipLib.Zip;
 
 public class ZipEntryIndex
 {

@@ -4,7 +4,7 @@ using System.Threading;
 
 public static class DirectoryHelper
 {
-    private static readonly char[] PathSeparators = new char[] { '\\', '/' };
+    public static readonly char[] PathSeparators = new char[] { '\\', '/' };
 
     public static DirectoryInfo EnsureDirectory(string path)
     {

@@ -35,14 +35,14 @@ public partial class CacheManager : ManifestItem
 				case FileScope.RootFiles:
 				case FileScope.OnlyFiles:
 					{
-						FileCopier.Copy(basePath, Key());
+						DirectoryCopier.CopyFiles(basePath, Key());
 						State2 = ExecutionState.Copied;
 						break;
 					}
 
 				case FileScope.SystemFiles:
 					{
-						FileCopier.Copy(basePath, Key());
+						DirectoryCopier.CopyFiles(basePath, Key());
 						State2 = ExecutionState.Copied;
 						break;
 					}
@@ -50,7 +50,7 @@ public partial class CacheManager : ManifestItem
 					{
 						if ((int)Action() != 0)
 						{
-							FileCopier.Copy(basePath, Key(), PatchNode.ErrorPrefix);
+							DirectoryCopier.CopyDirectory(basePath, Key(), PatchNode.ErrorPrefix);
 						}
 						else
 						{
@@ -164,7 +164,7 @@ public partial class CacheManager : ManifestItem
 		moveErrors = "";
 		try
 		{
-			DirectoryOps.MoveDirectory(source, target);
+			DirectoryHelper.MoveDirectory(source, target);
 			return CopyResult.Folders;
 		}
 		catch (DirectoryNotFoundException ex)
@@ -289,7 +289,7 @@ public partial class CacheManager : ManifestItem
 		copyErrors = "";
 		try
 		{
-			FileCopier.Copy(source, target, false);
+			DirectoryCopier.CopyDirectoryFlat(source, target, false);
 			result = CopyResult.Both;
 		}
 		catch (SecurityException ex)
@@ -348,7 +348,7 @@ public partial class CacheManager : ManifestItem
 		{
 			if (Directory.Exists(source))
 			{
-				DirectoryOps.DeleteDirectory(source, true);
+				DirectoryHelper.DeleteDirectory(source, true);
 			}
 		}
 		catch (Exception ex)

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using SharpZipLib.Core;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 
 internal class ArchiveScanner
 {

@@ -155,9 +155,9 @@ public partial class CacheManager : ManifestItem
                 text = basePath;
                 if (Directory.Exists(text))
                 {
-                    DirectoryOps.DeleteDirectory(text, true);
+                    DirectoryHelper.DeleteDirectory(text, true);
                 }
-                DirectoryOps.EnsureDirectory(text);
+                DirectoryHelper.EnsureDirectory(text);
                 State2 = ExecutionState.Failed;
             }
             else if (Reply() == FileScope.RootFiles || Reply() == FileScope.OnlyFiles)
@@ -165,17 +165,17 @@ public partial class CacheManager : ManifestItem
                 text = basePath;
                 if (Directory.Exists(text))
                 {
-                    DirectoryOps.DeleteDirectory(text, true);
+                    DirectoryHelper.DeleteDirectory(text, true);
                 }
-                DirectoryOps.EnsureDirectory(text);
+                DirectoryHelper.EnsureDirectory(text);
                 text = backupPath;
                 if (Directory.Exists(text))
                 {
-                    DirectoryOps.DeleteDirectory(text, true);
+                    DirectoryHelper.DeleteDirectory(text, true);
                 }
-                DirectoryOps.EnsureDirectory(text);
+                DirectoryHelper.EnsureDirectory(text);
                 text = null;
-                FileCopier.a(Key(), backupPath);
+                DirectoryCopier.CopyFiles(Key(), backupPath);
                 State2 = ExecutionState.Failed;
             }
             else
@@ -183,13 +183,13 @@ public partial class CacheManager : ManifestItem
                 text = basePath;
                 if (Directory.Exists(text))
                 {
-                    DirectoryOps.DeleteDirectory(text, true);
+                    DirectoryHelper.DeleteDirectory(text, true);
                 }
-                DirectoryOps.EnsureDirectory(text);
+                DirectoryHelper.EnsureDirectory(text);
                 text = backupPath;
                 if (Directory.Exists(text))
                 {
-                    DirectoryOps.DeleteDirectory(text, true);
+                    DirectoryHelper.DeleteDirectory(text, true);
                 }
                 State2 = ExecutionState.Failed;
             }

@@ -27,7 +27,7 @@ public partial class CacheManager : ManifestItem
                 this.SetReply(FileScope.SystemFiles);
                 string windowsFolder = System.IO.Path.GetDirectoryName(Environment.SystemDirectory);
                 this.SetFolder(this.Category().Replace("", windowsFolder));
-                this.SetFolder(this.Key().TrimEnd(PathSeparators));
+                this.SetFolder(this.Key().TrimEnd(DirectoryHelper.PathSeparators));
                 this.basePath = System.IO.Path.Combine(rootPath, "");
                 this.backupPath = null;
             }
@@ -35,7 +35,7 @@ public partial class CacheManager : ManifestItem
             {
                 this.SetReply(FileScope.SystemFiles);
                 this.SetFolder(this.Category().Replace("", Environment.SystemDirectory));
-                this.SetFolder(this.Key().TrimEnd(PathSeparators));
+                this.SetFolder(this.Key().TrimEnd(DirectoryHelper.PathSeparators));
                 this.basePath = System.IO.Path.Combine(rootPath, "");
                 this.backupPath = null;
             }
@@ -68,7 +68,7 @@ public partial class CacheManager : ManifestItem
                     this.SetFolder(PathTokens.ExpandTokens(this.Category(), rootPath));
                     if (!string.IsNullOrEmpty(this.Key()))
                     {
-                        this.SetFolder(this.Key().TrimEnd(PathSeparators));
+                        this.SetFolder(this.Key().TrimEnd(DirectoryHelper.PathSeparators));
                     }
                     if (this.Reply() == FileScope.RootFiles)
                     {
@@ -110,7 +110,7 @@ public partial class CacheManager : ManifestItem
                     this.SetFolder(PathTokens.ExpandTokens(this.Category(), rootPath));
                     if (!string.IsNullOrEmpty(this.Key()))
                     {
-                        this.SetFolder(this.Key().TrimEnd(PathSeparators));
+                        this.SetFolder(this.Key().TrimEnd(DirectoryHelper.PathSeparators));
                     }
                     string keyPath = this.Key();
                     string titledPath = this.Key();
@@ -164,19 +164,19 @@ public partial class CacheManager : ManifestItem
             }
             if (!Directory.Exists(this.Key()))
             {
-                DirectoryOps.EnsureDirectory(this.Key());
+                DirectoryHelper.EnsureDirectory(this.Key());
                 PatchNode.ReportTrace(PatchNode.InfoPrefix + "" + this.Key() + "");
             }
             if (this.HasUpdate() && !Directory.Exists(this.basePath))
             {
-                DirectoryOps.EnsureDirectory(this.basePath);
+                DirectoryHelper.EnsureDirectory(this.basePath);
                 PatchNode.ReportTrace(PatchNode.InfoPrefix + "" + this.basePath + "");
             }
             try
             {
                 if (Directory.Exists(this.backupPath))
                 {
-                    DirectoryOps.DeleteDirectory(this.backupPath, true);
+                    DirectoryHelper.DeleteDirectory(this.backupPath, true);
                     PatchNode.ReportTrace(PatchNode.InfoPrefix + "" + this.backupPath + "");
                 }
             }

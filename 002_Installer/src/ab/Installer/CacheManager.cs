@@ -51,7 +51,7 @@ public partial class CacheManager : ManifestItem
 
             string prompt = base.Key();
             if (!string.IsNullOrEmpty(prompt)
-                && MessageBoxHelper.ShowMessage(prompt, ResourceStrings.ErrorText, MessageBoxButtons.YesNo, base.Reply()) != DialogResult.Yes)
+                && MessageDialog.ShowMessageForResult(prompt, ResourceStrings.ErrorText, MessageBoxButtons.YesNo, base.Reply()) != DialogResult.Yes)
             {
                 PatchNode.ReportInfo(PatchNode.PageFooter + Logger.Decode("", 8));
                 return true;
