@@ -3,9 +3,9 @@ using System.IO;
 using System.Xml;
 
 // Derive from Config base class.
-public class ConfigStore3 : ConfigBase
+public class ConfigStore3 : ConfigurationBase
 {
-    static ConfigNode2[] xmlProps = null;
+    static FieldDescriptor[] xmlProps = null;
     static string defaultXml = "<configuration />";
     static XmlNode[] xmlNodes = null;
     static string configPath = null;
@@ -23,7 +23,7 @@ public class ConfigStore3 : ConfigBase
         string subDir,
         string fileName,
         string defaultText,
-        ConfigNode2[] props
+        FieldDescriptor[] props
     )
     {
         xmlProps = props;
@@ -40,11 +40,11 @@ public class ConfigStore3 : ConfigBase
 
         if (xmlProps != null)
         {
-            foreach (ConfigNode2 prop in xmlProps)
+            foreach (FieldDescriptor prop in xmlProps)
             {
                 if (prop == null)
                     continue;
-                if (string.Compare(prop.XPath, xpath, true) == 0)
+                if (string.Compare(prop.Name, xpath, true) == 0)
                     // return the XmlNode that was matched
                     return (prop.Node);
             }
@@ -133,7 +133,7 @@ public class ConfigStore3 : ConfigBase
             FullPath = path;
 
             // Write the file back when defaults were used or nodes were added.
-            if (usedDefaults == true || config.IsModified == true)
+            if (usedDefaults == true || config.IsDirty() == true)
                 config.Save(path);
 
             return (config);
@@ -150,7 +150,7 @@ public class ConfigStore3 : ConfigBase
 
     private static ConfigStore3 FromXml(string xmlText)
     {
-        ConfigStore3 config = new ConfigStore3() { Source = AccessSource.UseFile };
+        ConfigStore3 config = new ConfigStore3() { Level = Severity.First };
         config.LoadXml(xmlText);
         config.Populate();
         return (config);
@@ -158,9 +158,9 @@ public class ConfigStore3 : ConfigBase
 
     private ConfigStore3()
     {
-        base.SetDoc((XmlDocument)null);
-        LoadingBySource = null;
-        IsModified = false;
+        base.SetDocument((XmlDocument)null);
+        Owner = null;
+        SetDirty(false);
     }
 
     // Load the xmlnodes from XmlDocument, creating required nodes that are missing
@@ -172,10 +172,10 @@ public class ConfigStore3 : ConfigBase
             LogInfo("Loading XML config nodes");
 
             // Verify xDoc was initialized.
-            if (GetDoc() == null)
+            if (GetDocument() == null)
                 throw new Exception("The configuration document was not loaded");
 
-            XmlNode root = GetDoc().DocumentElement;
+            XmlNode root = GetDocument().DocumentElement;
             if (root == null)
                 throw new Exception("The configuration document has no root element");
 
@@ -185,24 +185,24 @@ public class ConfigStore3 : ConfigBase
                 // Initialize the Node array.
                 xmlNodes = new XmlNode[xmlProps.Length];
                 int i = 0;
-                foreach (ConfigNode2 prop in xmlProps)
+                foreach (FieldDescriptor prop in xmlProps)
                 {
                     int childCount = 0;
 
                     // Load the appropriate xpath node based upon the configured path.
-                    XmlNode found = XmlHelper.FindElement(root, prop.XPath);
+                    XmlNode found = XmlHelper.FindElement(root, prop.Name);
                     if (found != null)
                         childCount = XmlHelper.CountChildElements(found);
                     xmlNodes[i] = found;
 
-                    if ((found == null || childCount < prop.MinChildren) && prop.IsRequired == true)
+                    if ((found == null || childCount < prop.Position) && prop.Enabled == true)
                     {
-                        if (prop.Creator == null)
-                            throw new Exception("No handler was set to create the required node " + prop.XPath + ".");
+                        if (prop.Container == null)
+                            throw new Exception("No handler was set to create the required node " + prop.Name + ".");
 
-                        if (prop.Creator.Invoke(root, prop.XPath) == true)
+                        if (prop.Container.Invoke(root, prop.Name) == true)
                             changed = true;
-                        xmlNodes[i] = XmlHelper.FindElement(root, prop.XPath);
+                        xmlNodes[i] = XmlHelper.FindElement(root, prop.Name);
                     }
 
                     prop.Node = xmlNodes[i];
@@ -223,7 +223,7 @@ public class ConfigStore3 : ConfigBase
     // Save the configuration file when it was changed
     public void Refresh()
     {
-        if (base.IsModified == true)
+        if (base.IsDirty() == true)
             base.Save(FullPath);
     }
 }

@@ -31,7 +31,7 @@ public class XmlSettingsBase
 		SetText(null);
 	}
 
-	protected void SetDocument(XmlDocument xmlDocument, string path)
+	protected internal void SetDocument(XmlDocument xmlDocument, string path)
 	{
 		if (xmlDocument == null)
 		{
