@@ -42,4 +42,28 @@ public class AccountInfo
 	{
 		return new AccountInfo(AccessLevel.Guest, true);
 	}
+
+	public AccessLevel e()
+	{
+		return level;
+	}
+
+	public bool f()
+	{
+		return complete;
+	}
+
+	// Two changes together need the higher level; the run goes on only when both may.
+	public void Merge(AccountInfo other)
+	{
+		if (other == null)
+		{
+			return;
+		}
+		if (other.level > level)
+		{
+			level = other.level;
+		}
+		complete = complete && other.complete;
+	}
 }

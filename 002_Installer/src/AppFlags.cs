@@ -115,4 +115,13 @@ public class AppFlags
 			}
 		}
 	}
+
+	// Set while a deployment runs: the runtime entries are not refreshed then.
+	public static bool ad = true;
+
+	// Where a VC++ runtime is downloaded from.
+	public static string a(VcRedistVersion version)
+	{
+		return "https://learn.microsoft.com/cpp/windows/latest-supported-vc-redist#" + version;
+	}
 }

@@ -23,6 +23,8 @@ public class ShortcutItem : ShortcutEntry {
         return this;
     }
 
+    public override bool Install(string path) { return ReportInfo(path); }
+
     public static ShortcutItem[] FromXmlNodes(XmlNodeList A_0) {
         ShortcutItem[] result = new ShortcutItem[0];
         if (A_0 == null || A_0.Count <= 0)

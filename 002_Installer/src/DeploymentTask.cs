@@ -1,11 +1,6 @@
 using System.Collections;
 public abstract partial class DeploymentTask
 {
-	private bool isBusy;
-	public ArrayList Items;
-	public ArrayList Entries;
-	public ConfigChecker Current;
-	public abstract ConfigChecker FindNode(string A_0);
 	private bool VisitMembers(ConfigChecker A_0)
 	{
 		bool result = true;
@@ -101,7 +96,6 @@ public abstract partial class DeploymentTask
 	{
 		return BuildEntry(A_0, Logger.Decode("", 3), Logger.Decode("", 3), A_1);
 	}
-	protected abstract bool Localizer(ConfigChecker A_0);
 	private CacheOptions BuildEntry(ConfigChecker A_0, string A_1, string A_2, string A_3)
 	{
 		CacheOptions result = new CacheOptions();
@@ -147,7 +141,6 @@ public abstract partial class DeploymentTask
 		}
 		return result;
 	}
-	public abstract void Visit(ConfigChecker A_0);
 	private bool VisitMethods(ConfigChecker A_0)
 	{
 		bool result = true;

@@ -48,7 +48,7 @@ public abstract partial class DeploymentTask
         if (askConfirmation)
         {
             string title = Logger.Decode("", textKey);
-            DialogResult answer = MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), target), title,
+            DialogResult answer = MessageDialog.ShowMessageWithDefault(string.Format(Logger.Decode("", textKey), target), title,
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, DialogResult.OK);
             OnRefreshed();
 
@@ -207,7 +207,7 @@ public abstract partial class DeploymentTask
             }
 
             if (hasWarnings &&
-                MessageBoxHelper.ShowMessage(Logger.Decode("", textKey), ResourceStrings.ErrorText,
+                MessageDialog.ShowMessageForResult(Logger.Decode("", textKey), ResourceStrings.ErrorText,
                     MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
             {
                 RaiseFailed(ErrorCode2.Code32510);
@@ -223,7 +223,7 @@ public abstract partial class DeploymentTask
             NotifyError(Logger.Decode("", textKey));
 
             if (!VisitMethods(this.Current) &&
-                MessageBoxHelper.ShowMessage(Logger.Decode("", textKey), ResourceStrings.ErrorText,
+                MessageDialog.ShowMessageForResult(Logger.Decode("", textKey), ResourceStrings.ErrorText,
                     MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
             {
                 RaiseFailed(ErrorCode2.Code32509);
@@ -232,7 +232,7 @@ public abstract partial class DeploymentTask
 
             if (isBusy)
             {
-                MessageBoxHelper.ShowMessage(RootPath, ResourceStrings.ErrorText);
+                MessageDialog.ShowMessage(RootPath, ResourceStrings.ErrorText);
                 isFailed = true;
             }
 
@@ -365,7 +365,7 @@ public abstract partial class DeploymentTask
                     return ExportResult.Error;
                 }
 
-                MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), requiredVersion), ResourceStrings.ErrorText);
+                MessageDialog.ShowMessage(string.Format(Logger.Decode("", textKey), requiredVersion), ResourceStrings.ErrorText);
                 return ExportResult.k;
             }
         }
@@ -386,7 +386,7 @@ public abstract partial class DeploymentTask
                     return ExportResult.Error;
                 }
 
-                MessageBoxHelper.ShowMessage(string.Format(Logger.Decode("", textKey), targetVersion), ResourceStrings.ErrorText);
+                MessageDialog.ShowMessage(string.Format(Logger.Decode("", textKey), targetVersion), ResourceStrings.ErrorText);
                 return ExportResult.k;
             }
         }
@@ -431,7 +431,7 @@ public abstract partial class DeploymentTask
             Report(null, accessMessage.ToString());
             RaiseFailed(ErrorCode2.Code31019);
             string caption = ResourceStrings.ErrorText;
-            MessageBoxHelper.ShowMessage(accessMessage.ToString().Trim(), caption, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(accessMessage.ToString().Trim(), caption, MessageBoxButtons.OK);
             OnRefreshed();
             return ExportResult.i;
         }

@@ -29,6 +29,8 @@ public class RegistrySetting : RegistryItem
 		return this;
 	}
 
+	public override bool Install(string path) { return ReportTrace(path); }
+
 	public static RegistrySetting[] FromNodes(XmlNodeList nodes)
 	{
 		RegistrySetting[] array = new RegistrySetting[0];

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 public abstract partial class DeploymentTask
 {
-	public abstract ConfigChecker FindNode(string name);
 
 	public Tier Load(string name, bool force, bool silent)
 	{
@@ -14,7 +13,7 @@ public abstract partial class DeploymentTask
 		Publish(string.Format(Logger.Decode("", num2), name), true);
 		if (silent)
 		{
-			MessageBoxHelper.SuppressDialogs = true;
+			MessageDialog.SuppressDialogs = true;
 			Reset();
 			ReportInfo(Logger.Decode("", num2));
 		}
@@ -88,7 +87,7 @@ public abstract partial class DeploymentTask
 			ReportInfo(string.Format(Logger.Decode("", num2), Logger.Decode("", num2), seconds));
 		}
 		Reset();
-		MessageBoxHelper.ShowMessage(Logger.Decode("", num2), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+		MessageDialog.ShowMessageWithButtons(Logger.Decode("", num2), ResourceStrings.ErrorText, MessageBoxButtons.OK);
 		return result;
 	}
 

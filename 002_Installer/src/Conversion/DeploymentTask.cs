@@ -6,18 +6,6 @@ using SHDocVw;
 
 public abstract partial class DeploymentTask {
 
-	public ArrayList Items;
-
-	private static readonly char[] InvalidFileChars;
-
-	private static readonly Version appVersion;
-
-	public abstract ConfigChecker FindNode(string name);
-
-	protected abstract bool Localizer(ConfigChecker item);
-
-	public abstract void Visit(ConfigChecker item);
-
 	private static void CollectMatchingWindows(ShellWindows windows, string target, ArrayList results) {
 		if (windows == null || ((IShellWindows)windows).Count == 0 || string.IsNullOrEmpty(target) || results == null) {
 			return;

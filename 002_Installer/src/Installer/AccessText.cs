@@ -18,4 +18,16 @@ public static class AccessText
 			return "Unknown";
 		}
 	}
+
+	public static AccessLevel a(string text, AccessLevel defaultLevel)
+	{
+		foreach (AccessLevel level in Enum.GetValues(typeof(AccessLevel)))
+		{
+			if (string.Compare(text, level.ToString(), true) == 0 || string.Compare(text, a(level), true) == 0)
+			{
+				return level;
+			}
+		}
+		return defaultLevel;
+	}
 }

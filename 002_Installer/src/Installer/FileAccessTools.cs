@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.AccessControl;
 using System.Security.Principal;
@@ -60,5 +61,17 @@ public static class FileAccessTools
 			text.AppendLine(prefix + ex.Message);
 		}
 		return text.ToString();
+	}
+
+	// Compares the file versions of two files (a missing version counts as 0.0.0.0).
+	public static int CompareFileVersions(string first, string second)
+	{
+		return FileVersionOf(first).CompareTo(FileVersionOf(second));
+	}
+
+	private static Version FileVersionOf(string path)
+	{
+		FileVersionInfo info = FileVersionInfo.GetVersionInfo(path);
+		return new Version(info.FileMajorPart, info.FileMinorPart, info.FileBuildPart, info.FilePrivatePart);
 	}
 }

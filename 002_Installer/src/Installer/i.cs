@@ -11,17 +11,6 @@ using System.Security.Permissions;
 using System.Runtime.CompilerServices;
 public abstract partial class DeploymentTask
 {
-	public abstract ConfigChecker FindNode(string A_0);
-
-	protected abstract bool Localizer(ConfigChecker A_0);
-
-	public abstract void Visit(ConfigChecker A_0);
-
-	public ArrayList Items;
-
-	public ArrayList Entries;
-
-	private static TextHolder activeSession;
 
 	private Tier RunOperation(string path, string displayName, bool confirm, bool silent, ref ConfigChecker result)
 	{
@@ -77,17 +66,17 @@ public abstract partial class DeploymentTask
 			return Tier.Third;
 		}
 		ReportInfo(Logger.Decode("", 9));
-		AccessLevel required = AccessText.Parse(checker.GetRequiredLevel(), AccessLevel.Admin);
+		AccessLevel required = AccessText.a(checker.GetRequiredLevel(), AccessLevel.Admin);
 		if (!AccessControl2.HasAccess(required))
 		{
 			StringBuilder message = new StringBuilder();
 			if (required == AccessLevel.Admin)
 			{
-				message.AppendFormat(Logger.Decode("", 9), AccessText.ToText(required), checker.GetTitle());
+				message.AppendFormat(Logger.Decode("", 9), AccessText.a(required), checker.GetTitle());
 			}
 			else
 			{
-				message.AppendFormat(Logger.Decode("", 9), AccessText.ToText(required), checker.GetTitle());
+				message.AppendFormat(Logger.Decode("", 9), AccessText.a(required), checker.GetTitle());
 			}
 			Report(null, message.ToString());
 			if (!silent)
@@ -105,20 +94,20 @@ public abstract partial class DeploymentTask
 		}
 		ReportInfo(Logger.Decode("", 9));
 		AccountInfo account = BuildActions(checker, Visibility.Second);
-		ReportInfo(Logger.Decode("", 9) + AccessText.ToText(account.GetLevel()));
-		if (!account.IsComplete())
+		ReportInfo(Logger.Decode("", 9) + AccessText.a(account.e()));
+		if (!account.f())
 		{
 			WarnAbout(Logger.Decode("", 9));
 			return Tier.Third;
 		}
-		if (!AccessControl2.HasAccess(account.GetLevel()))
+		if (!AccessControl2.HasAccess(account.e()))
 		{
-			Report(null, Logger.Decode("", 9) + AccessText.ToText(account.GetLevel()) + Logger.Decode("", 9));
+			Report(null, Logger.Decode("", 9) + AccessText.a(account.e()) + Logger.Decode("", 9));
 			return Tier.Third;
 		}
-		if (account.GetLevel() == AccessLevel.Admin)
+		if (account.e() == AccessLevel.Admin)
 		{
-			if (!AppKeys.IsUnattended())
+			if (!AppKeys.c())
 			{
 				Report(null, Logger.Decode("", 9));
 				ReportDebug(Logger.Decode("", 9));
@@ -178,7 +167,7 @@ public abstract partial class DeploymentTask
 		}
 		if (!item.IsPinned())
 		{
-			if (PageCacheStore.GetCurrentState().ContainsPage(path))
+			if (PageCacheStore.GetCurrentState().FindRow(path) != null)
 			{
 				PageCacheStore.ResetCurrentState();
 			}

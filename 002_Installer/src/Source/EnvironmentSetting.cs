@@ -21,6 +21,8 @@ public class EnvironmentSetting : XmlSettingNode
         return this;
     }
 
+    public override bool Install(string path) { return ReportDebug(path); }
+
     public static EnvironmentSetting[] FromNodes(XmlNodeList nodes)
     {
         EnvironmentSetting[] result = new EnvironmentSetting[0];

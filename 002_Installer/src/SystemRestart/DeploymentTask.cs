@@ -5,9 +5,6 @@ using Microsoft.Win32;
 
 public abstract partial class DeploymentTask
 {
-	public abstract ConfigChecker FindNode(string A_0);
-
-	protected abstract bool Localizer(ConfigChecker A_0);
 
 	private bool SaveToRegistry(ConfigChecker A_0)
 	{

@@ -39,7 +39,7 @@ public partial class ConfigChecker : BaseConfigNode {
                 result.MarkPending(true);
             if (BaseConfigNode.a(this.defaultText(), target.defaultText()) != 0)
                 result.MarkPending(true);
-            if (StringHelper.CompareValues(this.separators(), target.separators(), true) != 0)
+            if (TextNormalizer.CompareTextWithPlaceholder(this.separators(), target.separators(), true) != 0)
                 result.MarkPending(true);
             if (this.aq() != target.aq())
                 result.MarkPending(true);

@@ -59,7 +59,7 @@ public partial class ConfigChecker : BaseConfigNode
 
                 if (askForPath)
                 {
-                    savedPath = RegistrySettings.ReadSetting(this);
+                    savedPath = global::RegistrySettings.ReadSetting(this);
                     if (string.IsNullOrEmpty(savedPath) == false)
                     {
                         InstallPath = savedPath;
@@ -103,7 +103,7 @@ public partial class ConfigChecker : BaseConfigNode
                                 ReportDebug(LogPrefix + Logger.Decode("", stringKey));
                                 ReportDebug(LogPrefix + Logger.Decode("", stringKey));
                                 ReportDebug(LogPrefix + Logger.Decode("", stringKey) + InstallPath);
-                                MessageBoxHelper.ShowMessage(Logger.Decode("", stringKey) + InstallPath, Logger.Decode("", stringKey), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                MessageDialog.ShowMessageWithIcon(Logger.Decode("", stringKey) + InstallPath, Logger.Decode("", stringKey), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                 InstallPath = null;
                             }
                             else
@@ -133,7 +133,7 @@ public partial class ConfigChecker : BaseConfigNode
                 }
                 else
                 {
-                    RegistrySettings.ReadSetting(this);
+                    global::RegistrySettings.ReadSetting(this);
                 }
             }
             catch (Exception ex)
@@ -163,7 +163,7 @@ public partial class ConfigChecker : BaseConfigNode
             if (cache.TryCopy(InstallPath, SourceFolder(), false) == false)
             {
                 if (reportFailures)
-                    ReportDebug(LogPrefix + Logger.Decode("", stringKey) + cache.Name());
+                    ReportDebug(LogPrefix + Logger.Decode("", stringKey) + cache.Title());
                 result = false;
             }
         }
@@ -193,7 +193,7 @@ public partial class ConfigChecker : BaseConfigNode
             if (patch.Install(InstallPath) == false)
             {
                 if (reportFailures)
-                    ReportDebug(LogPrefix + Logger.Decode("", stringKey) + patch.Name());
+                    ReportDebug(LogPrefix + Logger.Decode("", stringKey) + patch.Identifier());
                 result = false;
             }
         }

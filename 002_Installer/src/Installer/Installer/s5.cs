@@ -32,7 +32,7 @@ public partial class ConfigChecker : BaseConfigNode
             } else {
                 return null;
             }
-            return FromXml(PathTemplate.Replace(Placeholder, value));
+            return FromXml(XmlTemplate.Replace(Placeholder, value));
         } catch {
         }
         return null;

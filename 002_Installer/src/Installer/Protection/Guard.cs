@@ -3,8 +3,6 @@ using System.Threading;
 
 public abstract partial class DeploymentTask
 {
-    public abstract ConfigChecker FindNode(string name);
-    protected abstract bool Localizer(ConfigChecker node);
 
     static DeploymentTask()
     {
@@ -69,7 +67,7 @@ public abstract partial class DeploymentTask
             if (handler != null && entry != null)
             {
                 handler(this, entry);
-                result = entry.Enabled();
+                result = entry.Enabled;
             }
         }
         catch

@@ -26,6 +26,8 @@ public class PatchComponent : SyncItem
 		return this;
 	}
 
+	public override bool Install(string path) { return ReportFailure(path); }
+
 	public static PatchComponent[] CreateFromNodes(XmlNodeList nodes)
 	{
 		if (nodes == null)

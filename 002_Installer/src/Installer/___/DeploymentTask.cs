@@ -24,7 +24,7 @@ public abstract partial class DeploymentTask
                     CacheManager cacheManager = array[i];
                     NotifyError(string.Format(Logger.Decode("", 19), cacheManager.Title()));
                     cacheManager.TryCopy(config.x(), config.a0(), false);
-                    if (cacheManager.ReportTrace(Logger.Decode("", 19)))
+                    if (cacheManager.ReportDebug(Logger.Decode("", 19)))
                     {
                         NotifyError(Logger.Decode("", 19));
                     }
@@ -112,7 +112,7 @@ public abstract partial class DeploymentTask
                 {
                     if (Directory.Exists(config.x()))
                     {
-                        DirectoryOps.DeleteDirectory(config.x(), true);
+                        DirectoryHelper.DeleteDirectory(config.x(), true);
                     }
                 }
                 catch (Exception ex)

@@ -183,7 +183,7 @@ public abstract partial class DeploymentTask
 		{
 			NotifyError(Logger.Decode("", 19));
 			RaiseNotified(name, true);
-			ModeHolder mVar = RunDiagnostics(Current, false, counter);
+			ModeHolder mVar = RunDeployment(Current, false, counter);
 			RaiseNotified(name, false);
 			ProgressBarHelper.SyncWithCurrent();
 			if (mVar.CurrentMode != ExecutionResult.Succeeded)

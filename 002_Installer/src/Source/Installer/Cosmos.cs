@@ -68,7 +68,7 @@ public abstract partial class DeploymentTask
 
 		if (!CreateRootEntry(config, "").a)
 		{
-			if (MessageBoxHelper.ShowMessage(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
+			if (MessageDialog.ShowMessageForResult(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
 			{
 				RaiseFailed(ErrorCode2.Code32502);
 				result.CurrentMode = ExecutionResult.d;
@@ -177,7 +177,7 @@ public abstract partial class DeploymentTask
 			}
 			message.AppendLine();
 			message.AppendFormat(Logger.Decode("", key));
-			if (MessageBoxHelper.ShowMessage(message.ToString(), Logger.Decode("", key), MessageBoxButtons.OKCancel, DialogResult.Cancel) == DialogResult.Cancel)
+			if (MessageDialog.ShowMessageForResult(message.ToString(), Logger.Decode("", key), MessageBoxButtons.OKCancel, DialogResult.Cancel) == DialogResult.Cancel)
 			{
 				result.CurrentMode = ExecutionResult.e;
 				WarnAbout(string.Format(Logger.Decode("", key), problemCount));
@@ -204,7 +204,7 @@ public abstract partial class DeploymentTask
 			}
 			else
 			{
-				MessageBoxHelper.ShowMessage(ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageDialog.ShowMessageWithIcon(ExtensionName, ResourceStrings.ErrorText, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 		if (!VisitMembers(config))
@@ -217,7 +217,7 @@ public abstract partial class DeploymentTask
 		}
 		if (!CreateTypeEntry(config, "").a)
 		{
-			if (MessageBoxHelper.ShowMessage(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
+			if (MessageDialog.ShowMessageForResult(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
 			{
 				result.CurrentMode = ExecutionResult.d;
 				RaiseFailed(ErrorCode2.Code32503);
@@ -276,7 +276,7 @@ public abstract partial class DeploymentTask
 		}
 		if (isBusy && !isFailed)
 		{
-			MessageBoxHelper.ShowMessage(RootPath, ResourceStrings.ErrorText);
+			MessageDialog.ShowMessage(RootPath, ResourceStrings.ErrorText);
 		}
 		return result;
 	}

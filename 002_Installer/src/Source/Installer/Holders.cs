@@ -4,9 +4,7 @@ public delegate void NoteHolder(object sender, StatusEventArgs e);
 
 public delegate bool ValueHolder(System.Xml.XmlNode root, string name);
 
-public sealed class TextHolder
-{
-}
+public delegate void TextHolder(object sender, PageEntry entry);
 
 internal sealed class LabelHolder
 {

@@ -7,16 +7,9 @@ public abstract partial class DeploymentTask
 {
     #region Variables
 
-    public ArrayList Items;
-    public ArrayList Entries;
-
     #endregion Variables
 
     #region Methods and Functions
-
-    public abstract ConfigChecker FindNode(string aName);
-    protected abstract bool Localizer(ConfigChecker aConfig);
-    public abstract void Visit(ConfigChecker aConfig);
 
     private void ValidateEntry(ConfigChecker aConfig)
     {
@@ -207,7 +200,7 @@ public abstract partial class DeploymentTask
                 if (!String.IsNullOrEmpty(aConfig.v()) && System.IO.Directory.Exists(aConfig.v()))
                 {
                     l(Logger.Decode("", lCode) + aConfig.v());
-                    DirectoryOps.DeleteDirectory(aConfig.v(), true);
+                    DirectoryHelper.DeleteDirectory(aConfig.v(), true);
                 }
             }
             catch

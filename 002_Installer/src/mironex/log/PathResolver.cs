@@ -74,4 +74,7 @@ public static class PathResolver
     {
         return Environment.CurrentDirectory;
     }
+
+	// Set while a package's paths are worked out for its installation (folders may be created then).
+	public static bool CreateFlag;
 }

@@ -89,4 +89,10 @@ public abstract class PatchNode
 	{
 		Logger.Write(new LogEntry(LogLevel.Error, text));
 	}
+
+	// The prepare step of an item: works out its values for the folder the package goes to.
+	public virtual bool Install(string path)
+	{
+		return true;
+	}
 }

@@ -4,34 +4,27 @@ using System.IO;
 
 public abstract partial class DeploymentTask
 {
-	public ArrayList Items;
-
-	private static readonly Version appVersion;
-
-	public abstract ConfigChecker FindNode(string A_0);
-
-	protected abstract bool Localizer(ConfigChecker A_0);
 
 	private bool InstallPackage(ConfigChecker A_0)
 	{
 		string str = null;
-		if (!this.IsStandaloneRun())
+		if (!IsStandaloneRun())
 		{
-			if (!Directory.Exists(this.GetAppDirectory()))
+			if (!Directory.Exists(GetAppDirectory()))
 			{
-				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摑潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖇ뻲뿱▻츯詹", 4));
+				WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摑潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖇ뻲뿱▻츯詹", 4));
 				return false;
 			}
-			if (!File.Exists(Path.Combine(this.GetSharedDocumentsPath(), Logger.Decode("Ő뻏픙ꮇ鯋ꊳ摷潙秛ﶝ῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4))))
+			if (!File.Exists(Path.Combine(GetSharedDocumentsPath(), Logger.Decode("Ő뻏픙ꮇ鯋ꊳ摷潙秛ﶝ῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4))))
 			{
-				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4));
+				WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ箧肱캩튭퇻눽", 4));
 				return false;
 			}
 		}
 		this.LogInfo(Logger.Decode("ő뻊픏ꮁ鯓ꊕ摑潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꬇ꖫ뻶뿿△츥詳", 4));
 		if (A_0 == null)
 		{
-			this.WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
+			WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
 			return false;
 		}
 		if (string.IsNullOrEmpty(A_0.GetName()))
@@ -41,7 +34,7 @@ public abstract partial class DeploymentTask
 		}
 		if (string.IsNullOrEmpty(A_0.GetPackageId()))
 		{
-			this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊕ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯редದﴳ笵胷콹ퟻ퇽눿", 4));
+			WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊕ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯редದﴳ笵胷콹ퟻ퇽눿", 4));
 			return false;
 		}
 		try
@@ -50,7 +43,7 @@ public abstract partial class DeploymentTask
 		}
 		catch (Exception ex)
 		{
-			this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꭭돤", 4) + ex.Message);
+			WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿г꭭돤", 4) + ex.Message);
 			return false;
 		}
 		if (string.IsNullOrEmpty(str))
@@ -58,20 +51,20 @@ public abstract partial class DeploymentTask
 			str = A_0.GetDefaultLocation();
 			if (string.IsNullOrEmpty(str))
 			{
-				this.WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
+				WarnAbout(Logger.Decode("ő뻊픏ꮁ鯓ꊌ摗潙秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4));
 				return false;
 			}
 		}
 		try
 		{
-			if (!Directory.Exists(this.GetSharedDocumentsPath()))
+			if (!Directory.Exists(GetSharedDocumentsPath()))
 			{
-				Directory.CreateDirectory(this.GetSharedDocumentsPath());
+				Directory.CreateDirectory(GetSharedDocumentsPath());
 			}
 		}
 		catch (Exception ex)
 		{
-			this.WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4) + ex.Message);
+			WarnAbout(Logger.Decode("Ő뻊픏ꮁ鯓ꊌ摗潗秛邝῟偡ᵣ焥皧ʩ阫䠭㰯ревಷﴵ笵胷콹ퟻ퇽눿", 4) + ex.Message);
 			return false;
 		}
 		return true;
@@ -80,7 +73,7 @@ public abstract partial class DeploymentTask
 	private bool CheckPackage(ConfigChecker A_0)
 	{
 		bool result = true;
-		if (this.IsStandaloneRun() && !this.CopyNewerFiles())
+		if (IsStandaloneRun() && !this.CopyNewerFiles())
 		{
 			return false;
 		}
@@ -97,17 +90,17 @@ public abstract partial class DeploymentTask
 		try
 		{
 			this.LogInfo(Logger.Decode("$⌦☨☢♪♸⚾♾♨♦♪☠♦♤⌦☸☾⚬⚦⚪", 15));
-			this.GetAppDirectory();
-			this.GetSharedDocumentsPath();
-			string[] files = Directory.GetFiles(this.GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
-			string[] files2 = Directory.GetFiles(this.GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
+			GetAppDirectory();
+			GetSharedDocumentsPath();
+			string[] files = Directory.GetFiles(GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
+			string[] files2 = Directory.GetFiles(GetAppDirectory(), Logger.Decode("῜", 15), SearchOption.TopDirectoryOnly);
 			if (StringArrays.Count(files) == 0)
 			{
-				this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
+				WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
 				return false;
 			}
 			string text = files[0];
-			string text2 = Path.Combine(this.GetSharedDocumentsPath(), Path.GetFileName(text));
+			string text2 = Path.Combine(GetSharedDocumentsPath(), Path.GetFileName(text));
 			FileInfo fileInfo = new FileInfo(text);
 			FileInfo fileInfo2 = new FileInfo(text2);
 			bool flag = false;
@@ -145,14 +138,14 @@ public abstract partial class DeploymentTask
 			string[] array = StringArrays.Concat(files, files2);
 			if (StringArrays.Count(array) < 3)
 			{
-				this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
+				WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡㼗", 15));
 				return false;
 			}
 			for (int i = 0; i < array.Length; i++)
 			{
 				string source = array[i];
 				string fileName = Path.GetFileName(source);
-				string target = Path.Combine(this.GetSharedDocumentsPath(), fileName);
+				string target = Path.Combine(GetSharedDocumentsPath(), fileName);
 				this.LogInfo(string.Format(Logger.Decode("ῥ∵☲♦〈㵿☟䇽㯿ꍉꪸ懅㮿愍瑗漿㗿搿熿旧⶿⧿⎿㽿㫿ツ쌿Ꜹ摖慃꼽簿䧾💿鍿紿螿骿᭿ῡ∹⦶⡷┑墕⬗◙", 15), Logger.Decode("☜㽁ᭃ绅扇殉⥋Ⓧⱏⱑⳓ⣕⻗⋙⧛♝⋟⏡⚣⚥✧╩", 15), fileName));
 				try
 				{
@@ -160,7 +153,7 @@ public abstract partial class DeploymentTask
 				}
 				catch (Exception ex)
 				{
-					this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
+					WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
 					return false;
 				}
 			}
@@ -169,7 +162,7 @@ public abstract partial class DeploymentTask
 		}
 		catch (Exception ex)
 		{
-			this.WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
+			WarnAbout(Logger.Decode("$⌦☩☨♦♰♷⚼♳♮⚩⚦♡᭗", 15) + ex.Message);
 		}
 		return false;
 	}

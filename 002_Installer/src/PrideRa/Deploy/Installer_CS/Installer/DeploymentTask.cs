@@ -4,21 +4,6 @@ using System.IO;
 
 public abstract partial class DeploymentTask
 {
-	public ArrayList Items;
-
-	public ArrayList Entries;
-
-	public ConfigChecker Root;
-
-	public string Title;
-
-	private static readonly Version appVersion;
-
-	public abstract ConfigChecker FindNode(string name);
-
-	protected abstract bool Localizer(ConfigChecker config);
-
-	public abstract void Visit(ConfigChecker config);
 
 	private AccountInfo BuildActions(ConfigChecker config, Visibility stage)
 	{
@@ -39,14 +24,14 @@ public abstract partial class DeploymentTask
 				bool matches = string.Compare(config.TargetDirectory(), registered, true) == 0;
 				if (!matches || stage == Visibility.Second)
 				{
-					result.Merge(AccountInfo.Create());
+					result.Merge(AccountInfo.ForMachine());
 				}
 			}
 		}
 
 		if (!string.IsNullOrEmpty(config.Dependency()) && IsStandaloneRun())
 		{
-			result.Merge(AccountInfo.Create());
+			result.Merge(AccountInfo.ForMachine());
 		}
 
 		foreach (EnvironmentSetting setting in config.EnvironmentSettings())
@@ -84,12 +69,12 @@ public abstract partial class DeploymentTask
 		string stageName = EnumTextExtensions.DescribeBuildStage(stage);
 		foreach (PatchComponent component in config.Components())
 		{
-			if (string.Compare(component.StageName(), stageName, false) != 0)
+			if (string.Compare(component.Label(), stageName, false) != 0)
 			{
 				continue;
 			}
 
-			if (((PatchNode)component).HasUpdate() || component.IsForced() || stage == Visibility.Second)
+			if (((PatchNode)component).HasUpdate() || component.IsEnabled() || stage == Visibility.Second)
 			{
 				result.Merge(component.IsNodeMissing());
 			}
@@ -105,12 +90,12 @@ public abstract partial class DeploymentTask
 
 		if (config.UsesLog() && !Logger2.IsEnabled())
 		{
-			result.Merge(AccountInfo.Create());
+			result.Merge(AccountInfo.ForMachine());
 		}
 
 		if (config.UsesCommonPaths() && !FileSystemPaths.CollectAllPaths())
 		{
-			result.Merge(AccountInfo.Create());
+			result.Merge(AccountInfo.ForMachine());
 		}
 
 		return result;
@@ -199,7 +184,7 @@ public abstract partial class DeploymentTask
 
 			if (door.State == UpdateStatus.Newer && !door.Order())
 			{
-				throw new Exception("Door is locked: " + door.DisplayName());
+				throw new Exception("Door is locked: " + door.Title());
 			}
 		}
 	}

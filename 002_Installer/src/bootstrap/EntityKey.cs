@@ -1,0 +1,6 @@
+// The kind of a configuration node.
+public enum EntityKey
+{
+	None,
+	Config
+}
