@@ -131,4 +131,63 @@ public class PackageNodeTests
         Assert.False(new SyncItem(null).TryWrite(output, ""));
         Assert.Equal(4, LineCount(output));
     }
+
+    // The whole package through ConfigChecker: its items bound, its content checked, and two versions compared
+    // header and item by item (Diff), as a deployment compares a package with the installed one.
+    [Fact]
+    public void PackageIsReadThroughConfigCheckerAndTwoVersionsCompared()
+    {
+        EncodedNames.Set(typeof(RegistryItem), "HiveAttribute", "hive");
+        EncodedNames.Set(typeof(RegistryItem), "NameAttribute", "key");
+        EncodedNames.Set(typeof(RegistryItem), "PathAttribute", "value");
+        EncodedNames.Set(typeof(RegistryItem), "ValueAttribute", "data");
+        string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "package.xml");
+        ConfigChecker mine = ConfigChecker.Load(path);
+        ConfigChecker theirs = ConfigChecker.Load(path);
+
+        Assert.Single(mine.RegistryEntries());
+        Assert.Single(mine.Environments());
+        Assert.Single(mine.r());
+        Assert.Empty(mine.Caches());
+        Assert.Equal("Galvilia Tools 2.1.0.0", mine.GetSummary());
+
+        ChangeSet same = mine.Diff(theirs, CompareMode.b);
+        Assert.False(same.HasPending());
+        Assert.Equal(0, same.Revision);
+        Assert.False(((PatchNode)mine.RegistryEntries()[0]).HasUpdate());
+
+        XmlElement value = (XmlElement)((PatchNode)mine.RegistryEntries()[0]).Node();
+        value.SetAttribute("data", "1");
+        ChangeSet changed = mine.Diff(theirs, CompareMode.b);
+        Assert.True(changed.HasPending());
+        Assert.Equal(0, changed.Revision);
+        Assert.True(((PatchNode)mine.RegistryEntries()[0]).HasUpdate());
+
+        ((XmlElement)theirs.Node()).SetAttribute("Version", "2.2.0.0");
+        Assert.True(mine.Diff(theirs, CompareMode.b).Revision < 0);
+        Assert.Equal(1, mine.Diff(null, CompareMode.b).Revision);
+
+    }
+
+    // The header rules of a package (the items' own checks fail here: their attribute names are encoded).
+    [Fact]
+    public void PackageHeaderIsChecked()
+    {
+        ConfigChecker package = ConfigChecker.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "package.xml"));
+        StringBuilder output = new StringBuilder();
+        Assert.False(package.RenderContent(output, ""));
+        int itemLines = LineCount(output);
+
+        ((XmlElement)package.Node()).SetAttribute("Date", "2999-01-01");
+        ((XmlElement)package.Node()).SetAttribute("Settings", "flag=yes;interval=5");
+        package.Node().RemoveChild(package.Node().SelectSingleNode("Options"));
+        output = new StringBuilder();
+        Assert.False(package.RenderContent(output, ""));
+        Assert.Equal(itemLines + 4, LineCount(output));
+
+        ((XmlElement)package.Node()).SetAttribute("Installed", "true");
+        output = new StringBuilder();
+        Assert.True(package.RenderContent(output, ""));
+        Assert.Equal(0, LineCount(output));
+    }
 }

@@ -258,7 +258,7 @@ public class BaseConfigNode
 
 	public XmlNodeList q()
 	{
-		return ItemNodes();
+		return Nodes("Files/File");
 	}
 
 	public XmlNodeList s()
@@ -288,7 +288,7 @@ public class BaseConfigNode
 
 	public int p()
 	{
-		return ItemNodes().Count;
+		return q().Count;
 	}
 
 	public int r()
