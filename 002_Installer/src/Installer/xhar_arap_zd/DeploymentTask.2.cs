@@ -7,8 +7,6 @@ using System.Windows.Forms;
 
 public abstract partial class DeploymentTask
 {
-	protected static readonly string ErrorPrefix2 = "  ! ";
-
 	public static event NoteHolder Failed
 	{
 		add { failedHandler = (NoteHolder)Delegate.Combine(failedHandler, value); }
@@ -90,13 +88,13 @@ public abstract partial class DeploymentTask
 			bool running = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(host)).Length > 0;
 			if (report && running)
 			{
-				ReportWarning(ErrorPrefix2 + host);
+				ReportWarning(PatchNode.ErrorPrefix + host);
 			}
 			return new HostInfo(running ? HostInfo.md.a : HostInfo.md.b);
 		}
 		catch (Exception ex)
 		{
-			WarnAbout(ErrorPrefix2 + ex.Message);
+			WarnAbout(PatchNode.ErrorPrefix + ex.Message);
 			return new HostInfo(HostInfo.md.c);
 		}
 	}
@@ -108,7 +106,7 @@ public abstract partial class DeploymentTask
 		{
 			return true;
 		}
-		WarnAbout(prefix + ErrorPrefix2 + config.a3());
+		WarnAbout(prefix + PatchNode.ErrorPrefix + config.a3());
 		return false;
 	}
 

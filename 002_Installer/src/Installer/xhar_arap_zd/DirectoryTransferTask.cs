@@ -8,7 +8,7 @@ public class DirectoryTransferTask : DeploymentTask
 	{
 		if (string.IsNullOrEmpty(name) || !File.Exists(name))
 		{
-			WarnAbout(ErrorPrefix2 + name);
+			WarnAbout(PatchNode.ErrorPrefix + name);
 			return null;
 		}
 		ConfigChecker checker = ConfigChecker.Load(name);
@@ -23,7 +23,7 @@ public class DirectoryTransferTask : DeploymentTask
 		{
 			return true;
 		}
-		WarnAbout(ErrorPrefix2 + node.a0());
+		WarnAbout(PatchNode.ErrorPrefix + node.a0());
 		return false;
 	}
 
