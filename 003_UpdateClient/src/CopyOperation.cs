@@ -33,19 +33,19 @@ public partial class CopyOperation : ValidationItem
 				return false;
 			}
 
-			basePath = Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
-			FileName( Path.Combine( basePath, DisplayName() + global::Localizer.GetString( " ", 5 ) ) );
+			basePath = System.IO.Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
+			FileName( System.IO.Path.Combine( basePath, DisplayName() + global::Localizer.GetString( " ", 5 ) ) );
 
 			if( Parameters().Contains( global::Localizer.GetString( "%emvatemt%", 5 ) ) )
 			{
 				SetModuleType( UtilityCommon.eModuleType.SystemFiles );
 
-				string winDir = Path.GetDirectoryName( Environment.SystemDirectory );
+				string winDir = System.IO.Path.GetDirectoryName( Environment.SystemDirectory );
 				DestinationPath( Parameters().Replace( global::Localizer.GetString( "%emvatemt%", 5 ), winDir ) );
 
 				DestinationPath( ExpectedText().TrimEnd( PathSeparators ) );
 
-				TargetDirectory = Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
+				TargetDirectory = System.IO.Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
 				backupPath = null;
 
 				State = EntryStatus.DelayLoad;
@@ -58,12 +58,12 @@ public partial class CopyOperation : ValidationItem
 
 				DestinationPath( ExpectedText().TrimEnd( PathSeparators ) );
 
-				TargetDirectory = Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
+				TargetDirectory = System.IO.Path.Combine( archiveRoot, global::Localizer.GetString( " ", 5 ) );
 				backupPath = null;
 
 				State = EntryStatus.DelayLoad;
 			}
-			else if( PathTokenExpander.NeedsExpansion( Parameters() ) == false )
+			else if( PathTokens.NeedsExpansion( Parameters() ) == false )
 			{
 				ConfigNode.LogAtLevelH( global::Localizer.GetString( " ", 5 ) + DisplayName() + global::Localizer.GetString( " ", 5 ) );
 				return false;
@@ -91,7 +91,7 @@ public partial class CopyOperation : ValidationItem
 					SetModuleType( UtilityCommon.eModuleType.OnlyFiles );
 				}
 
-				DestinationPath( PathTokenExpander.ExpandWithValue( Parameters(), archiveRoot ) );
+				DestinationPath( PathTokens.ExpandTokens( Parameters(), archiveRoot ) );
 
 				if( !String.IsNullOrEmpty( ExpectedText() ) )
 				{
@@ -100,18 +100,18 @@ public partial class CopyOperation : ValidationItem
 
 				if( ExpectedResult() == UtilityCommon.eModuleType.RootFiles )
 				{
-					TargetDirectory = Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
-					backupPath = Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
+					TargetDirectory = System.IO.Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
+					backupPath = System.IO.Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
 				}
 				else if( ExpectedResult() == UtilityCommon.eModuleType.OnlyFiles )
 				{
-					DestinationPath( Path.Combine( ExpectedText(), DisplayName() ) );
-					TargetDirectory = Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
-					backupPath = Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
+					DestinationPath( System.IO.Path.Combine( ExpectedText(), DisplayName() ) );
+					TargetDirectory = System.IO.Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
+					backupPath = System.IO.Path.Combine( ExpectedText(), global::Localizer.GetString( " ", 5 ) );
 				}
 				else
 				{
-					DestinationPath( Path.Combine( ExpectedText(), DisplayName() ) );
+					DestinationPath( System.IO.Path.Combine( ExpectedText(), DisplayName() ) );
 					TargetDirectory = ExpectedText() + global::Localizer.GetString( " ", 5 );
 					backupPath = ExpectedText() + global::Localizer.GetString( " ", 5 );
 				}
@@ -142,7 +142,7 @@ public partial class CopyOperation : ValidationItem
 					SetModuleType( UtilityCommon.eModuleType.OnlyFiles );
 				}
 
-				DestinationPath( PathTokenExpander.ExpandWithValue( Parameters(), archiveRoot ) );
+				DestinationPath( PathTokens.ExpandTokens( Parameters(), archiveRoot ) );
 
 				if( !String.IsNullOrEmpty( ExpectedText() ) )
 				{
@@ -154,7 +154,7 @@ public partial class CopyOperation : ValidationItem
 
 				if( !modulePath.EndsWith( DisplayName(), StringComparison.InvariantCultureIgnoreCase ) )
 				{
-					modulePath = Path.Combine( modulePath, DisplayName() );
+					modulePath = System.IO.Path.Combine( modulePath, DisplayName() );
 				}
 
 				if( ExpectedResult() == UtilityCommon.eModuleType.RootFiles )
@@ -182,7 +182,7 @@ public partial class CopyOperation : ValidationItem
 				State = EntryStatus.DelayLoad;
 			}
 
-			mergedPath = PathTokenExpander.ExpandWithValue( base.HostName(), ExpectedText() );
+			mergedPath = PathTokens.ExpandTokens( base.HostName(), ExpectedText() );
 		}
 		catch( Exception e )
 		{

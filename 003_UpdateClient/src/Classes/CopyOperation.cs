@@ -15,7 +15,7 @@ public partial class CopyOperation : ValidationItem
 
     static CopyOperation()
     {
-        PathSeparators = new char[] { Path.DirectorySeparatorChar };
+        PathSeparators = new char[] { System.IO.Path.DirectorySeparatorChar };
         PendingItems = new ArrayList(100);
         ProcessPaths = new SortedList(100);
         ProcessedCount = 0;

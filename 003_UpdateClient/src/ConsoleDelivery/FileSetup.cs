@@ -132,8 +132,8 @@ public static class FileSetup
 			}
 		}
 		int status;
-		CheckKind kind;
-		string statusPath = PathResolver.GetPathWithStatus(out status, out kind);
+		Direction kind;
+		string statusPath = KeyStorage.FindSharedKeyFile(out status, out kind);
 		if (string.IsNullOrEmpty(statusPath))
 		{
 			problems.Add(Localizer.b("", 5));
@@ -144,7 +144,7 @@ public static class FileSetup
 		}
 		else
 		{
-			access = FileAccessHelper.CheckFullControl(statusPath);
+			access = FileAccessTools.HasFullControl(statusPath);
 			if (!access.GetValueOrDefault())
 			{
 				problems.Add(Localizer.b("", 5));
@@ -211,7 +211,7 @@ public static class FileSetup
 	{
 		int errors = 0;
 		bool create = true;
-		if (new DocumentsCheck("ǔ", FileSetup.DocumentsRoot(), create).ab())
+		if (new FileCheck("ǔ", FileSetup.DocumentsRoot(), create).Run())
 		{
 			FileSetup.LogInfo(Localizer.b("", 5));
 		}
@@ -219,7 +219,7 @@ public static class FileSetup
 		{
 			FileSetup.LogInfo(Localizer.b("", 5));
 		}
-		if (new LocalDataCheck("", FileSetup.LocalDataRoot(), create).ab())
+		if (new DirectoryCheck("", FileSetup.LocalDataRoot(), create).Run())
 		{
 			FileSetup.LogInfo(Localizer.b("", 5));
 		}
@@ -227,17 +227,17 @@ public static class FileSetup
 		{
 			FileSetup.LogInfo(Localizer.b("", 5));
 		}
-		new CommonDataCheck("", FileSetup.CommonAppDataRoot(), create).ab();
-		ConfigStore store = new ConfigStore("", create);
-		ConfigStore.k = false;
-		ConfigStore.l = false;
-		store.ab();
+		new FileCreator("", FileSetup.CommonAppDataRoot(), create).Run();
+		Session store = new Session("", create);
+		Session.Interactive = false;
+		Session.Verbose = false;
+		store.Run();
 		FileSetup.LogDivider();
 		string state = Localizer.b("", 5);
-		bool? loaded = store.f();
+		bool? loaded = store.GetResult();
 		if (loaded.HasValue)
 		{
-			loaded = store.f();
+			loaded = store.GetResult();
 			if (loaded.GetValueOrDefault())
 			{
 				state = Localizer.b("", 5);
@@ -248,13 +248,13 @@ public static class FileSetup
 			}
 		}
 		FileSetup.LogInfo(string.Format(Localizer.b("", 5), state));
-		if (!string.IsNullOrEmpty(store.e()))
+		if (!string.IsNullOrEmpty(store.GetErrors()))
 		{
 			FileSetup.LogDivider();
-			FileSetup.LogError(FileSetup.PrefixLines(Localizer.b("", 5), store.e()));
+			FileSetup.LogError(FileSetup.PrefixLines(Localizer.b("", 5), store.GetErrors()));
 		}
-		loaded = store.f();
-		if (loaded == false || !string.IsNullOrEmpty(store.e()))
+		loaded = store.GetResult();
+		if (loaded == false || !string.IsNullOrEmpty(store.GetErrors()))
 		{
 			FileSetup.LogError(Localizer.b("", 5));
 			errors++;

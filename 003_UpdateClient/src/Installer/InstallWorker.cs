@@ -38,8 +38,8 @@ public partial class CopyOperation : ValidationItem
                     else
                     {
                         path = ExpectedText().ToLower();
-                        documentsDirectory = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Documents);
-                        if (!string.IsNullOrEmpty(documentsDirectory) && FolderLocator.GetLastError() == 0)
+                        documentsDirectory = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
+                        if (!string.IsNullOrEmpty(documentsDirectory) && PathResolver.LastError() == 0)
                         {
                             documentsDirectory = documentsDirectory.ToLower();
                             if (path.StartsWith(documentsDirectory))
@@ -47,7 +47,7 @@ public partial class CopyOperation : ValidationItem
                                 return UserAccount.CreateUser();
                             }
                         }
-                        parentDirectory = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.None);
+                        parentDirectory = PathResolver.GetFolderByKind(PathResolver.FolderKind.None);
                         if (!string.IsNullOrEmpty(parentDirectory))
                         {
                             parentDirectory = PathParser.JoinSegments(PathParser.DropLastSegment(PathParser.SplitPath(parentDirectory)));
@@ -244,9 +244,9 @@ public partial class CopyOperation : ValidationItem
                     ConfigNode.LogAtLevelH(ConfigNode.SecondKey + failure);
                     if (zip.ExtractDetails != null)
                     {
-                        if (zip.ExtractDetails.ioException != null)
+                        if (zip.ExtractDetails.a != null)
                         {
-                            if (zip.ExtractDetails.ioException.Message != null)
+                            if (zip.ExtractDetails.a.Message != null)
                             {
                                 ConfigNode.LogAtLevelD(ConfigNode.SecondKey + "Unzip Error: ");
                             }

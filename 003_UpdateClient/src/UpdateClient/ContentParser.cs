@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 public class ZipNameIndex
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using SharpZipLib.Core;
-using SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace ZipHelper
 {
@@ -12,12 +12,12 @@ namespace ZipHelper
         private bool bDirectoryFailure;
         private bool bFileFailure;
         private int nFilesProcessed;
-        private ZipExtractDetails bma;
+        private ScanState bma;
 
         public MyFastZip()
         {
             failures = new StringCollection();
-            ExtractDetails = new ZipExtractDetails();
+            ExtractDetails = new ScanState();
         }
 
         public StringCollection Failures
@@ -28,7 +28,7 @@ namespace ZipHelper
             }
         }
 
-        public ZipExtractDetails ExtractDetails
+        public ScanState ExtractDetails
         {
             get
             {
@@ -70,7 +70,7 @@ namespace ZipHelper
             string s4;
 
             success = true;
-            ExtractDetails = new ZipExtractDetails();
+            ExtractDetails = new ScanState();
             failures.Clear();
             bDirectoryFailure = false;
             bFileFailure = false;
@@ -82,7 +82,7 @@ namespace ZipHelper
 
             try
             {
-                var fastZip = new FastZip_Fixed(events);
+                var fastZip = new ZipExtractor(events);
 
                 fastZip.CreateEmptyDirectories = true;
                 fastZip.RestoreDateTimeOnExtract = true;
@@ -91,14 +91,14 @@ namespace ZipHelper
             }
             catch (IOException ex)
             {
-                ExtractDetails.ioException = ex;
+                ExtractDetails.a = ex;
                 s3 = string.Format("Error Extracting {0}\r\n" + "{1}{2}", SourceZIP, ex.GetType(), ex.Message);
                 failures.Add(s3);
                 success = false;
             }
             catch (SystemException ex)
             {
-                ExtractDetails.exception = ex;
+                ExtractDetails.b = ex;
                 s4 = string.Format("Error Extracting {0}\r\n" + "{1}{2}", SourceZIP, ex.GetType(), ex.Message);
                 failures.Add(s4);
                 success = false;

@@ -19,7 +19,7 @@ public partial class CopyOperation : ValidationItem {
 			string app = this.mergedPath;
 
 			string args = base.ServiceName() != null ? base.ServiceName() : string.Empty;
-			args = PathTokenExpander.ExpandWithValue(args, this.ExpectedText());
+			args = PathTokens.ExpandTokens(args, this.ExpectedText());
 
 			if (string.IsNullOrEmpty(app)) {
 				return true;

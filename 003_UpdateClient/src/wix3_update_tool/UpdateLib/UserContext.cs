@@ -1,4 +1,3 @@
-using CredentialManagement;
 using System;
 using System.Security.Principal;
 using UtilityCommon;
