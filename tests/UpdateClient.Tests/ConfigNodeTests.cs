@@ -7,6 +7,7 @@ using System.Xml;
 using Microsoft.Win32;
 using Xunit;
 
+[Collection("Log")]
 public class ConfigNodeTests
 {
     static ConfigNodeTests()
