@@ -3,7 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-public static class HashHelper
+public static partial class HashHelper
 {
   [NonSerialized]
   internal static string hashLabel;

@@ -67,7 +67,7 @@ public class Downloader
         }
 
         steps = new List<TransferStep>(3);
-        if (ProtocolSequence == default(UtilityCommon.eProtocolSequence))
+        if (ProtocolSequence == UtilityCommon.eProtocolSequence.FtpsThenHttps)
         {
             steps.Add(new TransferStep(DownloadViaFtp));
             steps.Add(new TransferStep(DownloadViaHttp));
@@ -253,24 +253,24 @@ public class Downloader
             placeholder = Localizer.b("", 14);
             replacement = Localizer.b("", 14);
 
-            if (options.y() != null)
+            if (options.GetPrimaryAddress() != null)
             {
-                options.m(options.y().Replace(placeholder, replacement));
+                options.m(options.GetPrimaryAddress().Replace(placeholder, replacement));
             }
 
-            if (options.x() != null)
+            if (options.GetSecondaryAddress() != null)
             {
-                options.l(options.x().Replace(placeholder, replacement));
+                options.l(options.GetSecondaryAddress().Replace(placeholder, replacement));
             }
 
-            if (options.w() != null)
+            if (options.GetBackupAddress() != null)
             {
-                options.k(options.w().Replace(placeholder, replacement));
+                options.k(options.GetBackupAddress().Replace(placeholder, replacement));
             }
 
-            if (options.v() != null)
+            if (options.GetFallbackAddress() != null)
             {
-                options.j(options.v().Replace(placeholder, replacement));
+                options.j(options.GetFallbackAddress().Replace(placeholder, replacement));
             }
 
             result = Download(context, options, source, target, files, logPrefix);
@@ -377,7 +377,7 @@ public class Downloader
                 localPath = Path.Combine(target, file.c());
                 remoteName = file.c();
                 watch = Stopwatch.StartNew();
-                if (!HttpFileDownloader.a(context, settings, localPath, remoteName, file.b(), file.a(), prefix))
+                if (!HttpFileDownloader.DownloadFile(context, settings, localPath, remoteName, file.b(), file.a(), prefix))
                 {
                     result = ErrorCode2.i9;
                     break;

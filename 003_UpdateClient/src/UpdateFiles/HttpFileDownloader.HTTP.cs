@@ -109,7 +109,7 @@ public class HttpFileDownloader : FileDownloaderBase
 						return false;
 					}
 				}
-				if (!string.IsNullOrEmpty(checksum) && string.Compare(checksum, PathHelper.b(localFile), false) != 0)
+				if (!string.IsNullOrEmpty(checksum) && string.Compare(checksum, HashHelper.ComputeFileHash(localFile), false) != 0)
 				{
 					return false;
 				}
@@ -350,7 +350,7 @@ public class HttpFileDownloader : FileDownloaderBase
 		base.c().c = true;
 		base.c().b();
 		httpClient.Trace = true;
-		httpClient.TraceFlags = ((TraceSettings)base.c()).Options();
+		httpClient.TraceFlags = ((TraceSettings)base.c()).Options;
 		httpClient.TraceFile = TraceFilePath;
 		k = true;
 	}

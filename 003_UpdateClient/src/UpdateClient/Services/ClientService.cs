@@ -8,7 +8,7 @@ using System;
 
 [System.Diagnostics.DebuggerStepThrough()]
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-public class PingClient2 : System.ServiceModel.ClientBase<IPingService>, IPingService {
+public class PingClient2 : System.ServiceModel.ClientBase<IPingContract>, IPingContract {
 	[System.NonSerializedAttribute()]
 	internal System.String Label;
 	public PingClient2() {

@@ -202,7 +202,7 @@ public class DataPageReader
 		{
 			return ErrorCode2.Success;
 		}
-		string actual = PathHelper.ComputeHash(this.Payload);
+		string actual = HashHelper.ComputeHash(this.Payload);
 		if (string.Compare(checksum, actual, false) == 0)
 		{
 			return ErrorCode2.Success;

@@ -35,7 +35,7 @@ public class PingClient : WcfClientBase
 
 		WcfClientBase.InitializeSwitches();
 
-		if ((Config.o()))
+		if ((Config.UsesCertificate()))
 		{
 			ConfigureCertificateValidation();
 			_proxy.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.Custom;

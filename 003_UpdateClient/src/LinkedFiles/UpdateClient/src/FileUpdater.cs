@@ -31,7 +31,7 @@ public class FileUpdater : FileDownloaderBase
         reader = null;
     }
 
-    public override bool ae(string localPath, string remoteName, int length, string hash)
+    public override bool DownloadFile(string localPath, string remoteName, int length, string hash)
     {
         int num = 17;
         ValidateSettings();
@@ -107,7 +107,7 @@ public class FileUpdater : FileDownloaderBase
                 }
                 if (!string.IsNullOrEmpty(hash))
                 {
-                    string text = PathHelper.b(localPath);
+                    string text = HashHelper.ComputeFileHash(localPath);
                     if (string.Compare(hash, text, false) != 0)
                     {
                         ReportMessage(base.c(), base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.Hashes.Differ", num));
@@ -125,7 +125,7 @@ public class FileUpdater : FileDownloaderBase
         }
         finally
         {
-            af();
+            CloseConnection();
             if (base.c() != null)
             {
                 base.c().e();
@@ -143,18 +143,18 @@ public class FileUpdater : FileDownloaderBase
             updater = new FileUpdater(A_1, A_2);
             updater.e(A_7);
             updater.p = A_0;
-            return updater.ae(A_3, A_4, A_5, A_6);
+            return updater.DownloadFile(A_3, A_4, A_5, A_6);
         }
         finally
         {
             if (updater != null)
             {
-                updater.af();
+                updater.CloseConnection();
             }
         }
     }
 
-    protected override void af()
+    protected override void CloseConnection()
     {
         if (reader != null)
         {
@@ -258,7 +258,7 @@ public class FileUpdater : FileDownloaderBase
             throw new Exception(Localizer.b("UC.error.fi.sig.object.null", 1));
         }
         StringBuilder stringBuilder = new StringBuilder();
-        errorCode = ChannelOptions.a(channelOptions, true, true, stringBuilder);
+        errorCode = ChannelOptions.Validate(channelOptions, true, true, stringBuilder);
         if (errorCode != 0)
         {
             throw new Exception(ConfigStrings.c(errorCode));

@@ -251,7 +251,7 @@ public abstract class WcfClientBase
 			}
 			string address = ReplacePlaceholder(EndpointUri, ClientName);
 			EndpointAddress endpoint = null;
-			if (Config.o())
+			if (Config.UsesCertificate())
 			{
 				EndpointIdentity identity = EndpointIdentity.CreateDnsIdentity(dnsIdentity);
 				AddressHeader[] headers = new AddressHeader[0];
@@ -432,7 +432,7 @@ public abstract class WcfClientBase
 		{
 			LogWithSource(null, Localizer.b("", 19) + ex.Message);
 		}
-		if (Config.o())
+		if (Config.UsesCertificate())
 		{
 			binding.Security.Mode = SecurityMode.Message;
 		}
@@ -621,7 +621,7 @@ public abstract class WcfClientBase
 		{
 			LogWithSource(null, Localizer.b("", 16) + ex.Message);
 		}
-		if (Config.o())
+		if (Config.UsesCertificate())
 		{
 			binding.Security.Mode = SecurityMode.Message;
 		}

@@ -1,0 +1,8 @@
+// The binding of a web service channel: none (an address of no known scheme), not chosen yet, HTTP, TCP.
+public enum ChunkKind
+{
+	None,
+	p,
+	n,
+	h
+}

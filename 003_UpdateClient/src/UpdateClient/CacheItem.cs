@@ -1,0 +1,34 @@
+using System.Data;
+
+// The update server list of a group as ResourceCache keeps it: its FTP, HTTP and web service tables.
+public class CacheItem
+{
+	private DataSet set;
+
+	public static CacheItem b(DataSet set)
+	{
+		CacheItem item = new CacheItem();
+		item.set = set;
+		return item;
+	}
+
+	public DataSet e()
+	{
+		return set;
+	}
+
+	public ItemTable d()
+	{
+		return set.Tables.Contains("ftp") ? new ItemTable(set.Tables["ftp"]) : null;
+	}
+
+	public ItemDetailTable c()
+	{
+		return set.Tables.Contains("http") ? new ItemDetailTable(set.Tables["http"]) : null;
+	}
+
+	public ProcedureRunner b()
+	{
+		return set.Tables.Contains("service") ? new ProcedureRunner(set.Tables["service"]) : null;
+	}
+}

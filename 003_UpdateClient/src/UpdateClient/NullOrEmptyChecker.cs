@@ -1,0 +1,10 @@
+using System.Data;
+
+public static class NullOrEmptyChecker
+{
+	// a data set without tables counts as empty
+	public static bool a(DataSet set)
+	{
+		return set == null || set.Tables.Count == 0;
+	}
+}

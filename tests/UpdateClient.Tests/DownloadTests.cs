@@ -1,0 +1,126 @@
+extern alias Installer;
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml;
+using Xunit;
+
+// U3: an update's files downloaded by the Downloader in the configured protocol order, from a folder that a
+// loopback HTTP listener serves; the server list (XML data set) and the HTTP settings node point it at 127.0.0.1.
+// The FTP step is refused when the update service offers no FTP transfer (EntryTable), and the next one runs.
+public class DownloadTests : IDisposable
+{
+    private readonly string root = Path.Combine(Path.GetTempPath(), "updateclient-tests-download-" + Guid.NewGuid().ToString("N"));
+    private readonly HttpListener listener = new HttpListener();
+    private readonly int port = FreePort();
+
+    public DownloadTests()
+    {
+        Directory.CreateDirectory(Path.Combine(root, "site", "files"));
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        new Thread(Serve) { IsBackground = true }.Start();
+        EntryTable.Entries.Clear();
+        EntryTable.Entries.Add(LookupKeys.LookupKey4);
+        XmlDocument document = new XmlDocument();
+        document.LoadXml("<http timeout=\"10\"/>");
+        Downloader.HttpNode = document.DocumentElement;
+    }
+
+    public void Dispose()
+    {
+        listener.Close();
+        Directory.Delete(root, true);
+    }
+
+    private static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return free;
+    }
+
+    private void Serve()
+    {
+        try
+        {
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                string file = Path.Combine(root, "site" + context.Request.Url.AbsolutePath);
+                if (File.Exists(file))
+                {
+                    byte[] data = File.ReadAllBytes(file);
+                    context.Response.ContentLength64 = data.Length;
+                    context.Response.OutputStream.Write(data, 0, data.Length);
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.Close();
+            }
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    // the server list of an update: one HTTP server on this machine, its files under /files
+    private string ServerList(int serverPort)
+    {
+        string path = Path.Combine(root, "servers-" + serverPort + ".xml");
+        File.WriteAllText(path, "<servers><http><group>" + path + "</group><name/><host>http://127.0.0.1</host><port>" + serverPort
+            + "</port><scheme>http</scheme><path>files</path></http></servers>");
+        return path;
+    }
+
+    [Fact]
+    public void UpdateFileIsDownloadedInTheConfiguredOrderAndEqual()
+    {
+        byte[] data = new byte[100000];
+        new Random(3).NextBytes(data);
+        File.WriteAllBytes(Path.Combine(root, "site", "files", "update.bin"), data);
+        string target = Path.Combine(root, "cache");
+        SortedList files = new SortedList();
+        files.Add("update.bin", data.Length);
+        Downloader.ProtocolSequence = Installer::UtilityCommon.eProtocolSequence.FtpsThenHttps;
+
+        ErrorCode2 result = Downloader.DownloadWithSettings(ServerList(port), target, files);
+
+        Assert.Equal(ErrorCode2.a, result);
+        Assert.Equal(data, File.ReadAllBytes(Path.Combine(target, "update.bin")));
+        Assert.Equal(ErrorCode2.jb, Downloader.DownloadViaFtp(ServerList(port), target, new FileRecord[] { new FileRecord("update.bin", data.Length) }));
+    }
+
+    [Fact]
+    public void MissingFileAndRefusedConnectionAreReportedWithTheirCodes()
+    {
+        FileRecord[] files = new FileRecord[] { new FileRecord("missing.bin", 10) };
+        string target = Path.Combine(root, "cache");
+
+        ErrorCode2 missing = Downloader.DownloadViaHttp(ServerList(port), target, files);
+        ErrorCode2 refused = Downloader.DownloadViaHttp(ServerList(FreePort()), target, files);
+
+        Assert.Equal(ErrorCode2.gl, missing);
+        Assert.Equal(ErrorCode2.ai, refused);
+        Assert.False(File.Exists(Path.Combine(target, "missing.bin")));
+    }
+
+    [Fact]
+    public void TransportNotOfferedOrWithoutSettingsIsRefused()
+    {
+        FileRecord[] files = new FileRecord[] { new FileRecord("update.bin", 10) };
+        EntryTable.Entries.Clear();
+        Assert.Equal(ErrorCode2.jb, Downloader.DownloadViaHttp(ServerList(port), root, files));
+
+        EntryTable.Entries.Add(LookupKeys.LookupKey4);
+        Downloader.HttpNode = null;
+        Assert.Equal(ErrorCode2.je, Downloader.DownloadViaHttp(ServerList(port), root, files));
+    }
+}
