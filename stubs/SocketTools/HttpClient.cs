@@ -1,6 +1,7 @@
 // Stands in for the HTTP client of the commercial Catalyst SocketTools .NET library (no package is served):
 // the members this product calls. Connect checks that the server answers on its port; GetFile and GetFileSize
-// make the real requests over HttpWebRequest.
+// make the real requests over HttpWebRequest. The library's runtime licence stays in force: this stand-in can
+// verify no runtime key, so Initialize refuses every key and an uninitialized client connects nowhere.
 using System;
 using System.IO;
 using System.Net;
@@ -12,6 +13,7 @@ namespace SocketTools
     {
         private string host;
         private int port;
+        private bool initialized;
 
         public bool IsConnected { get; private set; }
         public ErrorCode LastError { get; private set; }
@@ -35,7 +37,7 @@ namespace SocketTools
         public bool Initialize(string licenseKey)
         {
             Timeout = 20;
-            return true;
+            return false;
         }
 
         public void Uninitialize()
@@ -46,6 +48,8 @@ namespace SocketTools
         // the host may be given as a URL
         public bool Connect(string hostName, int serverPort)
         {
+            if (!initialized)
+                return Fail(ErrorCode.HttpcErrorInvalidHandle, 0, new InvalidOperationException("the client has no valid runtime licence"));
             Uri url;
             if (Uri.TryCreate(hostName, UriKind.Absolute, out url) && url.Scheme.StartsWith("http"))
                 hostName = url.Host;
