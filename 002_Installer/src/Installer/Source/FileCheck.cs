@@ -23,6 +23,11 @@ public class FileCheck
 		{
 			return false;
 		}
+		return Grant(folder);
+	}
+
+	protected virtual bool Grant(string folder)
+	{
 		return DirectoryAccessHelper.GrantFullControl(folder);
 	}
 }
