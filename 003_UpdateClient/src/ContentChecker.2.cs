@@ -39,11 +39,11 @@ public partial class ContentChecker : ConfigItem
 		{
 			return true;
 		}
-		if (FolderLocator.IsBlankOrRoot(path))
+		if (PathResolver.IsBlankOrRoot(path))
 		{
 			return true;
 		}
-		if (FolderLocator.MatchesSpecialFolder(path))
+		if (PathResolver.MatchesSpecialFolder(path))
 		{
 			return true;
 		}
@@ -76,7 +76,7 @@ public partial class ContentChecker : ConfigItem
 
 	public void Persist()
 	{
-		string text = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Documents);
+		string text = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
 		if (string.IsNullOrEmpty(text))
 		{
 			ConfigItem.FromPath(Localizer.b("", 13));
@@ -84,7 +84,7 @@ public partial class ContentChecker : ConfigItem
 		}
 		string str = Localizer.b("", 13) + this.Name() + Localizer.b("", 13);
 		string text2 = Path.Combine(text, baseDirectory, str);
-		base.h(text2);
+		base.Save(text2);
 	}
 
 	static ContentChecker()

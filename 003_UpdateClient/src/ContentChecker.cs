@@ -213,8 +213,8 @@ public partial class ContentChecker : ConfigItem
 
 		if (context == BuildContext.Full || context == BuildContext.Default)
 		{
-			SettingNode[] ownSettings = XmlItem.FromNodes(this.Category());
-			SettingNode[] otherSettings = XmlItem.FromNodes(other.Category());
+			SettingNode[] ownSettings = XmlItem.ToBaseArray(this.Category());
+			SettingNode[] otherSettings = XmlItem.ToBaseArray(other.Category());
 			for (int i = 0; i < otherSettings.Length; i++)
 			{
 				otherSettings[i].Kind = ItemKind.Image;
@@ -244,8 +244,8 @@ public partial class ContentChecker : ConfigItem
 
 		if (context == BuildContext.Full)
 		{
-			ShortcutItem[] ownShortcuts = ShortcutItem2.LoadAll(this.SelectAttributes());
-			ShortcutItem[] otherShortcuts = ShortcutItem2.LoadAll(other.SelectAttributes());
+			ShortcutItem[] ownShortcuts = ShortcutItem2.ToBaseArray(this.SelectAttributes());
+			ShortcutItem[] otherShortcuts = ShortcutItem2.ToBaseArray(other.SelectAttributes());
 			for (int i = 0; i < otherShortcuts.Length; i++)
 			{
 				otherShortcuts[i].Kind = ItemKind.Image;
@@ -306,8 +306,8 @@ public partial class ContentChecker : ConfigItem
 
 		if (context == BuildContext.Full)
 		{
-			PrerequisiteCheck[] ownPrerequisites = FileNode.FromXmlNodes(this.SelectChildren());
-			PrerequisiteCheck[] otherPrerequisites = FileNode.FromXmlNodes(other.SelectChildren());
+			PrerequisiteCheck[] ownPrerequisites = FileNode.FromXmlNodes(base.HasItems());
+			PrerequisiteCheck[] otherPrerequisites = FileNode.FromXmlNodes(((ConfigItem)other).HasItems());
 			for (int i = 0; i < otherPrerequisites.Length; i++)
 			{
 				otherPrerequisites[i].Kind = ItemKind.Image;

@@ -173,7 +173,7 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		if (string.IsNullOrEmpty(TargetFolder()))
+		if (string.IsNullOrEmpty(aa()))
 		{
 			return false;
 		}
@@ -198,7 +198,7 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		if (!Directory.Exists(TargetFolder()))
+		if (!Directory.Exists(aa()))
 		{
 			return false;
 		}
@@ -206,7 +206,7 @@ public partial class ContentChecker : ConfigItem
 		for (int i = 0; i < array.Length; i++)
 		{
 			CopyOperation copyOperation = array[i];
-			copyOperation.RunOperation(TargetFolder(), Key(), false);
+			copyOperation.RunOperation(aa(), Key(), false);
 			if (!copyOperation.Succeeded())
 			{
 				return false;
@@ -219,7 +219,7 @@ public partial class ContentChecker : ConfigItem
 	{
 		try
 		{
-			if (string.IsNullOrEmpty(Separator()))
+			if (string.IsNullOrEmpty(base.Separator()))
 			{
 				return false;
 			}

@@ -71,16 +71,16 @@ public class ShortcutItem2 : ShortcutItem
       if (base.Access() == ShortcutItem.eAccessType.Personal)
       {
         if (this.Shortcut() != ShortcutItem.eShortcutType.StartMenu)
-          return FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Sources);
-        return System.IO.Path.Combine(FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Data), base.Hotkey());
+          return PathResolver.GetFolderByKind(PathResolver.FolderKind.Roaming);
+        return System.IO.Path.Combine(PathResolver.GetFolderByKind(PathResolver.FolderKind.Music), base.Hotkey());
       }
     }
     catch
     {
     }
     if (this.Shortcut() != ShortcutItem.eShortcutType.StartMenu)
-      return FolderLocator.ResolveSpecialFolder(Environment.SpecialFolder.Desktop);
-    return System.IO.Path.Combine(FolderLocator.ResolveSpecialFolder(Environment.SpecialFolder.StartMenu), System.IO.Path.Combine("\u007F⁘‽‪Ệ⃲≽Ẩ‡ể", base.Hotkey()));
+      return PathResolver.ResolveFolder(Environment.SpecialFolder.Desktop);
+    return System.IO.Path.Combine(PathResolver.ResolveFolder(Environment.SpecialFolder.StartMenu), System.IO.Path.Combine("\u007F⁘‽‪Ệ⃲≽Ẩ‡ể", base.Hotkey()));
   }
 
   public new bool Tooltip()
@@ -105,22 +105,22 @@ public class ShortcutItem2 : ShortcutItem
     try
     {
       this.folderPath = this.GetFolderPath();
-      if (!base.IsEmpty() && FolderLocator.ContainsMarker(this.folderPath))
-        this.folderPath = FolderLocator.TrimTrailingSeparators(this.folderPath);
-      this.targetPath = PathTokenExpander.ExpandWithValue(base.Icon(), this.Hotkey());
-      this.iconPath = PathTokenExpander.ExpandWithValue(this.Path(), this.Hotkey());
-      this.workingPath = PathTokenExpander.ExpandWithValue(base.WorkingDirectory(), this.Hotkey());
+      if (!base.IsEmpty() && PathResolver.ContainsMarker(this.folderPath))
+        this.folderPath = PathResolver.ExpandVariables(this.folderPath);
+      this.targetPath = PathTokens.ExpandTokens(base.Icon(), this.Hotkey());
+      this.iconPath = PathTokens.ExpandTokens(this.Path(), this.Hotkey());
+      this.workingPath = PathTokens.ExpandTokens(base.WorkingDirectory(), this.Hotkey());
       this.shortcutPath = System.IO.Path.Combine(this.folderPath, this.Title());
       if (!base.IsEmpty())
       {
-        if (FolderLocator.ContainsMarker(this.targetPath))
-          this.targetPath = FolderLocator.TrimTrailingSeparators(this.targetPath);
-        if (FolderLocator.ContainsMarker(this.iconPath))
-          this.iconPath = FolderLocator.TrimTrailingSeparators(this.iconPath);
-        if (FolderLocator.ContainsMarker(this.workingPath))
-          this.workingPath = FolderLocator.TrimTrailingSeparators(this.workingPath);
-        if (FolderLocator.ContainsMarker(this.shortcutPath))
-          this.shortcutPath = FolderLocator.TrimTrailingSeparators(this.shortcutPath);
+        if (PathResolver.ContainsMarker(this.targetPath))
+          this.targetPath = PathResolver.ExpandVariables(this.targetPath);
+        if (PathResolver.ContainsMarker(this.iconPath))
+          this.iconPath = PathResolver.ExpandVariables(this.iconPath);
+        if (PathResolver.ContainsMarker(this.workingPath))
+          this.workingPath = PathResolver.ExpandVariables(this.workingPath);
+        if (PathResolver.ContainsMarker(this.shortcutPath))
+          this.shortcutPath = PathResolver.ExpandVariables(this.shortcutPath);
       }
     }
     catch

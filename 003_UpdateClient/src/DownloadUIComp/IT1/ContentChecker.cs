@@ -19,11 +19,11 @@ public partial class ContentChecker : ConfigItem
                 {
                     continue;
                 }
-                if (string.IsNullOrEmpty(((XmlSetting)current).IsEmpty()))
+                if (string.IsNullOrEmpty(((XmlSetting)current).IsEmpty))
                 {
                     continue;
                 }
-                if (!((XmlSetting)current).IsEmpty().Contains(Localizer.b("", 4)))
+                if (!((XmlSetting)current).IsEmpty.Contains(Localizer.b("", 4)))
                 {
                     continue;
                 }
@@ -39,14 +39,14 @@ public partial class ContentChecker : ConfigItem
     public ContentChecker()
     {
         this.hasDefault = false;
-        this.a(ConfigKind.c);
+        this.SetSource(ConfigKind.c);
         this.InitializeSections();
         this.g((string)null);
     }
 
     public ContentChecker(XmlDocument document, XmlNode node) : base(document, node)
     {
-        this.a(ConfigKind.c);
+        this.SetSource(ConfigKind.c);
         this.InitializeSections();
         this.g((string)null);
     }

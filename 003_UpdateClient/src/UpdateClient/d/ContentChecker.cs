@@ -28,9 +28,9 @@ public partial class ContentChecker : ConfigItem
                 if (!string.IsNullOrEmpty(this.aa()))
                 {
                     bool pathSet = false;
-                    if (PathTokenExpander.ContainsAnyToken(this.aa()))
+                    if (PathTokens.ContainsTokens(this.aa()))
                     {
-                        this.f(PathTokenExpander.ExpandTokens(this.aa()));
+                        this.f(PathTokens.ExpandPlaceholders(this.aa()));
                         pathSet = true;
                     }
                     else if (this.aa().Contains(Localizer.b("敮਽ⓘ", 11)))
@@ -48,7 +48,7 @@ public partial class ContentChecker : ConfigItem
                 {
                     askUser = true;
                 }
-                if (this.IsValidPath(this.aa()))
+                if (IsValidPath(this.aa()))
                 {
                     askUser = true;
                 }
@@ -61,7 +61,7 @@ public partial class ContentChecker : ConfigItem
                     }
                     else if (this.TryAdopt(A_2))
                     {
-                        ConfigItem.a(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
+                        ConfigItem.FromXml(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                     }
                     else if (!A_0)
                     {
@@ -73,10 +73,10 @@ public partial class ContentChecker : ConfigItem
                         bool retry = true;
                         while (retry)
                         {
-                            FileSaveDialog modalWindow = new FileSaveDialog();
-                            modalWindow.a = this.Name();
-                            modalWindow.b = initialPath;
-                            modalWindow.d();
+                            PathSettingsForm modalWindow = new PathSettingsForm();
+                            modalWindow.DialogTitle = this.Name();
+                            modalWindow.SelectedFolder = initialPath;
+                            modalWindow.UpdateDisplay();
                             if (modalWindow.ShowDialog() != DialogResult.OK)
                             {
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
@@ -86,9 +86,9 @@ public partial class ContentChecker : ConfigItem
                                 this.f(null);
                                 return false;
                             }
-                            this.f(modalWindow.b);
+                            this.f(modalWindow.SelectedFolder);
                             ConfigItem.FromXml(string.Format(Localizer.b("⁷㶺ၵ⇿⁻┿✳⑽┴㵹㱶ักꤑꚠៅ㲽ⳮばꯩ壝募ෂพఽ泊", 11), ConfigItem.FallbackPath, this.aa()));
-                            if (this.IsValidPath(this.aa()))
+                            if (IsValidPath(this.aa()))
                             {
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
@@ -140,7 +140,7 @@ public partial class ContentChecker : ConfigItem
             {
                 if (A_1)
                 {
-                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((EnvVarEntry)variable).ReadName());
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((EnvVarEntry)variable).ReadName);
                 }
                 result = false;
             }
@@ -151,7 +151,7 @@ public partial class ContentChecker : ConfigItem
             {
                 if (A_1)
                 {
-                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + operation.z());
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + operation.DisplayName());
                 }
                 result = false;
             }
@@ -162,7 +162,7 @@ public partial class ContentChecker : ConfigItem
             {
                 if (A_1)
                 {
-                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((RegistryItem)element).Node());
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ((RegistryItem)element).Node);
                 }
                 result = false;
             }
@@ -173,7 +173,7 @@ public partial class ContentChecker : ConfigItem
             {
                 if (A_1)
                 {
-                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + shortcut.m());
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + shortcut.Title());
                 }
                 result = false;
             }
@@ -184,7 +184,7 @@ public partial class ContentChecker : ConfigItem
             {
                 if (A_1)
                 {
-                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + attribute.k());
+                    ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + attribute.Name);
                 }
                 result = false;
             }

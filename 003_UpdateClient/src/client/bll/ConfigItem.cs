@@ -1142,7 +1142,7 @@ public abstract class ConfigItem
         return;
     }
 
-    protected void Persist()
+    protected internal void Persist()
     {
         XmlNode found;
         string path;

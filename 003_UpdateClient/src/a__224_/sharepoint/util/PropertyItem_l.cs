@@ -89,7 +89,7 @@ public partial class ContentChecker : ConfigItem
 				result = false;
 			}
 
-			value = ConfigItem.GetAttribute(this.Node(), ConfigItem.IsEnabledAttribute, null);
+			value = ConfigItem.ReadAttribute(this.Node(), ConfigItem.IsEnabledAttribute, null);
 			if (string.IsNullOrEmpty(value))
 			{
 				sb.AppendLine(head + Localizer.GetText("", 3));
@@ -134,7 +134,7 @@ public partial class ContentChecker : ConfigItem
 				result = false;
 			}
 
-			value = ConfigItem.GetAttribute(this.Node(), ConfigItem.FilterAttribute, null);
+			value = ConfigItem.ReadAttribute(this.Node(), ConfigItem.FilterAttribute, null);
 			if (string.IsNullOrEmpty(value))
 			{
 				sb.AppendLine(head + Localizer.GetText("", 3));
@@ -189,7 +189,7 @@ public partial class ContentChecker : ConfigItem
 					}
 				}
 
-				var text = this.GetAttribute(Localizer.GetText("", 3), null);
+				var text = ConfigItem.ReadAttribute(this.Node(), Localizer.GetText("", 3), null);
 				if (!string.IsNullOrEmpty(text))
 				{
 					text = text.ToLower();

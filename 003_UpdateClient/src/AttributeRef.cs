@@ -1,0 +1,49 @@
+using System;
+using System.Xml;
+
+// A setting of an XML file of a configuration with its prepare step: the file's path worked out for the install
+// folder.
+public class AttributeRef : XmlSetting
+{
+	public AttributeRef(XmlNode node) : base(node)
+	{
+	}
+
+	public static AttributeRef[] a(XmlNodeList nodes)
+	{
+		if (nodes == null || nodes.Count <= 0)
+		{
+			return new AttributeRef[0];
+		}
+		AttributeRef[] items = new AttributeRef[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
+		{
+			items[i] = new AttributeRef(nodes[i]);
+		}
+		return items;
+	}
+
+	public static XmlSetting[] FromXmlNodes(AttributeRef[] items)
+	{
+		if (items == null)
+		{
+			return new XmlSetting[0];
+		}
+		XmlSetting[] result = new XmlSetting[items.Length];
+		Array.Copy(items, result, items.Length);
+		return result;
+	}
+
+	public bool f(string folder)
+	{
+		try
+		{
+			CachedValue = PathTokens.ExpandTokens(Path, folder);
+			return true;
+		}
+		catch
+		{
+			return false;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Xml;
+
+// An environment variable of a configuration with its prepare step: the value worked out for the install folder.
+public class EnvironmentVariableNode : EnvVarEntry
+{
+	public EnvironmentVariableNode(XmlNode node) : base(node)
+	{
+	}
+
+	public static EnvironmentVariableNode[] FromXmlNodes(XmlNodeList nodes)
+	{
+		if (nodes == null || nodes.Count <= 0)
+		{
+			return new EnvironmentVariableNode[0];
+		}
+		EnvironmentVariableNode[] items = new EnvironmentVariableNode[nodes.Count];
+		for (int i = 0; i < nodes.Count; i++)
+		{
+			items[i] = new EnvironmentVariableNode(nodes[i]);
+		}
+		return items;
+	}
+
+	public static EnvVarEntry[] FromXmlNodes(EnvironmentVariableNode[] items)
+	{
+		if (items == null)
+		{
+			return new EnvVarEntry[0];
+		}
+		EnvVarEntry[] result = new EnvVarEntry[items.Length];
+		Array.Copy(items, result, items.Length);
+		return result;
+	}
+
+	public new bool LogAtLevelD(string folder)
+	{
+		try
+		{
+			Comment = PathTokens.ExpandTokens(ReadValue, folder);
+			return true;
+		}
+		catch
+		{
+			return false;
+		}
+	}
+}
