@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+
+// An update description loaded into ContentChecker, compared with another version, validated and exported. Its
+// section and header paths are encoded texts that decode to CJK characters (no valid XPath): every item list of a
+// loaded description is empty here, its root and attribute names are set below.
+public class ContentCheckerTests
+{
+    static ContentCheckerTests()
+    {
+        EncodedNames.Set(typeof(ConfigItem), "TypeAttribute", "update");
+        EncodedNames.Set(typeof(ConfigItem), "NameField", "name");
+        EncodedNames.Set(typeof(ConfigItem), "ValueField", "value");
+    }
+
+    static ContentChecker Load(string name, string value)
+    {
+        return ContentChecker.FromXml("<update name='" + name + "' value='" + value + "'/>");
+    }
+
+    [Fact]
+    public void DescriptionLoadedFromAFileWithItsHeader()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N") + ".xml");
+        File.WriteAllText(path, "<update name='Client' value='2.1.0.57'/>");
+        try
+        {
+            ContentChecker checker = ContentChecker.FromText(path);
+
+            Assert.Equal("Client", checker.Name());
+            Assert.Equal("2.1.0.57", checker.Value());
+            Assert.Empty(checker.Filter());
+            Assert.Equal(0, checker.ItemCount());
+            Assert.True(checker.HasItems());
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void DescriptionThatCannotBeLoaded()
+    {
+        Assert.Throws<Exception>(() => ContentChecker.FromXml(""));
+        Assert.Throws<Exception>(() => ContentChecker.FromXml("<package name='Client'/>"));
+        Assert.Throws<Exception>(() => ContentChecker.FromText(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "update.xml")));
+        // the path template decodes to "": nothing is loaded from a path
+        Assert.Null(ContentChecker.FromPath("update.xml"));
+    }
+
+    [Fact]
+    public void TwoVersionsCompared()
+    {
+        ContentChecker current = Load("Client", "2.1.0.57");
+
+        Assert.True(current.Diff(Load("Client", "2.1.0.56"), BuildContext.Full).HasUpdates());
+        Assert.False(current.Diff(Load("Client", "2.1.0.57"), BuildContext.Full).HasUpdates());
+        // the header counts in a full comparison only
+        Assert.False(current.Diff(Load("Client", "2.1.0.56"), BuildContext.Default).HasUpdates());
+
+        ItemCollector first = current.Diff(null, BuildContext.Full);
+        Assert.Equal(1, first.Level);
+        Assert.True(first.HasUpdates());
+    }
+
+    [Fact]
+    public void ValidationReportsAMissingName()
+    {
+        StringBuilder report = new StringBuilder();
+        Assert.True(Load("Client", "1.0").WriteXmlNodes(report, "  "));
+        Assert.Equal("", report.ToString());
+
+        Assert.False(Load("", "1.0").WriteXmlNodes(report, "  "));
+        Assert.NotEqual("", report.ToString());
+
+        Assert.False(new ContentChecker().WriteXmlNodes(null, null));
+    }
+
+    [Fact]
+    public void ExportedToTheGivenFolderOrTheEarlierOne()
+    {
+        string folder = Path.GetTempPath();
+        ContentChecker given = Load("Client", "1.0");
+        Assert.True(given.TrySetPath(folder));
+        Assert.True(given.ResolveState(false, false, null));
+        Assert.Equal(folder, given.aa());
+
+        ContentChecker next = Load("Client", "1.1");
+        Assert.True(next.ExportDocument(false, false, given, null));
+        Assert.Equal(folder, next.aa());
+
+        // no folder known and no prompt allowed: nothing is exported
+        ContentChecker unknown = Load("Client", "1.2");
+        Assert.False(unknown.ExportDocument(false, false, null, null));
+        Assert.Equal("", unknown.aa());
+        Assert.False(unknown.HasContent());
+    }
+}
