@@ -119,6 +119,12 @@ public class AppFlags
 	// Set while a deployment runs: the runtime entries are not refreshed then.
 	public static bool ad = true;
 
+	// The runtime's name for the prerequisite messages.
+	public static string GetDescription(VcRedistVersion version)
+	{
+		return "Microsoft Visual C++ " + version.GetYear() + " Redistributable (" + (version.IsX64() ? "x64" : "x86") + ")";
+	}
+
 	// Where a VC++ runtime is downloaded from.
 	public static string a(VcRedistVersion version)
 	{

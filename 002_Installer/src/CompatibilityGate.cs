@@ -17,6 +17,12 @@ public static class CompatibilityGate
 		return NodeTree.IsInstalled(version);
 	}
 
+	// The runtime or a later one of the same architecture.
+	public static bool CanUseEntry(VcRedistVersion version)
+	{
+		return NodeTree.IsRedistInstalled(version);
+	}
+
 	public static bool IsPermitted(DotNetVersion version)
 	{
 		if (framework == null)

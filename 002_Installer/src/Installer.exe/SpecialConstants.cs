@@ -35,7 +35,6 @@ public static class Logger
         Write(Decode("", 6));
     }
 
-#if RUN_SESSION // joins the build with MainForm, DataStore, PageCacheStore, TreeController, Bootstrap, PageCache3 (WP9), DeploymentTask (WP6) and AppFlags (WP7)
     [DebuggerHidden]
     public static FlagPair RunSession(string target, ArrayList primaryItems, ArrayList secondaryItems, bool force)
     {
@@ -90,7 +89,6 @@ public static class Logger
         WriteSeparator();
         return result;
     }
-#endif
 
     public static void AddMessageHandler(NameHolder handler)
     {
@@ -118,7 +116,6 @@ public static class Logger
         while ((object)current != (object)previous);
     }
 
-#if RUN_SESSION // TreeController (WP9)
     private static void RaiseMessage(PageEventArgs args)
     {
         try
@@ -141,7 +138,6 @@ public static class Logger
         {
         }
     }
-#endif
 
     public static void AddStatusHandler(NoteHolder handler)
     {

@@ -83,7 +83,7 @@ public partial class MainForm : Form
                 CachedCount = new Nullable<int>(31019);
                 ReportError(string.Format(Logger.Decode("\x505c204114df64f29ab53fa7282f2f", key), LogPrefix, CachedCount.Value));
                 Environment.ExitCode = CachedCount.Value;
-                MessageBoxHelper.ShowMessage(Logger.Decode("\x3137337e3d2a1478260a381f7c2c1a06782d730a7b3c256a723b693d3169200074313b2d3a1d71706a\x2020246b<60691f6d3f342b7a67227b2c75312c7922332a3576791f7317", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+                MessageDialog.ShowMessageWithButtons(Logger.Decode("\x3137337e3d2a1478260a381f7c2c1a06782d730a7b3c256a723b693d3169200074313b2d3a1d71706a\x2020246b<60691f6d3f342b7a67227b2c75312c7922332a3576791f7317", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
                 EnsureDataFolder(false, null);
                 if (!ActiveFlag.HasValue || ActiveFlag.Value)
                 {
@@ -134,7 +134,7 @@ public partial class MainForm : Form
                 }
                 ReportError(string.Format(Logger.Decode("", key), LogPrefix, CachedCount.Value));
                 Environment.ExitCode = CachedCount.Value;
-                MessageBoxHelper.ShowMessage(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+                MessageDialog.ShowMessageWithButtons(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
                 EnsureDataFolder(false, null);
                 if (!ActiveFlag.HasValue || ActiveFlag.Value)
                 {
@@ -187,7 +187,7 @@ public partial class MainForm : Form
                 message.AppendFormat(Logger.Decode("", key), new object[0]);
                 message.AppendLine();
                 message.AppendFormat(Logger.Decode("", key), PathSettings.DecodeString(errorCode));
-                MessageBoxHelper.ShowMessage(message.ToString(), ResourceStrings.WarningText, MessageBoxButtons.OK);
+                MessageDialog.ShowMessageWithButtons(message.ToString(), ResourceStrings.WarningText, MessageBoxButtons.OK);
             }
             EnsureDataFolder(true, Logger.Decode("\x34133671761a", key));
             CachedCount = new Nullable<int>((int)errorCode);
@@ -219,7 +219,7 @@ public partial class MainForm : Form
         {
             ReportStatus();
             ReportInfo(Logger.Decode("\x4447404247227b22405e51\x224e676245637454605b686d5e566e7363665331476468\x264a3e372b2a22312b2c752a21797b2c22202e1d2422751e1d1f69", key));
-            MessageBoxHelper.ShowMessage(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(Logger.Decode("", key), ResourceStrings.ErrorText, MessageBoxButtons.OK);
         }
         if (CachedCount.HasValue)
         {
@@ -258,7 +258,7 @@ public partial class MainForm : Form
     {
         try
         {
-            MessageBoxHelper.ShowMessage(e.GetValue(), e.GetName(), MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(e.GetValue(), e.GetName(), MessageBoxButtons.OK);
         }
         catch
         {

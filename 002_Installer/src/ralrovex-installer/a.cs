@@ -49,7 +49,7 @@ public partial class MainForm : Form
 
             message = message + newLine + footer;
 
-            MessageBoxHelper.ShowMessage(message, title, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(message, title, MessageBoxButtons.OK);
 
             return false;
         }
@@ -58,7 +58,7 @@ public partial class MainForm : Form
         {
             message = header + Logger.Decode(@"", 18) + newLine + newLine + footer;
 
-            MessageBoxHelper.ShowMessage(message, title, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(message, title, MessageBoxButtons.OK);
 
             return false;
         }
@@ -67,7 +67,7 @@ public partial class MainForm : Form
         {
             message = header + Logger.Decode(@"", 18) + newLine + newLine + Logger.Decode(@"", 18) + folder + newLine + newLine + footer;
 
-            MessageBoxHelper.ShowMessage(message, title, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(message, title, MessageBoxButtons.OK);
 
             return false;
         }
@@ -79,7 +79,7 @@ public partial class MainForm : Form
 
         message = header + Logger.Decode(@"", 18) + newLine + newLine + Logger.Decode(@"", 18) + folder + newLine + newLine + footer;
 
-        MessageBoxHelper.ShowMessage(message, title, MessageBoxButtons.OK);
+        MessageDialog.ShowMessageWithButtons(message, title, MessageBoxButtons.OK);
 
         return false;
     }
@@ -136,7 +136,7 @@ public partial class MainForm : Form
 
             message = message + newLine + footer;
 
-            MessageBoxHelper.ShowMessage(message, title, MessageBoxButtons.OK);
+            MessageDialog.ShowMessageWithButtons(message, title, MessageBoxButtons.OK);
 
             return false;
         }

@@ -22,7 +22,14 @@ public static class PathResolver
             switch (kind)
             {
                 case FolderKind.CommonDocuments:
-                    return Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+                    // Windows keeps it in %PUBLIC%\Documents; where the system names none (Mono), that folder or the user's documents
+                    string common = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments);
+                    if (common.Length == 0)
+                    {
+                        string shared = Environment.GetEnvironmentVariable("PUBLIC");
+                        common = string.IsNullOrEmpty(shared) ? Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) : System.IO.Path.Combine(shared, "Documents");
+                    }
+                    return common;
                 case FolderKind.Music:
                     return Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
                 case FolderKind.Recent:

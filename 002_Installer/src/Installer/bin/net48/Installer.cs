@@ -3,36 +3,6 @@ using System.Windows.Forms;
 
 public partial class MainForm : Form
 {
-    private static bool isElevated;
-
-    private static bool? LoadedFlag;
-
-    private static ArrayList pageList;
-
-    private static bool isEnabled;
-
-    private static bool isVisible;
-
-    private static bool isLocked;
-
-    private static bool IsInitialized;
-
-    private static bool isBusy;
-
-    private static bool isLoaded;
-
-    private static bool isOpen;
-
-    private static bool isActive;
-
-    private static ArrayList cacheList;
-
-    private static string filePath;
-
-    private static string userName;
-
-    private static string displayLabel;
-
     private static void IsSaved(bool value)
     {
         isElevated = value;
@@ -42,7 +12,7 @@ public partial class MainForm : Form
     {
         get
         {
-            if (get_IsElevated())
+            if (IsElevated)
             {
                 return LoadedFlag.HasValue;
             }

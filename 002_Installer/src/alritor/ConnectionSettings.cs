@@ -1,0 +1,6 @@
+// how the unattended session is run (MainForm.AcquireResult)
+public enum ConnectionSettings
+{
+    None,
+    Busy
+}
