@@ -122,4 +122,179 @@ public class MainFormTests
         Run(null, new[] { "/report" }, form => Assert.False(((Form)form).Visible));
         Assert.True(File.Exists(Path.Combine(DataFolder, "Installer.log")));
     }
+
+    [Fact]
+    public void PackageOnTheCommandLineIsLoadedFromThePageCacheAndItsFailureIsTheExitCode()
+    {
+        string name = "installer-tests-" + Guid.NewGuid().ToString("N");
+        Directory.CreateDirectory(PageCache2.GetBasePath());
+        File.Copy(Path.Combine("Data", "package.xml"), PageCache2.GetFilePath(name));
+        Environment.ExitCode = 0;
+        try
+        {
+            Run(null, new[] { name, "/silent" }, form => Assert.False(((Form)form).Visible));
+            Assert.Equal(32511, Environment.ExitCode);
+        }
+        finally
+        {
+            Environment.ExitCode = 0;
+            MessageDialog.SuppressDialogs = false;
+            PageCache2.DeleteFile(name);
+        }
+    }
+
+    [Fact]
+    public void RemoveShortcutsDeletesThePackagesShortcut()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "installer-tests-shortcuts-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string package = Path.Combine(folder, "package.xml");
+        File.WriteAllText(package, "<Package><Shortcut file='Galvilia.lnk' location='StartMenu' folder='" + folder + "' /></Package>");
+        File.WriteAllText(Path.Combine(folder, "Galvilia.lnk"), "TargetPath=C:\\Product\\Galvilia.exe");
+        try
+        {
+            List<string> lines = Run("mnuRemoveShortcuts", new[] { package });
+            Assert.Contains("Remove shortcut Galvilia.lnk", lines);
+            Assert.False(File.Exists(Path.Combine(folder, "Galvilia.lnk")));
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void SaveLogMsgsAddsTheLogTreeToTheLogFile()
+    {
+        string log = Path.Combine(DataFolder, "Installer.log");
+        Assert.Contains("Log saved: " + log, Run("mnuSaveLogMsgs"));
+        Assert.Equal(2, File.ReadAllLines(log).Count(line => line == "Computer: " + Environment.MachineName));
+    }
+
+    [Fact]
+    public void ExitClosesTheWindow()
+    {
+        Run("mnuExit", null, form => Assert.True(form.IsDisposed || !((Form)form).Visible));
+    }
+
+    [Fact]
+    public void RefreshReportsThePrerequisitesAgain()
+    {
+        int reports = 0;
+        Run("fileMenuItem2", null, form => reports = Field<TreeView>(form, "navigationTree").Nodes.Cast<TreeNode>().Count(node => node.Text.Contains("GALVILIA")));
+        Assert.True(reports >= 2);
+    }
+
+    [Fact]
+    public void MissingRuntimeAsksToOpenItsDownloadPage()
+    {
+        Form asked = null;
+        Run(null, null, form => asked = Answer(() => Field<ToolStripMenuItem>(form, "mnuVcr2012X64").PerformClick(), dialog => dialog.Close()));
+        Assert.NotNull(asked);
+        Assert.Equal(ResourceStrings.ErrorText, asked.Text);
+    }
+
+    [Fact]
+    public void MissingFrameworkAsksToOpenItsDownloadPage()
+    {
+        Form asked = null;
+        Run(null, null, form => asked = Answer(() => Field<ToolStripMenuItem>(form, "ShutdownHelper").PerformClick(), dialog => dialog.Close()));
+        Assert.NotNull(asked);
+        Assert.Equal(ResourceStrings.ErrorText, asked.Text);
+    }
+
+    [Fact]
+    public void VersionCheckReportsTheVersionFound()
+    {
+        MessageDialog.SuppressDialogs = true;
+        try
+        {
+            Assert.Contains(VersionChecker.Title + ": -", Run("mnuVersionCheck"));
+        }
+        finally
+        {
+            MessageDialog.SuppressDialogs = false;
+        }
+    }
+
+    [Fact]
+    public void SettingsKeepTheServerAddressEnteredOnOk()
+    {
+        string before = ClientContext.Settings.ServerUrl1;
+        try
+        {
+            Run(null, null, form => Answer(() => Field<ToolStripMenuItem>(form, "mnuSettings").PerformClick(), dialog =>
+            {
+                PropertyGrid grid = dialog.Controls.OfType<PropertyGrid>().Single();
+                ((ProxySettings)grid.SelectedObject).ServerUrl1 = "http://localhost:8731/";
+                dialog.DialogResult = DialogResult.OK;
+            }));
+            Assert.Equal("http://localhost:8731/", ClientContext.Settings.ServerUrl1);
+        }
+        finally
+        {
+            ClientContext.Settings.ServerUrl1 = before;
+        }
+    }
+
+    [Fact]
+    public void AboutShowsTheAboutDialog()
+    {
+        Form shown = null;
+        Run(null, null, form => shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuAbout").PerformClick(), dialog => dialog.Close()));
+        Assert.IsType<AboutDialog>(shown);
+    }
+
+    [Fact]
+    public void HelpShowsHowToStartTheProgram()
+    {
+        Form shown = null;
+        Run(null, null, form => shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuHelpTopics").PerformClick(), dialog => dialog.Close()));
+        Assert.Equal(MainForm.GetTitle(), shown.Text);
+    }
+
+    [Fact]
+    public void ReportCollectsTheRecentErrorsUntilTheEncodedEventSourceStopsIt()
+    {
+        Assert.Contains(Run("mnuReport"), line => line.Contains("startIndex"));
+    }
+
+    [Fact]
+    public void AppPoolAndSiteGoThroughIisAppcmd()
+    {
+        List<string> pool = Run("mnuIISAppPool");
+        Assert.Contains(pool, line => line.EndsWith("appcmd.exe add apppool /name:\"Installer\" /managedRuntimeVersion:v4.0 /managedPipelineMode:Integrated"));
+        Assert.Contains(pool, line => line.StartsWith("Exit code: "));
+        Assert.Contains(Run("mnuRemoveIIISite"), line => line.EndsWith("appcmd.exe delete site \"Installer\""));
+    }
+
+    [Fact]
+    public void ConfigurationEncryptionUsesTheKeyContainers()
+    {
+        Assert.Contains(Run("mnuAppEncryption"), line => line.StartsWith("Configuration encrypted: " + KeyStorage.DefaultContainerName));
+        Assert.Contains(Run("mnuWrkEncyption"), line => line.StartsWith("Configuration encrypted: "));
+    }
+
+    [Fact]
+    public void ServicesBesideTheProgramGoThroughInstallUtil()
+    {
+        string service = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "ZzTestService.exe");
+        File.WriteAllText(service, "");
+        try
+        {
+            Assert.Contains(Run("mnuInstallAgent"), line => line.EndsWith("InstallUtil.exe \"" + service + "\""));
+            Assert.Contains(Run("mnuUninstallService"), line => line.EndsWith("InstallUtil.exe /u \"" + service + "\""));
+        }
+        finally
+        {
+            File.Delete(service);
+        }
+    }
+
+    [Fact]
+    public void StartDeploysThePackageOfTheCommandLine()
+    {
+        List<string> lines = Run("mnuStart", new[] { "installer-tests-none" });
+        Assert.Contains("installer-tests-none: " + Tier.Fourth, lines);
+    }
 }

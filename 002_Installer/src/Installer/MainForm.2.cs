@@ -176,9 +176,16 @@ public partial class MainForm : Form
 	private void OnReportClick(object sender, EventArgs e)
 	{
 		ReportStatus();
-		foreach (object entry in ErrorReporter.CollectErrors())
+		try
 		{
-			ReportInfo(Convert.ToString(entry));
+			foreach (object entry in ErrorReporter.CollectErrors())
+			{
+				ReportInfo(Convert.ToString(entry));
+			}
+		}
+		catch (Exception ex)
+		{
+			ReportError(ErrorPrefix + ex.Message);
 		}
 	}
 

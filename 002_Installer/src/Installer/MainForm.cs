@@ -110,7 +110,7 @@ public partial class MainForm : Form
 			{
 				Loaded = true;
 			}
-			else if (!arg.StartsWith("/"))
+			else
 			{
 				FilePath = arg;
 			}
