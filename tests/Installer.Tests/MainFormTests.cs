@@ -297,4 +297,25 @@ public class MainFormTests
         List<string> lines = Run("mnuStart", new[] { "installer-tests-none" });
         Assert.Contains("installer-tests-none: " + Tier.Fourth, lines);
     }
+
+    [Fact]
+    public void SessionDeploysNothingWithoutTheLicensingServersAnswer()
+    {
+        string name = "installer-tests-" + Guid.NewGuid().ToString("N");
+        Directory.CreateDirectory(PageCache2.GetBasePath());
+        File.Copy(Path.Combine("Data", "package.xml"), PageCache2.GetFilePath(name));
+        List<ErrorCode2> codes = new List<ErrorCode2>();
+        Bootstrap.AddStatusHandler((sender, e) => codes.Add(e.GetCode()));
+        try
+        {
+            FlagPair result = Logger.RunSession("", new System.Collections.ArrayList { name }, new System.Collections.ArrayList(), true);
+            Assert.False(result.GetPrimary() || result.GetSecondary());
+            Assert.NotEmpty(codes);
+            Assert.True(File.Exists(PageCache2.GetFilePath(name)));
+        }
+        finally
+        {
+            PageCache2.DeleteFile(name);
+        }
+    }
 }
