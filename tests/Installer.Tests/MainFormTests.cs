@@ -38,6 +38,7 @@ public class MainFormTests
         SetStatic("filePath", null);
         SetStatic("isElevated", false);
         SetStatic("isLoaded", false);
+        SetStatic("isLocked", false);
         MainForm.ReadArguments(args ?? new string[0]);
         List<string> lines = new List<string>();
         CacheRecord record = (sender, entry) => lines.Add(entry.d());
@@ -65,6 +66,8 @@ public class MainFormTests
         {
             MainForm.RemoveErrorHandler(record);
             SetStatic("attached", false, typeof(TreeController));
+            lastExitCode = Environment.ExitCode;
+            Environment.ExitCode = 0;
         }
         return lines;
     }
@@ -99,6 +102,8 @@ public class MainFormTests
         return seen;
     }
 
+    private static int lastExitCode;
+
     private static string DataFolder
     {
         get { return Path.Combine(Public, "Documents", MainForm.GetTitle()); }
@@ -129,15 +134,13 @@ public class MainFormTests
         string name = "installer-tests-" + Guid.NewGuid().ToString("N");
         Directory.CreateDirectory(PageCache2.GetBasePath());
         File.Copy(Path.Combine("Data", "package.xml"), PageCache2.GetFilePath(name));
-        Environment.ExitCode = 0;
         try
         {
             Run(null, new[] { name, "/silent" }, form => Assert.False(((Form)form).Visible));
-            Assert.Equal(32511, Environment.ExitCode);
+            Assert.Equal(32511, lastExitCode);
         }
         finally
         {
-            Environment.ExitCode = 0;
             MessageDialog.SuppressDialogs = false;
             PageCache2.DeleteFile(name);
         }
@@ -317,5 +320,15 @@ public class MainFormTests
         {
             PageCache2.DeleteFile(name);
         }
+    }
+
+    [Fact]
+    public void SilentRunOnATargetFolderRunsTheSessionAndCloses()
+    {
+        List<ErrorCode2> codes = new List<ErrorCode2>();
+        Bootstrap.AddStatusHandler((sender, e) => codes.Add(e.GetCode()));
+        Run(null, new[] { "/silent", "/target:" + Public }, form => Assert.True(form.IsDisposed || !((Form)form).Visible));
+        Assert.NotEmpty(codes);
+        Assert.True(File.Exists(Path.Combine(DataFolder, Environment.UserName + ".log")));
     }
 }

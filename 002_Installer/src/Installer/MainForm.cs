@@ -76,7 +76,8 @@ public partial class MainForm : Form
 		return typeof(MainForm).Assembly.GetName().Version;
 	}
 
-	// an unattended run: no window unless asked for, messages only in the log, the exit code tells the result
+	// an unattended run: no window unless asked for, messages only in the log, the exit code tells the result;
+	// without a package it runs the session (Locked) on the target folder
 	public static bool IsElevated
 	{
 		get { return isElevated; }
@@ -105,6 +106,7 @@ public partial class MainForm : Form
 			else if (lower == "/silent")
 			{
 				IsSaved(true);
+				Locked = true;
 			}
 			else if (lower == "/report")
 			{
