@@ -297,8 +297,20 @@ public class MainFormTests
     [Fact]
     public void StartDeploysThePackageOfTheCommandLine()
     {
-        List<string> lines = Run("mnuStart", new[] { "installer-tests-none" });
-        Assert.Contains("installer-tests-none: " + Tier.Fourth, lines);
+        string folder = Path.Combine(Path.GetTempPath(), "installer-tests-start-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string package = Path.Combine(folder, "galvilia.xml");
+        File.Copy(Path.Combine("Data", "package.xml"), package);
+        try
+        {
+            List<string> lines = Run("mnuStart", new[] { package });
+            // the deployment runs and its result is reported (under Mono it fails, see DeploymentTests)
+            Assert.Contains(package + ": " + ExecutionResult.Failed, lines);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
     }
 
     [Fact]

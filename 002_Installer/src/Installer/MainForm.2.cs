@@ -57,7 +57,7 @@ public partial class MainForm : Form
 		HandleRefresh(sender, e);
 	}
 
-	// Edit: the package of the command line (or one chosen) is deployed
+	// Edit: the package of the command line (or one chosen) is deployed, into the target folder if one was given
 	private void OnStartClick(object sender, EventArgs e)
 	{
 		if (!HasPath)
@@ -65,8 +65,9 @@ public partial class MainForm : Form
 			OnOpenClick(sender, e);
 			return;
 		}
-		Tier tier = DeploymentTask.CreateDefault().Load(FilePath, true, false);
-		ReportInfo(FilePath + ": " + tier);
+		string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
+		ExecutionResult result = DeploymentTask.CreateDefault().Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
+		ReportInfo(FilePath + ": " + result);
 	}
 
 	// View: a package is chosen, then deployed

@@ -234,11 +234,22 @@ public partial class MainForm : Form
 		}
 	}
 
-	// page files left in the page cache: a deployment that did not finish
+	// files in the page cache that are not a kept package description (<name>.xml): left by a run that did not finish
 	private static bool HasPageFileMatches()
 	{
 		string folder = PageCache2.GetBasePath();
-		return Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0;
+		if (!Directory.Exists(folder))
+		{
+			return false;
+		}
+		foreach (string file in Directory.GetFiles(folder))
+		{
+			if (!file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 
 	// the unattended session of the packages named (Pages, then Cache) on the target folder
