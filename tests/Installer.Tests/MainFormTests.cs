@@ -68,6 +68,7 @@ public class MainFormTests
             SetStatic("attached", false, typeof(TreeController));
             lastExitCode = Environment.ExitCode;
             Environment.ExitCode = 0;
+            MessageDialog.SuppressDialogs = false;
         }
         return lines;
     }
@@ -342,5 +343,31 @@ public class MainFormTests
         Run(null, new[] { "/silent", "/target:" + Public }, form => Assert.True(form.IsDisposed || !((Form)form).Visible));
         Assert.NotEmpty(codes);
         Assert.True(File.Exists(Path.Combine(DataFolder, Environment.UserName + ".log")));
+    }
+
+    [Fact]
+    public void SilentRunWithoutAnExistingTargetFolderExitsWith32507()
+    {
+        Run(null, new[] { "/silent", "/target:" + Path.Combine(Public, "missing") }, form => Assert.True(form.IsDisposed || !((Form)form).Visible));
+        Assert.Equal(32507, lastExitCode);
+    }
+
+    [Fact]
+    public void FileLeftInThePageCacheIsReportedAsCode32601AndTheWindowStays()
+    {
+        Directory.CreateDirectory(PageCache2.GetBasePath());
+        string left = Path.Combine(PageCache2.GetBasePath(), "installer-tests-" + Guid.NewGuid().ToString("N") + ".tmp");
+        File.WriteAllText(left, "");
+        MessageDialog.SuppressDialogs = true;
+        try
+        {
+            Run(null, null, form => Assert.True(((Form)form).Visible));
+            Assert.Equal((int)ErrorCode2.Code32601, lastExitCode);
+        }
+        finally
+        {
+            MessageDialog.SuppressDialogs = false;
+            File.Delete(left);
+        }
     }
 }

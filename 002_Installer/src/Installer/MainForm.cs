@@ -107,6 +107,7 @@ public partial class MainForm : Form
 			{
 				IsSaved(true);
 				Locked = true;
+				MessageDialog.SuppressDialogs = true;
 			}
 			else if (lower == "/report")
 			{
