@@ -370,4 +370,13 @@ public class MainFormTests
             File.Delete(left);
         }
     }
+
+    [Fact]
+    public void OpenAsksForThePackageAndDeploysNothingOnCancel()
+    {
+        Form shown = null;
+        List<string> lines = Run(null, null, form => shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuOpen").PerformClick(), dialog => dialog.Close()));
+        Assert.NotNull(shown);
+        Assert.DoesNotContain(lines, line => line.EndsWith(": " + ExecutionResult.Failed));
+    }
 }
