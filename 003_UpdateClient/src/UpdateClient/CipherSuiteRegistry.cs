@@ -1,6 +1,6 @@
 using System;
 
-public static class CipherSuiteRegistry
+public static partial class CipherSuiteRegistry
 {
 	private static Record[] Records;
 

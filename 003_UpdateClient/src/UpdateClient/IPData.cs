@@ -94,7 +94,7 @@ public class LocalAddressCollector : object
         }
         output = builder.ToString();
         if (output.Length > 0)
-            output = output.Substring(0, output.Length - 2);
+            output = output.Substring(0, output.Length - 1);
         else
             output = null;
         return output;

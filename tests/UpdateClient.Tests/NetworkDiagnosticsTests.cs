@@ -1,0 +1,73 @@
+extern alias Installer;
+using System.Collections.Generic;
+using System.Net;
+using Xunit;
+
+// U12: network diagnostics on this machine only (127.0.0.1, and a name under .invalid that never resolves)
+public class NetworkDiagnosticsTests
+{
+    [Fact]
+    public void TraceRouteToLoopbackEndsAfterOneHop()
+    {
+        TraceRouteScanner scanner = new TraceRouteScanner();
+
+        Assert.True(scanner.RunTrace("127.0.0.1"));
+        Assert.Single(scanner.Hops);
+    }
+
+    [Fact]
+    public void TraceRouteToAnUnknownNameFailsAndIsLogged()
+    {
+        List<Installer::LogEntry> logged = new List<Installer::LogEntry>();
+        TraceRouteScanner.TraceCallback handler = (sender, entry) => logged.Add(entry);
+        TraceRouteScanner.TraceProgress += handler;
+        try
+        {
+            TraceRouteScanner scanner = new TraceRouteScanner();
+
+            Assert.False(scanner.RunTrace("no-such-host.invalid"));
+            Assert.Empty(scanner.Hops);
+            Assert.Contains(logged, e => e.e() == Installer::LogLevel.h && e.d().Contains("no-such-host.invalid"));
+        }
+        finally
+        {
+            TraceRouteScanner.TraceProgress -= handler;
+        }
+        Assert.False(new TraceRouteScanner().RunTrace(""));
+    }
+
+    [Fact]
+    public void PingOfLoopbackAnswersAndAnUnknownNameIsReported()
+    {
+        PingMonitor reached = new PingMonitor();
+        reached.Ping("127.0.0.1");
+        Assert.True(reached.Busy);
+        Assert.Equal("", reached.ErrorMessage);
+
+        PingMonitor unknown = new PingMonitor();
+        unknown.Ping("no-such-host.invalid", 1000);
+        Assert.False(unknown.Busy);
+        Assert.False(string.IsNullOrEmpty(unknown.ErrorMessage));
+        Assert.False(string.IsNullOrEmpty(unknown.Status));
+    }
+
+    [Fact]
+    public void LoopbackAddressIsListedWithItsMask()
+    {
+        LocalAddressCollector collector = LocalAddressCollector.Discover();
+
+        Assert.Equal("/255.0.0.0", collector.FormatAddresses(IPAddress.Loopback));
+        Assert.Null(collector.FormatAddresses(IPAddress.Parse("192.0.2.1")));
+    }
+
+    [Fact]
+    public void CipherSuiteNamesAndCodesMapBothWays()
+    {
+        string name = CipherSuiteRegistry.NameOf(5);
+
+        Assert.False(string.IsNullOrEmpty(name));
+        Assert.Equal(5, CipherSuiteRegistry.FindCode(name.ToLowerInvariant()));
+        Assert.Equal(-1, CipherSuiteRegistry.FindCode(""));
+        Assert.Null(CipherSuiteRegistry.NameOf(-1));
+    }
+}
