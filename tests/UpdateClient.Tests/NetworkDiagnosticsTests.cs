@@ -71,3 +71,41 @@ public class NetworkDiagnosticsTests
         Assert.Null(CipherSuiteRegistry.NameOf(-1));
     }
 }
+
+[Collection("Log")]
+public class NetworkProbeTests
+{
+    static List<Installer::LogEntry> Capture(System.Action action)
+    {
+        List<Installer::LogEntry> entries = new List<Installer::LogEntry>();
+        Installer::Logger.LogHandler handler = (sender, entry) => { lock (entries) entries.Add(entry); };
+        Installer::Logger.AddLogHandler(handler);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Installer::Logger.RemoveLogHandler(handler);
+        }
+        return entries;
+    }
+
+    [Fact]
+    public void ProbeReportsThisHostsAddressAndThatTheCipherSuitesCannotBeListed()
+    {
+        NetworkProbe probe = new NetworkProbe();
+        List<Installer::LogEntry> report = Capture(() =>
+        {
+            probe.CollectNetworkInfo();
+            probe.WriteReport();
+        });
+
+        NetworkIdentity.ResetState();
+        string address = NetworkIdentity.ResolveHostAddress();
+        Assert.Contains(report, e => e.d() == ComponentBase.aae + address);
+        // BCrypt is Windows-only: the suite list stays empty and the load failure is reported as an error
+        Assert.Empty(probe.EnumerateCryptoProviders());
+        Assert.Contains(report, e => e.e() == Installer::LogLevel.h && e.d().StartsWith(ComponentBase.aaf) && e.d().ToLowerInvariant().Contains("bcrypt"));
+    }
+}

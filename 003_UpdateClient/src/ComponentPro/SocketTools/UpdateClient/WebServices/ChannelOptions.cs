@@ -60,6 +60,9 @@ public class ChannelOptions
 	}
 
 	public string GetPrimaryAddress() { return primary; }
+	public string y() { return primary; }
+	// default options: no node read yet
+	public static ChannelOptions ad() { return new ChannelOptions(); }
 	public string GetSecondaryAddress() { return secondary; }
 	public string GetBackupAddress() { return backup; }
 	public string GetFallbackAddress() { return fallback; }

@@ -4,5 +4,8 @@ public enum ChunkKind
 	None,
 	p,
 	n,
-	h
+	h,
+	// EventLogReader names the state by who started the check; both take the HTTP binding, the channels' default
+	Automatic = n,
+	Manual = n
 }

@@ -1,0 +1,17 @@
+using System.Collections;
+
+// the proxy filter findings (ProxyItem) NetworkProbe reports: a() their number, b() the list
+public class ProxyFilterList
+{
+	private readonly ArrayList items = new ArrayList();
+
+	public int a()
+	{
+		return this.items.Count;
+	}
+
+	public ArrayList b()
+	{
+		return this.items;
+	}
+}
