@@ -109,3 +109,130 @@ public class NetworkProbeTests
         Assert.Contains(report, e => e.e() == Installer::LogLevel.h && e.d().StartsWith(ComponentBase.aaf) && e.d().ToLowerInvariant().Contains("bcrypt"));
     }
 }
+
+// U12 through the menu handlers' classes: the proxy rules (the manual setting and a rules file) point at ports of
+// this machine, one answering HTTP, one closed; the message boxes the report shows are answered with OK
+[Collection("Log")]
+public class ProxyDiagnosisTests : System.IDisposable
+{
+    private readonly System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+    private readonly string rules = System.IO.Path.GetTempFileName();
+    private readonly int open;
+    private readonly int closed;
+
+    public ProxyDiagnosisTests()
+    {
+        listener.Start();
+        open = ((IPEndPoint)listener.LocalEndpoint).Port;
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        closed = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        new System.Threading.Thread(Serve) { IsBackground = true }.Start();
+        System.IO.File.WriteAllLines(rules, new[] { "closed;HttpProxy;127.0.0.1;" + closed + ";;user;secret" });
+        CertificateReportHandler.ProxyAddress = "127.0.0.1";
+        CertificateReportHandler.Port = open;
+        CertificateReportHandler.configPath = rules;
+    }
+
+    public void Dispose()
+    {
+        listener.Stop();
+        System.IO.File.Delete(rules);
+        CertificateReportHandler.ProxyAddress = null;
+        CertificateReportHandler.Port = 0;
+        CertificateReportHandler.configPath = null;
+    }
+
+    private void Serve()
+    {
+        try
+        {
+            while (true)
+            {
+                using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+                {
+                    System.Net.Sockets.NetworkStream stream = client.GetStream();
+                    stream.ReadTimeout = 500;
+                    try
+                    {
+                        stream.Read(new byte[1024], 0, 1024);
+                    }
+                    catch (System.IO.IOException)
+                    {
+                    }
+                    byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n");
+                    stream.Write(reply, 0, reply.Length);
+                }
+            }
+        }
+        catch (System.Exception)
+        {
+        }
+    }
+
+    // runs the action while a timer answers each message box with OK; gives the log lines and the boxes shown
+    private static List<string> RunAnswering(System.Action action, out int boxes)
+    {
+        int shown = 0;
+        List<string> lines = new List<string>();
+        Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.d() ?? ""); };
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 200 };
+        timer.Tick += delegate
+        {
+            foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+            {
+                shown++;
+                form.DialogResult = System.Windows.Forms.DialogResult.OK;
+                return;
+            }
+        };
+        Installer::Logger.AddLogHandler(handler);
+        timer.Start();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            timer.Stop();
+            timer.Dispose();
+            Installer::Logger.RemoveLogHandler(handler);
+        }
+        boxes = shown;
+        return lines;
+    }
+
+    [Fact]
+    public void DiagnosisReportsTheReachableAndTheClosedProxyPort()
+    {
+        int boxes;
+        List<string> report = RunAnswering(() => new DiagnosticsRunner().RunDiagnostics(), out boxes);
+
+        // the manual proxy answered HTTP 200 (stage 3), the closed port failed (-1)
+        Assert.Contains(report, l => l.StartsWith("  Manual 127.0.0.1:" + open + " 3 "));
+        Assert.Contains(report, l => l.StartsWith("  closed 127.0.0.1:" + closed + " -1 "));
+        Assert.Contains("  0 / 1 / 0 / 1", report);
+        // the trace of both steps is listed: the connection, the refusal and the proxy's answer
+        Assert.Contains("127.0.0.1:" + open + " connected", report);
+        Assert.Contains(report, l => l.StartsWith("127.0.0.1:" + closed + " ") && !l.EndsWith("connected"));
+        Assert.Contains("! 127.0.0.1:" + open + " HTTP/1.0 200 OK", report);
+        // the prompt for more than one rule and the findings
+        Assert.Equal(2, boxes);
+    }
+
+    [Fact]
+    public void SessionCountsTheRulesAndAReportWithoutProxyIsSkipped()
+    {
+        int boxes;
+        List<string> counted = RunAnswering(() => new NetworkDiagnostics().Initialize(), out boxes);
+        Assert.Contains("2", counted);
+        Assert.DoesNotContain(counted, l => l.Contains("secret"));
+
+        CertificateReportHandler.Port = 0;
+        CertificateReportHandler.configPath = null;
+        List<string> skipped = RunAnswering(() => new DiagnosticsRunner().RunChecks(), out boxes);
+        Assert.DoesNotContain(skipped, l => l.Contains("127.0.0.1"));
+        Assert.Equal(0, boxes);
+    }
+}

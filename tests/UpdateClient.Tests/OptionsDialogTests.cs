@@ -5,6 +5,8 @@ using Xunit;
 
 // U20: the two options dialogs take their values through their own OK and Cancel handlers; a port out of
 // 21..65534 is refused with a message and the dialog stays open.
+// in the Log collection with the diagnosis tests: both answer the open forms' message boxes
+[Collection("Log")]
 public class OptionsDialogTests
 {
     private static T Field<T>(Form form, string name)

@@ -10,6 +10,7 @@ using Xunit;
 
 // Prerequisite detection against the (file-backed) registry: VC++ runtimes from the Installer's key table, .NET
 // from its install and version values, installed programs with their versions, and the prerequisite nodes.
+[Collection("Log")]
 public class PrerequisiteTests
 {
     const string Uninstall = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";

@@ -32,6 +32,17 @@ public static class AccessControl2
 	[NonSerialized]
 	internal static string cacheName;
 
+	// 003's names: a() reads the roles again, h() tells whether the user is an administrator
+	public static void a()
+	{
+		Initialize();
+	}
+
+	public static bool h()
+	{
+		return GetIsAdmin();
+	}
+
 	public static AccessLevel GetCurrentLevel()
 	{
 		return currentLevel;

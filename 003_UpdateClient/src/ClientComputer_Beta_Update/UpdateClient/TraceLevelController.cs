@@ -1,15 +1,38 @@
 using System.Collections.Generic;
 
-// collects the lines of a trace: a(text) appends one, a() gives them all
+// collects the lines of a trace: f() starts it, a(text) appends a line (marked as a warning after
+// UseWarningLevel()), a() gives them all, e() stops it and d() drops them
 public class TraceLevelController
 {
 	private readonly List<string> lines = new List<string>();
+
+	private bool active;
+
+	private bool warnings;
+
+	public void f()
+	{
+		lock (this.lines)
+		{
+			this.lines.Clear();
+			this.active = true;
+			this.warnings = false;
+		}
+	}
+
+	public void UseWarningLevel()
+	{
+		this.warnings = true;
+	}
 
 	public void a(string text)
 	{
 		lock (this.lines)
 		{
-			this.lines.Add(text);
+			if (this.active)
+			{
+				this.lines.Add(this.warnings ? "! " + text : text);
+			}
 		}
 	}
 
@@ -18,6 +41,19 @@ public class TraceLevelController
 		lock (this.lines)
 		{
 			return this.lines.ToArray();
+		}
+	}
+
+	public void e()
+	{
+		this.active = false;
+	}
+
+	public void d()
+	{
+		lock (this.lines)
+		{
+			this.lines.Clear();
 		}
 	}
 }

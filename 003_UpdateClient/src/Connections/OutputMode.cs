@@ -1,0 +1,6 @@
+// how NetworkDiagnostics names what it checks (its two texts for each)
+public enum OutputMode
+{
+	a,
+	b
+}
