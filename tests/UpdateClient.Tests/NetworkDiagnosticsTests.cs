@@ -236,3 +236,30 @@ public class ProxyDiagnosisTests : System.IDisposable
         Assert.Equal(0, boxes);
     }
 }
+
+public class NetworkMonitorTests
+{
+    [Fact]
+    public void ConnectFailureTakesTheClientOfflineUntilRefreshed()
+    {
+        List<ActionKind> changes = new List<ActionKind>();
+        NetworkMonitor.StateHandler handler = (sender, e) => changes.Add(NetworkMonitor.GetState());
+        NetworkMonitor.AddStateListener(handler);
+        try
+        {
+            NetworkMonitor.Refresh();
+            changes.Clear();
+
+            NetworkMonitor.HandleWebException(new WebException("refused", WebExceptionStatus.ConnectFailure));
+            // offline already: a failed name lookup changes nothing
+            NetworkMonitor.HandleStatus(WebExceptionStatus.NameResolutionFailure);
+            NetworkMonitor.Refresh();
+
+            Assert.Equal(new List<ActionKind> { ActionKind.Offline, ActionKind.Online }, changes);
+        }
+        finally
+        {
+            NetworkMonitor.RemoveStateListener(handler);
+        }
+    }
+}

@@ -1,25 +1,24 @@
 using System;
-using System.Timers;
+using System.Windows.Forms;
 
-// a named timer: e() makes it fire once per start, c() adds a handler, d() (re)starts it
+// a named timer on the window's thread: e() makes it fire once per start, c() adds a handler, d() (re)starts it
 public class ConfigLoader2
 {
 	private readonly Timer timer;
 
-	private readonly string name;
-
-	private EventHandler handlers;
+	private bool once;
 
 	public ConfigLoader2(int interval, string name)
 	{
-		this.name = name;
-		this.timer = new Timer(interval);
-		this.timer.Elapsed += this.OnElapsed;
+		this.timer = new Timer();
+		this.timer.Interval = interval;
+		this.timer.Tag = name;
+		this.timer.Tick += this.OnTick;
 	}
 
 	public void c(EventHandler handler)
 	{
-		this.handlers = (EventHandler)Delegate.Combine(this.handlers, handler);
+		this.timer.Tick += handler;
 	}
 
 	public void d()
@@ -30,15 +29,14 @@ public class ConfigLoader2
 
 	public void e()
 	{
-		this.timer.AutoReset = false;
+		this.once = true;
 	}
 
-	private void OnElapsed(object sender, ElapsedEventArgs args)
+	private void OnTick(object sender, EventArgs args)
 	{
-		EventHandler handler = this.handlers;
-		if (handler != null)
+		if (this.once)
 		{
-			handler(this, EventArgs.Empty);
+			this.timer.Stop();
 		}
 	}
 }
