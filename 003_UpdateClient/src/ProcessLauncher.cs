@@ -17,18 +17,15 @@ using System.IO.Pipes;
 using System.Security.AccessControl;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using ComponentPro.FileSystem;
-using ComponentPro.Ftp;
 using System.Linq;
 using Microsoft.Win32;
 using System.Security.Cryptography;
-using ComponentPro.Network;
 using UpdateClient;
 using System.Net.NetworkInformation;
 using System.Management;
 using Microsoft.Win32.TaskScheduler;
 
-public class ProcessLauncher : ArchiveJob
+public partial class ProcessLauncher : ArchiveJob
 {
     private static ArrayList runningProcesses;
     [NonSerialized]
@@ -90,12 +87,12 @@ public class ProcessLauncher : ArchiveJob
             return false;
         }
 
-        if ((int)GetEntryStatus(CurrentItem, "") != 0)
+        if (CheckRequirement(CurrentItem, "") != 0)
         {
             return false;
         }
 
-        if (!CheckEntry(CurrentItem, ""))
+        if (!PrepareItem(CurrentItem, ""))
         {
             return false;
         }
@@ -185,9 +182,9 @@ public class ProcessLauncher : ArchiveJob
         try
         {
             LogInfo("");
-            FolderLocator.createFolders = true;
+            PathResolver.CreateFlag = true;
             bool resolved = CurrentItem.ResolveState(true, true, null);
-            FolderLocator.createFolders = false;
+            PathResolver.CreateFlag = false;
 
             if (!resolved)
             {

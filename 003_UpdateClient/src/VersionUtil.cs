@@ -22,4 +22,57 @@ public static class VersionUtil
 	{
 		return ScanHost.IsVersionPresent(minimum) || ComponentRegistry.HasEntryForVersion(minimum);
 	}
+
+	public static bool IsInstalled(eVCRedistVersion version)
+	{
+		return a(version, null);
+	}
+
+	public static bool IsInstalled(eNetVersion version)
+	{
+		return FrameworkScanner.IsVersionInstalled(version);
+	}
+
+	public static bool IsInstalled(Version minimum)
+	{
+		return b(minimum);
+	}
+
+	// the system is at least of that version
+	public static bool IsSupported(Version minimum)
+	{
+		return Environment.OSVersion.Version.CompareTo(minimum) >= 0;
+	}
+
+	// the next check reads the installed runtimes again
+	public static void Refresh()
+	{
+		redistDetector = null;
+	}
+
+	// the names of the prerequisites that are not installed
+	public static System.Collections.ArrayList FindMissing(eNetVersion netVersion, System.Collections.ArrayList redists, Version component)
+	{
+		System.Collections.ArrayList missing = new System.Collections.ArrayList();
+		if (redists != null)
+		{
+			foreach (eVCRedistVersion redist in redists)
+			{
+				if (redist != default(eVCRedistVersion) && !IsInstalled(redist))
+				{
+					missing.Add(ConfigValueMapper.GetDisplayName(redist));
+				}
+			}
+		}
+		if (netVersion != default(eNetVersion) && !IsInstalled(netVersion))
+		{
+			missing.Add(ConfigValueMapper.GetNetVersionName(netVersion));
+		}
+		if (component != null && !IsInstalled(component))
+		{
+			missing.Add(component.ToString());
+		}
+		return missing;
+	}
 }
+

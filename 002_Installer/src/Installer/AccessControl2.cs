@@ -1,7 +1,7 @@
 using System;
 using System.Security.Principal;
 
-public static class AccessControl2
+public static partial class AccessControl2
 {
 	private static AccessLevel currentLevel;
 

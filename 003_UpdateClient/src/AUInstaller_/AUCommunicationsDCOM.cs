@@ -3,15 +3,7 @@ using System.IO;
 using IWshRuntimeLibrary;
 
 public abstract partial class ArchiveJob {
-	public ContentChecker Item;
-	public string Label;
-	private static readonly string BaseName;
-	private static readonly string ExcludePattern;
-	private static readonly string DesktopFolderName;
 
-	public abstract ContentChecker LoadEntry(string text);
-	protected abstract bool CanSave(ContentChecker item);
-	public abstract void Save(ContentChecker item);
 
 	protected virtual void InstallItem(ContentChecker item) {
 		LogInfo(Localizer.Get("󢬑", 4));
@@ -63,9 +55,9 @@ public abstract partial class ArchiveJob {
 		catch {
 		}
 
-		string workingDirectory = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Documents) + Localizer.Get("󿲨", 4);
+		string workingDirectory = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments) + Localizer.Get("󿲨", 4);
 		ShortcutItem.eWindowStyle windowStyle = ShortcutItem.eWindowStyle.Normal;
-		string folder = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Sources);
+		string folder = PathResolver.GetFolderByKind(PathResolver.FolderKind.Roaming);
 		if (CreateShortcutFile(name, description, target, icon, arguments, workingDirectory, folder, windowStyle,
 			item.RootFolder()))
 			LogInfo(Localizer.Get("", 4));
@@ -80,9 +72,9 @@ public abstract partial class ArchiveJob {
 		string action = Localizer.Get("󣽭", 14);
 		try
 		{
-			string target = PathTokenExpander.ExpandWithValue(targetPath, baseValue);
-			string icon = PathTokenExpander.ExpandWithValue(iconPath, baseValue);
-			string workDirectory = PathTokenExpander.ExpandWithValue(workingDirectory, baseValue);
+			string target = PathTokens.ExpandTokens(targetPath, baseValue);
+			string icon = PathTokens.ExpandTokens(iconPath, baseValue);
+			string workDirectory = PathTokens.ExpandTokens(workingDirectory, baseValue);
 			string displayPath = Path.Combine(folder, fileName);
 			string directory = folder;
 			string shortcutPath = Path.Combine(directory, fileName);
@@ -172,7 +164,7 @@ public abstract partial class ArchiveJob {
 			return;
 		if (!((ConfigItem)item).Separator().EndsWith(Localizer.Get("", 12)))
 			return;
-		string folder = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Sources);
+		string folder = PathResolver.GetFolderByKind(PathResolver.FolderKind.Roaming);
 		string fileName = item.Value() + Localizer.Get("󿲑", 12);
 		string shortcutPath = Path.Combine(folder, fileName);
 		LogInfo(Localizer.Get("", 12));

@@ -5,17 +5,11 @@ using System.Windows.Forms;
 
 public abstract partial class ArchiveJob
 {
-	public string Label;
 
-	private static readonly string BaseName;
 
-	private static readonly string ExcludePattern;
 
-	public abstract ContentChecker LoadEntry(string path);
 
-	protected abstract bool CanSave(ContentChecker checker);
 
-	public abstract void Save(ContentChecker checker);
 
 	protected static SortedList CollectEntries(ContentChecker checker, bool appendSuffix)
 	{

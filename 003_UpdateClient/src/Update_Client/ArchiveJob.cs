@@ -20,7 +20,7 @@ public abstract partial class ArchiveJob
         if (!string.IsNullOrEmpty(text) && !IsMuted)
         {
             string text3 = ((ConfigItem)Item).Category();
-            text3 = PathTokenExpander.ExpandTokens(text3);
+            text3 = PathTokens.ExpandPlaceholders(text3);
             AboutForm aboutForm = new AboutForm();
             aboutForm.Title = Localizer.b("尡娣买嗫搭尳嚿序鰥䍷摄俶覊嫱嬣鬋", 17);
             aboutForm.Message = null;

@@ -3,13 +3,8 @@ using System.Collections;
 
 public abstract partial class ArchiveJob
 {
-    public static bool IsMuted;
-    public ContentChecker Item;
-    private static readonly string BaseName;
 
-    public abstract ContentChecker LoadEntry(string path);
 
-    protected abstract bool CanSave(ContentChecker entry);
 
     private static ArrayList CollectPaths(ContentChecker entry, bool lowerCase)
     {

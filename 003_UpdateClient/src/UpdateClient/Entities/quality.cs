@@ -5,13 +5,8 @@ using System.IO;
 
 public abstract partial class ArchiveJob
 {
-    private static readonly string DesktopFolderName;
-    private static readonly char[] InvalidPathChars;
-    private static readonly Version MinimumOsVersion;
 
-    public abstract ContentChecker LoadEntry(string entryName);
 
-    protected abstract bool CanSave(ContentChecker checker);
 
     /// <summary>
     /// Adds an entry for every open explorer window whose location lies below the target path.
@@ -82,7 +77,7 @@ public abstract partial class ArchiveJob
 
         try
         {
-            folderPath = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Documents);
+            folderPath = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
         }
         catch (Exception ex)
         {

@@ -28,9 +28,9 @@ public abstract partial class ArchiveJob
         }
 
         LogInfo(Localizer.b("", 11));
-        FolderLocator.createFolders = true;
+        PathResolver.CreateFlag = true;
         bool resolved = a_item.ResolveState(true, true, IsMuted);
-        FolderLocator.createFolders = false;
+        PathResolver.CreateFlag = false;
         if (!resolved)
         {
             result.a = Result.d;
@@ -49,7 +49,7 @@ public abstract partial class ArchiveJob
             return result;
         }
 
-        if (!AccessControl2.a(user.GetUserType()))
+        if (!AccessControl2.HasAccess(user.GetUserType()))
         {
             LogSourced(null, Localizer.b("", 11) + UserRoleNames.GetRoleName(user.GetUserType()) + Localizer.b("", 11));
             result.a = Result.c;
@@ -138,7 +138,7 @@ public abstract partial class ArchiveJob
             h(ex);
             result.a = Result.e;
             LogWarning(Localizer.b("", 11) + ex.Message);
-            FolderLocator.createFolders = false;
+            PathResolver.CreateFlag = false;
             if (ValidateNode(a_item))
             {
                 result.a = Result.f;
@@ -197,7 +197,7 @@ public abstract partial class ArchiveJob
             {
                 result.a = Result.e;
                 LogWarning(string.Format(Localizer.b("", 11), failedCount));
-                FolderLocator.createFolders = false;
+                PathResolver.CreateFlag = false;
                 ProcessRequest(ErrorCode2.jm);
                 if (ValidateNode(a_item))
                 {

@@ -23,6 +23,16 @@ public class UserAccount
         private set { m_UserCmdType = value;}
     }
 
+    public bool GetEnabled()
+    {
+        return Enabled;
+    }
+
+    public eUserType GetUserType()
+    {
+        return UserType;
+    }
+
     public UserAccount(eUserType etype, bool bImper)
     {
         UserType = etype;

@@ -17,6 +17,11 @@ public class RoleAssignment
         private set { m_executeUserType = value; }
     }
 
+    public AccessLevel GetRole()
+    {
+        return Role;
+    }
+
 
 
     private RoleAssignment()

@@ -7,7 +7,6 @@ using SHDocVw;
 
 public abstract partial class ArchiveJob
 {
-	public abstract ContentChecker LoadEntry(string Name);
 
 	private static ArrayList KeepExistingDirectories(ArrayList Input)
 	{

@@ -18,14 +18,14 @@ public abstract partial class ArchiveJob
 
         if (this.TryEmit(path))
         {
-            this.LogWarning(Localizer.Get("", 13));
+            LogWarning(Localizer.Get("", 13));
             return ConnectionState2.Aborted;
         }
-        if (!this.ValidateInput(path, Localizer.Get("119D43AA736CF84A5673827F203F651F4BD57F1721E0E473F7A3A0667F349A1D596F7F128DFD04BBE0DEC27B2551EF8E", 13), Argument.Quiet))
+        if (!ValidateInput(path, Localizer.Get("119D43AA736CF84A5673827F203F651F4BD57F1721E0E473F7A3A0667F349A1D596F7F128DFD04BBE0DEC27B2551EF8E", 13), Argument.Quiet))
         {
             return ConnectionState2.Aborted;
         }
-        if (!this.IsPlatformSupported(Argument.Quiet))
+        if (!IsPlatformSupported(Argument.Quiet))
         {
             return ConnectionState2.Aborted;
         }
@@ -33,7 +33,7 @@ public abstract partial class ArchiveJob
         {
             if (!NetworkInterface.GetIsNetworkAvailable())
             {
-                this.LogWarning(Localizer.Get("", 13));
+                LogWarning(Localizer.Get("", 13));
                 return ConnectionState2.Aborted;
             }
         }
@@ -44,11 +44,11 @@ public abstract partial class ArchiveJob
             this.OnInitialized();
             if (answer == DialogResult.Cancel)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
                 return ConnectionState2.Canceled;
             }
         }
-        if (!this.ValidatePath(""))
+        if (!ValidatePath(""))
         {
             return ConnectionState2.Loaded;
         }
@@ -65,7 +65,7 @@ public abstract partial class ArchiveJob
         this.Item.SetArguments(arguments);
         if (!this.Item.IsEnabled())
         {
-            this.LogWarning(Localizer.Get("", 13));
+            LogWarning(Localizer.Get("", 13));
             return ConnectionState2.Aborted;
         }
         if (this.CheckRequirement(this.Item, Localizer.Get("", 13)) != 0)
@@ -94,18 +94,18 @@ public abstract partial class ArchiveJob
             this.WriteDefault();
             if (DiagnosticLog.Hints == null || DiagnosticLog.Hints.Count == 0)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
             }
             else
             {
                 foreach (string hint in DiagnosticLog.Hints)
                 {
-                    this.LogInfo(Localizer.Get("", 13) + hint);
+                    LogInfo(Localizer.Get("", 13) + hint);
                 }
             }
 
             this.WriteDefault();
-            this.LogInfo(Localizer.Get("", 13));
+            LogInfo(Localizer.Get("", 13));
             this.WriteDefault();
             FileNode[] files = this.Item.Files();
             for (int index = 0; index < files.Length; index++)
@@ -116,23 +116,23 @@ public abstract partial class ArchiveJob
                     StringBuilder details = new StringBuilder();
                     if (!file.TryAppend(details, Localizer.Get("", 13)))
                     {
-                        this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
-                        this.LogWarning(details.ToString());
+                        LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
+                        LogWarning(details.ToString());
                         hasWarnings = true;
                     }
                     else if (file.HasInstallPath())
                     {
                         if (!file.IsReady())
                         {
-                            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
+                            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
                         }
                         else if (!file.IsEmpty())
                         {
-                            this.LogWarning("");
+                            LogWarning("");
                         }
                         else
                         {
-                            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
+                            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(file.RedistVersion()), file.MinimumVersion()));
                             passedCount++;
                         }
                     }
@@ -141,14 +141,14 @@ public abstract partial class ArchiveJob
                         string label = Localizer.Get("", 13);
                         if (!file.IsReady())
                         {
-                            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), label, file.MinimumVersion()));
+                            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), label, file.MinimumVersion()));
                         }
                         else if (!file.IsEmpty())
                         {
                             string message = string.Format(Localizer.Get("", 13), new object[] { Localizer.Get("", 13), label, file.MinimumVersion(), ((PrerequisiteCheck)file).IsEmpty() });
                             if (file.IsValueSet())
                             {
-                                this.LogWarning(message);
+                                LogWarning(message);
                                 hasWarnings = true;
                             }
                             else
@@ -158,14 +158,14 @@ public abstract partial class ArchiveJob
                         }
                         else
                         {
-                            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), label, file.MinimumVersion()));
+                            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), label, file.MinimumVersion()));
                             passedCount++;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    this.LogWarning(Localizer.Get("", 13) + ex.Message);
+                    LogWarning(Localizer.Get("", 13) + ex.Message);
                 }
             }
 
@@ -179,7 +179,7 @@ public abstract partial class ArchiveJob
         if (((ConfigItem)this.Item).OptionCount() > 0 && passedCount > 0)
         {
             this.WriteDefault();
-            this.LogInfo(Localizer.Get("", 13));
+            LogInfo(Localizer.Get("", 13));
             this.WriteDefault();
             this.LogDebug(Localizer.Get("", 13));
             if (!this.Validate(this.Item) && MessageDialog.ShowMessageForResult(Localizer.Get("", 13), AppStrings.HostLabel, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
@@ -189,14 +189,14 @@ public abstract partial class ArchiveJob
             }
             if (this.isRunning)
             {
-                MessageDialog.ShowMessage(this.DefaultPath, AppStrings.HostLabel);
+                MessageDialog.ShowMessage(DefaultPath, AppStrings.HostLabel);
                 this.isCanceled = true;
             }
             VersionUtil.Refresh();
         }
 
         this.WriteDefault();
-        this.LogInfo(Localizer.Get("", 13));
+        LogInfo(Localizer.Get("", 13));
         ArrayList redistVersions = this.Item.VcRedistVersions();
         UtilityCommon.eNetVersion netVersion = this.Item.NetVersion();
         Version osVersion = this.Item.RequiredOsVersion();
@@ -233,16 +233,16 @@ public abstract partial class ArchiveJob
                 {
                     continue;
                 }
-                this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(redist)));
+                LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToDisplayName(redist)));
                 if (VersionUtil.IsInstalled(redist))
                 {
                     continue;
                 }
                 VersionUtil.Refresh();
-                this.LogWarning(Localizer.Get("", 13));
+                LogWarning(Localizer.Get("", 13));
                 StringBuilder redistUrl = new StringBuilder();
                 redistUrl.AppendFormat(Localizer.Get("", 13) + ConfigValueMapper.ToDisplayName(redist) + Localizer.Get("", 13));
-                if (this.Transport == default(Channel2) && this.IsMuted)
+                if (this.Transport == default(Channel2) && IsMuted)
                 {
                     this.SetStatus(ErrorCode2.VcRedistMissing);
                     return ConnectionState2.Failed;
@@ -250,7 +250,7 @@ public abstract partial class ArchiveJob
                 if (new BrowseUrlAction(redistUrl.ToString(), VcRedistDetector.GetInstallPath(redist)).IsExpired())
                 {
                     this.WriteDefault();
-                    this.LogTrace(Localizer.Get("", 13));
+                    LogTrace(Localizer.Get("", 13));
                     return ConnectionState2.Redirected;
                 }
                 return ConnectionState2.Aborted;
@@ -260,24 +260,24 @@ public abstract partial class ArchiveJob
         if (netVersion != default(UtilityCommon.eNetVersion))
         {
             this.WriteDefault();
-            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.ToNetVersionText(netVersion)));
+            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), ConfigValueMapper.GetNetVersionName(netVersion)));
             if (!VersionUtil.IsInstalled(netVersion))
             {
                 VersionUtil.Refresh();
-                this.LogWarning(Localizer.Get("", 13));
-                if (this.Transport == default(Channel2) && this.IsMuted)
+                LogWarning(Localizer.Get("", 13));
+                if (this.Transport == default(Channel2) && IsMuted)
                 {
                     this.SetStatus(ErrorCode2.NetFrameworkMissing);
                     return ConnectionState2.Failed;
                 }
                 StringBuilder netUrl = new StringBuilder();
-                netUrl.AppendFormat(Localizer.Get("", 13) + ConfigValueMapper.ToNetVersionText(netVersion) + Localizer.Get("", 13));
+                netUrl.AppendFormat(Localizer.Get("", 13) + ConfigValueMapper.GetNetVersionName(netVersion) + Localizer.Get("", 13));
                 if (!new BrowseUrlAction(netUrl.ToString(), ArgumentBuilder.GetInstallPath(netVersion)).IsExpired())
                 {
                     return ConnectionState2.Aborted;
                 }
                 this.WriteDefault();
-                this.LogTrace(Localizer.Get("", 13));
+                LogTrace(Localizer.Get("", 13));
                 return ConnectionState2.Redirected;
             }
         }
@@ -285,12 +285,12 @@ public abstract partial class ArchiveJob
         if (osVersion != null)
         {
             this.WriteDefault();
-            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), osVersion));
+            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), osVersion));
             if (!VersionUtil.IsSupported(osVersion))
             {
                 VersionUtil.Refresh();
-                this.LogWarning(Localizer.Get("", 13));
-                if (this.Transport == default(Channel2) && this.IsMuted)
+                LogWarning(Localizer.Get("", 13));
+                if (this.Transport == default(Channel2) && IsMuted)
                 {
                     this.SetStatus(ErrorCode2.OsVersionUnsupported);
                     return ConnectionState2.Failed;
@@ -303,12 +303,12 @@ public abstract partial class ArchiveJob
         if (componentVersion != null)
         {
             this.WriteDefault();
-            this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), componentVersion));
+            LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), componentVersion));
             if (!VersionUtil.IsInstalled(componentVersion))
             {
                 VersionUtil.Refresh();
-                this.LogWarning(Localizer.Get("", 13));
-                if (this.Transport == default(Channel2) && this.IsMuted)
+                LogWarning(Localizer.Get("", 13));
+                if (this.Transport == default(Channel2) && IsMuted)
                 {
                     this.SetStatus(ErrorCode2.ComponentMissing);
                     return ConnectionState2.Failed;
@@ -322,22 +322,22 @@ public abstract partial class ArchiveJob
         {
             if (this.Item.IsActive())
             {
-                this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13)));
+                LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13)));
             }
             else if (this.Item.IsCurrent())
             {
-                this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13)));
+                LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13)));
             }
             else
             {
-                this.LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), this.Item.Culture()));
+                LogInfo(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), this.Item.Culture()));
             }
         }
 
-        AccessControl2.Load();
-        this.LogInfo(Localizer.Get("", 13));
+        AccessControl2.Initialize();
+        LogInfo(Localizer.Get("", 13));
         UtilityCommon.eUserType role = UserRoleNames.ParseRole(this.Item.ReadArchitecture(), UtilityCommon.eUserType.Admin);
-        if (!AccessControl2.IsAllowed(role))
+        if (!AccessControl2.HasAccess(role))
         {
             StringBuilder accessMessage = new StringBuilder();
             if (role == UtilityCommon.eUserType.Admin)
@@ -358,14 +358,14 @@ public abstract partial class ArchiveJob
 
         if ((this.Item != null && ((ConfigItem)this.Item).EntryCount() > 0) || (this.CurrentItem != null && ((ConfigItem)this.CurrentItem).EntryCount() > 0))
         {
-            if (!this.IsWshAvailable())
+            if (!IsWshAvailable())
             {
-                this.LogWarning(Localizer.Get("", 13) + this.GetShellError());
+                LogWarning(Localizer.Get("", 13) + GetShellError());
                 return ConnectionState2.Aborted;
             }
         }
 
-        this.LogInfo(Localizer.Get("", 13));
+        LogInfo(Localizer.Get("", 13));
         ItemCollector collector = new ItemCollector();
         if (reinstall)
         {
@@ -377,9 +377,9 @@ public abstract partial class ArchiveJob
         }
         if (collector.Level < 0)
         {
-            this.LogWarning(Localizer.Get("", 13));
-            this.LogWarning(Localizer.Get("", 13) + this.CurrentItem.Command());
-            this.LogWarning(Localizer.Get("", 13) + this.Item.Command());
+            LogWarning(Localizer.Get("", 13));
+            LogWarning(Localizer.Get("", 13) + this.CurrentItem.Command());
+            LogWarning(Localizer.Get("", 13) + this.Item.Command());
             return ConnectionState2.Done;
         }
 
@@ -391,7 +391,7 @@ public abstract partial class ArchiveJob
                 return documentResult;
             }
         }
-        if (this.IsMuted && !this.Item.HasContent())
+        if (IsMuted && !this.Item.HasContent())
         {
             return ConnectionState2.Aborted;
         }
@@ -402,19 +402,19 @@ public abstract partial class ArchiveJob
         {
             if (collector.HasPending)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
             }
             else if (this.Item.ReadPlatform() == ConnectionState.Disabled)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
             }
             else if (reinstall)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
             }
             else
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
             }
         }
         else
@@ -427,7 +427,7 @@ public abstract partial class ArchiveJob
             }
             if (result == EmitResult.Succeeded)
             {
-                this.LogInfo(Localizer.Get("", 13));
+                LogInfo(Localizer.Get("", 13));
                 if (this.Item.ReadPlatform() == default(ConnectionState) && this.Item.PostInstall() == 0)
                 {
                     this.Save(this.Item);
@@ -446,21 +446,21 @@ public abstract partial class ArchiveJob
                 if (this.Item.ReadBool() && !FileSetup.CollectProblems(problems) && problems.Count > 0)
                 {
                     this.WriteDefault();
-                    this.LogInfo(Localizer.Get("", 13));
+                    LogInfo(Localizer.Get("", 13));
                     foreach (string problem in problems)
                     {
-                        this.LogInfo(Localizer.Get("", 13) + problem);
+                        LogInfo(Localizer.Get("", 13) + problem);
                     }
                     this.WriteDefault();
-                    this.LogInfo(Localizer.Get("", 13));
+                    LogInfo(Localizer.Get("", 13));
                     int checkCount = FileSetup.RunChecks();
                     if (checkCount > 0)
                     {
-                        this.LogWarning(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), checkCount));
+                        LogWarning(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), checkCount));
                     }
                     else
                     {
-                        this.LogInfo(Localizer.Get("", 13));
+                        LogInfo(Localizer.Get("", 13));
                     }
                 }
                 this.RunStep(this.Item);
@@ -470,11 +470,11 @@ public abstract partial class ArchiveJob
             {
                 if (this.Item.ReadPlatform() == ConnectionState.Disabled)
                 {
-                    this.LogInfo(Localizer.Get("", 13));
+                    LogInfo(Localizer.Get("", 13));
                 }
                 else
                 {
-                    this.LogInfo(Localizer.Get("", 13));
+                    LogInfo(Localizer.Get("", 13));
                 }
             }
         }
@@ -489,18 +489,18 @@ public abstract partial class ArchiveJob
             }
         }
 
-        this.LogInfo(Localizer.Get("", 13));
+        LogInfo(Localizer.Get("", 13));
         collector.ResetLists();
         if (!this.Item.IsStandalone())
         {
-            RoleAssignment roles = this.LoadResources(this.Item, true);
+            RoleAssignment roles = LoadResources(this.Item, true);
             if (roles.GetRole() == RoleAssignment.AccessLevel.Premium)
             {
                 return ConnectionState2.Loaded;
             }
             if (roles.GetRole() == default(RoleAssignment.AccessLevel))
             {
-                this.LogWarning(Localizer.Get("F22D66193E29994710338B98266E0E6A695C3F189417B111E43618E3B32C2688DC7A505E56201177C78048C79B41539A", 13) + this.Item.Name() + Localizer.Get("B7D489C330C9F5AC86C040DD47DFEBACEC3082543980C877FCAC748BFF091BA8", 13));
+                LogWarning(Localizer.Get("F22D66193E29994710338B98266E0E6A695C3F189417B111E43618E3B32C2688DC7A505E56201177C78048C79B41539A", 13) + this.Item.Name() + Localizer.Get("B7D489C330C9F5AC86C040DD47DFEBACEC3082543980C877FCAC748BFF091BA8", 13));
                 return ConnectionState2.Loaded;
             }
         }

@@ -3,14 +3,9 @@ using System.IO;
 
 public abstract partial class ArchiveJob
 {
-    public ContentChecker Item;
-    private static readonly System.String BaseName;
 
-    public abstract ContentChecker LoadEntry(System.String nVersionFilePath);
 
-    protected abstract bool CanSave(ContentChecker computerInfo);
 
-    public abstract void Save(ContentChecker computerInfo);
 
     UserAccount BuildResult(ContentChecker computerInfo, AccessMode updatetype)
     {

@@ -1,0 +1,9 @@
+public enum EmitResult
+{
+	None,
+	Succeeded,
+	Failed,
+	Deferred,
+	Changed,
+	NoChanges
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+
+// The install log file: once started (CountMatches), every line of the update client's log is added to it.
+public static class ChangeNotifier
+{
+	public static string FilePath = Path.Combine(Path.GetTempPath(), "UpdateClient.log");
+
+	private static bool ready;
+
+	public static bool IsReady()
+	{
+		return ready;
+	}
+
+	public static void CountMatches()
+	{
+		if (ready)
+		{
+			return;
+		}
+		ready = true;
+		DiagnosticLog.AddHandler(Write);
+	}
+
+	private static void Write(object sender, LogEntry entry)
+	{
+		try
+		{
+			File.AppendAllText(FilePath, entry.a().ToString("s") + " " + entry.e() + " " + entry.d() + Environment.NewLine);
+		}
+		catch
+		{
+		}
+	}
+}

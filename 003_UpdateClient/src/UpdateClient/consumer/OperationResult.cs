@@ -1,0 +1,4 @@
+public class OperationResult
+{
+	public Result a;
+}

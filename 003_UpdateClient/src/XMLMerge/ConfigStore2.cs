@@ -1,0 +1,1 @@
+public delegate void ConfigStore2(object sender, SelectionEventArgs e);

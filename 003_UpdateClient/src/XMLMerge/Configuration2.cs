@@ -1,0 +1,1 @@
+public delegate void Configuration2(object sender, ErrorEventArgs e);

@@ -1,0 +1,1 @@
+public delegate void Formatter2(object sender, PageEntry entry);

@@ -1,0 +1,1 @@
+public delegate void Handler(object sender, LogEntry entry);

@@ -1,0 +1,5 @@
+public enum BuildSettings
+{
+	Full,
+	Minimal
+}
