@@ -178,12 +178,12 @@ public abstract partial class ArchiveJob
         for (int index = 0; index < references.Length; index++)
         {
             AttributeRef reference = references[index];
-            if (string.Compare(reference.Name(), name, true) != 0)
+            if (string.Compare(reference.Name, name, true) != 0)
             {
                 continue;
             }
 
-            if (((ConfigNode)reference).IsReady() || reference.Enabled())
+            if (((ConfigNode)reference).IsReady() || reference.Enabled)
             {
                 if (reference.WriteTo(basePath + Localizer.GetString("", 9)) == default)
                 {
@@ -214,7 +214,7 @@ public abstract partial class ArchiveJob
         ProgressTracker.RefreshProgressBar();
         ProgressTracker.ResetWithTotal(((ConfigItem)checker).OptionCount());
 
-        FileNode[] files = checker.SelectChildren();
+        FileNode[] files = checker.Files();
         for (int index = 0; index < files.Length; index++)
         {
             FileNode file = files[index];

@@ -46,4 +46,21 @@ public class AttributeRef : XmlSetting
 			return false;
 		}
 	}
+
+	// the kind of run the setting belongs to (ConfigValueMapper.GetLevelLabel)
+	public string j()
+	{
+		return Title;
+	}
+
+	public bool f()
+	{
+		return Enabled;
+	}
+
+	// the rights the setting needs: a required setting is written by the administrator
+	public UserAccount a()
+	{
+		return Required ? UserAccount.CreateAdmin() : UserAccount.CreateUser();
+	}
 }

@@ -37,12 +37,18 @@ public class EnvironmentVariableNode : EnvVarEntry
 	{
 		try
 		{
-			Comment = PathTokens.ExpandTokens(ReadValue, folder);
+			Comment = PathTokens.ExpandTokens(base.ReadValue, folder);
 			return true;
 		}
 		catch
 		{
 			return false;
 		}
+	}
+
+	// the rights the variable needs: a user variable is the user's, every other the administrator's
+	public new UserAccount ReadValue()
+	{
+		return EnvTarget == eEnvTarget.User ? UserAccount.CreateUser() : UserAccount.CreateAdmin();
 	}
 }

@@ -50,8 +50,8 @@ public static class VersionUtil
 		redistDetector = null;
 	}
 
-	// the names of the prerequisites that are not installed
-	public static System.Collections.ArrayList FindMissing(eNetVersion netVersion, System.Collections.ArrayList redists, Version component)
+	// the names of the prerequisites that are not installed, and the system version when this one is older
+	public static System.Collections.ArrayList FindMissing(eNetVersion netVersion, System.Collections.ArrayList redists, Version system)
 	{
 		System.Collections.ArrayList missing = new System.Collections.ArrayList();
 		if (redists != null)
@@ -68,9 +68,9 @@ public static class VersionUtil
 		{
 			missing.Add(ConfigValueMapper.GetNetVersionName(netVersion));
 		}
-		if (component != null && !IsInstalled(component))
+		if (system != null && !IsSupported(system))
 		{
-			missing.Add(component.ToString());
+			missing.Add(system.ToString());
 		}
 		return missing;
 	}

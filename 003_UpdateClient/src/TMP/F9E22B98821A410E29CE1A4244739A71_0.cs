@@ -58,7 +58,7 @@ public abstract partial class ArchiveJob
 			text = ((ValidationItem)operation).Comment();
 			if (!string.IsNullOrEmpty(text))
 			{
-				fileName = PathHelper.b(operation.RequiredVersion());
+				fileName = HashHelper.ComputeFileHash(operation.RequiredVersion());
 				if (!string.IsNullOrEmpty(fileName))
 				{
 					flag = true;

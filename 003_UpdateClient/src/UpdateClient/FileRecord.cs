@@ -11,6 +11,11 @@ public class FileRecord
 		this.size = size;
 	}
 
+	public FileRecord(string name, int size, string checksum) : this(name, size)
+	{
+		this.checksum = checksum;
+	}
+
 	public string a()
 	{
 		return checksum;

@@ -12,7 +12,7 @@ public abstract partial class ArchiveJob
 	public ArrayList Pending = null;
 
 	private bool isClosed = false;
-	protected Channel2 Transport = null;
+	protected Channel2 Transport = Channel2.Unknown;
 	public ContentChecker CurrentItem = null;
 	public ContentChecker Item = null;
 	public string Label = null;

@@ -13,13 +13,13 @@ public abstract partial class ArchiveJob
             return null;
         if (!entry.ResolveState(false, true, IsMuted))
             return null;
-        if (string.IsNullOrEmpty(entry.GetPath()))
+        if (string.IsNullOrEmpty(entry.aa()))
             return paths;
 
         bool valid = true;
         foreach (CopyOperation operation in entry.Filter())
         {
-            if (!operation.RunOperation(entry.GetPath(), entry.Key(), false))
+            if (!operation.RunOperation(entry.aa(), entry.Key(), false))
             {
                 LogInfo(Localizer.GetString("", 6) + operation.DisplayName());
                 valid = false;
@@ -28,8 +28,8 @@ public abstract partial class ArchiveJob
         if (!valid)
             return null;
 
-        if (!string.IsNullOrEmpty(entry.GetPath()))
-            paths.Add(lowerCase ? entry.GetPath().ToLower() : entry.GetPath());
+        if (!string.IsNullOrEmpty(entry.aa()))
+            paths.Add(lowerCase ? entry.aa().ToLower() : entry.aa());
 
         foreach (CopyOperation operation in entry.Filter())
         {

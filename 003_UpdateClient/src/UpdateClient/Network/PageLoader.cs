@@ -93,7 +93,7 @@ public class PageLoader : ArchiveJob
 		LogInfo("");
 
 		SortedList entries = CollectEntries(checker, true);
-		string targetPath = Path.Combine(checker.GetDirectory(), "");
+		string targetPath = Path.Combine(checker.aa(), "");
 		ErrorCode2 result = ErrorCode2.None;
 
 		try

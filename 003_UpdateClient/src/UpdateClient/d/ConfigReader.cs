@@ -3,7 +3,7 @@ using Microsoft.Win32;
 
 // Reads the install folder an earlier installation recorded for a configuration: the value Prefix() of the
 // registry key Caption() (as Installer's RegistrySettings.ReadSetting does for a package).
-public static class ConfigReader
+public static partial class ConfigReader
 {
 	public static string b(ContentChecker item)
 	{

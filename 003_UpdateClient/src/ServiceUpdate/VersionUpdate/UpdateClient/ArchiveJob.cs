@@ -29,7 +29,7 @@ public abstract partial class ArchiveJob
 				{
 					CopyOperation operation = array2[num];
 					LogDebug(string.Format("", operation.DisplayName()));
-					operation.RunOperation(content.TargetDirectory(), content.Key(), false);
+					operation.RunOperation(content.aa(), content.Key(), false);
 					if (operation.Discard(""))
 					{
 						LogDebug("");
@@ -105,7 +105,7 @@ public abstract partial class ArchiveJob
 						flag4 = false;
 						if (throwOnError)
 						{
-							throw new Exception("" + ((EnvVarEntry)variable).ReadName() + "");
+							throw new Exception("" + ((EnvVarEntry)variable).ReadName + "");
 						}
 					}
 					ProgressTracker.AdvanceBy(1L);
@@ -116,14 +116,14 @@ public abstract partial class ArchiveJob
 				LogInfo("");
 				try
 				{
-					if (Directory.Exists(content.TargetDirectory()))
+					if (Directory.Exists(content.aa()))
 					{
-						DirectoryHelper.DeleteDirectory(content.TargetDirectory(), true);
+						DirectoryHelper.DeleteDirectory(content.aa(), true);
 					}
 				}
 				catch (Exception ex)
 				{
-					LogSourced(null, "" + content.TargetDirectory());
+					LogSourced(null, "" + content.aa());
 					LogSourced(null, "" + ex.Message);
 					return false;
 				}

@@ -197,10 +197,10 @@ public abstract partial class ArchiveJob
 
         this.WriteDefault();
         LogInfo(Localizer.Get("", 13));
-        ArrayList redistVersions = this.Item.VcRedistVersions();
-        UtilityCommon.eNetVersion netVersion = this.Item.NetVersion();
-        Version osVersion = this.Item.RequiredOsVersion();
-        Version componentVersion = this.Item.RequiredComponentVersion();
+        ArrayList redistVersions = this.Item.EntryCount();
+        UtilityCommon.eNetVersion netVersion = this.Item.SelectEntries();
+        Version osVersion = this.Item.SelectLinks();
+        Version componentVersion = this.Item.LinkCount();
         bool needsDiagnostics = false;
         if (redistVersions != null && redistVersions.Count > 0)
         {

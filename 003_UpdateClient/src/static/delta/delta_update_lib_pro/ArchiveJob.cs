@@ -15,10 +15,10 @@ public abstract partial class ArchiveJob
             return userType;
         }
 
-        if (!String.IsNullOrEmpty(((ConfigItem)computerInfo).aa()) && !String.IsNullOrEmpty(((ConfigItem)computerInfo).Prefix()))
+        if (!String.IsNullOrEmpty(computerInfo.aa()) && !String.IsNullOrEmpty(((ConfigItem)computerInfo).Prefix()))
         {
-            if (((ConfigItem)computerInfo).aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase)
-                || ((ConfigItem)computerInfo).aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase))
+            if (computerInfo.aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase)
+                || computerInfo.aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase))
             {
                 String configured_path = ConfigReader.b(computerInfo);
                 bool same_path = String.Compare(computerInfo.aa(), configured_path, true) == 0;
@@ -79,7 +79,7 @@ public abstract partial class ArchiveJob
             }
         }
 
-        foreach (FileNode info in computerInfo.SelectChildren())
+        foreach (FileNode info in computerInfo.Files())
         {
             if (((ConfigNode)info).IsReady() || info.IsReady())
             {
@@ -171,7 +171,7 @@ public abstract partial class ArchiveJob
             {
                 if (path.loadState == ItemKind.File2 && !path.ExpectedCount())
                 {
-                    throw new Exception("Invalid path: " + path.z());
+                    throw new Exception("Invalid path: " + path.DisplayName());
                 }
             }
         }

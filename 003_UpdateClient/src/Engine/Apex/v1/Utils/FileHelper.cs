@@ -18,7 +18,7 @@ public abstract partial class ArchiveJob
 
             var pendingOperations = checker.Filter();
             for (var index = 0; index < pendingOperations.Length; index++)
-                pendingOperations[index].RunOperation(checker.BasePath(), checker.Key(), false);
+                pendingOperations[index].RunOperation(checker.aa(), checker.Key(), false);
         }
 
         var operationsChanged = false;
@@ -69,9 +69,9 @@ public abstract partial class ArchiveJob
                     if (logPrefix != null)
                     {
                         if (variableKind == ItemKind2.Remove)
-                            LogInfo(logPrefix + Localizer.Decode("", key) + variable.ReadName() + Localizer.Decode("", key));
+                            LogInfo(logPrefix + Localizer.Decode("", key) + variable.ReadName + Localizer.Decode("", key));
                         else
-                            LogInfo(logPrefix + Localizer.Decode("", key) + variable.ReadName() + Localizer.Decode("", key));
+                            LogInfo(logPrefix + Localizer.Decode("", key) + variable.ReadName + Localizer.Decode("", key));
                     }
 
                     if (applyChanges && !variable.IsReady())
@@ -106,7 +106,7 @@ public abstract partial class ArchiveJob
         {
             if (includeReady || !entry.IsReady())
             {
-                if (entry.Target() == 0)
+                if (entry.Target == 0)
                 {
                     var entryKind = entry.KeyName();
                     if (entryKind != ItemKind2.None)
@@ -129,7 +129,7 @@ public abstract partial class ArchiveJob
                         }
                     }
                 }
-                else if (ConfigValueMapper.IsClientProfileEnabled(entry.Target()))
+                else if (ConfigValueMapper.IsClientProfileEnabled(entry.Target))
                 {
                     var entryMode = entry.Node();
                     if (entryMode != Mode.None)
