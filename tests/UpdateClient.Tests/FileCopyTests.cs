@@ -258,8 +258,8 @@ public class FileCopyTests : IDisposable
     public void MissingDataFoldersAreReported()
     {
         ArrayList problems = new ArrayList();
-        Assert.False(FileSetup.CollectProblems(problems));
+        Assert.False(Installer::FileSystemPaths.CollectPaths(problems));
         Assert.True(problems.Count >= 3);
-        Assert.False(FileSetup.ValidateEnvironment());
+        Assert.False(Installer::FileSystemPaths.CollectAllPaths());
     }
 }

@@ -260,7 +260,7 @@ public abstract partial class ArchiveJob
 
         // Report problems found in the file setup
         var problems = new ArrayList();
-        if (a_item.ReadBool() && !FileSetup.CollectProblems(problems) && problems.Count > 0)
+        if (a_item.ReadBool() && !FileSystemPaths.CollectPaths(problems) && problems.Count > 0)
         {
             WriteDefault();
             LogInfo(Localizer.b("", 11));
@@ -271,7 +271,7 @@ public abstract partial class ArchiveJob
 
             WriteDefault();
             LogInfo(Localizer.b("", 11));
-            int checkCount = FileSetup.RunChecks();
+            int checkCount = FileSystemPaths.ProcessItems();
             if (checkCount > 0)
             {
                 LogWarning(string.Format(Localizer.b("", 11), Localizer.b("", 11), checkCount));

@@ -443,7 +443,7 @@ public abstract partial class ArchiveJob
                     ChangeNotifier.CountMatches();
                 }
                 ArrayList problems = new ArrayList();
-                if (this.Item.ReadBool() && !FileSetup.CollectProblems(problems) && problems.Count > 0)
+                if (this.Item.ReadBool() && !FileSystemPaths.CollectPaths(problems) && problems.Count > 0)
                 {
                     this.WriteDefault();
                     LogInfo(Localizer.Get("", 13));
@@ -453,7 +453,7 @@ public abstract partial class ArchiveJob
                     }
                     this.WriteDefault();
                     LogInfo(Localizer.Get("", 13));
-                    int checkCount = FileSetup.RunChecks();
+                    int checkCount = FileSystemPaths.ProcessItems();
                     if (checkCount > 0)
                     {
                         LogWarning(string.Format(Localizer.Get("", 13), Localizer.Get("", 13), checkCount));

@@ -92,7 +92,7 @@ public abstract partial class ArchiveJob
             userType.ApplyFrom(UserAccount.CreateAdmin());
         }
 
-        if (computerInfo.ReadBool() && !FileSetup.ValidateEnvironment())
+        if (computerInfo.ReadBool() && !FileSystemPaths.CollectAllPaths())
         {
             userType.ApplyFrom(UserAccount.CreateAdmin());
         }
