@@ -58,16 +58,7 @@ public class Element : RegistryItem
 	{
 		try
 		{
-			RegistryHive hive;
-			switch (State)
-			{
-			case RegistryHive2.ClassesRoot: hive = RegistryHive.ClassesRoot; break;
-			case RegistryHive2.CurrentConfig: hive = RegistryHive.CurrentConfig; break;
-			case RegistryHive2.CurrentUser: hive = RegistryHive.CurrentUser; break;
-			case RegistryHive2.Users: hive = RegistryHive.Users; break;
-			default: hive = RegistryHive.LocalMachine; break;
-			}
-			using (RegistryKey key = RegistryKey.OpenBaseKey(hive, View).CreateSubKey(SubKey ?? ""))
+			using (RegistryKey key = OpenKey(true))
 			{
 				if (!write)
 				{
@@ -81,6 +72,45 @@ public class Element : RegistryItem
 		{
 			ConfigNode.LogAtLevelG(ex.Message);
 			return false;
+		}
+	}
+
+	private RegistryKey OpenKey(bool create)
+	{
+		RegistryHive hive;
+		switch (State)
+		{
+		case RegistryHive2.ClassesRoot: hive = RegistryHive.ClassesRoot; break;
+		case RegistryHive2.CurrentConfig: hive = RegistryHive.CurrentConfig; break;
+		case RegistryHive2.CurrentUser: hive = RegistryHive.CurrentUser; break;
+		case RegistryHive2.Users: hive = RegistryHive.Users; break;
+		default: hive = RegistryHive.LocalMachine; break;
+		}
+		RegistryKey root = RegistryKey.OpenBaseKey(hive, View);
+		return create ? root.CreateSubKey(SubKey ?? "") : root.OpenSubKey(SubKey ?? "");
+	}
+
+	public new bool IsReady()
+	{
+		return ((ConfigNode)this).IsReady();
+	}
+
+	// what the install has to do with the key: None when it is there, Primary when it has to be created
+	public new ItemKind2 KeyName()
+	{
+		using (RegistryKey key = OpenKey(false))
+		{
+			return key != null ? ItemKind2.None : ItemKind2.Primary;
+		}
+	}
+
+	// what the install has to do with the value: None when it holds the value, Write when it has to be written
+	public new Mode Node()
+	{
+		using (RegistryKey key = OpenKey(false))
+		{
+			object current = key == null ? null : key.GetValue(Path ?? "");
+			return current != null && current.ToString() == (CachedValue ?? DefaultValue) ? Mode.None : Mode.Write;
 		}
 	}
 }

@@ -51,4 +51,18 @@ public class EnvironmentVariableNode : EnvVarEntry
 	{
 		return EnvTarget == eEnvTarget.User ? UserAccount.CreateUser() : UserAccount.CreateAdmin();
 	}
+
+	// what the install has to do with the variable: None when it already holds the value, Remove when it has to go,
+	// Primary when it has to be set
+	public new ItemKind2 Node()
+	{
+		EnvironmentVariableTarget target = EnvTarget == eEnvTarget.User ? EnvironmentVariableTarget.User : EnvironmentVariableTarget.Machine;
+		string current = Environment.GetEnvironmentVariable(ReadName, target);
+		string expected = Comment ?? base.ReadValue;
+		if (string.IsNullOrEmpty(expected))
+		{
+			return current == null ? ItemKind2.None : ItemKind2.Remove;
+		}
+		return current == expected ? ItemKind2.None : ItemKind2.Primary;
+	}
 }

@@ -33,13 +33,17 @@ public class InstallJobTests
     }
 
     [Fact]
-    public void RegistryValueWrittenOnceAndRemoved()
+    public void RegistryValueWrittenThenFoundInPlaceAndRemoved()
     {
         string key = "Software\\Lordavia\\InstallJob" + Guid.NewGuid().ToString("N");
         Element entry = Entry(key, "C:\\Program Files\\Lordavia");
+        Assert.Equal(ItemKind2.Primary, entry.KeyName());
+        Assert.Equal(Mode.Write, entry.Node());
 
         Assert.True(entry.Apply(true));
         Assert.Equal("C:\\Program Files\\Lordavia", Read(entry, key));
+        Assert.Equal(ItemKind2.None, entry.KeyName());
+        Assert.Equal(Mode.None, entry.Node());
         Assert.True(entry.Apply(true));
         Assert.Equal("C:\\Program Files\\Lordavia", Read(entry, key));
 

@@ -102,7 +102,7 @@ public abstract partial class ArchiveJob
 
         var keysChanged = false;
         var valuesChanged = false;
-        foreach (RegistryItem entry in checker.Tag())
+        foreach (Element entry in checker.Tag())
         {
             if (includeReady || !entry.IsReady())
             {

@@ -1,6 +1,7 @@
-// What happens to an entry (UpdateClient's own, not the Installer's Mode).
+// What happens to an entry: nothing, removed or written (UpdateClient's own, not the Installer's Mode).
 public enum Mode
 {
 	None,
-	Remove
+	Remove,
+	Write
 }
