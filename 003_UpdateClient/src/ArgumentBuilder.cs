@@ -34,11 +34,4 @@ public class ArgumentBuilder
 	{
 		info.Refresh();
 	}
-
-	// where the user downloads that framework version
-	public static string GetInstallPath(eNetVersion version)
-	{
-		return "https://dotnet.microsoft.com/download/dotnet-framework";
-	}
 }
-

@@ -25,7 +25,7 @@ public static class VersionUtil
 
 	public static bool IsInstalled(eVCRedistVersion version)
 	{
-		return a(version, null);
+		return a(version, new Version(0, 0));
 	}
 
 	public static bool IsInstalled(eNetVersion version)
