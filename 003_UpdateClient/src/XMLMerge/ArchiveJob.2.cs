@@ -214,22 +214,42 @@ public abstract partial class ArchiveJob
 		return false;
 	}
 
-	private bool Prepare(ContentChecker content)
-	{
-		return ImportFiles(content, false);
-	}
-
-	// when folders of the package are in use, the user confirms before the files are imported
+	// the last step of an install (as the Installer's InstallPackage/CheckPackage): the program's folder is there
+	// (unless it runs from its own copy), the package is named, the shared documents folder exists; then the
+	// install folder is recorded
 	private bool TrySync(ContentChecker content)
 	{
-		if (VerifyAndLog(content))
+		try
 		{
-			return ConfirmOverwrite(content);
+			if (!IsExcludedPath() && !System.IO.Directory.Exists(GetAppDirectory()))
+			{
+				LogWarning(GetAppDirectory());
+				return false;
+			}
+			if (content == null || string.IsNullOrEmpty(content.Name()))
+			{
+				LogWarning(Localizer.b("", 13));
+				return false;
+			}
+			if (!System.IO.Directory.Exists(GetSharedDocumentsPath()))
+			{
+				System.IO.Directory.CreateDirectory(GetSharedDocumentsPath());
+			}
+			return true;
 		}
-		return true;
+		catch (Exception ex)
+		{
+			LogWarning(ex.Message);
+			return false;
+		}
 	}
 
-	// the package's folders that are open in a window or hold a running program
+	private bool Prepare(ContentChecker content)
+	{
+		return ConfigReader.Apply(content);
+	}
+
+	// (ConfirmOverwrite) the package's folders that are open in a window or hold a running program
 	private static ArrayList CollectEntries(ContentChecker content)
 	{
 		ArrayList paths = CollectPaths(content, false);
