@@ -34,4 +34,10 @@ public class ArgumentBuilder
 	{
 		info.Refresh();
 	}
+
+	// the download page of a .NET Framework version
+	public static string GetInstallPath(eNetVersion version)
+	{
+		return AppInfo.j;
+	}
 }

@@ -24,14 +24,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじず", 5));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("", 5) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("", 5) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 5) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 5) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 5) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 5) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5), MessageBoxButtons.OK);
 		}
 	}
@@ -55,14 +55,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじず", 1));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("", 1) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("", 1) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶ", 1) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 1) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶ", 1) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 1) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 1) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 1) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじ", 1), MessageBoxButtons.OK);
 		}
 	}
@@ -84,14 +84,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじ", 6));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞ", 6) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆたきくぼげござじずぞだ", 6) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞ", 6) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆたきくぼげござじずぞだ", 6) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづ", 6) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづで", 6) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞ", 6), MessageBoxButtons.OK);
 		}
 	}
@@ -113,14 +113,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 4));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 4) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 4) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほ", 4) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 4) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほ", 4) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 4) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 4) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 4) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 4), MessageBoxButtons.OK);
 		}
 	}
@@ -130,9 +130,9 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x86;
 		try
 		{
-			if (VersionUtil.a(version, AppInfo.q))
+			if (VersionUtil.a(version, AppStrings.MinimumVersion))
 			{
-				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥウグ", 12), VcRedistDetector.GetDisplayName(version), AppInfo.q.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆただ", 12));
+				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥウグ", 12), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆただ", 12));
 				return;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
@@ -147,14 +147,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("", 12));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ", 12) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ", 12) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ", 12) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆただつ", 12) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ", 12) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆただつ", 12) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶ", 12) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼ", 12) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだ", 12), MessageBoxButtons.OK);
 		}
 	}
@@ -164,9 +164,9 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x64;
 		try
 		{
-			if (VersionUtil.a(version, AppInfo.q))
+			if (VersionUtil.a(version, AppStrings.MinimumVersion))
 			{
-				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥるれろわをんゔ", 11), VcRedistDetector.GetDisplayName(version), AppInfo.q.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 11));
+				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥるれろわをんゔ", 11), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 11));
 				return;
 			}
 			StringBuilder stringBuilder = new StringBuilder();
@@ -182,14 +182,14 @@ public partial class MainForm : Form
 			stringBuilder.AppendLine(Localizer.b("", 11));
 			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
 			{
-				this.LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱᒨ", 11) + VcRedistDetector.GetDisplayName(version));
+				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱᒨ", 11) + VcRedistDetector.GetDisplayName(version));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷヸぺ", 11) + VcRedistDetector.GetDisplayName(version));
-			this.LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱヸぴふぷへぺほぼぽまみむめもゃや", 11) + ex.Message);
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷヸぺ", 11) + VcRedistDetector.GetDisplayName(version));
+			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱヸぴふぷへぺほぼぽまみむめもゃや", 11) + ex.Message);
 			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほ", 11) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへ", 11) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 11), MessageBoxButtons.OK);
 		}
 	}

@@ -22,4 +22,29 @@ public static class VersionUtil
 	{
 		return ScanHost.IsVersionPresent(minimum) || ComponentRegistry.HasEntryForVersion(minimum);
 	}
+
+	public static bool a(eVCRedistVersion version)
+	{
+		return a(version, new Version(0, 0));
+	}
+
+	public static bool b(eVCRedistVersion version)
+	{
+		return a(version);
+	}
+
+	// the .NET Framework version is installed (registry, through ArgumentBuilder)
+	public static bool a(eNetVersion version)
+	{
+		ArgumentBuilder framework = new ArgumentBuilder();
+		framework.a(version);
+		framework.r();
+		return framework.d();
+	}
+
+	// scan again after an install
+	public static void b()
+	{
+		redistDetector = null;
+	}
 }

@@ -161,17 +161,17 @@ public partial class MainForm : Form
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.AppendFormat(Localizer.b("", step), Array.Empty<object>());
 			stringBuilder.AppendLine();
-			if (new BrowseUrlAction(stringBuilder.ToString(), ArgumentBuilder.b(eNetVersion)).IsExpired())
+			if (new BrowseUrlAction(stringBuilder.ToString(), ArgumentBuilder.GetInstallPath(eNetVersion)).IsExpired())
 			{
-				LogInfo(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion));
+				LogInfo(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion));
 			}
 			VersionUtil.b();
 		}
 		catch (Exception ex)
 		{
-			LogError(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion));
+			LogError(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion));
 			LogError(Localizer.b("", step) + ex.Message);
-			MessageBox.Show(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion) + Localizer.b("", step) + ex.Message, Localizer.b("", step), MessageBoxButtons.OK);
+			MessageBox.Show(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion) + Localizer.b("", step) + ex.Message, Localizer.b("", step), MessageBoxButtons.OK);
 		}
 	}
 

@@ -3,10 +3,7 @@ using System.Windows.Forms;
 
 public partial class MainForm : Form
 {
-    private sealed class PrivateValueHolder
-    {
-        [NonSerialized] internal string Value;
-    }
+    private delegate void PrivateValueHolder();
 
     public enum eSomeEnum
     {
@@ -15,15 +12,9 @@ public partial class MainForm : Form
         Unknown = 2
     }
 
-    public sealed class LogHandler
-    {
-        [NonSerialized] internal string Value;
-    }
+    public delegate void LogHandler(object sender, LogEntry entry);
 
-    private sealed class HiddenValueHolder
-    {
-        [NonSerialized] internal string Value;
-    }
+    private delegate void HiddenValueHolder(TabPage page);
 
     public static string[] LoadStrings()
     {

@@ -24,6 +24,9 @@ public static class AppInfo
 
 	public static readonly string i = "";
 
+	// the .NET Framework download page (ArgumentBuilder.GetInstallPath); not recoverable
+	public static readonly string j = "";
+
 	public static readonly string k = "";
 
 	public static readonly string l = "";

@@ -1,0 +1,7 @@
+namespace UtilityCommon
+{
+	public enum eLoginRequired
+	{
+		Optional
+	}
+}

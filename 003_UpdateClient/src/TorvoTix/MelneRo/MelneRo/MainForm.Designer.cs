@@ -1,0 +1,108 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+// The designer part: the controls and menus the MainForm pieces use, and the menu items wired to their handlers.
+public partial class MainForm : Form
+{
+    private IContainer components = null;
+    private MenuStrip mainMenu;
+    private ToolStripMenuItem x64MenuItem;
+    private ToolStripMenuItem allMenuItem;
+    private TabControl mainTabs;
+    private TabPage SystemInfo;
+    private TabPage activeTab;
+    private TreeView navTree;
+    private RichTextBox logBox;
+    private DataGridView pageGrid;
+    private ProgressBar loadProgress;
+    private PictureBox resultsPicture;
+
+    public MainForm()
+    {
+        InitializeComponent();
+        instance = this;
+        FilterModeB += new LogHandler(OnLogEntry);
+    }
+
+    private void InitializeComponent()
+    {
+        components = new Container();
+        mainMenu = new MenuStrip();
+        mainTabs = new TabControl();
+        SystemInfo = new TabPage();
+        activeTab = new TabPage();
+        navTree = new TreeView();
+        logBox = new RichTextBox();
+        pageGrid = new DataGridView();
+        loadProgress = new ProgressBar();
+        resultsPicture = new PictureBox();
+        SuspendLayout();
+
+        ToolStripMenuItem fileMenu = AddMenu("&File");
+        AddItem(fileMenu, "Open data folder", null);
+        AddItem(fileMenu, "E&xit", null);
+
+        ToolStripMenuItem viewMenu = AddMenu("&View");
+        x64MenuItem = AddItem(viewMenu, "x86-x64", null);
+        allMenuItem = AddItem(viewMenu, "All", null);
+
+        ToolStripMenuItem prerequisitesMenu = AddMenu("&Prerequisites");
+        AddItem(prerequisitesMenu, ".NET Framework 4.8", CheckDotNetRequirement);
+        AddItem(prerequisitesMenu, "VC++ 2005 SP1 x86", CheckVcRedist2005x86);
+        AddItem(prerequisitesMenu, "VC++ 2005 SP1 x64", CheckVcRedist2005x64);
+        AddItem(prerequisitesMenu, "VC++ 2010 SP1 x86", CheckVcRedist2010X86Sp1);
+        AddItem(prerequisitesMenu, "VC++ 2010 SP1 x64", CheckVcRedist2010X64Sp1);
+        AddItem(prerequisitesMenu, "VC++ 2012 Update 4 x86", CheckVcRedist2012X86Update4);
+        AddItem(prerequisitesMenu, "VC++ 2012 Update 4 x64", CheckVcRedist2012X64Update4);
+        AddItem(prerequisitesMenu, "VC++ 2022 x86", CheckVcRedist2022X86);
+        AddItem(prerequisitesMenu, "VC++ 2022 x64", CheckVcRedist2022X64);
+
+        AddMenu("&Help");
+
+        pageGrid.Dock = DockStyle.Fill;
+        pageGrid.AllowUserToAddRows = false;
+        pageGrid.ReadOnly = true;
+        resultsPicture.Dock = DockStyle.Bottom;
+        activeTab.Controls.Add(pageGrid);
+        activeTab.Controls.Add(resultsPicture);
+        activeTab.Text = "Software";
+        logBox.Dock = DockStyle.Fill;
+        logBox.ReadOnly = true;
+        navTree.Dock = DockStyle.Left;
+        SystemInfo.Controls.Add(logBox);
+        SystemInfo.Controls.Add(navTree);
+        SystemInfo.Text = "Log";
+        mainTabs.Dock = DockStyle.Fill;
+        mainTabs.TabPages.Add(activeTab);
+        mainTabs.TabPages.Add(SystemInfo);
+        loadProgress.Dock = DockStyle.Bottom;
+
+        ClientSize = new Size(800, 560);
+        Controls.Add(mainTabs);
+        Controls.Add(loadProgress);
+        Controls.Add(mainMenu);
+        MainMenuStrip = mainMenu;
+        Text = "UpdateClient";
+        FormClosing += new FormClosingEventHandler(OnFormClosing2);
+        ResumeLayout(false);
+        PerformLayout();
+    }
+
+    private ToolStripMenuItem AddMenu(string text)
+    {
+        ToolStripMenuItem menu = new ToolStripMenuItem(text);
+        mainMenu.Items.Add(menu);
+        return menu;
+    }
+
+    private static ToolStripMenuItem AddItem(ToolStripMenuItem menu, string text, EventHandler handler)
+    {
+        ToolStripMenuItem item = new ToolStripMenuItem(text);
+        if (handler != null)
+            item.Click += handler;
+        menu.DropDownItems.Add(item);
+        return item;
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Windows.Forms;
+
+// The MainForm's own state and its logging helpers: every line goes out as a LogEntry through FilterModeB; the
+// window shows it in logBox.
+public partial class MainForm : Form
+{
+    public static ConnectionSettings4 ViewModes = new ConnectionSettings4();
+    private static MainForm instance;
+    public static event LogHandler FilterModeB;
+    private static readonly string logPrefix = "    ";
+    private static readonly string WarningPrefix = "*** ";
+    private bool hasFailed;
+    private int errorCount;
+    private int depthCounter;
+    private bool cleanupDone;
+    private int closeAttempts;
+    private bool isBusy;
+
+    public static MainForm GetInstance()
+    {
+        return instance;
+    }
+
+    private static void LogInfo(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.a, message));
+    }
+
+    private static void LogWarning(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.g, message));
+    }
+
+    private static void LogError(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.h, message));
+    }
+
+    private static void NotifyEmptyInfo()
+    {
+        LogInfo("");
+    }
+
+    private void OnLogEntry(object sender, LogEntry entry)
+    {
+        if (logBox.IsDisposed)
+            return;
+        if (logBox.InvokeRequired)
+            logBox.BeginInvoke(new LogHandler(OnLogEntry), new object[] { sender, entry });
+        else
+            logBox.AppendText(entry.d() + Environment.NewLine);
+    }
+}

@@ -1,0 +1,109 @@
+extern alias Installer;
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+// The main window and its menu jobs: each test clicks the window's own menu item, which reaches the handler.
+public class MainFormTests
+{
+    static MainFormTests()
+    {
+        TestRegistry.Use();
+    }
+
+    private static T Field<T>(Form form, string name)
+    {
+        return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+    }
+
+    private static ToolStripMenuItem Item(MainForm form, string menu, string text)
+    {
+        foreach (ToolStripMenuItem top in form.MainMenuStrip.Items)
+        {
+            if (top.Text.Replace("&", "") == menu)
+            {
+                foreach (ToolStripItem item in top.DropDownItems)
+                {
+                    if (item.Text == text)
+                        return (ToolStripMenuItem)item;
+                }
+            }
+        }
+        throw new ArgumentException(menu + " > " + text);
+    }
+
+    // clicks the item while a timer closes the message boxes its handler opens; returns how many were shown
+    private static int Click(MainForm form, string menu, string text)
+    {
+        int shown = 0;
+        Timer timer = new Timer() { Interval = 200 };
+        timer.Tick += delegate
+        {
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open != form)
+                {
+                    shown++;
+                    open.Close();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        Item(form, menu, text).PerformClick();
+        timer.Stop();
+        timer.Dispose();
+        Application.DoEvents();
+        return shown;
+    }
+
+    [Fact]
+    public void WindowOpensWithTheMenusOfItsJobs()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            List<string> menus = new List<string>();
+            foreach (ToolStripMenuItem top in form.MainMenuStrip.Items)
+                menus.Add(top.Text.Replace("&", ""));
+            Assert.Equal(new[] { "File", "View", "Prerequisites", "Help" }, menus);
+            Assert.Same(form, MainForm.GetInstance());
+            Assert.Equal(9, Item(form, "Prerequisites", "VC++ 2022 x64").Owner.Items.Count);
+        }
+    }
+
+    [Fact]
+    public void InstalledRuntimeIsReportedAndAMissingOneOffersItsDownload()
+    {
+        string entry = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{updateclient-tests-mainform-vc2005}";
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            Installer::MessageDialog.SuppressDialogs = true;
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
+                {
+                    key.SetValue("DisplayName", "Microsoft Visual C++ 2005 Redistributable (x64)");
+                    key.SetValue("DisplayVersion", "8.0.61000");
+                }
+                DiagnosticLog.Reset();
+                Assert.Equal(1, Click(form, "Prerequisites", "VC++ 2005 SP1 x64"));
+                Assert.DoesNotContain(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Field<RichTextBox>(form, "logBox").Text);
+                Registry.LocalMachine.DeleteSubKeyTree(entry, false);
+                DiagnosticLog.Reset();
+                Assert.Equal(0, Click(form, "Prerequisites", "VC++ 2005 SP1 x64"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(entry, false);
+                DiagnosticLog.Reset();
+                Installer::MessageDialog.SuppressDialogs = false;
+            }
+            Assert.Contains(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Field<RichTextBox>(form, "logBox").Text);
+        }
+    }
+}
