@@ -10,7 +10,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = eVCRedistVersion.eVCR2010x86sp1;
 		try
 		{
-			if (VersionUtil.b(version))
+			if (VersionUtil.IsInstalled(version))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 5));
 				return;
@@ -26,7 +26,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", 5) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -41,7 +41,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2010x64sp1;
 		try
 		{
-			if (VersionUtil.b(version))
+			if (VersionUtil.IsInstalled(version))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 1), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 1));
 				return;
@@ -57,7 +57,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", 1) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -72,7 +72,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2012x86up4;
 		try
 		{
-			if (VersionUtil.b(version))
+			if (VersionUtil.IsInstalled(version))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 6));
 				return;
@@ -86,7 +86,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -101,7 +101,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2012x64up4;
 		try
 		{
-			if (VersionUtil.b(version))
+			if (VersionUtil.IsInstalled(version))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 4), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 4));
 				return;
@@ -115,7 +115,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 4) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -149,7 +149,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ", 12) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -184,7 +184,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱᒨ", 11) + VcRedistDetector.GetDisplayName(version));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{

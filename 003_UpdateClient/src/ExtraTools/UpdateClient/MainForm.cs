@@ -153,7 +153,7 @@ public partial class MainForm : Form
 		eNetVersion = UtilityCommon.eNetVersion.NET_4_8_Full;
 		try
 		{
-			if (VersionUtil.a(eNetVersion))
+			if (VersionUtil.IsInstalled(eNetVersion))
 			{
 				MessageBox.Show(Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -165,7 +165,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -182,7 +182,7 @@ public partial class MainForm : Form
 		eVCRedistVersion = UtilityCommon.eVCRedistVersion.eVCR2005x86sp1;
 		try
 		{
-			if (VersionUtil.a(eVCRedistVersion))
+			if (VersionUtil.IsInstalled(eVCRedistVersion))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(eVCRedistVersion) + Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -197,7 +197,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", step) + VcRedistDetector.GetDisplayName(eVCRedistVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -214,7 +214,7 @@ public partial class MainForm : Form
 		eVCRedistVersion = UtilityCommon.eVCRedistVersion.eVCR2005x64sp1;
 		try
 		{
-			if (VersionUtil.a(eVCRedistVersion))
+			if (VersionUtil.IsInstalled(eVCRedistVersion))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(eVCRedistVersion) + Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -229,7 +229,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", step) + VcRedistDetector.GetDisplayName(eVCRedistVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
