@@ -6,7 +6,9 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 
-// The main window and its menu jobs: each test clicks the window's own menu item, which reaches the handler.
+// The main window and its menu jobs: each test clicks the window's own menu item, which reaches the handler (in the
+// "Log" collection: the runtime checks read the registry the prerequisite tests change).
+[Collection("Log")]
 public class MainFormTests
 {
     static MainFormTests()
@@ -69,7 +71,7 @@ public class MainFormTests
             List<string> menus = new List<string>();
             foreach (ToolStripMenuItem top in form.MainMenuStrip.Items)
                 menus.Add(top.Text.Replace("&", ""));
-            Assert.Equal(new[] { "File", "View", "Prerequisites", "Help" }, menus);
+            Assert.Equal(new[] { "File", "View", "Prerequisites", "Tools", "Help" }, menus);
             Assert.Same(form, MainForm.GetInstance());
             Assert.Equal(9, Item(form, "Prerequisites", "VC++ 2022 x64").Owner.Items.Count);
         }
@@ -104,6 +106,20 @@ public class MainFormTests
                 Installer::MessageDialog.SuppressDialogs = false;
             }
             Assert.Contains(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Field<RichTextBox>(form, "logBox").Text);
+        }
+    }
+
+    [Fact]
+    public void EnvironmentReportGoesToTheLogTab()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            Assert.Equal(0, Click(form, "Tools", "Environment report"));
+            Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            string log = Field<RichTextBox>(form, "logBox").Text;
+            Assert.Contains("Computer domain OS: " + Environment.UserDomainName, log);
+            Assert.Contains("System Language: ", log);
         }
     }
 }

@@ -59,6 +59,9 @@ public partial class MainForm : Form
         AddItem(prerequisitesMenu, "VC++ 2022 x86", CheckVcRedist2022X86);
         AddItem(prerequisitesMenu, "VC++ 2022 x64", CheckVcRedist2022X64);
 
+        ToolStripMenuItem toolsMenu = AddMenu("&Tools");
+        AddItem(toolsMenu, "Environment report", ShowEnvironmentReport);
+
         AddMenu("&Help");
 
         pageGrid.Dock = DockStyle.Fill;
@@ -88,6 +91,15 @@ public partial class MainForm : Form
         FormClosing += new FormClosingEventHandler(OnFormClosing2);
         ResumeLayout(false);
         PerformLayout();
+    }
+
+    // the report routines of the environment (frameworks, process, system) into the log tab
+    private void ShowEnvironmentReport(object sender, EventArgs e)
+    {
+        ShowDefaultTab();
+        ReadFrameworkVersions();
+        LogProcessDetails();
+        LogEnvironmentDetails();
     }
 
     private ToolStripMenuItem AddMenu(string text)

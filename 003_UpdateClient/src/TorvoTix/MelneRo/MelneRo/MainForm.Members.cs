@@ -37,6 +37,11 @@ public partial class MainForm : Form
         RaiseMessage(new LogEntry(LogLevel2.h, message));
     }
 
+    private static void LogQuietly(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.e, message));
+    }
+
     private static void NotifyEmptyInfo()
     {
         LogInfo("");
