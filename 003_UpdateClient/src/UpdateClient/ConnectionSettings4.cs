@@ -413,6 +413,12 @@ public class ConnectionSettings4 : XmlSettingsBase
         }
     }
 
+    // the login dialog checks the server connection when the client authenticates against the server
+    public bool n()
+    {
+        return IsAuthenticated();
+    }
+
     public bool IsAuthenticated()
     {
         return base.ReadBool(AuthenticatedKey, true);

@@ -10,4 +10,13 @@ public static class XmlStore
 		set.ReadXml(group);
 		return set;
 	}
+
+	// the sign-in exchange with the update server: its protocol is not in the code, and no server here can sign a user
+	// in: every attempt is refused (AccessDenied)
+	public static ItemRecord LoadDataSet(string username, string password)
+	{
+		ItemRecord record = new ItemRecord();
+		record.Reset(ErrorCode2.AccessDenied);
+		return record;
+	}
 }
