@@ -153,7 +153,7 @@ public partial class MainForm : Form
 		eNetVersion = UtilityCommon.eNetVersion.NET_4_8_Full;
 		try
 		{
-			if (VersionUtil.a(eNetVersion))
+			if (VersionUtil.IsInstalled(eNetVersion))
 			{
 				MessageBox.Show(Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -161,17 +161,17 @@ public partial class MainForm : Form
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.AppendFormat(Localizer.b("", step), Array.Empty<object>());
 			stringBuilder.AppendLine();
-			if (new BrowseUrlAction(stringBuilder.ToString(), ArgumentBuilder.b(eNetVersion)).IsExpired())
+			if (new BrowseUrlAction(stringBuilder.ToString(), ArgumentBuilder.GetInstallPath(eNetVersion)).IsExpired())
 			{
-				LogInfo(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion));
+				LogInfo(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
-			LogError(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion));
+			LogError(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion));
 			LogError(Localizer.b("", step) + ex.Message);
-			MessageBox.Show(Localizer.b("", step) + ConfigValueMapper.a(eNetVersion) + Localizer.b("", step) + ex.Message, Localizer.b("", step), MessageBoxButtons.OK);
+			MessageBox.Show(Localizer.b("", step) + ConfigValueMapper.GetNetVersionName(eNetVersion) + Localizer.b("", step) + ex.Message, Localizer.b("", step), MessageBoxButtons.OK);
 		}
 	}
 
@@ -182,7 +182,7 @@ public partial class MainForm : Form
 		eVCRedistVersion = UtilityCommon.eVCRedistVersion.eVCR2005x86sp1;
 		try
 		{
-			if (VersionUtil.a(eVCRedistVersion))
+			if (VersionUtil.IsInstalled(eVCRedistVersion))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(eVCRedistVersion) + Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -197,7 +197,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", step) + VcRedistDetector.GetDisplayName(eVCRedistVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
@@ -214,7 +214,7 @@ public partial class MainForm : Form
 		eVCRedistVersion = UtilityCommon.eVCRedistVersion.eVCR2005x64sp1;
 		try
 		{
-			if (VersionUtil.a(eVCRedistVersion))
+			if (VersionUtil.IsInstalled(eVCRedistVersion))
 			{
 				MessageBox.Show(VcRedistDetector.GetDisplayName(eVCRedistVersion) + Localizer.b("", step), Localizer.b("", step));
 				return;
@@ -229,7 +229,7 @@ public partial class MainForm : Form
 			{
 				LogInfo(Localizer.b("", step) + VcRedistDetector.GetDisplayName(eVCRedistVersion));
 			}
-			VersionUtil.b();
+			VersionUtil.Refresh();
 		}
 		catch (Exception ex)
 		{
