@@ -9,7 +9,7 @@ using Xunit;
 // The main window and its menu jobs: each test clicks the window's own menu item, which reaches the handler (in the
 // "Log" collection: the runtime checks read the registry the prerequisite tests change).
 [Collection("Log")]
-public class MainFormTests
+public partial class MainFormTests
 {
     static MainFormTests()
     {

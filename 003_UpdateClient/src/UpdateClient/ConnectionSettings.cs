@@ -29,4 +29,10 @@ public class ConnectionSettings
 			Timeout = 60;
 		}
 	}
+
+	// the settings as one line of the log
+	public string c()
+	{
+		return "timeout=" + Timeout + " passive=" + Passive + " secure=" + Secure;
+	}
 }

@@ -32,6 +32,12 @@ public partial class ConfigStrings
 		return ExtraText ?? "";
 	}
 
+	// whether the error lies with the proxy (its settings are worth a look)
+	public static bool a(ErrorCode2 code)
+	{
+		return code == ErrorCode2.ProxyNameResolutionFailure || code == ErrorCode2.ProxyAuthenticationFailed || code == ErrorCode2.ProxyProtocolError || code == ErrorCode2.UnsupportedProxyType;
+	}
+
 	public static string c(ErrorCode2 code)
 	{
 		return code + " (" + (int)code + ")";

@@ -42,7 +42,7 @@ public partial class MainForm : Form
 
         ToolStripMenuItem fileMenu = AddMenu("&File");
         AddItem(fileMenu, "Open data folder", null);
-        AddItem(fileMenu, "E&xit", null);
+        AddItem(fileMenu, "E&xit", ExitApplication2);
 
         ToolStripMenuItem viewMenu = AddMenu("&View");
         x64MenuItem = AddItem(viewMenu, "x86-x64", null);
@@ -61,8 +61,25 @@ public partial class MainForm : Form
 
         ToolStripMenuItem toolsMenu = AddMenu("&Tools");
         AddItem(toolsMenu, "Environment report", ShowEnvironmentReport);
+        AddItem(toolsMenu, "Proxy settings", EditProxySettings);
+        AddItem(toolsMenu, "Connection test", RunConnectionTest);
+        AddItem(toolsMenu, "Network check", ResetDefaults);
+        AddItem(toolsMenu, "Check for updates", ApplyAndClose);
+        AddItem(toolsMenu, "Host test 1", TestFirstHost);
+        AddItem(toolsMenu, "Host test 2", TestSecondHost);
+        AddItem(toolsMenu, "Server check 1", CheckFirstServer);
+        AddItem(toolsMenu, "Server check 2", CheckSecondServer);
+        AddItem(toolsMenu, "Network adapters", CheckFirstAccount);
+        AddItem(toolsMenu, "Network availability", CheckSecondAccount);
 
-        AddMenu("&Help");
+        ToolStripMenuItem helpMenu = AddMenu("&Help");
+        AddItem(helpMenu, "Help", OpenHelpLink);
+        AddItem(helpMenu, "Support", OpenSupportPage);
+        AddItem(helpMenu, "Documentation", OpenDocumentation);
+        AddItem(helpMenu, "User guide", SaveSettings2);
+        AddItem(helpMenu, "Licence", CancelChanges);
+        AddItem(helpMenu, "Options", ShowAdvancedOptions);
+        AddItem(helpMenu, "About", ShowAbout);
 
         pageGrid.Dock = DockStyle.Fill;
         pageGrid.AllowUserToAddRows = false;

@@ -57,7 +57,7 @@ public partial class MainForm : System.Windows.Forms.Form
             edited.GetText();
             edited.CopyTo(ActiveConfig.FindNode(PathKey));
             ActiveConfig.Populate();
-            LogInfo(ConnectionSettings.a(ActiveConfig.FindNode(PathKey)).c());
+            LogInfo(ConnectionSettings.a(ActiveConfig.FindNode(PathKey), true).c());
             this.ShutdownSession();
         }
         catch (Exception ex)
@@ -154,7 +154,7 @@ public partial class MainForm : System.Windows.Forms.Form
     #region Help Links
     private void OpenHelpLink(object sender, EventArgs e)
     {
-        ClockState.a(AppStrings.HostLabel);
+        LinkNoticeDialog.TryOpenUrl(AppStrings.HostLabel);
     }
 
     private void OpenSupportPage(object sender, EventArgs e)

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+// The settings, help and check jobs' own members: the loaded configuration and its proxy node's key, the update
+// check (behind the server sign-in), the guide and licence files beside the program, the end of the server session.
+public partial class MainForm : Form
+{
+    public static ConfigStore3 ActiveConfig;
+    private static readonly string PathKey = "ProxySettings";
+
+    private static void LogDetail(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.d, message));
+    }
+
+    // the update check, quietly at the start and on request from the menu: the update server answers only a
+    // signed-in user, so without the sign-in the check ends here
+    private void ClearRegistryEntries(bool requested)
+    {
+        if (AuthManager.GetLoginState() != UtilityCommon.eLoginState.ServerLogin)
+        {
+            LogWarning(logPrefix + AuthManager.GetLoginStateLabel());
+            if (requested)
+                MessageDialog.ShowMessage(AuthManager.GetLoginStateLabel(), Text);
+        }
+    }
+
+    private void OpenUserGuide()
+    {
+        LinkNoticeDialog.TryOpenUrl(Path.Combine(Application.StartupPath, "UserGuide.pdf"));
+    }
+
+    private void OpenLicenseFile()
+    {
+        LinkNoticeDialog.TryOpenUrl(Path.Combine(Application.StartupPath, "License.txt"));
+    }
+
+    // new connection settings take effect with the next sign-in
+    private void ShutdownSession()
+    {
+        AuthManager.Logout();
+    }
+
+    // (UpdateClientTabControl.cs's, which waits for the result grid: this copy goes when that file joins)
+    private void CheckConnection()
+    {
+        LogInfo("");
+        string protocolMode = AppStrings.DefaultProtocolMode;
+        try
+        {
+            if (!System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
+            {
+                throw new Exception("");
+            }
+
+            if (new BrowseUrlAction("", protocolMode).IsExpired())
+            {
+                LogInfo(protocolMode);
+            }
+        }
+        catch (Exception ex)
+        {
+            LogError(protocolMode);
+            LogError(ex.Message);
+            MessageBox.Show(protocolMode + ex.Message, "", MessageBoxButtons.OK);
+        }
+    }
+}

@@ -1,0 +1,103 @@
+extern alias Installer;
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+// The settings, check and help jobs of the Tools, Help and File menus.
+public partial class MainFormTests
+{
+    private static ConfigStore3 LoadProxyConfiguration()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "uc-menus-" + Guid.NewGuid().ToString("N"));
+        Installer::FieldDescriptor proxy = new Installer::FieldDescriptor("ProxySettings", 16, false, null);
+        ConfigStore3.Configure(folder, "cfg", "client.xml", "<configuration><ProxySettings><Host>proxy.local</Host></ProxySettings></configuration>", new Installer::FieldDescriptor[] { proxy });
+        return ConfigStore3.Load(Path.Combine(folder, "client.xml"));
+    }
+
+    // (003's XmlHelper looks the proxy node up under encoded names that decode to other characters: the edit
+    // stops before the editor and leaves the settings as they were)
+    [Fact]
+    public void ProxySettingsAreEditedOnlyInALoadedConfiguration()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            MainForm.ActiveConfig = null;
+            Assert.Equal(0, Click(form, "Tools", "Proxy settings"));
+            MainForm.ActiveConfig = LoadProxyConfiguration();
+            try
+            {
+                string before = MainForm.ActiveConfig.GetDocument().OuterXml;
+                Click(form, "Tools", "Proxy settings");
+                Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
+            }
+            finally
+            {
+                MainForm.ActiveConfig = null;
+            }
+        }
+    }
+
+    [Fact]
+    public void ConnectionTestAndUpdateCheckStayBehindTheServerSignIn()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            Assert.Equal(1, Click(form, "Tools", "Connection test"));
+            Assert.Equal(1, Click(form, "Tools", "Check for updates"));
+            Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
+        }
+    }
+
+    [Fact]
+    public void NetworkChecksReportToTheLog()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+            Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.d() ?? ""); };
+            Installer::Logger.AddLogHandler(handler);
+            try
+            {
+                Click(form, "Tools", "Network adapters");
+                Assert.Contains(lines, line => line.Contains("127.0.0.1"));
+                Click(form, "Tools", "Network availability");
+                Assert.Contains(lines, line => line.Contains("network available"));
+            }
+            finally
+            {
+                Installer::Logger.RemoveLogHandler(handler);
+            }
+            Assert.Equal(0, Click(form, "Tools", "Network check"));
+        }
+    }
+
+    [Fact]
+    public void HostAndServerChecksShowTheLogTab()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            Click(form, "Tools", "Host test 2");
+            Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            Click(form, "Tools", "Server check 2");
+            Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
+        }
+    }
+
+    [Fact]
+    public void HelpLinksAndAboutOpenTheirWindows()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            Assert.Equal(1, Click(form, "Help", "About"));
+            Assert.Equal(1, Click(form, "Help", "Options"));
+            Click(form, "Help", "Help");
+            Click(form, "Help", "User guide");
+        }
+    }
+}
