@@ -243,7 +243,7 @@ public class NodeTreeManager
 		}
 		if (e.KeyCode == Keys.F1)
 		{
-			ArrayList titles = PageCache.GetTitles();
+			ArrayList titles = Registry2.GetAll();
 			if (titles == null || titles.Count <= 0)
 			{
 				return;
@@ -305,15 +305,15 @@ public class NodeTreeManager
 			{
 				return;
 			}
-			PageEntry page = PageCache.Find(((MenuItem)sender).Text);
-			if (page == null || page.Index < 0)
+			RegistryItem2 page = Registry2.FindByName(((MenuItem)sender).Text);
+			if (page == null || page.Ordinal < 0)
 			{
 				return;
 			}
-			int last = page.Index + tree.VisibleCount - 1;
-			if (last < page.Index)
+			int last = page.Ordinal + tree.VisibleCount - 1;
+			if (last < page.Ordinal)
 			{
-				last = page.Index;
+				last = page.Ordinal;
 			}
 			else if (last >= NodeCount)
 			{
@@ -323,7 +323,7 @@ public class NodeTreeManager
 			{
 				last = 0;
 			}
-			tree.Nodes[page.Index].EnsureVisible();
+			tree.Nodes[page.Ordinal].EnsureVisible();
 			tree.Nodes[last].EnsureVisible();
 		}
 		catch
@@ -514,7 +514,7 @@ public class NodeTreeManager
 				int index = tree.Nodes.Add(child);
 				if (child.NodeFont == boldFont && index >= 0 && AllowSelection)
 				{
-					PageCache.Add(new PageEntry(node.Text, index));
+					Registry2.Add(new RegistryItem2(node.Text, index));
 				}
 				lastNode = child;
 				lineIndex++;
@@ -568,7 +568,7 @@ public class NodeTreeManager
 
 	public static void ClearNodes()
 	{
-		PageCache.Clear();
+		Registry2.Clear();
 		if (!initialized)
 		{
 			return;

@@ -247,7 +247,7 @@ public class RecordStore
 			{
 				throw new Exception(Localizer.b("CU+8S6ZoCp8X1KbYzTevkQ==", 10));
 			}
-			myDataRow = A_0.Row();
+			myDataRow = A_0.Row;
 			if (myDataRow == null)
 			{
 				throw new Exception(Localizer.b("CU+8S6ZoCp8X1KbYzTevkQ==", 10));
@@ -260,10 +260,10 @@ public class RecordStore
 			{
 				throw new Exception(Localizer.b("CU+8S6ZoCp8X1KbYzTevkQ==", 10));
 			}
-			myDataItems = new object[] {A_0.Name()};
+			myDataItems = new object[] {A_0.Name};
 			if (this.ContainsKey(myDataItems))
 			{
-				throw new Exception((Localizer.b("AZb/Qbt0d8/N+Hi3yjqafn0IiLCFq8jlJ/7MHEJOnLluEhRqgixN+eyzAYhrBv2K", 10) + A_0.Name() + Localizer.b("iHIBo1KDJYshbKp8+AzREw==--", 10)));
+				throw new Exception((Localizer.b("AZb/Qbt0d8/N+Hi3yjqafn0IiLCFq8jlJ/7MHEJOnLluEhRqgixN+eyzAYhrBv2K", 10) + A_0.Name + Localizer.b("iHIBo1KDJYshbKp8+AzREw==--", 10)));
 			}
 			if ((this.Table() != null) && (this.Table().Rows != null) && (myDataRow != null))
 			{
@@ -297,7 +297,7 @@ public class RecordStore
 			{
 				throw new Exception(Localizer.b("/7WB7okFbu6uzWdK5IUC/Q==", 14));
 			}
-			myDataRow = A_0.Row();
+			myDataRow = A_0.Row;
 			if ((myDataRow == null))
 			{
 				throw new Exception(Localizer.b("/7WB7okFbu6uzWdK5IUC/Q==", 14));
@@ -310,12 +310,12 @@ public class RecordStore
 			{
 				throw new Exception(Localizer.b("C52ynzxIw1I0Ly50vuI6MPyfcrnNixprdjQLHQOlA/GqwGWIK+UDirv326MBdUQn8p5XAlZcvTmZ0rWxgelizg==", 14));
 			}
-			tempCMSContentResult = FindRow(A_0.Name());
+			tempCMSContentResult = FindRow(A_0.Name);
 			if ((tempCMSContentResult == null))
 			{
 				return;
 			}
-			this.Table().Rows.Remove(tempCMSContentResult.Row());
+			this.Table().Rows.Remove(tempCMSContentResult.Row);
 		}
 		catch (Exception ex)
 		{
@@ -341,7 +341,7 @@ public class RecordStore
 				tempCMSContentResult = FindRow(A_0);
 				if ((tempCMSContentResult != null))
 				{
-					this.Table().Rows.Remove(tempCMSContentResult.Row());
+					this.Table().Rows.Remove(tempCMSContentResult.Row);
 				}
 				resultBoolean = true;
 			}
@@ -483,9 +483,9 @@ public class RecordStore
 				{
 					myCMSContent = new RecordView(ri);
 
-					if (myCMSContent != null && !string.IsNullOrEmpty(myCMSContent.Name()) && myCMSContent.Size() != 0)
+					if (myCMSContent != null && !string.IsNullOrEmpty(myCMSContent.Name) && myCMSContent.Size != 0)
 					{
-						myCMSContentResult = this.FindRow(myCMSContent.Name());
+						myCMSContentResult = this.FindRow(myCMSContent.Name);
 
 						if (myCMSContentResult != null)
 						{
@@ -502,10 +502,10 @@ public class RecordStore
 							this.AddRow(myCMSContentResult);
 							resultBoolean = true;
 						}
-						myCMSContentResult.Visible(true);
-						if (myCMSContent.Size() == 0)
+						myCMSContentResult.Visible = true;
+						if (myCMSContent.Size == 0)
 						{
-							myCMSContentResult.Pinned(false);
+							myCMSContentResult.Pinned = false;
 						}
 					}
 				}
@@ -541,8 +541,8 @@ public class RecordStore
 					RecordView myCMSContent = new RecordView(ri);
 					if (myCMSContent != null)
 					{
-						myCMSContent.Visible(false);
-						myCMSContent.Pinned(true);
+						myCMSContent.Visible = false;
+						myCMSContent.Pinned = true;
 					}
 				}
 			}
@@ -584,13 +584,13 @@ public class RecordStore
 				{
 					continue;
 				}
-				if (!myCMSContent.Visible() || !myCMSContent.Pinned())
+				if (!myCMSContent.Visible || !myCMSContent.Pinned)
 				{
 					dataRowsList.Add(myCMSContent);
 				}
 				else
 				{
-					tempCMSContentName = myCMSContent.Path().ToLower();
+					tempCMSContentName = myCMSContent.Path.ToLower();
 					if ((tempCMSContentName.Contains(Localizer.b("fYzJEGvheeRVhNsHUJFD2A==", 0)) || tempCMSContentName.Contains(Localizer.b("jlM0chVolxBXIbuCWMGHxYP6hLSe3iMk", 0)))
 						&& (tempCMSContentName.Contains(Localizer.b("sVNXwozq2NwrjCTofDsLaRQy8ZBdoQBhFEzRbIR+fL8=/", 0))
 							|| tempCMSContentName.Contains(Localizer.b("AAAAAAAAAAAAAAAAAAAAAA==", 0))
@@ -623,13 +623,13 @@ public class RecordStore
 					tempCMSContent = (RecordView)currentCMSContentDTRows.Current;
 					try
 					{
-						if (!tempCMSContent.Visible())
+						if (!tempCMSContent.Visible)
 						{
-							LogInfo(string.Format(Localizer.b("NhflLXNL5ZB4z/0GjmbsQn1/NLPjKBYd", 0), removeLogSubject, tempCMSContent.Name()));
+							LogInfo(string.Format(Localizer.b("NhflLXNL5ZB4z/0GjmbsQn1/NLPjKBYd", 0), removeLogSubject, tempCMSContent.Name));
 						}
 						else
 						{
-							LogInfo(string.Format(Localizer.b("SZvpbLNqH7mLI55UEVZb/w==", 0), removeLogSubject, tempCMSContent.Name()));
+							LogInfo(string.Format(Localizer.b("SZvpbLNqH7mLI55UEVZb/w==", 0), removeLogSubject, tempCMSContent.Name));
 						}
 						this.RemoveRow(tempCMSContent);
 						resultBoolean = true;
@@ -731,7 +731,7 @@ public class RecordStore
 		TableName = Localizer.b("9GBvL3JEQcRb7Zb0R3ROOA==", n);
 		ErrorPrefix = Localizer.b("9GBvL3JEQcRb7Zb0R3ROOA==", n);
 		mappingType = System.Data.MappingType.Attribute;
-		columnMappings = new ColumnMapping[] {new ColumnMapping(ColumnNames.a, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.b, typeof(string), true, false, true, mappingType), new ColumnMapping(ColumnNames.c, typeof(string), false, true, true, mappingType), new ColumnMapping(ColumnNames.aq, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.ar, typeof(bool), false, true, false, mappingType), new ColumnMapping(ColumnNames.@as, typeof(bool), false, true, false, mappingType), new ColumnMapping(ColumnNames.at, typeof(bool), false, true, false, mappingType), new ColumnMapping(ColumnNames.e, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.f, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.g, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.h, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.i, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.j, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.m, typeof(int), false, true, false, mappingType), new ColumnMapping(ColumnNames.n, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.q, typeof(bool), false, true, false, mappingType), new ColumnMapping(ColumnNames.r, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.s, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.t, typeof(bool), false, true, false, mappingType), new ColumnMapping(ColumnNames.au, typeof(string), false, true, false, mappingType), new ColumnMapping(ColumnNames.al, typeof(int), false, true, false, mappingType), new ColumnMapping(ColumnNames.av, typeof(string), false, true, false, mappingType)};
+		columnMappings = new ColumnMapping[] {new ColumnMapping(ColumnNames.a, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.b, typeof(string), true, false, true, mappingType, null), new ColumnMapping(ColumnNames.c, typeof(string), false, true, true, mappingType, null), new ColumnMapping(ColumnNames.aq, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.ar, typeof(bool), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.@as, typeof(bool), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.at, typeof(bool), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.e, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.f, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.g, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.h, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.i, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.j, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.m, typeof(int), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.n, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.q, typeof(bool), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.r, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.s, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.t, typeof(bool), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.au, typeof(string), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.al, typeof(int), false, true, false, mappingType, null), new ColumnMapping(ColumnNames.av, typeof(string), false, true, false, mappingType, null)};
 		removeLogSubject = Localizer.b("ikHtOidrZX0nB6zcPyCVlg==", n);
 		removeErrorPrefix = Localizer.b("zABeELoit4+znv5CssysbA==", n);
 	}
