@@ -71,4 +71,7 @@ public partial class ContentChecker : ConfigItem
 	public new string Title() { return previousFolder; }
 
 	private void g(string value) { previousFolder = value; }
+
+	// keeps the description as a local copy in the given file
+	public void h(string path) { base.Save(path); }
 }

@@ -98,4 +98,31 @@ public class ContentCheckerTests
         Assert.Equal("", unknown.aa());
         Assert.False(unknown.HasContent());
     }
+
+    // The local copies (ConfigFile): a description not kept yet is made from its name by FromPath's template (set
+    // here) and kept in the shared documents folder (PUBLIC points at a temporary folder); the next load reads it.
+    [Fact]
+    public void DescriptionMadeOnceIsKeptAndLoadedFromItsLocalCopy()
+    {
+        string shared = Path.Combine(Path.GetTempPath(), "public-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("PUBLIC", shared);
+        Directory.CreateDirectory(Path.Combine(shared, "Documents"));
+        string name = "client-" + Guid.NewGuid().ToString("N");
+        EncodedNames.Set(typeof(ContentChecker), "prefix", "{name}");
+        EncodedNames.Set(typeof(ContentChecker), "replaceTo", "<update name='{name}' value='1.0'/>");
+        try
+        {
+            Assert.Null(ConfigFile.LoadDocument(name, false, false));
+            Assert.NotNull(ConfigFile.LoadDocument(name, true, false));
+            Assert.True(File.Exists(ConfigFile.ResolvePath(name)));
+            Assert.Equal(name, ConfigFile.LoadDocument(name, false, false).Name());
+            Assert.Throws<Exception>(() => ConfigFile.ResolvePath("a/b"));
+        }
+        finally
+        {
+            EncodedNames.Set(typeof(ContentChecker), "prefix", "");
+            EncodedNames.Set(typeof(ContentChecker), "replaceTo", "");
+            Directory.Delete(shared, true);
+        }
+    }
 }

@@ -42,7 +42,7 @@ public class ConfigFile
                 return;
             }
             SetFolderPath("");
-            string text1 = FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.Documents);
+            string text1 = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
             if (string.IsNullOrEmpty(text1))
             {
                 return;

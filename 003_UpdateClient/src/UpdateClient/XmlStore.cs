@@ -1,4 +1,5 @@
 using System.Data;
+using System.Xml;
 
 // The update server lists: the XML data set the update service exported for a group, read from the group's
 // address (a file or URL); ResourceCache picks the group's and name's rows.
@@ -18,5 +19,20 @@ public static class XmlStore
 		ItemRecord record = new ItemRecord();
 		record.Reset(ErrorCode2.AccessDenied);
 		return record;
+	}
+
+	// the values node and the data set of the latest reply that listed an update description
+	private static XmlNode lastNode;
+
+	private static DataSet lastRecords;
+
+	public static void ProcessNodes(XmlSettings reply)
+	{
+		lastNode = reply.MetaNode();
+	}
+
+	public static void ProcessRecords(XmlSettings reply)
+	{
+		lastRecords = new XmlDataSetReader(reply.MetaNode()).ToDataSet();
 	}
 }

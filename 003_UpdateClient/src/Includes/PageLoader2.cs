@@ -1,0 +1,27 @@
+// the update service's reply for one named update description, asked for under the signed-in user
+public static partial class PageLoader2
+{
+	public static string LoadItemWithTag(string userName, string password, string name)
+	{
+		ChannelOptions options = ChannelOptions.ad();
+		CertifiedChannelClient client = new CertifiedChannelClient(ChunkKind.Automatic, options, options.y());
+		try
+		{
+			ErrorCode2 status = client.GetDefaultStatus();
+			if (status != ErrorCode2.Success)
+			{
+				throw new System.Exception(ConfigStrings.c(status));
+			}
+			XmlSettings request = XmlSettings.CreateDefault();
+			request.Save();
+			request.SetNameValue(name);
+			request.WriteEntry("user", userName);
+			request.WriteEntry("password", password);
+			return client.LogMessage(request.ToXmlString());
+		}
+		finally
+		{
+			client.TryCloseChannel();
+		}
+	}
+}
