@@ -24,4 +24,12 @@ public static partial class PageLoader2
 			client.TryCloseChannel();
 		}
 	}
+
+	// the connection test's page: the named description (by default the service's), only for a server-signed-in user
+	public static string LoadPage(ref string pageName)
+	{
+		if (AuthManager.GetLoginState() != UtilityCommon.eLoginState.ServerLogin)
+			return null;
+		return LoadItemWithTag(AppConfig.f(), AppConfig.e(), pageName);
+	}
 }
