@@ -100,4 +100,20 @@ public partial class MainFormTests
             Click(form, "Help", "User guide");
         }
     }
+
+    // the report parts of the login's window side (Updates/…/MainForm.cs, not in the build yet) call these
+    [Fact]
+    public void ProgramPathsAndFoldersGoToTheLog()
+    {
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            foreach (string name in new[] { "LogAppPaths", "LogSpecialFolders" })
+                typeof(MainForm).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            string log = Field<RichTextBox>(form, "logBox").Text;
+            Assert.Contains(Path.GetDirectoryName(Application.ExecutablePath), log);
+            Assert.Contains(SettingsStore.StorageDirectory(), log);
+            Assert.Contains(Installer::PathResolver.GetFolderByKind(Installer::PathResolver.FolderKind.CommonDocuments), log);
+        }
+    }
 }

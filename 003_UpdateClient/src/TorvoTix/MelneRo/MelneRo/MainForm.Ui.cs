@@ -9,6 +9,17 @@ public partial class MainForm : Form
     public static ConfigStore3 ActiveConfig;
     private static readonly string PathKey = "ProxySettings";
 
+    private static void LogVerbose(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.e, message));
+    }
+
+    // a line that carries the registered entry (EntryRegistry) it names
+    private static void LogWithSender(int entryId, string message)
+    {
+        RaiseMessage(new LogEntry(entryId, LogLevel2.a, message));
+    }
+
     private static void LogDetail(string message)
     {
         RaiseMessage(new LogEntry(LogLevel2.d, message));
