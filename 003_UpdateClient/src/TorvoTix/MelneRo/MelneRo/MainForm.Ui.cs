@@ -15,9 +15,9 @@ public partial class MainForm : Form
     }
 
     // a line that carries the registered entry (EntryRegistry) it names
-    private static void LogWithSender(int entryId, string message)
+    private static void LogWithSender(object sender, string message)
     {
-        RaiseMessage(new LogEntry(entryId, LogLevel2.a, message));
+        RaiseMessage(new LogEntry(sender, LogLevel2.a, message));
     }
 
     private static void LogDetail(string message)
