@@ -63,4 +63,28 @@ public class AttributeRef : XmlSetting
 	{
 		return Required ? UserAccount.CreateAdmin() : UserAccount.CreateUser();
 	}
+
+	// writes the setting's value (Source) into the node Name selects in its XML file (the prepared path, else Path);
+	// gives null when written, else what went wrong after the given prefix
+	public string WriteTo(string prefix)
+	{
+		try
+		{
+			string file = CachedValue ?? Path;
+			XmlDocument document = new XmlDocument();
+			document.Load(file);
+			XmlNode node = document.SelectSingleNode(Name);
+			if (node == null)
+			{
+				return prefix + Name;
+			}
+			node.InnerText = Source ?? "";
+			document.Save(file);
+			return null;
+		}
+		catch (Exception ex)
+		{
+			return prefix + ex.Message;
+		}
+	}
 }

@@ -53,4 +53,10 @@ public partial class ContentChecker : ConfigItem
 	{
 		((System.Xml.XmlElement)Node()).SetAttribute("Installed", installed ? "true" : "false");
 	}
+
+	// the package's install folder is removed when its files are taken away
+	public bool RemovesFolder()
+	{
+		return ReadAttribute(Node(), "RemoveFolder", false);
+	}
 }

@@ -101,4 +101,10 @@ public partial class CopyOperation : ValidationItem
 	{
 		archivePath = value;
 	}
+
+	// the module is only copied when updating (its kind is "update", as ExcuteFile reads it)
+	public new bool ExpectedValue()
+	{
+		return string.Compare(base.ExpectedValue(), "update", true) == 0;
+	}
 }

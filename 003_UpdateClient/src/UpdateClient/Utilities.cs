@@ -132,111 +132,111 @@ public class DirectoryImporter : ArchiveJob
             return;
         }
         bool changed = false;
-        RecordView record = CacheManager.Instance().Find(A_0.Name());
+        RecordView record = CacheManager.b().FindRow(A_0.Name());
         if (record == null)
         {
             changed = true;
-            record = CacheManager.Instance().CreateRecord();
-            record.Name(A_0.Name());
-            record.Path(A_0.Value());
-            record.Comment("Filter Test");
-            record.Enabled(false);
-            CacheManager.Instance().Add(record);
+            record = CacheManager.b().NewRow2();
+            record.Name = A_0.Name();
+            record.Path = A_0.Value();
+            record.Comment = "Filter Test";
+            record.Enabled = false;
+            CacheManager.b().AddRow(record);
         }
         if (record != null)
         {
             record.SetReadOnly(false);
-            if (string.IsNullOrEmpty(record.Path()))
+            if (string.IsNullOrEmpty(record.Path))
             {
-                if (!record.HasField(ColumnNames.Path) || string.Compare(record.Path(), A_0.Value(), ignoreCase: false) != 0)
+                if (!record.HasField(ColumnNames.c) || string.Compare(record.Path, A_0.Value(), ignoreCase: false) != 0)
                 {
-                    record.Path(A_0.Value());
+                    record.Path = A_0.Value();
                     changed = true;
                 }
             }
-            if (!record.HasField(ColumnNames.Label) || string.Compare(record.Label(), A_0.EnumParser(), ignoreCase: false) != 0)
+            if (!record.HasField(ColumnNames.e) || string.Compare(record.Label, A_0.EnumParser(), ignoreCase: false) != 0)
             {
-                record.Label(A_0.EnumParser());
+                record.Label = A_0.EnumParser();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Owner) || string.Compare(record.Owner(), A_0.Version(), ignoreCase: false) != 0)
+            if (!record.HasField(ColumnNames.f) || string.Compare(record.Owner, A_0.Version(), ignoreCase: false) != 0)
             {
-                record.Owner(A_0.Version());
+                record.Owner = A_0.Version();
                 changed = true;
             }
-            if (A_0.ReadInt() != 0 && (!record.HasField(ColumnNames.Count) || record.Count() != A_0.ReadInt()))
+            if (A_0.ReadInt() != 0 && (!record.HasField(ColumnNames.m) || record.Count != A_0.ReadInt()))
             {
-                record.Count(A_0.ReadInt());
+                record.Count = A_0.ReadInt();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Category) || string.Compare(record.Category(), ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.g) || string.Compare(record.Category, ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion()), ignoreCase: true) != 0)
             {
-                record.Category(ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion()));
+                record.Category = ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Source) || string.Compare(record.Source(), ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.h) || string.Compare(record.Source, ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion()), ignoreCase: true) != 0)
             {
-                record.Source(ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion()));
+                record.Source = ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Target) || string.Compare(record.Target(), ArchiveJob.VersionToString(A_0.ReadProductVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.i) || string.Compare(record.Target, ArchiveJob.VersionToString(A_0.ReadProductVersion()), ignoreCase: true) != 0)
             {
-                record.Target(ArchiveJob.VersionToString(A_0.ReadProductVersion()));
+                record.Target = ArchiveJob.VersionToString(A_0.ReadProductVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Alias) || string.Compare(record.Alias(), ArchiveJob.VersionToString(A_0.ReadVersionOrDefault()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.j) || string.Compare(record.Alias, ArchiveJob.VersionToString(A_0.ReadVersionOrDefault()), ignoreCase: true) != 0)
             {
-                record.Alias(ArchiveJob.VersionToString(A_0.ReadVersionOrDefault()));
+                record.Alias = ArchiveJob.VersionToString(A_0.ReadVersionOrDefault());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Notes) || TextNormalizer.CompareTextWithPlaceholder(record.Notes(), A_0.Culture(), true) != 0)
+            if (!record.HasField(ColumnNames.k) || TextNormalizer.CompareTextWithPlaceholder(record.Notes, A_0.Culture(), true) != 0)
             {
-                record.Notes(A_0.Culture());
+                record.Notes = A_0.Culture();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Hidden) || record.Hidden() != A_0.ReadBool())
+            if (!record.HasField(ColumnNames.l) || record.Hidden != A_0.ReadBool())
             {
-                record.Hidden(A_0.ReadBool());
+                record.Hidden = A_0.ReadBool();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Key) || string.Compare(record.Key(), A_0.ReadArchitecture(), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.n) || string.Compare(record.Key, A_0.ReadArchitecture(), ignoreCase: true) != 0)
             {
-                record.Key(A_0.ReadArchitecture());
+                record.Key = A_0.ReadArchitecture();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Flag) || record.Flag() != A_0.ReadFlag())
+            if (!record.HasField(ColumnNames.q) || record.Flag != A_0.ReadFlag())
             {
-                record.Flag(A_0.ReadFlag());
+                record.Flag = A_0.ReadFlag();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Level) || record.Level() != A_0.ReadSize())
+            if (!record.HasField(ColumnNames.r) || record.Level != A_0.ReadSize())
             {
-                record.Level(A_0.ReadSize());
+                record.Level = A_0.ReadSize();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Code) || string.Compare(record.Code(), A_0.Label(), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.s) || string.Compare(record.Code, A_0.Label(), ignoreCase: true) != 0)
             {
-                record.Code(A_0.Label());
+                record.Code = A_0.Label();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.Active) || record.Active() != A_0.ReadEnabled())
+            if (!record.HasField(ColumnNames.t) || record.Active != A_0.ReadEnabled())
             {
-                record.Active(A_0.ReadEnabled());
+                record.Active = A_0.ReadEnabled();
                 changed = true;
             }
-            if (string.Compare(record.Tag(), A_0.Command(), ignoreCase: true) != 0)
+            if (string.Compare(record.Tag, A_0.Command(), ignoreCase: true) != 0)
             {
-                record.Tag(A_0.Command());
+                record.Tag = A_0.Command();
                 changed = true;
             }
-            if (record.Size() != A_0.Priority())
+            if (record.Size != A_0.Priority())
             {
-                record.Size(A_0.Priority());
+                record.Size = A_0.Priority();
                 changed = true;
             }
             if (changed)
             {
-                record.Comment("Updated by directory scan");
+                record.Comment = "Updated by directory scan";
             }
         }
         if (!ShowProgress)
@@ -250,6 +250,6 @@ public class DirectoryImporter : ArchiveJob
             return;
         }
         ArchiveJob.LogInfo("Cache record changed" + ArchiveJob.BaseAddress + "Saving cache");
-        CacheManager.Flush();
+        CacheManager.a(CacheManager.b());
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 // collects the lines of a trace: f() starts it, a(text) appends a line (marked as a warning after
 // UseWarningLevel()), a() gives them all, e() stops it and d() drops them
-public class TraceLevelController
+public partial class TraceLevelController
 {
 	private readonly List<string> lines = new List<string>();
 
@@ -23,6 +23,10 @@ public class TraceLevelController
 	public void UseWarningLevel()
 	{
 		this.warnings = true;
+		if (listener != null)
+		{
+			listener.Filter = new System.Diagnostics.EventTypeFilter(System.Diagnostics.SourceLevels.Warning);
+		}
 	}
 
 	public void a(string text)

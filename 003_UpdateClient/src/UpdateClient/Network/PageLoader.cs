@@ -155,7 +155,7 @@ public class PageLoader : ArchiveJob
 			return;
 		}
 
-		RecordView record = CacheManager.GetInstance().Find(checker.Name());
+		RecordView record = CacheManager.b().FindRow(checker.Name());
 
 		if (record == null)
 		{
@@ -163,7 +163,7 @@ public class PageLoader : ArchiveJob
 		}
 
 		record.SetReadOnly(false);
-		record.Comment("");
+		record.Comment = "";
 		record.SetReadOnly(true);
 	}
 

@@ -2,8 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
-// Collects the trace output of a download (warnings and above) while it runs, to be logged afterwards.
-public class TraceLevelController
+// Collects the trace output of a download (warnings and above) while it runs, to be logged afterwards (PageLoader);
+// UseWarningLevel stands in the other piece.
+public partial class TraceLevelController
 {
 	private StringWriter buffer;
 	private TextWriterTraceListener listener;
@@ -13,14 +14,6 @@ public class TraceLevelController
 		buffer = new StringWriter();
 		listener = new TextWriterTraceListener(buffer);
 		Trace.Listeners.Add(listener);
-	}
-
-	public void UseWarningLevel()
-	{
-		if (listener != null)
-		{
-			listener.Filter = new EventTypeFilter(SourceLevels.Warning);
-		}
 	}
 
 	public bool IsPending()

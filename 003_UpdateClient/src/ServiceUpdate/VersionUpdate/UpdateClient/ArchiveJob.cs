@@ -111,7 +111,7 @@ public abstract partial class ArchiveJob
 					ProgressTracker.AdvanceBy(1L);
 				}
 			}
-			if (content.Prefix())
+			if (content.RemovesFolder())
 			{
 				LogInfo("");
 				try
