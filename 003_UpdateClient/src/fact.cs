@@ -246,7 +246,7 @@ public class FolderProcessor
 			RaiseError(ErrorCode2.InvalidFolder);
 			return false;
 		}
-		if (FolderLocator.IsBlankOrRoot(FolderProcessor.selectedFolder))
+		if (PathResolver.IsBlankOrRoot(FolderProcessor.selectedFolder))
 		{
 			StringBuilder builder = new StringBuilder();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
@@ -261,7 +261,7 @@ public class FolderProcessor
 			LogError(FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 0) + FolderProcessor.selectedFolder);
 			return false;
 		}
-		if (FolderLocator.MatchesSpecialFolder(FolderProcessor.selectedFolder))
+		if (PathResolver.MatchesSpecialFolder(FolderProcessor.selectedFolder))
 		{
 			StringBuilder builder = new StringBuilder();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
@@ -377,7 +377,7 @@ public class FolderProcessor
 					{
 					}
 					this.CreateOutputDirectory();
-					ZipHelper.FastZip_Fixed zip = new ZipHelper.FastZip_Fixed();
+					ZipExtractor zip = new ZipExtractor();
 					zip.ExtractZip(file, this.OutputDirectory, (string)null);
 				}
 			}
