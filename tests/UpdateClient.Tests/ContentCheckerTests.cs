@@ -125,4 +125,18 @@ public class ContentCheckerTests
             Directory.Delete(shared, true);
         }
     }
+
+    // The directory import's save step (DirectoryImporter.Save): a description not in the grid's records yet becomes a
+    // record with its name and version, and the records are kept (CacheManager) for the next run.
+    [Fact]
+    public void ImportedDescriptionBecomesAKeptRecord()
+    {
+        Environment.SetEnvironmentVariable("PUBLIC", Path.Combine(Path.GetTempPath(), "public-" + Guid.NewGuid().ToString("N")));
+        string name = "Client" + Guid.NewGuid().ToString("N");
+        new DirectoryImporter().Save(Load(name, "2.1.0.57"));
+        RecordView record = CacheManager.b().FindRow(name);
+        Assert.Equal("2.1.0.57", record.Path);
+        Assert.False(record.Enabled);
+        Assert.Contains(name, File.ReadAllText(Path.Combine(ConfigFile.GetText(), "RecordCache.xml")));
+    }
 }
