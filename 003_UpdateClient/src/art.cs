@@ -31,12 +31,12 @@ public static class EventLogReader
 	/// <summary>
 	/// The registry path that holds the event log entry ID.
 	/// </summary>
-	static readonly string registryKeyPath = Localizer.b("", 19);
+	internal static readonly string registryKeyPath = Localizer.b("", 19);
 
 	/// <summary>
 	/// The registry value name that holds the event log entry ID.
 	/// </summary>
-	static readonly string registryValueName = Localizer.b("", 19);
+	internal static readonly string registryValueName = Localizer.b("", 19);
 
 	static readonly int initialEntryId = 7;
 

@@ -5,6 +5,9 @@ using System.Xml;
 // address (a file or URL); ResourceCache picks the group's and name's rows.
 public static class XmlStore
 {
+	// set around a worker's start or stop
+	public static bool TraceEnabled;
+
 	public static DataSet ExportFilteredSchema(string group, string name)
 	{
 		DataSet set = new DataSet();

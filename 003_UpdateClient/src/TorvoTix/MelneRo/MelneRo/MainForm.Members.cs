@@ -16,6 +16,16 @@ public partial class MainForm : Form
     private bool cleanupDone;
     private int closeAttempts;
     private bool isBusy;
+    private ConfigLoader2 configLoader;
+    private Configuration2 profileStore;
+    // the DWORD the start-up check writes is the one EventLogReader keeps its entry ID in
+    private static readonly string registryPath = EventLogReader.registryKeyPath;
+    private static readonly string registryValueName = EventLogReader.registryValueName;
+
+    private static string GetAppDataPath()
+    {
+        return FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.AppData);
+    }
 
     public static MainForm GetInstance()
     {
@@ -40,6 +50,17 @@ public partial class MainForm : Form
     private static void LogQuietly(string message)
     {
         RaiseMessage(new LogEntry(LogLevel2.e, message));
+    }
+
+    private static void LogInfoWithFlag(string message, bool emphasised)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.a, message, emphasised));
+    }
+
+    // a line of the level no other helper writes (f)
+    private static void LogNothing(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.f, message));
     }
 
     private static void NotifyEmptyInfo()

@@ -213,9 +213,9 @@ public partial class MainForm : Form
 		{
 			return;
 		}
-		LogNothing(Localizer.b("", num) + ConfigValueMapper.GetLoginStateLabel(e.LoginState()) + Localizer.b("", num));
+		LogNothing(Localizer.b("", num) + ConfigValueMapper.GetLoginStateLabel(e.LoginState) + Localizer.b("", num));
 		UpdateTitle();
-		if (e.LoginState() == 0 && !SettingsStore.IsKeyEmpty())
+		if (e.LoginState == 0 && !SettingsStore.IsKeyEmpty())
 		{
 			SettingsStore.Refresh();
 		}
@@ -253,13 +253,13 @@ public partial class MainForm : Form
 		NotifyEmptyInfo();
 		LogInfo(Localizer.b("", num));
 		int num2 = EntryRegistry.Register(new DirectoryLocation(GetAppDataPath()));
-		int num3 = EntryRegistry.Register(new DirectoryLocation(ConfigStore3.BasePath()));
+		int num3 = EntryRegistry.Register(new DirectoryLocation(ConfigStore3.BasePath));
 		int num4 = EntryRegistry.Register(new DirectoryLocation(SettingsStore.StorageDirectory()));
 		int num5 = EntryRegistry.Register(new DirectoryLocation(ConfigFile.GetText()));
-		this.LogWithSender((object)num2, logPrefix + Localizer.b("", num) + GetAppDataPath());
-		this.LogWithSender((object)num3, logPrefix + Localizer.b("", num) + ConfigStore3.FullPath());
-		this.LogWithSender((object)num4, logPrefix + Localizer.b("", num) + SettingsStore.StorageFilePath());
-		this.LogWithSender((object)num5, logPrefix + Localizer.b("", num) + ConfigFile.GetText());
+		LogWithSender((object)num2, logPrefix + Localizer.b("", num) + GetAppDataPath());
+		LogWithSender((object)num3, logPrefix + Localizer.b("", num) + ConfigStore3.FullPath);
+		LogWithSender((object)num4, logPrefix + Localizer.b("", num) + SettingsStore.StorageFilePath());
+		LogWithSender((object)num5, logPrefix + Localizer.b("", num) + ConfigFile.GetText());
 		LogInfo(logPrefix + Localizer.b("", num) + Environment.CurrentDirectory);
 	}
 }
