@@ -38,4 +38,10 @@ public static class XmlStore
 	{
 		lastRecords = new XmlDataSetReader(reply.MetaNode()).ToDataSet();
 	}
+
+	// the latest listed records as XML (none before a reply listed any)
+	public static string ExportSchema()
+	{
+		return lastRecords == null ? null : lastRecords.GetXml();
+	}
 }
