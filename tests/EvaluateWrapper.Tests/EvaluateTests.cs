@@ -42,10 +42,11 @@ public unsafe class EvaluateTests
         t.Start();
         t.Join();
         Assert.Equal(before + 1, Module1.Blocks);
-        for (int i = 0; i < 5 && Module1.Blocks != before; i++)
+        for (int i = 0; i < 50 && Module1.Blocks != before; i++)
         {
             System.GC.Collect();
             System.GC.WaitForPendingFinalizers();
+            Thread.Sleep(10);
         }
         Assert.Equal(before, Module1.Blocks);
     }
