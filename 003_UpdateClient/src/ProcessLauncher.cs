@@ -245,7 +245,7 @@ public partial class ProcessLauncher : ArchiveJob
             {
                 try
                 {
-                    Process current = Process.GetCurrentProcess();
+                    Process current = System.Diagnostics.Process.GetCurrentProcess();
                     string processInfo = string.Concat(new string[]
                     {
                         "",
@@ -407,7 +407,7 @@ public partial class ProcessLauncher : ArchiveJob
                 t.Run();
                 Thread.Sleep(TimeSpan.FromSeconds(1));
 
-                Process[] candidates = Process.GetProcessesByName(filenameNoExtension);
+                Process[] candidates = System.Diagnostics.Process.GetProcessesByName(filenameNoExtension);
 
                 for (int i = 0; i < candidates.Length; i++)
                 {

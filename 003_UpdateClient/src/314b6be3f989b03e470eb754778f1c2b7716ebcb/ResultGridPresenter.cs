@@ -211,7 +211,7 @@ public class ResultGridPresenter {
 		try {
 			ClearRows();
 			bool serverLogin = AuthManager.GetLoginState() == UtilityCommon.eLoginState.ServerLogin;
-			foreach (DataRow dataRow in store.Table.Rows) {
+			foreach (DataRow dataRow in store.Table().Rows) {
 				if (dataRow == null) {
 					continue;
 				}

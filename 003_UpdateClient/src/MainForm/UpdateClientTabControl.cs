@@ -120,7 +120,7 @@ public partial class MainForm : System.Windows.Forms.Form
     {
         if (gridLoader != null)
         {
-            gridLoader.Stop();
+            gridLoader.Redisplay();
         }
     }
 
@@ -128,7 +128,7 @@ public partial class MainForm : System.Windows.Forms.Form
     {
         if (gridLoader != null)
         {
-            gridLoader.Start();
+            gridLoader.Reload();
         }
     }
 
@@ -137,14 +137,14 @@ public partial class MainForm : System.Windows.Forms.Form
         GetInstance().Update();
         AuthManager.RunStartupCheck();
 
-        if (ResultGridPresenter.ElapsedSeconds() > 5D)
+        if (ResultGridPresenter.ElapsedSeconds > 5D)
         {
             XmlStore.TraceEnabled = true;
             this.StopWorker();
             XmlStore.TraceEnabled = false;
         }
 
-        if (string.IsNullOrEmpty(GetLogPath()))
+        if (string.IsNullOrEmpty(GetPageTitle()))
         {
             return;
         }
@@ -153,11 +153,11 @@ public partial class MainForm : System.Windows.Forms.Form
         {
             Cursor.Current = Cursors.WaitCursor;
             GetInstance().Refresh();
-            LogInfo(GetLogPath());
-            GetLogPath();
+            LogInfo(GetPageTitle());
+            GetPageTitle();
             string label = null;
             bool verbose = ViewModes.IsVerbose();
-            ArchiveJob.CreateDefault().Run(GetLogPath(), GetLogPath(), label, verbose, false, false, true, null);
+            ArchiveJob.CreateDefault().Run(GetPageTitle(), GetPageTitle(), label, verbose, false, false, true, null);
         }
         catch (Exception ex)
         {

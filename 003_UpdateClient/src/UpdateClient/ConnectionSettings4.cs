@@ -413,6 +413,48 @@ public class ConnectionSettings4 : XmlSettingsBase
         }
     }
 
+    // The result grid and the login dialog call the options by letter: the bool options lettered in the order they are
+    // declared, after ApplyDefaults (a); l is the view mode.
+    public bool e()
+    {
+        return IsKeepAlive();
+    }
+
+    public bool f()
+    {
+        return IsCompress();
+    }
+
+    public bool g()
+    {
+        return IsVerbose();
+    }
+
+    public void g(bool value)
+    {
+        SetVerbose(value);
+    }
+
+    public bool h()
+    {
+        return IsSecure();
+    }
+
+    public bool i()
+    {
+        return IsTrace();
+    }
+
+    public bool k()
+    {
+        return IsDebug();
+    }
+
+    public UtilityCommon.eViewMode l()
+    {
+        return GetViewMode();
+    }
+
     // the login dialog checks the server connection when the client authenticates against the server
     public bool n()
     {

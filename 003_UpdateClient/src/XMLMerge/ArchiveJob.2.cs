@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Text;
+using System.Windows.Forms;
 
 public abstract partial class ArchiveJob
 {
@@ -258,5 +259,32 @@ public abstract partial class ArchiveJob
 			return null;
 		}
 		return RemoveDuplicates(CollectExplorerPaths(FilterByKeyword(KeepExistingDirectories(paths))));
+	}
+
+	// The removal run of an installed package (the result grid's action): the package's installed document undoes its
+	// files, shortcuts, settings and registry entries (ImportFiles). f: removed; g: nothing is installed under that name;
+	// b: the user said no; d: a step failed.
+	public ProcessResult Process(string name, string title, bool confirm, bool silent)
+	{
+		LogInfo(name);
+		ContentChecker item = ConfigFile.LoadDocument(name, false, false);
+		if (item == null)
+		{
+			return ProcessResult.g;
+		}
+		if (confirm && MessageDialog.ShowMessageForResult(title, AppStrings.HostLabel, MessageBoxButtons.OKCancel, DialogResult.Cancel) != DialogResult.OK)
+		{
+			return ProcessResult.b;
+		}
+		return ImportFiles(item, !silent) ? ProcessResult.f : ProcessResult.d;
+	}
+
+	// forgets an installed package: its document goes from ConfigFile's folder
+	public void RemoveEntry(ContentChecker item)
+	{
+		if (item != null)
+		{
+			ConfigFile.DeleteFile(item.Name());
+		}
 	}
 }

@@ -11,3 +11,15 @@ public enum Result
 	g,
 	h
 }
+
+// The result of ArchiveJob.Process (a removal run): f removed; g not installed; b canceled; d failed.
+public enum ProcessResult
+{
+	a,
+	b,
+	c,
+	d,
+	e,
+	f,
+	g
+}

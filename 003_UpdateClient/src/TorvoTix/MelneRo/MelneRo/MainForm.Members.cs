@@ -18,6 +18,11 @@ public partial class MainForm : Form
     private bool isBusy;
     private ConfigLoader2 configLoader;
     private Configuration2 profileStore;
+    private ResultGridPresenter gridLoader;
+    // the fixed part of the window title (BuildTitle)
+    private string exportFileName;
+    // the package named on the command line (RunStartup), which the refresh runs
+    private string pageTitle;
     // the DWORD the start-up check writes is the one EventLogReader keeps its entry ID in
     private static readonly string registryPath = EventLogReader.registryKeyPath;
     private static readonly string registryValueName = EventLogReader.registryValueName;
@@ -25,6 +30,16 @@ public partial class MainForm : Form
     private static string GetAppDataPath()
     {
         return FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.AppData);
+    }
+
+    private string GetPageTitle()
+    {
+        return pageTitle;
+    }
+
+    private void SetPageTitle(string value)
+    {
+        pageTitle = value;
     }
 
     public static MainForm GetInstance()

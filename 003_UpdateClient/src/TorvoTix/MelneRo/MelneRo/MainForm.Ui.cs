@@ -52,29 +52,4 @@ public partial class MainForm : Form
     {
         AuthManager.Logout();
     }
-
-    // (UpdateClientTabControl.cs's, which waits for the result grid: this copy goes when that file joins)
-    private void CheckConnection()
-    {
-        LogInfo("");
-        string protocolMode = AppStrings.DefaultProtocolMode;
-        try
-        {
-            if (!System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
-            {
-                throw new Exception("");
-            }
-
-            if (new BrowseUrlAction("", protocolMode).IsExpired())
-            {
-                LogInfo(protocolMode);
-            }
-        }
-        catch (Exception ex)
-        {
-            LogError(protocolMode);
-            LogError(ex.Message);
-            MessageBox.Show(protocolMode + ex.Message, "", MessageBoxButtons.OK);
-        }
-    }
 }

@@ -106,7 +106,7 @@ public abstract partial class ArchiveJob
 		ArrayList arrayList = new ArrayList(1000);
 		try
 		{
-			Process[] processes = Process.GetProcesses();
+			Process[] processes = System.Diagnostics.Process.GetProcesses();
 			if (processes != null)
 			{
 				bool flag;

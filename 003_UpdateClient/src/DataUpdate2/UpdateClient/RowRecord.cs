@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+
+// The result grid's summary of one catalog record: what the catalog offers (the record) against what this machine has
+// installed (the package's own document in ConfigFile's folder, which the install job writes and RemoveEntry deletes).
+// The record carries no release date and no reminder period: e() and f() give none, so the grid's outdated reminder
+// and its launch block do not fire.
+public class RowRecord
+{
+	private readonly RecordView record;
+	private readonly string installedPath;
+	private readonly Version installedVersion;
+
+	public RowRecord(RecordView record)
+	{
+		this.record = record;
+		try
+		{
+			installedPath = ConfigFile.ResolvePath(record.Name);
+			if (File.Exists(installedPath))
+			{
+				ContentChecker installed = ConfigFile.LoadDocument(record.Name, false, false);
+				installedVersion = installed == null ? null : installed.ReadProductVersion();
+			}
+		}
+		catch
+		{
+			installedPath = null;
+		}
+	}
+
+	// installed, and the catalog's product version is newer
+	public bool a()
+	{
+		Version latest;
+		return b() && installedVersion != null && Version.TryParse(record.Target, out latest) && latest > installedVersion;
+	}
+
+	public bool b()
+	{
+		return installedPath != null && File.Exists(installedPath);
+	}
+
+	// the installed version, as the grid shows it
+	public string c()
+	{
+		return ArchiveJob.VersionToString(installedVersion);
+	}
+
+	public DateTime e()
+	{
+		return DateTime.MinValue;
+	}
+
+	public int f()
+	{
+		return 0;
+	}
+
+	// the package's command line for the grid's helper
+	public string g()
+	{
+		return string.IsNullOrEmpty(record.Tag) ? null : record.Tag;
+	}
+
+	// offered by the catalog
+	public bool h()
+	{
+		return record.Enabled;
+	}
+
+	// when it was installed
+	public DateTime j()
+	{
+		return b() ? File.GetLastWriteTime(installedPath) : DateTime.MinValue;
+	}
+
+	public bool k()
+	{
+		return !string.IsNullOrEmpty(record.Notes);
+	}
+}
