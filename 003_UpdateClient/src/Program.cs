@@ -9,6 +9,16 @@ public static class Program
 	{
 		Application.EnableVisualStyles();
 		Application.SetCompatibleTextRenderingDefault(false);
-		Application.Run(new MainForm());
+		MainForm form;
+		try
+		{
+			form = new MainForm();
+		}
+		catch (OperationCanceledException)
+		{
+			// the start-up check ended the start (RunStartup)
+			return;
+		}
+		Application.Run(form);
 	}
 }

@@ -28,6 +28,11 @@ public static class VersionUtil
 		return a(version, new Version(0, 0));
 	}
 
+	public static bool IsInstalled(eVCRedistVersion version, Version minimum)
+	{
+		return a(version, minimum);
+	}
+
 	public static bool IsInstalled(eNetVersion version)
 	{
 		return FrameworkScanner.IsVersionInstalled(version);

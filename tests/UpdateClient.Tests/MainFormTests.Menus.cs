@@ -22,7 +22,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             MainForm.ActiveConfig = null;
             Assert.Equal(0, Click(form, "Tools", "Proxy settings"));
             MainForm.ActiveConfig = LoadProxyConfiguration();
@@ -44,7 +44,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             Assert.Equal(1, Click(form, "Tools", "Connection test"));
             Assert.Equal(1, Click(form, "Tools", "Check for updates"));
             Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
@@ -56,7 +56,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
             Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.d() ?? ""); };
             Installer::Logger.AddLogHandler(handler);
@@ -80,7 +80,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             Click(form, "Tools", "Host test 2");
             Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
             Click(form, "Tools", "Server check 2");
@@ -93,7 +93,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             Assert.Equal(1, Click(form, "Help", "About"));
             Assert.Equal(1, Click(form, "Help", "Options"));
             Click(form, "Help", "Help");
@@ -107,7 +107,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             foreach (string name in new[] { "LogAppPaths", "LogSpecialFolders" })
                 typeof(MainForm).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
             string log = Field<RichTextBox>(form, "logBox").Text;

@@ -40,6 +40,11 @@ public partial class MainFormTests
     // clicks the item while a timer closes the message boxes its handler opens; returns how many were shown
     private static int Click(MainForm form, string menu, string text)
     {
+        return CloseDialogsDuring(form, Item(form, menu, text).PerformClick);
+    }
+
+    private static int CloseDialogsDuring(MainForm form, Action action)
+    {
         int shown = 0;
         Timer timer = new Timer() { Interval = 200 };
         timer.Tick += delegate
@@ -55,7 +60,7 @@ public partial class MainFormTests
             }
         };
         timer.Start();
-        Item(form, menu, text).PerformClick();
+        action();
         timer.Stop();
         timer.Dispose();
         Application.DoEvents();
@@ -67,7 +72,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             List<string> menus = new List<string>();
             foreach (ToolStripMenuItem top in form.MainMenuStrip.Items)
                 menus.Add(top.Text.Replace("&", ""));
@@ -83,7 +88,7 @@ public partial class MainFormTests
         string entry = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{updateclient-tests-mainform-vc2005}";
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             Installer::MessageDialog.SuppressDialogs = true;
             try
             {
@@ -114,7 +119,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            form.Show();
+            CloseDialogsDuring(form, form.Show);
             Assert.Equal(0, Click(form, "Tools", "Environment report"));
             Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
             string log = Field<RichTextBox>(form, "logBox").Text;

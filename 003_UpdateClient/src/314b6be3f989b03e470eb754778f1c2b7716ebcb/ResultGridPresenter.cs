@@ -116,6 +116,8 @@ public class ResultGridPresenter {
 	}
 	private void CreateColumns() {
 		var productColumn = new DataGridViewTextBoxColumn();
+		// (in the grid before its link settings: Mono sets them through the grid)
+		Grid.Columns.Add(productColumn);
 		productColumn.Name = ProductColumnName;
 		productColumn.HeaderText = ProductHeader;
 		productColumn.ReadOnly = true;
@@ -123,6 +125,7 @@ public class ResultGridPresenter {
 		productColumn.FillWeight = 200;
 
 		var linkColumn = new DataGridViewLinkColumn();
+		Grid.Columns.Add(linkColumn);
 		linkColumn.Name = LinkColumnName;
 		linkColumn.HeaderText = LinkHeader;
 		linkColumn.TrackVisitedState = false;
@@ -145,6 +148,7 @@ public class ResultGridPresenter {
 		linkColumn.HeaderCell.ContextMenuStrip = nameMenu;
 
 		var notesColumn = new DataGridViewLinkColumn();
+		Grid.Columns.Add(notesColumn);
 		notesColumn.Name = NotesColumnName;
 		notesColumn.HeaderText = NotesHeader;
 		notesColumn.TrackVisitedState = false;
@@ -153,6 +157,7 @@ public class ResultGridPresenter {
 		notesColumn.FillWeight = 100;
 
 		var versionColumn = new DataGridViewLinkColumn();
+		Grid.Columns.Add(versionColumn);
 		versionColumn.Name = VersionColumnName;
 		versionColumn.HeaderText = VersionHeader;
 		versionColumn.TrackVisitedState = false;
@@ -173,18 +178,13 @@ public class ResultGridPresenter {
 		versionColumn.HeaderCell.ContextMenuStrip = versionMenu;
 
 		var behindColumn = new DataGridViewTextBoxColumn();
+		Grid.Columns.Add(behindColumn);
 		behindColumn.Name = BehindColumnName;
 		behindColumn.HeaderText = BehindHeader;
 		behindColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
 		behindColumn.ReadOnly = true;
 		behindColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 		behindColumn.FillWeight = 50;
-
-		Grid.Columns.Add(productColumn);
-		Grid.Columns.Add(linkColumn);
-		Grid.Columns.Add(notesColumn);
-		Grid.Columns.Add(versionColumn);
-		Grid.Columns.Add(behindColumn);
 
 		Grid.CellMouseEnter += OnCellMouseEnter;
 		Grid.CellMouseLeave += OnCellMouseLeave;

@@ -14,7 +14,7 @@ public partial class MainForm : Form
         hasPendingNames = false;
         NotifyEmptyInfo();
         AppStrings.CurrentLabel = GetVersionText();
-        AuthManager.AddLoginStateHandler(new AuthManager.LoginStateHandlerList(HandleLoginState));
+        AuthManager.AddLoginStateHandler(new AuthManager.LoginStateHandlerList(HandleMenuAction));
 
         this.Text = BuildTitle();
 
@@ -44,7 +44,7 @@ public partial class MainForm : Form
                 LogInfo(logPrefix + Localizer.GetString("", 4));
             }
 
-            if (IsLoaded())
+            if (AppConstants.IsLoaded)
             {
                 LogInfo(logPrefix + Localizer.GetString("", 4));
                 aborted = false;
@@ -117,8 +117,8 @@ public partial class MainForm : Form
         }
 
         FocusPreviousInstance();
-        Shown += new EventHandler(CheckPrerequisites);
-        FormClosing += new FormClosingEventHandler(OnFormClosing);
+        Shown += delegate { CheckPrerequisites(); };
+        FormClosing += new FormClosingEventHandler(OnFormClosing2);
         FormClosed += new FormClosedEventHandler(OnFormClosed);
     }
 

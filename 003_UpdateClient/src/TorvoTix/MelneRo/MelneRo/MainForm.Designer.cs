@@ -24,6 +24,9 @@ public partial class MainForm : Form
         InitializeComponent();
         instance = this;
         FilterModeB += new LogHandler(OnLogEntry);
+        RunStartup();
+        InitializeViewModeMenu();
+        Load += new EventHandler(ConfigureWindow);
     }
 
     private void InitializeComponent()
@@ -105,7 +108,6 @@ public partial class MainForm : Form
         Controls.Add(mainMenu);
         MainMenuStrip = mainMenu;
         Text = "UpdateClient";
-        FormClosing += new FormClosingEventHandler(OnFormClosing2);
         ResumeLayout(false);
         PerformLayout();
     }

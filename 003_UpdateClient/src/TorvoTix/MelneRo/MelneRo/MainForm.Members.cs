@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 // The MainForm's own state and its logging helpers: every line goes out as a LogEntry through FilterModeB; the
@@ -23,6 +25,10 @@ public partial class MainForm : Form
     private string exportFileName;
     // the package named on the command line (RunStartup), which the refresh runs
     private string pageTitle;
+    // set at each start: the names the command line gives are not yet read
+    private bool hasPendingNames;
+    // a second copy of the program sends it to the first (WndProc), which renews its session (WM_APP + 1)
+    private const int SingleInstanceMessage = 0x8001;
     // the DWORD the start-up check writes is the one EventLogReader keeps its entry ID in
     private static readonly string registryPath = EventLogReader.registryKeyPath;
     private static readonly string registryValueName = EventLogReader.registryValueName;
@@ -40,6 +46,47 @@ public partial class MainForm : Form
     private void SetPageTitle(string value)
     {
         pageTitle = value;
+    }
+
+    private static string GetVersionText()
+    {
+        return Application.ProductVersion;
+    }
+
+    // the window's listeners: the grid's log and status lines go to the log tab; its errors and the jobs'
+    // (RaiseStatusChanged) to a message box
+    private void InitializeSession()
+    {
+        ResultGridPresenter.LogWritten += OnLogEntry;
+        ResultGridPresenter.StatusWritten += OnLogEntry;
+        ResultGridPresenter.ErrorRaised += ShowStatusMessage;
+        AddStatusChanged(ShowStatusMessage);
+    }
+
+    // tells a copy of the program that already runs that another one was started
+    private static void FocusPreviousInstance()
+    {
+        try
+        {
+            Process current = Process.GetCurrentProcess();
+            foreach (Process other in Process.GetProcessesByName(current.ProcessName))
+            {
+                if (other.Id != current.Id && other.MainWindowHandle != IntPtr.Zero)
+                    PostMessage(other.MainWindowHandle, SingleInstanceMessage, IntPtr.Zero, IntPtr.Zero);
+            }
+        }
+        catch
+        {
+        }
+    }
+
+    [DllImport("user32.dll")]
+    private static extern bool PostMessage(IntPtr window, int message, IntPtr wParam, IntPtr lParam);
+
+    // the window is gone: the session ends with it
+    private void OnFormClosed(object sender, FormClosedEventArgs e)
+    {
+        ShutdownSession();
     }
 
     public static MainForm GetInstance()
