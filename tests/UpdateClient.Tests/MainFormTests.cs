@@ -43,7 +43,8 @@ public partial class MainFormTests
         return CloseDialogsDuring(form, Item(form, menu, text).PerformClick);
     }
 
-    private static int CloseDialogsDuring(MainForm form, Action action)
+    // (accept: the dialogs are answered with their default button instead)
+    private static int CloseDialogsDuring(MainForm form, Action action, bool accept = false)
     {
         int shown = 0;
         Timer timer = new Timer() { Interval = 200 };
@@ -54,7 +55,10 @@ public partial class MainFormTests
                 if (open != form)
                 {
                     shown++;
-                    open.Close();
+                    if (accept && open.AcceptButton != null)
+                        open.AcceptButton.PerformClick();
+                    else
+                        open.Close();
                     return;
                 }
             }
