@@ -106,4 +106,28 @@ public partial class MainFormTests
             Assert.Equal("Text", Kind(grid.Grid.Rows[0]));
         }
     }
+
+    // U4 from the grid: an update stops where the server's sign-in is refused, with its one message (the licence
+    // check stays in force): the installed package is left as it was
+    [Fact]
+    public void RowUpdateStopsAtTheRefusedSignIn()
+    {
+        string name = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        RecordStore store = RecordStore.Create();
+        Record(store, name, "2.0", true);
+        CacheManager.a(store);
+        string installed = Install(name, "1.0");
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            ResultGridPresenter grid = Field<ResultGridPresenter>(form, "gridLoader");
+            grid.Redisplay();
+            Assert.Equal("Details", Kind(grid.Grid.Rows[0]));
+            MethodInfo click = typeof(ResultGridPresenter).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(1, 0) }), true));
+            Assert.NotEqual(Installer::UtilityCommon.eLoginState.ServerLogin, AuthManager.GetLoginState());
+            Assert.Contains("productVersion='1.0'", File.ReadAllText(installed));
+        }
+        File.Delete(installed);
+    }
 }
