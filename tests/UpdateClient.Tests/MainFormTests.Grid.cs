@@ -52,6 +52,17 @@ public partial class MainFormTests
         }
     }
 
+    [Fact]
+    public void AltAndATabsNumberSelectsThatTab()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(Keys.Alt | Keys.D2) });
+            Assert.Equal(1, Field<TabControl>(form, "mainTabs").SelectedIndex);
+        }
+    }
+
     // U2: a change of the login state reloads the grid: an installed package behind the catalog is offered its
     // update, one not installed its description; one neither offered nor installed is not listed
     [Fact]

@@ -108,6 +108,9 @@ public partial class MainForm : Form
         Controls.Add(mainMenu);
         MainMenuStrip = mainMenu;
         Text = "UpdateClient";
+        KeyPreview = true;
+        KeyDown += new KeyEventHandler(OnTabShortcut);
+        mainTabs.Selected += new TabControlEventHandler(HandleTabChanged);
         ResumeLayout(false);
         PerformLayout();
     }
