@@ -141,4 +141,21 @@ public partial class MainFormTests
         }
         File.Delete(installed);
     }
+
+    // the product's start (ProcessLauncher): a package whose program is not found is not started, and the window
+    // shows the launcher's report (RaiseStatusChanged)
+    [Fact]
+    public void LaunchThatFindsNoProgramIsReportedInTheWindow()
+    {
+        string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        string installed = Install(name, "1.0");
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            bool started = true;
+            Assert.Equal(1, CloseDialogsDuring(form, () => started = new ProcessLauncher().RunCommand(name, false, false, true)));
+            Assert.False(started);
+        }
+        File.Delete(installed);
+    }
 }
