@@ -87,4 +87,10 @@ public class ProxyResolver
 	{
 		return proxyType;
 	}
+
+	// the settings as one line of the log (the password left out)
+	public string c()
+	{
+		return "timeout=" + timeout + " keepAlive=" + keepAlive + " proxy=" + proxyType + " " + proxyHost + ":" + proxyPort + " user=" + proxyUser;
+	}
 }

@@ -1,3 +1,4 @@
+extern alias Installer;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -201,11 +202,11 @@ public partial class MainForm : Form
             LogInfo(ConnectionSettings3.Describe(cc, nc, WarningPrefix));
             NotifyEmptyInfo();
             ActiveConfig.Populate();
-            ViewModes = ConnectionSettings4.SetDocument(((ConfigBase)ActiveConfig).c(), AppSettingsKey);
+            ViewModes = ConnectionSettings4.SetDocument(ActiveConfig.GetDocument(), AppSettingsKey);
             LogInfo(ViewModes.GetText());
             ShutdownSession();
             RestoreViewModeMenu();
-            ExportSettings();
+            ActiveConfig.Refresh();
 
             if (vm != ViewModes.GetViewMode())
                 StartWorker();
@@ -220,9 +221,9 @@ public partial class MainForm : Form
     private void EditWcfSettings(object A_0, EventArgs A_1)
 	{
         string s;
-        XmlRecordWrapper kt0;
+        XmlConfigNode kt0;
         XmlElement it;
-        UtilityCommon.WcfClientSettingsPropertyObject wcs, spc4;
+        Installer::ProxySettings wcs, spc4;
 
         NotifyEmptyInfo();
         LogInfo("");
@@ -237,12 +238,12 @@ public partial class MainForm : Form
         {
             s = WcfSettingsKey;
 
-            kt0 = XmlRecordWrapper.Create(ActiveConfig.FindNode(s));
+            kt0 = XmlConfigNode.FromNode(ActiveConfig.FindNode(s));
 
-            it = kt0.GetNode().ParentNode as XmlElement;
-            wcs = new UtilityCommon.WcfClientSettingsPropertyObject();
-            PropertyXmlSerializer.Save(wcs, it, s);
-            spc4 = (UtilityCommon.WcfClientSettingsPropertyObject)wcs.l();
+            it = kt0.c().ParentNode as XmlElement;
+            wcs = new Installer::ProxySettings();
+            UtilityCommon.PropertyGrid.Serializer.ReadObject(wcs, it, s);
+            spc4 = (Installer::ProxySettings)wcs.Clone();
 
             ItemEditorForm pef = new ItemEditorForm(spc4);
             if (pef.ShowDialog() != DialogResult.OK)
@@ -251,20 +252,20 @@ public partial class MainForm : Form
                 return;
             }
 
-            if (UtilityCommon.WcfClientSettingsPropertyObject.a(wcs, spc4))
+            if (Installer::ProxySettings.SettingsEqual(wcs, spc4))
             {
                 LogInfo(logPrefix + " - policy is not modified");
                 return;
             }
 
             LogInfo(logPrefix + " - configuration has been modified");
-            LogInfo(wcs.a(spc4, logPrefix));
+            LogInfo(wcs.BuildReport(spc4, logPrefix));
 
-            PropertyXmlSerializer.Load(spc4, it, s);
-            kt0.DecodeNode();
-            ConfigLoader3.FromNode(kt0.GetNode()).SaveTo(ActiveConfig.FindNode(s));
+            UtilityCommon.PropertyGrid.Serializer.WriteObject(spc4, it, s);
+            kt0.LoadNode();
+            ConfigLoader3.FromNode(kt0.c()).SaveTo(ActiveConfig.FindNode(s));
             ShutdownSession();
-            ActiveProfile = ChannelOptions.a(((ConfigBase)ActiveConfig).c(), s);
+            ActiveProfile = ChannelOptions.a(ActiveConfig.FindNode(s), true);
             NotifyEmptyInfo();
 
             LogInfo(ActiveProfile.ac());
@@ -291,8 +292,8 @@ public partial class MainForm : Form
     private void EditProxySettings2(object A_0, EventArgs A_1)
 	{
         string s;
-        ImageLoader before, after;
-        NodeSettings k;
+        ProxyConfig before, after;
+        XmlConfigNode k;
         XmlElement xe;
 
         NotifyEmptyInfo();
@@ -313,13 +314,13 @@ public partial class MainForm : Form
 
             XmlElement xe0 = doc.DocumentElement;
 
-            before = ImageLoader.c(ActiveConfig.FindNode(ProxySettingsKey)).f();
+            before = ProxyConfig.FromXmlNode(ActiveConfig.FindNode(PathKey)).Clone();
 
-            before.c();
+            before.RefreshState();
 
-            k = NodeSettings.Create(before.q());
+            k = XmlConfigNode.FromNode(before.SettingsNode());
 
-            xe = (XmlElement)k.GetCurrentNode();
+            xe = (XmlElement)k.c();
 
             PropertyEditorForm pef = new PropertyEditorForm(xe0, xe);
 
@@ -330,24 +331,24 @@ public partial class MainForm : Form
                 return;
             }
 
-            k.Load();
-            k.Save();
-            after = ImageLoader.c(k.GetCurrentNode());
+            k.LoadNode();
+            k.TransformValues();
+            after = ProxyConfig.FromXmlNode(k.c());
 
-            if (ImageLoader.b(before, after))
+            if (ProxyConfig.AreEqual(before, after))
             {
                 LogInfo(logPrefix);
                 return;
             }
 
             LogInfo(logPrefix);
-            LogInfo(ImageLoader.b(before, after, WarningPrefix));
+            LogInfo(ProxyConfig.DiffReport(before, after, WarningPrefix));
             NotifyEmptyInfo();
-            after.b();
-            after.b(ActiveConfig.FindNode(ProxySettingsKey));
+            after.GetText();
+            after.CopyTo(ActiveConfig.FindNode(PathKey));
             ActiveConfig.Populate();
 
-            LogInfo(ProxyResolver.a(ActiveConfig.FindNode(ProxySettingsKey)).c());
+            LogInfo(ProxyResolver.a(ActiveConfig.FindNode(PathKey), true).c());
 
             ShutdownSession();
         }

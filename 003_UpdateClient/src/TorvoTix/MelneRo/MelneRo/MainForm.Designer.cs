@@ -44,12 +44,18 @@ public partial class MainForm : Form
         SuspendLayout();
 
         ToolStripMenuItem fileMenu = AddMenu("&File");
-        AddItem(fileMenu, "Open data folder", null);
+        AddItem(fileMenu, "Open data folder", OpenDataFolder);
         AddItem(fileMenu, "E&xit", ExitApplication2);
+        AddItem(fileMenu, "Log in", ResetConfiguration);
+        AddItem(fileMenu, "Log out", SaveChanges);
+        AddItem(fileMenu, "Close", ExitApplication);
 
         ToolStripMenuItem viewMenu = AddMenu("&View");
-        x64MenuItem = AddItem(viewMenu, "x86-x64", null);
-        allMenuItem = AddItem(viewMenu, "All", null);
+        x64MenuItem = AddItem(viewMenu, "x86-x64", SelectX64View);
+        allMenuItem = AddItem(viewMenu, "All", SelectAllView);
+        AddItem(viewMenu, "Refresh details", LoadSettings);
+        AddItem(viewMenu, "Refresh counts", SaveSettings);
+        AddItem(viewMenu, "Start-up run", ApplyDefaults);
 
         ToolStripMenuItem prerequisitesMenu = AddMenu("&Prerequisites");
         AddItem(prerequisitesMenu, ".NET Framework 4.8", CheckDotNetRequirement);
@@ -74,6 +80,9 @@ public partial class MainForm : Form
         AddItem(toolsMenu, "Server check 2", CheckSecondServer);
         AddItem(toolsMenu, "Network adapters", CheckFirstAccount);
         AddItem(toolsMenu, "Network availability", CheckSecondAccount);
+        AddItem(toolsMenu, "Application settings", EditAppSettings);
+        AddItem(toolsMenu, "WCF settings", EditWcfSettings);
+        AddItem(toolsMenu, "HTTPS proxy settings", EditProxySettings2);
 
         ToolStripMenuItem helpMenu = AddMenu("&Help");
         AddItem(helpMenu, "Help", OpenHelpLink);
@@ -83,6 +92,7 @@ public partial class MainForm : Form
         AddItem(helpMenu, "Licence", CancelChanges);
         AddItem(helpMenu, "Options", ShowAdvancedOptions);
         AddItem(helpMenu, "About", ShowAbout);
+        AddItem(helpMenu, "About box", ShowAboutBox);
 
         pageGrid.Dock = DockStyle.Fill;
         pageGrid.AllowUserToAddRows = false;

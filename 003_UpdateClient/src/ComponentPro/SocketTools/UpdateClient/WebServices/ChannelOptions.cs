@@ -93,4 +93,7 @@ public class ChannelOptions
 	public TimeSpan q() { return sendTimeout; }
 	public TimeSpan r() { return closeTimeout; }
 	public TimeSpan s() { return openTimeout; }
+
+	// the options as one line of the log (the passwords left out)
+	public string ac() { return "primary=" + primary + " secondary=" + secondary + " user=" + userName + " proxy=" + proxyMode + " " + proxyAddress + " expect100=" + expect100; }
 }

@@ -1,0 +1,192 @@
+extern alias Installer;
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+// The File, View, Tools and Help items of the settings, view and session jobs (SVN_2025/…/UpdateClient.cs).
+public partial class MainFormTests
+{
+    private static string Log(MainForm form)
+    {
+        return Field<RichTextBox>(form, "logBox").Text;
+    }
+
+    // runs the test on the window with a loaded configuration whose node of the given key is the first child of the
+    // root (003's lookup by encoded names finds none of its own)
+    private static void WithConfiguration(string key, string defaults, Action<MainForm> test)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "uc-settings-" + Guid.NewGuid().ToString("N"));
+        Installer::FieldDescriptor field = new Installer::FieldDescriptor(key, 16, false, null);
+        ConfigStore3.Configure(folder, "cfg", "client.xml", defaults, new Installer::FieldDescriptor[] { field });
+        ConfigStore3.FullPath = null;
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            MainForm.ActiveConfig = ConfigStore3.Load(ConfigStore3.FullPath);
+            field.Node = MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild;
+            try
+            {
+                test(form);
+            }
+            finally
+            {
+                MainForm.ActiveConfig = null;
+            }
+        }
+    }
+
+    // clicks the item while a timer changes the dialog it opens (edit) and presses its OK button
+    private static void ClickAndAccept(MainForm form, string menu, string text, Action<Form> edit)
+    {
+        Timer timer = new Timer() { Interval = 200 };
+        timer.Tick += delegate
+        {
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open != form && open.AcceptButton != null)
+                {
+                    timer.Stop();
+                    edit(open);
+                    ((Button)open.AcceptButton).PerformClick();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        Item(form, menu, text).PerformClick();
+        timer.Stop();
+        timer.Dispose();
+    }
+
+    [Fact]
+    public void OpenDataFolderMakesTheFolderAndTriesItsViewer()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            Assert.Equal(0, Click(form, "File", "Open data folder"));
+            Assert.True(Directory.Exists(SettingsStore.StorageDirectory()));
+            Assert.Contains("Attempt to launch ticket.exe failed", Log(form));
+        }
+    }
+
+    [Fact]
+    public void ViewModeSwitchLogsAndKeepsTheMenuChecksInStep()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            ToolStripMenuItem x64 = Item(form, "View", "x86-x64"), all = Item(form, "View", "All");
+            Click(form, "View", "All");
+            Assert.Contains("switched to All view, reloading...", Log(form));
+            bool isX64 = MainForm.ViewModes.GetViewMode() == Installer::UtilityCommon.eViewMode.x64;
+            Assert.Equal(isX64, x64.Checked);
+            Assert.Equal(!isX64, all.Checked);
+            Click(form, "View", "x86-x64");
+            Assert.Contains("switched to X86-x64 view, reloading...", Log(form));
+            Assert.True(x64.Checked);
+            Assert.False(all.Checked);
+        }
+    }
+
+    [Fact]
+    public void SignInStaysRefusedAndSignOutLeavesNobodySignedIn()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            Assert.True(Click(form, "File", "Log in") >= 1);
+            Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
+            Click(form, "File", "Log out");
+            Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
+        }
+    }
+
+    [Fact]
+    public void GridRefreshesShowTheLogTabAndTheStartUpRunAsksForItsFolder()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            foreach (string text in new[] { "Refresh details", "Refresh counts" })
+            {
+                Field<TabControl>(form, "mainTabs").SelectedTab = Field<TabPage>(form, "activeTab");
+                Assert.Equal(0, Click(form, "View", text));
+                Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            }
+            Assert.Equal(0, Click(form, "Help", "About box"));
+            Assert.Equal(1, Click(form, "View", "Start-up run"));
+        }
+    }
+
+    [Fact]
+    public void CloseClosesTheWindow()
+    {
+        MainForm form = new MainForm();
+        CloseDialogsDuring(form, form.Show);
+        Click(form, "File", "Close");
+        Assert.True(form.IsDisposed || !form.Visible);
+    }
+
+    [Fact]
+    public void SettingsEditorsNeedALoadedConfiguration()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            MainForm.ActiveConfig = null;
+            foreach (string text in new[] { "Application settings", "WCF settings", "HTTPS proxy settings" })
+                Assert.Equal(0, Click(form, "Tools", text));
+            Assert.Contains("cannot locate policy configuration - no policy assigned?", Log(form));
+        }
+    }
+
+    // a cancelled edit leaves the settings as they were; an accepted one writes the editor's values on the node
+    [Fact]
+    public void ApplicationSettingsAreEditedOnTheirNode()
+    {
+        WithConfiguration("AppSettings", "<configuration><AppSettings/></configuration>", form =>
+        {
+            string before = MainForm.ActiveConfig.GetDocument().OuterXml;
+            Assert.Equal(1, Click(form, "Tools", "Application settings"));
+            Assert.Contains(" - unknown error", Log(form));
+            Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
+            ClickAndAccept(form, "Tools", "Application settings", open => { });
+            Assert.Equal("true", ((XmlElement)MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild).GetAttribute("UseProxy"));
+        });
+    }
+
+    [Fact]
+    public void WcfSettingsChangedInTheEditorAreWrittenToTheirNode()
+    {
+        WithConfiguration("WcfSettings", "<configuration><paramlist name=\"WcfSettings\"><param name=\"ServerUrl1\" value=\"http://127.0.0.1:8001/\" /></paramlist></configuration>", form =>
+        {
+            ClickAndAccept(form, "Tools", "WCF settings", open => { });
+            Assert.Contains(" - policy is not modified", Log(form));
+            ClickAndAccept(form, "Tools", "WCF settings", open =>
+            {
+                Installer::ProxySettings edited = (Installer::ProxySettings)((PropertyGrid)open.Controls[0]).SelectedObject;
+                Assert.Equal("http://127.0.0.1:8001/", edited.ServerUrl1);
+                edited.ServerUrl2 = "http://127.0.0.1:8002/";
+            });
+            Assert.Contains(" - configuration has been modified", Log(form));
+            XmlNode node = MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild;
+            Assert.Equal("http://127.0.0.1:8002/", ((XmlElement)node.SelectSingleNode("param[@name='ServerUrl2']")).GetAttribute("value"));
+            Assert.NotNull(MainForm.ActiveProfile);
+        });
+    }
+
+    // (ProxyConfig reads its node under an encoded name that decodes to ""; the edit stops before the editor)
+    [Fact]
+    public void HttpsProxySettingsStopBeforeTheEditorAndChangeNothing()
+    {
+        WithConfiguration("ProxySettings", "<configuration><ProxySettings><Host>proxy.local</Host></ProxySettings></configuration>", form =>
+        {
+            string before = MainForm.ActiveConfig.GetDocument().OuterXml;
+            Assert.Equal(0, Click(form, "Tools", "HTTPS proxy settings"));
+            Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
+        });
+    }
+}
