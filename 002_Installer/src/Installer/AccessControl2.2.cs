@@ -5,4 +5,36 @@ public static partial class AccessControl2
 	{
 		return HasAccess((AccessLevel)type);
 	}
+
+	// 003's names for its PC report: b() the error of the role check, c() whether the process runs elevated, d() the
+	// role's name, e(), f(), g() whether the user is a guest, a user, a power user
+	public static string b()
+	{
+		return errorMessage;
+	}
+
+	public static bool c()
+	{
+		return isElevated;
+	}
+
+	public static string d()
+	{
+		return GetRoleName();
+	}
+
+	public static bool e()
+	{
+		return isGuest;
+	}
+
+	public static bool f()
+	{
+		return isUser;
+	}
+
+	public static bool g()
+	{
+		return GetIsPowerUser();
+	}
 }

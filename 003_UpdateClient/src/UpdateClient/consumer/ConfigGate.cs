@@ -34,4 +34,26 @@ public static class ConfigGate
 
 	// a command-line argument holding it is a switch, not the package to run
 	public static readonly string ArgumentMarker = "/";
+
+	// the PC report's gates: d() whether the user account control is on, e() whether a failed check is reported with
+	// its error (the verbose setting), b() the user's type and a() its name
+	public static bool d()
+	{
+		return IsExitAllowed();
+	}
+
+	public static bool e()
+	{
+		return MainForm.ViewModes.IsVerbose();
+	}
+
+	public static UtilityCommon.eUserType b()
+	{
+		return (UtilityCommon.eUserType)AccessControl2.GetCurrentLevel();
+	}
+
+	public static string a(UtilityCommon.eUserType type)
+	{
+		return UserRoleNames.GetRoleName(type);
+	}
 }

@@ -83,6 +83,10 @@ public partial class MainForm : Form
         AddItem(toolsMenu, "Application settings", EditAppSettings);
         AddItem(toolsMenu, "WCF settings", EditWcfSettings);
         AddItem(toolsMenu, "HTTPS proxy settings", EditProxySettings2);
+        AddItem(toolsMenu, "PC report", ShowPcReport);
+        AddItem(toolsMenu, "Clear log", OnConfirmClick);
+        AddItem(toolsMenu, "Data folder", OnEnableClick);
+        AddItem(toolsMenu, "Browse folder", OnRefreshClick);
 
         ToolStripMenuItem helpMenu = AddMenu("&Help");
         AddItem(helpMenu, "Help", OpenHelpLink);

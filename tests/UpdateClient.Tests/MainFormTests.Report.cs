@@ -1,0 +1,61 @@
+extern alias Installer;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Xunit;
+
+// The PC report (PCDiagnostic.cs) and its Tools items.
+public partial class MainFormTests
+{
+    [Fact]
+    public void PcReportLogsTheUserHisRightsAndTheTimeZone()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            Assert.Equal(0, Click(form, "Tools", "PC report"));
+            string log = Log(form);
+            Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            Assert.Contains(Environment.UserName, log);
+            Assert.Contains(Installer::AccessControl2.GetRoleName(), log);
+            Assert.Contains(Installer::AccessControl2.h().ToString(), log);
+            Assert.Contains(TimeZone.CurrentTimeZone.StandardName, log);
+        }
+    }
+
+    [Fact]
+    public void ClearLogSendsItsCommandOnlyWhenConfirmed()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            List<Installer::LogEntry> commands = new List<Installer::LogEntry>();
+            MainForm.LogHandler handler = (sender, entry) => { if (entry.d() == null) commands.Add(entry); };
+            MainForm.FilterModeB += handler;
+            try
+            {
+                Assert.Equal(1, Click(form, "Tools", "Clear log"));
+                Assert.Empty(commands);
+                ClickAndAccept(form, "Tools", "Clear log", open => { });
+                Assert.Single(commands);
+                Assert.True(commands[0].f() == Installer::Level.Second);
+            }
+            finally
+            {
+                MainForm.FilterModeB -= handler;
+            }
+        }
+    }
+
+    [Fact]
+    public void DataFolderAndBrowseItemsOpenTheDataFolder()
+    {
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            Assert.Equal(0, Click(form, "Tools", "Data folder"));
+            Assert.Contains("Attempt to launch ticket.exe failed", Log(form));
+            Assert.Equal(1, Click(form, "Tools", "Browse folder"));
+        }
+    }
+}
