@@ -27,6 +27,7 @@ public partial class MainFormTests
         EncodedNames.Set(typeof(ConfigItem), "ValueField", "value");
         EncodedNames.Set(typeof(ConfigItem), "ProductVersionAttribute", "productVersion");
         Directory.CreateDirectory(ConfigFile.GetText());
+        Directory.CreateDirectory(Installer::PathResolver.GetFolderByKind(Installer::PathResolver.FolderKind.CommonDocuments));
         string path = ConfigFile.ResolvePath(name);
         File.WriteAllText(path, "<update name='" + name + "' value='" + name + "' productVersion='" + version + "'/>");
         return path;
