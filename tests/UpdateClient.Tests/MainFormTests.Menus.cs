@@ -101,7 +101,7 @@ public partial class MainFormTests
         }
     }
 
-    // the report parts of the login's window side (Updates/…/MainForm.cs, not in the build yet) call these
+    // report parts that Updates/…/MainForm.cs gathers in InitializeAll, which nothing in the window calls
     [Fact]
     public void ProgramPathsAndFoldersGoToTheLog()
     {
