@@ -97,8 +97,8 @@ public partial class MainFormTests
         File.Delete(installed);
     }
 
-    // U4's removal from the grid: the row's action asks, the package's installed document goes, and the row is shown
-    // again as not installed
+    // U4's removal from the grid: the row's action asks; declined, nothing goes; accepted, the package's installed
+    // document goes and the row is shown again as not installed
     [Fact]
     public void RowActionRemovesTheInstalledPackage()
     {
@@ -113,6 +113,8 @@ public partial class MainFormTests
             ResultGridPresenter grid = Field<ResultGridPresenter>(form, "gridLoader");
             grid.Redisplay();
             MethodInfo click = typeof(ResultGridPresenter).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(3, 0) })));
+            Assert.True(File.Exists(installed));
             Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(3, 0) }), true));
             Assert.False(File.Exists(installed));
             Assert.Equal("Text", Kind(grid.Grid.Rows[0]));
