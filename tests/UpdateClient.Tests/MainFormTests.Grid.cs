@@ -97,14 +97,13 @@ public partial class MainFormTests
         File.Delete(installed);
     }
 
-    // U4's removal from the grid: the row's action asks; declined, nothing goes; accepted, the package's installed
-    // document goes and the row is shown again as not installed
-    [Fact]
-    public void RowActionRemovesTheInstalledPackage()
+    // one installed package offered at the given version, in a shown window's grid; test gets the window, the grid, the
+    // package document and a click on the row's cell in a column (accepting its dialogs or not: how many were shown)
+    static void WithOneRow(string latest, Action<MainForm, ResultGridPresenter, string, Func<int, bool, int>> test)
     {
-        string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
         RecordStore store = RecordStore.Create();
-        Record(store, name, "1.0", true);
+        Record(store, name, latest, true);
         CacheManager.a(store);
         string installed = Install(name, "1.0");
         using (MainForm form = new MainForm())
@@ -113,12 +112,24 @@ public partial class MainFormTests
             ResultGridPresenter grid = Field<ResultGridPresenter>(form, "gridLoader");
             grid.Redisplay();
             MethodInfo click = typeof(ResultGridPresenter).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(3, 0) })));
+            test(form, grid, installed, (column, accept) => CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(column, 0) }), accept));
+        }
+        File.Delete(installed);
+    }
+
+    // U4's removal from the grid: the row's action asks; declined, nothing goes; accepted, the package's installed
+    // document goes and the row is shown again as not installed
+    [Fact]
+    public void RowActionRemovesTheInstalledPackage()
+    {
+        WithOneRow("1.0", (form, grid, installed, click) =>
+        {
+            Assert.Equal(1, click(3, false));
             Assert.True(File.Exists(installed));
-            Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(3, 0) }), true));
+            Assert.Equal(1, click(3, true));
             Assert.False(File.Exists(installed));
             Assert.Equal("Text", Kind(grid.Grid.Rows[0]));
-        }
+        });
     }
 
     // U4 from the grid: an update stops where the server's sign-in is refused, with its one message (the licence
@@ -126,23 +137,13 @@ public partial class MainFormTests
     [Fact]
     public void RowUpdateStopsAtTheRefusedSignIn()
     {
-        string name = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        RecordStore store = RecordStore.Create();
-        Record(store, name, "2.0", true);
-        CacheManager.a(store);
-        string installed = Install(name, "1.0");
-        using (MainForm form = new MainForm())
+        WithOneRow("2.0", (form, grid, installed, click) =>
         {
-            CloseDialogsDuring(form, form.Show);
-            ResultGridPresenter grid = Field<ResultGridPresenter>(form, "gridLoader");
-            grid.Redisplay();
             Assert.Equal("Details", Kind(grid.Grid.Rows[0]));
-            MethodInfo click = typeof(ResultGridPresenter).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            Assert.Equal(1, CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(1, 0) }), true));
+            Assert.Equal(1, click(1, true));
             Assert.NotEqual(Installer::UtilityCommon.eLoginState.ServerLogin, AuthManager.GetLoginState());
             Assert.Contains("productVersion='1.0'", File.ReadAllText(installed));
-        }
-        File.Delete(installed);
+        });
     }
 
     // the product's start (ProcessLauncher): a package whose program is not found is not started, and the window
