@@ -143,6 +143,7 @@ public partial class MainFormTests
             Assert.Equal(1, click(1, true));
             Assert.NotEqual(Installer::UtilityCommon.eLoginState.ServerLogin, AuthManager.GetLoginState());
             Assert.Contains("productVersion='1.0'", File.ReadAllText(installed));
+            Assert.Contains(Path.GetFileName(installed), Field<RichTextBox>(form, "logBox").Text);
         });
     }
 

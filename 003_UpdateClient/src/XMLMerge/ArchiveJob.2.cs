@@ -5,6 +5,12 @@ using System.Windows.Forms;
 
 public abstract partial class ArchiveJob
 {
+	// the window's log tab listens to the jobs' lines
+	public static void AddLogListener(Handler listener)
+	{
+		Written += listener;
+	}
+
 	// log lines go to the listeners of Written; record marks (WriteRecord) to those of Flushed
 	private static void Publish(LogEntry entry)
 	{

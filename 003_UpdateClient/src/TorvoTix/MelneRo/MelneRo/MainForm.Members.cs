@@ -53,10 +53,11 @@ public partial class MainForm : Form
         return Application.ProductVersion;
     }
 
-    // the window's listeners: the grid's log and status lines go to the log tab; its errors and the jobs'
-    // (RaiseStatusChanged) to a message box
+    // the window's listeners: the grid's and the jobs' log and status lines go to the log tab; the grid's errors and
+    // the jobs' (RaiseStatusChanged) to a message box
     private void InitializeSession()
     {
+        ArchiveJob.AddLogListener(OnLogEntry);
         ResultGridPresenter.LogWritten += OnLogEntry;
         ResultGridPresenter.StatusWritten += OnLogEntry;
         ResultGridPresenter.ErrorRaised += ShowStatusMessage;
