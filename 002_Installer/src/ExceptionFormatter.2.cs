@@ -143,20 +143,7 @@ public static partial class ExceptionFormatter
 				builder.AppendLine("NativeErrorCode: " + exception.NativeErrorCode.ToString());
 			}
 			builder.AppendLine("TargetSite: " + exception.TargetSite);
-			if (exception.Data != null && exception.Data.Count > 0)
-			{
-				builder.AppendLine("Data:");
-				foreach (DictionaryEntry entry in exception.Data)
-				{
-					builder.AppendFormat("   Key: {0}   Value: {1}", entry.Key, entry.Value);
-					builder.AppendLine();
-				}
-			}
-			if (level == DetailLevel.Detailed)
-			{
-				AppendStackTrace(ref builder, exception.StackTrace, level);
-			}
-			builder.Append(FormatInnerException(exception.InnerException));
+			AppendDataAndInner(builder, exception, level);
 		}
 		catch (Exception ex)
 		{
@@ -224,25 +211,31 @@ public static partial class ExceptionFormatter
 			}
 			builder.AppendLine("Message: " + exception.Message);
 			builder.AppendLine("TargetSite: " + exception.TargetSite);
-			if (exception.Data != null && exception.Data.Count > 0)
-			{
-				builder.AppendLine("Data:");
-				foreach (DictionaryEntry entry in exception.Data)
-				{
-					builder.AppendFormat("   Key: {0}   Value: {1}", entry.Key, entry.Value);
-					builder.AppendLine();
-				}
-			}
-			if (level == DetailLevel.Detailed)
-			{
-				AppendStackTrace(ref builder, exception.StackTrace, level);
-			}
-			builder.Append(FormatInnerException(exception.InnerException));
+			AppendDataAndInner(builder, exception, level);
 		}
 		catch (Exception ex)
 		{
 			builder.AppendLine(ex.Message);
 		}
 		return builder.ToString();
+	}
+
+	// the exception's data, its stack trace when detailed, and its inner exceptions
+	private static void AppendDataAndInner(StringBuilder builder, Exception exception, DetailLevel level)
+	{
+		if (exception.Data != null && exception.Data.Count > 0)
+		{
+			builder.AppendLine("Data:");
+			foreach (DictionaryEntry entry in exception.Data)
+			{
+				builder.AppendFormat("   Key: {0}   Value: {1}", entry.Key, entry.Value);
+				builder.AppendLine();
+			}
+		}
+		if (level == DetailLevel.Detailed)
+		{
+			AppendStackTrace(ref builder, exception.StackTrace, level);
+		}
+		builder.Append(FormatInnerException(exception.InnerException));
 	}
 }
