@@ -9,6 +9,7 @@ public class RowRecord
 {
 	private readonly RecordView record;
 	private readonly string installedPath;
+	private readonly bool installed;
 	private readonly Version installedVersion;
 
 	public RowRecord(RecordView record)
@@ -17,15 +18,16 @@ public class RowRecord
 		try
 		{
 			installedPath = ConfigFile.ResolvePath(record.Name);
-			if (File.Exists(installedPath))
+			installed = File.Exists(installedPath);
+			if (installed)
 			{
-				ContentChecker installed = ConfigFile.LoadDocument(record.Name, false, false);
-				installedVersion = installed == null ? null : installed.ReadProductVersion();
+				ContentChecker document = ConfigFile.LoadDocument(record.Name, false, false);
+				installedVersion = document == null ? null : document.ReadProductVersion();
 			}
 		}
 		catch
 		{
-			installedPath = null;
+			installed = false;
 		}
 	}
 
@@ -33,12 +35,12 @@ public class RowRecord
 	public bool a()
 	{
 		Version latest;
-		return b() && installedVersion != null && Version.TryParse(record.Target, out latest) && latest > installedVersion;
+		return installedVersion != null && Version.TryParse(record.Target, out latest) && latest > installedVersion;
 	}
 
 	public bool b()
 	{
-		return installedPath != null && File.Exists(installedPath);
+		return installed;
 	}
 
 	// the installed version, as the grid shows it
@@ -72,7 +74,7 @@ public class RowRecord
 	// when it was installed
 	public DateTime j()
 	{
-		return b() ? File.GetLastWriteTime(installedPath) : DateTime.MinValue;
+		return installed ? File.GetLastWriteTime(installedPath) : DateTime.MinValue;
 	}
 
 	public bool k()
