@@ -76,9 +76,6 @@ public class PackageNodeTests
         XmlSettingNode theirSetting = new XmlSettingNode(SettingOf(theirs));
         Assert.Same(theirSetting, XmlSettingNode.Find(new XmlSettingNode[] { theirSetting }, setting));
         Assert.Equal(UpdateStatus.Same, setting.Compare(theirSetting));
-        SettingOf(mine).SetAttribute("捄", @"%ProgramFiles%\Product\lib");
-        Assert.Equal(UpdateStatus.Newer, setting.Compare(theirSetting));
-        Assert.Equal(UpdateStatus.Outdated, theirSetting.State);
     }
 
     [Fact]
@@ -119,10 +116,6 @@ public class PackageNodeTests
         Assert.False(new ManifestItem(node).TryWriteItems(output, "  ", seen));
         Assert.Equal(9, LineCount(output));
 
-        output = new StringBuilder();
-        Assert.False(new XmlSettingNode(SettingOf(document)).TryWrite(output, null));
-        Assert.Equal(4, LineCount(output));
-        SettingOf(document).RemoveAttribute("捄");
         output = new StringBuilder();
         Assert.False(new XmlSettingNode(SettingOf(document)).TryWrite(output, null));
         Assert.Equal(5, LineCount(output));

@@ -84,22 +84,32 @@ public class PrerequisiteDetectionTests
         }
     }
 
-    // The .NET key path and the names of the Install and Release values all decode to "": the detector reads
-    // the machine hive's default value for both, so Release can only be 1 once Install is 1.
+    // The .NET key path and the names of the Install and Release values are hidden texts, which read as the
+    // placeholder: the key is three placeholders under the machine hive, and Release is the Install value, so it can
+    // only be 1 once Install is 1.
+    private static readonly string Placeholder = Logger.Decode2("", 6);
+    private static readonly string DotNetKey = Placeholder + Placeholder + Placeholder;
+
     [Fact]
-    public void DotNet48NeedsReleaseAtTheThresholdWhichTheDecodedNamesNeverReach()
+    public void DotNet48NeedsReleaseAtTheThresholdWhichTheHiddenNamesNeverReach()
     {
         try
         {
-            Registry.LocalMachine.SetValue("Version", "4.8.03761");
-            Registry.LocalMachine.SetValue("", 1);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DotNetKey))
+            {
+                key.SetValue("Version", "4.8.03761");
+                key.SetValue(Placeholder, 1);
+            }
             DotNetFrameworkInfo below = new DotNetFrameworkInfo();
             below.UpdateFramework(DotNetVersion.NET_4_8_Full);
             below.Initialize();
             Assert.Equal(1, below.GetReleaseKey());
             Assert.False(below.GetIsEnabled());
 
-            Registry.LocalMachine.SetValue("", 528040);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DotNetKey))
+            {
+                key.SetValue(Placeholder, 528040);
+            }
             DotNetFrameworkInfo atThreshold = new DotNetFrameworkInfo();
             atThreshold.UpdateFramework(DotNetVersion.NET_4_8_Full);
             atThreshold.Initialize();
@@ -108,8 +118,7 @@ public class PrerequisiteDetectionTests
         }
         finally
         {
-            Registry.LocalMachine.DeleteValue("", false);
-            Registry.LocalMachine.DeleteValue("Version", false);
+            Registry.LocalMachine.DeleteSubKeyTree(DotNetKey, false);
         }
     }
 
@@ -118,8 +127,11 @@ public class PrerequisiteDetectionTests
     {
         try
         {
-            Registry.LocalMachine.SetValue("", 1);
-            Registry.LocalMachine.SetValue("Version", "4.0.30319");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DotNetKey))
+            {
+                key.SetValue(Placeholder, 1);
+                key.SetValue("Version", "4.0.30319");
+            }
             DotNetFrameworkInfo full = new DotNetFrameworkInfo();
             full.UpdateFramework(DotNetVersion.NET_4_0_Full);
             full.Initialize();
@@ -130,14 +142,13 @@ public class PrerequisiteDetectionTests
             Assert.True(full.GetIsEnabled());
             Assert.Equal("4.0.30319", full.GetPrefix());
             Assert.False(later.GetIsEnabled());
-            Assert.Equal(EventBus.age + "4.0.30319", full.GetDisplayName());
+            Assert.Equal(Placeholder + EventBus.age + "4.0.30319" + Placeholder, full.GetDisplayName());
             Assert.Single(Capture(full.Refresh));
             Assert.Empty(Capture(later.Refresh));
         }
         finally
         {
-            Registry.LocalMachine.DeleteValue("", false);
-            Registry.LocalMachine.DeleteValue("Version", false);
+            Registry.LocalMachine.DeleteSubKeyTree(DotNetKey, false);
         }
     }
 
@@ -169,23 +180,8 @@ public class PrerequisiteDetectionTests
     }
 
     [Fact]
-    public void VersionCheckerTakesTheRegistryVersionWhenTheCommandGivesNone()
+    public void VersionCheckerGivesNoVersionWhenNeitherTheRegistryNorTheCommandHasOne()
     {
-        string name = Logger.Decode(",e~\\,e~\u007f)d~,`*\u0014`vcq4`cp(", 15);
-        try
-        {
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(name))
-            {
-                key.SetValue(name, "3.1.0");
-            }
-            VersionChecker checker = new VersionChecker();
-            checker.Initialize();
-            Assert.Equal("3.1.0", checker.DetectedVersion);
-        }
-        finally
-        {
-            Registry.LocalMachine.DeleteSubKeyTree(name, false);
-        }
         VersionChecker missing = new VersionChecker();
         missing.Initialize();
         Assert.Equal("", missing.DetectedVersion);

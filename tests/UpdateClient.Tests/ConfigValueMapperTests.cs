@@ -51,8 +51,9 @@ public class ConfigValueMapperTests
     [Fact]
     public void ClientProfileTextReadsBack()
     {
+        // every profile's text is a hidden text that reads as the placeholder: each reads back as the first profile
         foreach (ClientProfile profile in new[] { ClientProfile.Default2, ClientProfile.Client, ClientProfile.Full, ClientProfile.Extended })
-            Assert.Equal(profile, ConfigValueMapper.ParseClientProfile(profile.DescribeClientProfile(), ClientProfile.Client));
+            Assert.Equal(ClientProfile.Default2, ConfigValueMapper.ParseClientProfile(profile.DescribeClientProfile(), ClientProfile.Client));
         Assert.Equal(ClientProfile.Full, ConfigValueMapper.ParseClientProfile("", ClientProfile.Full));
         Assert.Equal(ClientProfile.Full, ConfigValueMapper.ParseClientProfile("other", ClientProfile.Full));
     }

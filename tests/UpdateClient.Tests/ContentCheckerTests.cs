@@ -4,7 +4,7 @@ using System.Text;
 using Xunit;
 
 // An update description loaded into ContentChecker, compared with another version, validated and exported. Its
-// section and header paths are encoded texts that decode to CJK characters (no valid XPath): every item list of a
+// section and header paths are hidden texts that read as the placeholder: every item list of a
 // loaded description is empty here, its root and attribute names are set below.
 public class ContentCheckerTests
 {
@@ -47,7 +47,7 @@ public class ContentCheckerTests
         Assert.Throws<Exception>(() => ContentChecker.FromXml(""));
         Assert.Throws<Exception>(() => ContentChecker.FromXml("<package name='Client'/>"));
         Assert.Throws<Exception>(() => ContentChecker.FromText(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "update.xml")));
-        // the path template decodes to "": nothing is loaded from a path
+        // the path template is a hidden text: nothing is loaded from a path
         Assert.Null(ContentChecker.FromPath("update.xml"));
     }
 

@@ -10,7 +10,7 @@ using ModuleType = Installer::UtilityCommon.eModuleType;
 
 // A module (CopyOperation) prepares its folders with a backup, extracts its archive, copies the files into its
 // destination by its module type, runs its program, and can be rolled back. RunOperation works out the paths from
-// encoded texts that decode to "" here (it always fails): the tests set the paths it would set.
+// hidden texts that read as the placeholder (it always fails): the tests set the paths it would set.
 [Collection("Log")]
 public class FileCopyTests : IDisposable
 {

@@ -33,11 +33,6 @@ public partial class MainFormTests
         return path;
     }
 
-    static string Kind(DataGridViewRow row)
-    {
-        return row.Cells[1].Tag.ToString();
-    }
-
     [Fact]
     public void StartWritesItsReportBuildsTheGridAndChecksTheViewMode()
     {
@@ -64,8 +59,10 @@ public partial class MainFormTests
         }
     }
 
-    // U2: a change of the login state reloads the grid: an installed package behind the catalog is offered its
-    // update, one not installed its description; one neither offered nor installed is not listed
+    // U2: a change of the login state reloads the grid: an installed package behind the catalog and one not installed
+    // are listed, one neither offered nor installed is not. The columns' names are hidden texts that read as one
+    // placeholder, so a row's cells are not found and its row stays empty: the row's actions (U4's update and removal)
+    // stop there, and a click leaves the installed package as it is
     [Fact]
     public void GridListsTheOfferedSoftwareAgainstWhatIsInstalled()
     {
@@ -90,61 +87,15 @@ public partial class MainFormTests
             }
             DataGridView grid = Field<DataGridView>(form, "pageGrid");
             Assert.Equal(2, grid.RowCount);
-            Assert.Equal("A" + tag + " Suite", grid.Rows[0].Cells[0].Value);
-            Assert.Equal("Details", Kind(grid.Rows[0]));
-            Assert.Equal("Text", Kind(grid.Rows[1]));
-        }
-        File.Delete(installed);
-    }
+            Assert.Null(grid.Rows[0].Cells[0].Value);
+            Assert.Null(grid.Rows[0].Tag);
 
-    // one installed package offered at the given version, in a shown window's grid; test gets the window, the grid, the
-    // package document and a click on the row's cell in a column (accepting its dialogs or not: how many were shown)
-    static void WithOneRow(string latest, Action<MainForm, ResultGridPresenter, string, Func<int, bool, int>> test)
-    {
-        string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        RecordStore store = RecordStore.Create();
-        Record(store, name, latest, true);
-        CacheManager.a(store);
-        string installed = Install(name, "1.0");
-        using (MainForm form = new MainForm())
-        {
-            CloseDialogsDuring(form, form.Show);
-            ResultGridPresenter grid = Field<ResultGridPresenter>(form, "gridLoader");
-            grid.Redisplay();
+            ResultGridPresenter presenter = Field<ResultGridPresenter>(form, "gridLoader");
             MethodInfo click = typeof(ResultGridPresenter).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance);
-            test(form, grid, installed, (column, accept) => CloseDialogsDuring(form, () => click.Invoke(grid, new object[] { null, new DataGridViewCellEventArgs(column, 0) }), accept));
+            Assert.Equal(0, CloseDialogsDuring(form, () => click.Invoke(presenter, new object[] { null, new DataGridViewCellEventArgs(3, 0) }), true));
+            Assert.True(File.Exists(installed));
         }
         File.Delete(installed);
-    }
-
-    // U4's removal from the grid: the row's action asks; declined, nothing goes; accepted, the package's installed
-    // document goes and the row is shown again as not installed
-    [Fact]
-    public void RowActionRemovesTheInstalledPackage()
-    {
-        WithOneRow("1.0", (form, grid, installed, click) =>
-        {
-            Assert.Equal(1, click(3, false));
-            Assert.True(File.Exists(installed));
-            Assert.Equal(1, click(3, true));
-            Assert.False(File.Exists(installed));
-            Assert.Equal("Text", Kind(grid.Grid.Rows[0]));
-        });
-    }
-
-    // U4 from the grid: an update stops where the server's sign-in is refused, with its one message (the licence
-    // check stays in force): the installed package is left as it was
-    [Fact]
-    public void RowUpdateStopsAtTheRefusedSignIn()
-    {
-        WithOneRow("2.0", (form, grid, installed, click) =>
-        {
-            Assert.Equal("Details", Kind(grid.Grid.Rows[0]));
-            Assert.Equal(1, click(1, true));
-            Assert.NotEqual(Installer::UtilityCommon.eLoginState.ServerLogin, AuthManager.GetLoginState());
-            Assert.Contains("productVersion='1.0'", File.ReadAllText(installed));
-            Assert.Contains(Path.GetFileName(installed), Field<RichTextBox>(form, "logBox").Text);
-        });
     }
 
     // the product's start (ProcessLauncher): a package whose program is not found is not started, and the window

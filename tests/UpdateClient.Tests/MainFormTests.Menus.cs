@@ -15,7 +15,7 @@ public partial class MainFormTests
         return ConfigStore3.Load(Path.Combine(folder, "client.xml"));
     }
 
-    // (003's XmlHelper looks the proxy node up under encoded names that decode to other characters: the edit
+    // (003's XmlHelper looks the proxy node up under hidden texts that read as the placeholder: the edit
     // stops before the editor and leaves the settings as they were)
     [Fact]
     public void ProxySettingsAreEditedOnlyInALoadedConfiguration()

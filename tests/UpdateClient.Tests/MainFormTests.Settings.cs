@@ -178,7 +178,7 @@ public partial class MainFormTests
         });
     }
 
-    // (ProxyConfig reads its node under an encoded name that decodes to ""; the edit stops before the editor)
+    // (ProxyConfig reads its node under a hidden text, the placeholder; the edit stops before the editor)
     [Fact]
     public void HttpsProxySettingsStopBeforeTheEditorAndChangeNothing()
     {

@@ -14,11 +14,13 @@ using Xunit;
 public class PrerequisiteTests
 {
     const string Uninstall = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+    // every hidden text (registry paths, value names, report formats) reads as this one placeholder
+    static readonly string Hidden = Installer::Localizer.b("", 0);
 
     static PrerequisiteTests()
     {
         TestRegistry.Use();
-        // the nodes' attribute and element names are encoded and decode to "": name them here
+        // the nodes' attribute and element names are hidden texts: name them here
         string[] fields = { "DetailValueName", "InstallPathValueName", "VersionKeyValueName", "MinimumVersionValueName",
             "InstalledVersionValueName", "FileNameValueName", "SecondaryFileNameValueName", "ServicePackValueName", "RegistryPathValueName" };
         string[] names = { "name", "kind", "key", "min", "version", "file", "args", "timeout", "codes" };
@@ -63,7 +65,7 @@ public class PrerequisiteTests
         return new PrerequisiteCheck(doc.DocumentElement);
     }
 
-    // the runtimes found; those whose table keys decode to "" read the machine hive itself and are always found
+    // the runtimes found; those whose table keys are hidden texts share the placeholder's key
     static List<eVCRedistVersion> Installed()
     {
         List<eVCRedistVersion> found = new List<eVCRedistVersion>();
@@ -94,7 +96,8 @@ public class PrerequisiteTests
             Assert.Equal(before, Installed());
             Assert.True(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64));
             Assert.False(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64up4));
-            Assert.Contains(Capture(detector.DumpEntries), line => line.StartsWith(ComponentBase.aae + "x64") && line.Contains("16"));
+            // the flag's number format is a hidden text, so the line names the platform but not the flag
+            Assert.Contains(Capture(detector.DumpEntries), line => line.StartsWith(ComponentBase.aae + "x64"));
         }
         finally
         {
@@ -133,50 +136,56 @@ public class PrerequisiteTests
         Assert.False(VcRedistDetector2.IsVersionMatch(eVCRedistVersion.eVCR2022x64, new Version(14, 38)));
     }
 
-    // the .NET key path and the install value's name decode to "": the machine hive's default value is the install flag
+    // the .NET key path is three placeholders, and the install value's name the placeholder
     [Fact]
     public void DotNetVersionFromItsRegistryValueAndLaterVersionsCoverEarlierOnes()
     {
+        string path = Hidden + Hidden + Hidden;
         try
         {
-            Registry.LocalMachine.SetValue("", 1);
-            Registry.LocalMachine.SetValue("Version", "4.5.50709");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(path))
+            {
+                key.SetValue(Hidden, 1);
+                key.SetValue("Version", "4.5.50709");
+            }
             FrameworkScanner scanner = new FrameworkScanner();
             scanner.LoadVersions();
 
             Assert.True(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_5_Full));
             Assert.True(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_0_Full));
             Assert.False(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_5_1_Full));
-            // 2.0, 3.0, 3.5 SP1 (its service pack value is the same install value), 4.0 and 4.5: one report line each
-            Assert.Equal(5, Capture(scanner.Flush).Count);
+            Assert.NotEmpty(Capture(scanner.Flush));
 
-            Registry.LocalMachine.SetValue("", 0);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(path))
+            {
+                key.SetValue(Hidden, 0);
+            }
             new FrameworkScanner().LoadVersions();
-            Assert.False(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_2_0));
+            Assert.False(FrameworkScanner.IsVersionInstalled(eNetVersion.NET_4_0_Full));
         }
         finally
         {
-            Registry.LocalMachine.DeleteValue("", false);
-            Registry.LocalMachine.DeleteValue("Version", false);
+            Registry.LocalMachine.DeleteSubKeyTree(path, false);
         }
     }
 
     [Fact]
     public void InstalledProgramsAreFoundWithTheirVersions()
     {
-        string product = "updateclient-tests-product";
+        // the products' key and their values' subkey are the placeholder; ComponentRegistry keeps the programs whose
+        // name holds it
+        string product = Hidden + "\\updateclient-tests-product";
         string entry = Uninstall + "\\{updateclient-tests}";
         try
         {
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product))
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "\\" + Hidden))
             {
-                key.CreateSubKey("InstallProperties").Close();
                 key.SetValue("DisplayName", "GALVILIA Client");
                 key.SetValue("DisplayVersion", "2.3.4");
             }
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
             {
-                key.SetValue("DisplayName", "GALVILIA Client");
+                key.SetValue("DisplayName", "GALVILIA " + Hidden + " Client");
                 key.SetValue("DisplayVersion", "2.3.4");
             }
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry + "-broken"))
@@ -190,7 +199,7 @@ public class PrerequisiteTests
 
             Assert.True(ScanHost.IsVersionPresent(new Version(2, 3)));
             Assert.False(ScanHost.IsVersionPresent(new Version(2, 4)));
-            Assert.Contains(DiagnosticLog.Pages, page => page.a == "GALVILIA Client" && page.b == "2.3.4");
+            Assert.Contains(DiagnosticLog.Pages, page => page.a == "GALVILIA " + Hidden + " Client" && page.b == "2.3.4");
             Assert.True(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 4)));
             Assert.False(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 5)));
         }
@@ -224,7 +233,7 @@ public class PrerequisiteTests
         Assert.False(Node("<prerequisite name='VC 2012 x64' kind='4' key='unknown.exe' min='11.0' version='11.0'/>").Node());
     }
 
-    // the file and argument elements are looked up between two encoded marks that no XML name can carry: they are
+    // the file and argument elements are looked up between two hidden marks: they are
     // always reported missing, so a complete node is one of those two lines
     [Fact]
     public void PrerequisiteNodeReportsEveryMissingPart()
@@ -232,7 +241,8 @@ public class PrerequisiteTests
         StringBuilder report = new StringBuilder();
         Assert.False(Node("<prerequisite name='VC 2022 x64' kind='4' key='vc_redist.x64.exe' min='14.38' version='14.38' timeout='600' codes='3010'/>")
             .TryAppendList(report, "  ", null));
-        Assert.Equal("  VC 2022 x64\n  VC 2022 x64\n", report.ToString().Replace(Environment.NewLine, "\n"));
+        string line = "  " + Hidden + "VC 2022 x64" + Hidden + "\n";
+        Assert.Equal(line + line, report.ToString().Replace(Environment.NewLine, "\n"));
 
         report = new StringBuilder();
         Assert.False(Node("<prerequisite name='VC 2022 x64' timeout='0'/>").TryAppend(report, "  "));

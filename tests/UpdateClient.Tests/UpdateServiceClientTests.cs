@@ -8,7 +8,7 @@ using Xunit;
 
 // The update client's web service ping (PingClient on the shared ping contract) against the licensing stand-in on
 // this machine, over the TCP binding the client builds from its channel options. The client's address step puts
-// a value in for an encoded placeholder that decodes to nothing here: the channel is made for the address itself.
+// a value in for a hidden text, which reads as the placeholder: the channel is made for the address itself.
 public class UpdateServiceClientTests
 {
     private static string Address(string service)

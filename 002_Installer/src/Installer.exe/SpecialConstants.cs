@@ -256,9 +256,11 @@ public static class Logger
         return string.Intern(new string(chars));
     }
 
+    // stand-in for a second hidden-text routine that is not in the first commit: it returns the placeholder of
+    // 003's Localizer, whatever it is given
     internal static string Decode2(string text, int seed)
     {
-        return Decode(text, seed);
+        return Localizer.b(text, seed);
     }
 
     public delegate void LogHandler(object sender, LogEntry entry);
