@@ -59,6 +59,33 @@ public partial class MainFormTests
         }
     }
 
+    // the shown window runs the command line's package (RefreshView) after its folder checks, and hears the network
+    // monitor: a lost connection takes a server sign-in back to the local one
+    [Fact]
+    public void ShownWindowRunsTheCommandLinePackageAndHearsTheNetworkMonitor()
+    {
+        Installer::UtilityCommon.eLoginState before = AuthManager.GetLoginState();
+        using (MainForm form = new MainForm())
+        {
+            CloseDialogsDuring(form, form.Show);
+            string package = Field<string>(form, "pageTitle");
+            Assert.NotNull(package);
+            Assert.Contains(package, Field<RichTextBox>(form, "logBox").Lines);
+            try
+            {
+                AuthManager.ApplyLoginState(Installer::UtilityCommon.eLoginState.ServerLogin);
+                NetworkMonitor.Refresh();
+                NetworkMonitor.HandleWebException(new System.Net.WebException("refused", System.Net.WebExceptionStatus.ConnectFailure));
+                Assert.Equal(Installer::UtilityCommon.eLoginState.LocalLogin, AuthManager.GetLoginState());
+            }
+            finally
+            {
+                AuthManager.ApplyLoginState(before);
+                NetworkMonitor.Refresh();
+            }
+        }
+    }
+
     // U2: a change of the login state reloads the grid: an installed package behind the catalog and one not installed
     // are listed, one neither offered nor installed is not. The columns' names are hidden texts that read as one
     // placeholder, so a row's cells are not found and its row stays empty: the row's actions (U4's update and removal)

@@ -57,20 +57,11 @@ public partial class MainFormTests
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);
-            System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
-            Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.d() ?? ""); };
-            Installer::Logger.AddLogHandler(handler);
-            try
-            {
-                Click(form, "Tools", "Network adapters");
-                Assert.Contains(lines, line => line.Contains("127.0.0.1"));
-                Click(form, "Tools", "Network availability");
-                Assert.Contains(lines, line => line.Contains("network available"));
-            }
-            finally
-            {
-                Installer::Logger.RemoveLogHandler(handler);
-            }
+            // the diagnostics write through the log (ReportBase), which the log tab hears
+            Click(form, "Tools", "Network adapters");
+            Assert.Contains("127.0.0.1", Log(form));
+            Click(form, "Tools", "Network availability");
+            Assert.Contains("network available", Log(form));
             Assert.Equal(0, Click(form, "Tools", "Network check"));
         }
     }

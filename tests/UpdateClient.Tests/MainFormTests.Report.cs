@@ -1,6 +1,7 @@
 extern alias Installer;
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,7 +16,7 @@ public partial class MainFormTests
             CloseDialogsDuring(form, form.Show);
             Assert.Equal(0, Click(form, "Tools", "PC report"));
             string log = Log(form);
-            Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
             Assert.Contains(Environment.UserName, log);
             Assert.Contains(Installer::AccessControl2.GetRoleName(), log);
             Assert.Contains(Installer::AccessControl2.h().ToString(), log);
@@ -24,7 +25,7 @@ public partial class MainFormTests
     }
 
     [Fact]
-    public void ClearLogSendsItsCommandOnlyWhenConfirmed()
+    public void ClearLogClearsTheLogTabOnlyWhenConfirmed()
     {
         using (MainForm form = new MainForm())
         {
@@ -36,9 +37,15 @@ public partial class MainFormTests
             {
                 Assert.Equal(1, Click(form, "Tools", "Clear log"));
                 Assert.Empty(commands);
+                Click(form, "Tools", "Environment report");
+                TreeView tree = (TreeView)typeof(NodeTreeManager).GetField("tree", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Assert.NotEqual(0, tree.Nodes.Count);
                 ClickAndAccept(form, "Tools", "Clear log", open => { });
                 Assert.Single(commands);
                 Assert.True(commands[0].f() == Installer::Level.Second);
+                // the log tab's tree (the first window's: the log view is attached once) and its text are cleared
+                Assert.Equal(0, tree.Nodes.Count);
+                Assert.Equal("", Log(form));
             }
             finally
             {

@@ -91,21 +91,28 @@ public partial class MainFormTests
         }
     }
 
+    // the sign-in's own log lines reach the log tab; with nobody signed in, the title names the program and signing
+    // out neither reloads nor reminds
     [Fact]
     public void SignInStaysRefusedAndSignOutLeavesNobodySignedIn()
     {
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);
+            Assert.Contains(Application.ProductVersion, form.Text);
+            string before = Log(form);
             Assert.True(Click(form, "File", "Log in") >= 1);
+            Assert.NotEqual(before, Log(form));
             Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
-            Click(form, "File", "Log out");
+            before = Log(form);
+            Assert.Equal(0, Click(form, "File", "Log out"));
             Assert.Equal(Installer::UtilityCommon.eLoginState.NotLoggedIn, AuthManager.GetLoginState());
+            Assert.DoesNotContain(bool.TrueString, Log(form).Substring(before.Length));
         }
     }
 
     [Fact]
-    public void GridRefreshesShowTheLogTabAndTheStartUpRunAsksForItsFolder()
+    public void GridRefreshesShowTheSoftwareTabAndTheStartUpRunAsksForItsFolder()
     {
         using (MainForm form = new MainForm())
         {

@@ -125,7 +125,7 @@ public partial class MainFormTests
         {
             CloseDialogsDuring(form, form.Show);
             Assert.Equal(0, Click(form, "Tools", "Environment report"));
-            Assert.Same(Field<TabPage>(form, "SystemInfo"), Field<TabControl>(form, "mainTabs").SelectedTab);
+            Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
             string log = Field<RichTextBox>(form, "logBox").Text;
             Assert.Contains("Computer domain OS: " + Environment.UserDomainName, log);
             Assert.Contains("System Language: ", log);

@@ -15,6 +15,8 @@ public partial class MainForm : Form
         NotifyEmptyInfo();
         AppStrings.CurrentLabel = GetVersionText();
         AuthManager.AddLoginStateHandler(new AuthManager.LoginStateHandlerList(HandleMenuAction));
+        NetworkMonitor.AddStateListener(HandleLoginState);
+        NetworkMonitor.AddNetworkListener(StartProgress);
 
         this.Text = BuildTitle();
 
@@ -117,7 +119,7 @@ public partial class MainForm : Form
         }
 
         FocusPreviousInstance();
-        Shown += delegate { CheckPrerequisites(); };
+        Shown += delegate { if (CheckPrerequisites() && EnsureWorkingDirectory()) RefreshView(); };
         FormClosing += new FormClosingEventHandler(OnFormClosing2);
         FormClosed += new FormClosedEventHandler(OnFormClosed);
     }

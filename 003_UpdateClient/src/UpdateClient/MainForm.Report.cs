@@ -8,7 +8,7 @@ public partial class MainForm : Form
     // the user's rights, the proxies and the clock, into the log tab
     private void ShowPcReport(object sender, EventArgs e)
     {
-        ShowDefaultTab();
+        SelectTab(activeTab);
         CollectReport();
         CheckProxy();
         ReportTimeZone();

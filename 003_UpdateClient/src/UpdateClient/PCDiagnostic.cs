@@ -325,7 +325,7 @@ public partial class MainForm : Form
 
     private void OnEnableClick(object A_0, EventArgs A_1)
     {
-        this.OpenDataFolder(A_0, A_1);
+        this.OpenDataFolder(true);
     }
 
     private void OnRefreshClick(object A_0, EventArgs A_1)

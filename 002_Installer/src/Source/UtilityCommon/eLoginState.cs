@@ -3,7 +3,7 @@ namespace UtilityCommon
 	public enum eLoginState
 	{
 		None,
-		NotLoggedIn,
+		NotLoggedIn = None,
 		LocalLogin,
 		ServerLogin
 	}

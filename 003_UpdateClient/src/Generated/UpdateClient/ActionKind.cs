@@ -3,6 +3,6 @@ public enum ActionKind
 	Unknown,
 	Offline,
 	Online,
-	Connected,
-	b
+	Connected = Online,
+	b = Offline
 }

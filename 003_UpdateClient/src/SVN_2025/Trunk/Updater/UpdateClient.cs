@@ -56,6 +56,12 @@ public partial class MainForm : Form
         NotifyEmptyInfo();
     }
 
+    // the data folder, opened as the File item opens it
+    private void OpenDataFolder(bool A_0)
+    {
+        OpenDataFolder(this, EventArgs.Empty);
+    }
+
     private void ExitApplication(object A_0, EventArgs A_1)
 	{
 		Close();

@@ -102,18 +102,18 @@ public partial class MainForm : Form
         pageGrid.AllowUserToAddRows = false;
         pageGrid.ReadOnly = true;
         resultsPicture.Dock = DockStyle.Bottom;
-        activeTab.Controls.Add(pageGrid);
-        activeTab.Controls.Add(resultsPicture);
-        activeTab.Text = "Software";
+        SystemInfo.Controls.Add(pageGrid);
+        SystemInfo.Controls.Add(resultsPicture);
+        SystemInfo.Text = "Software";
         logBox.Dock = DockStyle.Fill;
         logBox.ReadOnly = true;
         navTree.Dock = DockStyle.Left;
-        SystemInfo.Controls.Add(logBox);
-        SystemInfo.Controls.Add(navTree);
-        SystemInfo.Text = "Log";
+        activeTab.Controls.Add(logBox);
+        activeTab.Controls.Add(navTree);
+        activeTab.Text = "Log";
         mainTabs.Dock = DockStyle.Fill;
-        mainTabs.TabPages.Add(activeTab);
         mainTabs.TabPages.Add(SystemInfo);
+        mainTabs.TabPages.Add(activeTab);
         loadProgress.Dock = DockStyle.Bottom;
 
         ClientSize = new Size(800, 560);
@@ -132,7 +132,7 @@ public partial class MainForm : Form
     // the report routines of the environment (frameworks, process, system) into the log tab
     private void ShowEnvironmentReport(object sender, EventArgs e)
     {
-        ShowDefaultTab();
+        SelectTab(activeTab);
         ReadFrameworkVersions();
         LogProcessDetails();
         LogEnvironmentDetails();

@@ -53,10 +53,16 @@ public partial class MainForm : Form
         return Application.ProductVersion;
     }
 
-    // the window's listeners: the grid's and the jobs' log and status lines go to the log tab; the grid's errors and
-    // the jobs' (RaiseStatusChanged) to a message box
+    // the window's listeners: the log tab's tree is the log view; the parts' log and status lines go to the log tab,
+    // the grid's errors and the jobs' (RaiseStatusChanged) to a message box
     private void InitializeSession()
     {
+        NodeTreeManager.AttachTree(navTree);
+        Logger.AddLogHandler(OnLogEntry);
+        AuthManager.AddErrorHandler(OnLogEntry);
+        FolderProcessor.AddListener(OnLogEntry);
+        ConfigFile.AddChangeHandler(OnLogEntry);
+        RecordStore.AddChangeHandler(OnLogEntry);
         ArchiveJob.AddLogListener(OnLogEntry);
         ResultGridPresenter.LogWritten += OnLogEntry;
         ResultGridPresenter.StatusWritten += OnLogEntry;
@@ -138,6 +144,12 @@ public partial class MainForm : Form
         if (logBox.InvokeRequired)
             logBox.BeginInvoke(new LogHandler(OnLogEntry), new object[] { sender, entry });
         else
-            logBox.AppendText(entry.d() + Environment.NewLine);
+        {
+            NodeTreeManager.AddItem(entry);
+            if (entry.f() == LogLevel.b)
+                logBox.Clear();
+            else
+                logBox.AppendText(entry.d() + Environment.NewLine);
+        }
     }
 }
