@@ -1,6 +1,5 @@
 // Stands in for Microsoft Internet Controls (the COM library SHDocVw, shdocvw.dll), which no package serves:
-// the collection of open Explorer and browser windows. No window is open here: the list is empty unless a
-// caller adds one.
+// the collection of open Explorer and browser windows. No window is open here: the list is empty.
 using System.Collections;
 
 namespace SHDocVw
@@ -14,19 +13,6 @@ namespace SHDocVw
 
     public interface InternetExplorer : IWebBrowser2
     {
-    }
-
-    public class InternetExplorerClass : InternetExplorer
-    {
-        public InternetExplorerClass(string fullName, string locationUrl)
-        {
-            FullName = fullName;
-            LocationURL = locationUrl;
-        }
-
-        public string FullName { get; private set; }
-
-        public string LocationURL { get; private set; }
     }
 
     public interface IShellWindows : IEnumerable
@@ -45,11 +31,6 @@ namespace SHDocVw
         public int Count
         {
             get { return windows.Count; }
-        }
-
-        public void Add(InternetExplorer window)
-        {
-            windows.Add(window);
         }
 
         public IEnumerator GetEnumerator()

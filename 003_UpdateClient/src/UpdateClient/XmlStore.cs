@@ -15,8 +15,8 @@ public static class XmlStore
 		return set;
 	}
 
-	// the sign-in exchange with the update server: its protocol is not in the code, and no server here can sign a user
-	// in: every attempt is refused (AccessDenied)
+	// Stands in for the update server's answer to a sign-in: the exchange is not in the code and no server here can
+	// sign a user in, so every attempt is refused (AccessDenied).
 	public static ItemRecord LoadDataSet(string username, string password)
 	{
 		ItemRecord record = new ItemRecord();
