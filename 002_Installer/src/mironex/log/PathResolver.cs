@@ -82,32 +82,32 @@ public static class PathResolver
         return Environment.CurrentDirectory;
     }
 
-	// Set while a package's paths are worked out for its installation (folders may be created then).
-	public static bool CreateFlag;
+    // Set while a package's paths are worked out for its installation (folders may be created then).
+    public static bool CreateFlag;
 
-	// A path that is empty or only a drive or file system root.
-	public static bool IsBlankOrRoot(string path)
-	{
-		if (string.IsNullOrEmpty(path) || path.Trim().Length == 0)
-		{
-			return true;
-		}
-		string root = System.IO.Path.GetPathRoot(path);
-		return !string.IsNullOrEmpty(root) && string.Compare(path.TrimEnd('\\', '/'), root.TrimEnd('\\', '/'), true) == 0;
-	}
+    // A path that is empty or only a drive or file system root.
+    public static bool IsBlankOrRoot(string path)
+    {
+        if (string.IsNullOrEmpty(path) || path.Trim().Length == 0)
+        {
+            return true;
+        }
+        string root = System.IO.Path.GetPathRoot(path);
+        return !string.IsNullOrEmpty(root) && string.Compare(path.TrimEnd('\\', '/'), root.TrimEnd('\\', '/'), true) == 0;
+    }
 
-	// A path that is one of the system's special folders itself.
-	public static bool MatchesSpecialFolder(string path)
-	{
-		string candidate = path.TrimEnd('\\', '/');
-		foreach (Environment.SpecialFolder folder in Enum.GetValues(typeof(Environment.SpecialFolder)))
-		{
-			string special = ResolveFolder(folder);
-			if (!string.IsNullOrEmpty(special) && string.Compare(candidate, special.TrimEnd('\\', '/'), true) == 0)
-			{
-				return true;
-			}
-		}
-		return false;
-	}
+    // A path that is one of the system's special folders itself.
+    public static bool MatchesSpecialFolder(string path)
+    {
+        string candidate = path.TrimEnd('\\', '/');
+        foreach (Environment.SpecialFolder folder in Enum.GetValues(typeof(Environment.SpecialFolder)))
+        {
+            string special = ResolveFolder(folder);
+            if (!string.IsNullOrEmpty(special) && string.Compare(candidate, special.TrimEnd('\\', '/'), true) == 0)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }
