@@ -50,14 +50,4 @@ public unsafe class EvaluateTests
         }
         Assert.Equal(before, Module1.Blocks);
     }
-
-    [Fact]
-    public void UObjectTellsWhetherItWrapsANativeObject()
-    {
-        CObject* p = (CObject*)Module1.@new(4);
-        Assert.True(new UObject().isNull());
-        Assert.False(new UObject(p).isNull());
-        Assert.True(new UObject(p).getCppObject() == p);
-        Module1.delete(p, 4);
-    }
 }

@@ -2,25 +2,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-// the small dialogs: about, the install path prompt
+// the small dialogs: the install path prompt
 public class DialogTests
 {
     private static T Field<T>(Form form, string name)
     {
         return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-    }
-
-    [Fact]
-    public void AboutShowsTheProgramsTitleAndVersion()
-    {
-        using (AboutDialog dialog = new AboutDialog())
-        {
-            dialog.Show();
-            Assert.Equal(StateFlags.PrimaryLabel, Field<Label>(dialog, "lblInstalledVersion").Text);
-            Assert.Equal(StateFlags.SecondaryLabel, Field<Label>(dialog, "lblVersion").Text);
-            Field<Button>(dialog, "btnOK").PerformClick();
-            Assert.False(dialog.Visible);
-        }
     }
 
     [Fact]

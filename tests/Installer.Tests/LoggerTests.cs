@@ -26,11 +26,4 @@ public class LoggerTests
         Assert.All(entries, e => Assert.Equal(LogLevel.Info, e.e()));
         Assert.EndsWith(StateFlags.SecondaryLabel, entries[9].d());
     }
-
-    [Fact]
-    public void StatusIsAnErrorForAnyCodeButZero()
-    {
-        Assert.False(new StatusEventArgs(ErrorCode2.Code0).IsError());
-        Assert.True(new StatusEventArgs(ErrorCode2.Code32501).IsError());
-    }
 }

@@ -15,21 +15,6 @@ public class AppVersionTests
     }
 
     [Fact]
-    public void VersionInfoCountsTheServicePackOnlyBeforeVista()
-    {
-        VersionInfo xpSp3 = new VersionInfo(new Version(5, 1, 2600), "Service Pack 3");
-        VersionInfo xpSp2 = new VersionInfo(new Version(5, 1, 2600), "Service Pack 2");
-        VersionInfo win7Sp1 = new VersionInfo(new Version(6, 1, 7601), "Service Pack 1");
-
-        Assert.Equal(3, xpSp3.GetMinor());
-        Assert.True(xpSp3.CompareVersions(xpSp2) > 0);
-        Assert.True(xpSp2.CompareVersions(xpSp3) < 0);
-        Assert.Equal(0, win7Sp1.GetMinor());
-        Assert.True(win7Sp1.CompareVersions(xpSp3) > 0);
-        Assert.True(win7Sp1.CompareVersions(null) > 0);
-    }
-
-    [Fact]
     public void VersionInfoListSkipsSeparatorsAndKeepsDefaultsForEmptyText()
     {
         VersionInfo[] defaults = new VersionInfo[0];

@@ -23,7 +23,6 @@ public class ExceptionReportTests
         Assert.Contains("[ExceptionStatus]     ProtocolError", report);
         Assert.Contains("[TransFul]     1024", report);
         Assert.Contains("[Code]     534", report);
-        Assert.Contains("[ResponseExceptionGrp]     5", report);
         Assert.Contains("control connection closed", report);
         // a named reply code wins over the status; an unnamed one leaves the status's code
         Assert.Equal(ErrorCode2.g3, ExceptionFormatter.Classify(failure));

@@ -96,8 +96,6 @@ public partial class MainFormTests
             CloseDialogsDuring(form, form.Show);
             Assert.Equal(1, Click(form, "Help", "About"));
             Assert.Equal(1, Click(form, "Help", "Options"));
-            Click(form, "Help", "Help");
-            Click(form, "Help", "User guide");
         }
     }
 

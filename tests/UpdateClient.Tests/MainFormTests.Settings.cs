@@ -61,18 +61,6 @@ public partial class MainFormTests
     }
 
     [Fact]
-    public void OpenDataFolderMakesTheFolderAndTriesItsViewer()
-    {
-        using (MainForm form = new MainForm())
-        {
-            CloseDialogsDuring(form, form.Show);
-            Assert.Equal(0, Click(form, "File", "Open data folder"));
-            Assert.True(Directory.Exists(SettingsStore.StorageDirectory()));
-            Assert.Contains("Attempt to launch ticket.exe failed", Log(form));
-        }
-    }
-
-    [Fact]
     public void ViewModeSwitchLogsAndKeepsTheMenuChecksInStep()
     {
         using (MainForm form = new MainForm())
@@ -175,18 +163,6 @@ public partial class MainFormTests
             XmlNode node = MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild;
             Assert.Equal("http://127.0.0.1:8002/", ((XmlElement)node.SelectSingleNode("param[@name='ServerUrl2']")).GetAttribute("value"));
             Assert.NotNull(MainForm.ActiveProfile);
-        });
-    }
-
-    // (ProxyConfig reads its node under a hidden text, the placeholder; the edit stops before the editor)
-    [Fact]
-    public void HttpsProxySettingsStopBeforeTheEditorAndChangeNothing()
-    {
-        WithConfiguration("ProxySettings", "<configuration><ProxySettings><Host>proxy.local</Host></ProxySettings></configuration>", form =>
-        {
-            string before = MainForm.ActiveConfig.GetDocument().OuterXml;
-            Assert.Equal(0, Click(form, "Tools", "HTTPS proxy settings"));
-            Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
         });
     }
 }

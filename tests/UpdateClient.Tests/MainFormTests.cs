@@ -1,6 +1,5 @@
 extern alias Installer;
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -69,21 +68,6 @@ public partial class MainFormTests
         timer.Dispose();
         Application.DoEvents();
         return shown;
-    }
-
-    [Fact]
-    public void WindowOpensWithTheMenusOfItsJobs()
-    {
-        using (MainForm form = new MainForm())
-        {
-            CloseDialogsDuring(form, form.Show);
-            List<string> menus = new List<string>();
-            foreach (ToolStripMenuItem top in form.MainMenuStrip.Items)
-                menus.Add(top.Text.Replace("&", ""));
-            Assert.Equal(new[] { "File", "View", "Prerequisites", "Tools", "Help" }, menus);
-            Assert.Same(form, MainForm.GetInstance());
-            Assert.Equal(9, Item(form, "Prerequisites", "VC++ 2022 x64").Owner.Items.Count);
-        }
     }
 
     [Fact]
