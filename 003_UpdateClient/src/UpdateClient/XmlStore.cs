@@ -2,7 +2,8 @@ using System.Data;
 using System.Xml;
 
 // The update server lists: the XML data set the update service exported for a group, read from the group's
-// address (a file or URL); ResourceCache picks the group's and name's rows.
+// address (a file or URL); ResourceCache picks the group's and name's rows. LoadDataSet is a stand-in for the update
+// server's answer to a sign-in, which always refuses.
 public static class XmlStore
 {
 	// set around a worker's start or stop
