@@ -31,6 +31,23 @@ public class RecordStoreTests
         Assert.Null(kept.FindRow("Tools"));
     }
 
+    // a listed record's release notes come along into the kept store: its grid row has the notes link (RowRecord.k)
+    [Fact]
+    public void MergedRecordKeepsItsReleaseNotes()
+    {
+        RecordStore kept = RecordStore.Create();
+        Add(kept, "Tools", "1.0", 1);
+        RecordStore listing = RecordStore.Create();
+        RecordView row = listing.NewRow2();
+        row.Name = "Client";
+        row.Size = 1;
+        row.Notes = "http://127.0.0.1/notes";
+        listing.AddRow(row);
+
+        Assert.True(kept.Merge(listing, false));
+        Assert.True(new RowRecord(kept.FindRow("Client")).k());
+    }
+
     [Fact]
     public void MergeIntoAnEmptyStoreTakesTheOtherTable()
     {
