@@ -5,12 +5,11 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Xml;
 using Xunit;
 
 // U3: an update's files downloaded by the Downloader in the configured protocol order, from a folder that a
-// loopback HTTP listener serves; the server list (XML data set) and the HTTP settings node point it at 127.0.0.1.
-// A transfer is refused when the update service does not offer it (EntryTable).
+// loopback HTTP listener serves; the server list (XML data set) points it at 127.0.0.1. A transfer is refused when
+// the update service does not offer it (EntryTable: the offered kinds would come with the sign-in, which is refused).
 public class DownloadTests : IDisposable
 {
     private readonly string root = Path.Combine(Path.GetTempPath(), "updateclient-tests-download-" + Guid.NewGuid().ToString("N"));
@@ -25,9 +24,6 @@ public class DownloadTests : IDisposable
         new Thread(Serve) { IsBackground = true }.Start();
         EntryTable.Entries.Clear();
         EntryTable.Entries.Add(LookupKeys.LookupKey4);
-        XmlDocument document = new XmlDocument();
-        document.LoadXml("<http timeout=\"10\"/>");
-        Downloader.HttpNode = document.DocumentElement;
     }
 
     public void Dispose()

@@ -7,36 +7,19 @@ using Xunit;
 // The settings, check and help jobs of the Tools, Help and File menus.
 public partial class MainFormTests
 {
-    private static ConfigStore3 LoadProxyConfiguration()
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "uc-menus-" + Guid.NewGuid().ToString("N"));
-        Installer::FieldDescriptor proxy = new Installer::FieldDescriptor("ProxySettings", 16, false, null);
-        ConfigStore3.Configure(folder, "cfg", "client.xml", "<configuration><ProxySettings><Host>proxy.local</Host></ProxySettings></configuration>", new Installer::FieldDescriptor[] { proxy });
-        return ConfigStore3.Load(Path.Combine(folder, "client.xml"));
-    }
-
     // (003's XmlHelper looks the proxy node up under hidden texts that read as the placeholder: the edit
     // stops before the editor and leaves the settings as they were)
     [Fact]
     public void ProxySettingsAreEditedOnlyInALoadedConfiguration()
     {
-        using (MainForm form = new MainForm())
+        WithConfiguration("ProxySettings", "<ProxySettings><Host>proxy.local</Host></ProxySettings>", form =>
         {
-            CloseDialogsDuring(form, form.Show);
+            string before = MainForm.ActiveConfig.GetDocument().OuterXml;
+            Click(form, "Tools", "Proxy settings");
+            Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
             MainForm.ActiveConfig = null;
             Assert.Equal(0, Click(form, "Tools", "Proxy settings"));
-            MainForm.ActiveConfig = LoadProxyConfiguration();
-            try
-            {
-                string before = MainForm.ActiveConfig.GetDocument().OuterXml;
-                Click(form, "Tools", "Proxy settings");
-                Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
-            }
-            finally
-            {
-                MainForm.ActiveConfig = null;
-            }
-        }
+        });
     }
 
     [Fact]

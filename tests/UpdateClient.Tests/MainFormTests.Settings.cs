@@ -13,27 +13,21 @@ public partial class MainFormTests
         return Field<RichTextBox>(form, "logBox").Text;
     }
 
-    // runs the test on the window with a loaded configuration whose node of the given key is the first child of the
-    // root (003's lookup by encoded names finds none of its own)
-    private static void WithConfiguration(string key, string defaults, Action<MainForm> test)
+    // runs the test on the window and the configuration its start loaded (ActiveConfig), with the given node first in
+    // it: 003's lookup of a settings node by encoded names finds none, so the node's key is pointed at it
+    private static void WithConfiguration(string key, string node, Action<MainForm> test)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "uc-settings-" + Guid.NewGuid().ToString("N"));
-        Installer::FieldDescriptor field = new Installer::FieldDescriptor(key, 16, false, null);
-        ConfigStore3.Configure(folder, "cfg", "client.xml", defaults, new Installer::FieldDescriptor[] { field });
-        ConfigStore3.FullPath = null;
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);
-            MainForm.ActiveConfig = ConfigStore3.Load(ConfigStore3.FullPath);
-            field.Node = MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild;
-            try
-            {
-                test(form);
-            }
-            finally
-            {
-                MainForm.ActiveConfig = null;
-            }
+            XmlElement root = MainForm.ActiveConfig.GetDocument().DocumentElement;
+            XmlDocumentFragment fragment = root.OwnerDocument.CreateDocumentFragment();
+            fragment.InnerXml = node;
+            root.InsertBefore(fragment, root.FirstChild);
+            Installer::FieldDescriptor field = new Installer::FieldDescriptor(key, 16, false, null);
+            ConfigStore3.Configure(ConfigStore3.BasePath, null, ConfigStore3.FileName, null, new Installer::FieldDescriptor[] { field });
+            field.Node = root.FirstChild;
+            test(form);
         }
     }
 
@@ -130,6 +124,23 @@ public partial class MainFormTests
         Assert.True(form.IsDisposed || !form.Visible);
     }
 
+    // the start loads the configuration file and hands its proxy node to the downloader and the proxy that node names
+    // to the proxy diagnosis, in place of what they held; the node's lookup is a hidden text that finds none here, so
+    // neither has a proxy
+    [Fact]
+    public void StartLoadsTheConfigurationAndHandsOnItsProxySettings()
+    {
+        Downloader.HttpNode = new XmlDocument().CreateElement("http");
+        CertificateReportHandler.ProxyAddress = "127.0.0.1";
+        using (MainForm form = new MainForm())
+        {
+            Assert.True(File.Exists(ConfigStore3.FullPath));
+            Assert.Same(MainForm.ActiveConfig.FindNode("ProxySettings"), Downloader.HttpNode);
+            Assert.Same(Downloader.HttpNode, Downloader.FtpNode);
+            Assert.Null(CertificateReportHandler.ProxyAddress);
+        }
+    }
+
     [Fact]
     public void SettingsEditorsNeedALoadedConfiguration()
     {
@@ -147,7 +158,7 @@ public partial class MainFormTests
     [Fact]
     public void ApplicationSettingsAreEditedOnTheirNode()
     {
-        WithConfiguration("AppSettings", "<configuration><AppSettings/></configuration>", form =>
+        WithConfiguration("AppSettings", "<AppSettings/>", form =>
         {
             string before = MainForm.ActiveConfig.GetDocument().OuterXml;
             Assert.Equal(1, Click(form, "Tools", "Application settings"));
@@ -161,7 +172,7 @@ public partial class MainFormTests
     [Fact]
     public void WcfSettingsChangedInTheEditorAreWrittenToTheirNode()
     {
-        WithConfiguration("WcfSettings", "<configuration><paramlist name=\"WcfSettings\"><param name=\"ServerUrl1\" value=\"http://127.0.0.1:8001/\" /></paramlist></configuration>", form =>
+        WithConfiguration("WcfSettings", "<paramlist name=\"WcfSettings\"><param name=\"ServerUrl1\" value=\"http://127.0.0.1:8001/\" /></paramlist>", form =>
         {
             ClickAndAccept(form, "Tools", "WCF settings", open => { });
             Assert.Contains(" - policy is not modified", Log(form));
@@ -182,7 +193,7 @@ public partial class MainFormTests
     [Fact]
     public void HttpsProxySettingsStopBeforeTheEditorAndChangeNothing()
     {
-        WithConfiguration("ProxySettings", "<configuration><ProxySettings><Host>proxy.local</Host></ProxySettings></configuration>", form =>
+        WithConfiguration("ProxySettings", "<ProxySettings><Host>proxy.local</Host></ProxySettings>", form =>
         {
             string before = MainForm.ActiveConfig.GetDocument().OuterXml;
             Assert.Equal(0, Click(form, "Tools", "HTTPS proxy settings"));

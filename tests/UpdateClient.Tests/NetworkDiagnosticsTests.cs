@@ -112,7 +112,8 @@ public class NetworkProbeTests
 }
 
 // U12 through the menu handlers' classes: the proxy rules (the manual setting and a rules file) point at ports of
-// this machine, one answering HTTP, one closed; the message boxes the report shows are answered with OK
+// this machine, one answering HTTP, one closed; the message boxes the report shows are answered with OK. (The start
+// takes the manual setting from the configuration's proxy node, whose lookup is a hidden text: it is set here.)
 [Collection("Log")]
 public class ProxyDiagnosisTests : System.IDisposable
 {

@@ -22,6 +22,7 @@ public partial class MainForm : Form
         {
             NotifyEmptyInfo();
             LogInfo(Localizer.GetString("", 4));
+            LoadConfiguration();
             bool aborted = false;
 
             if (!ViewModes.IsUseProxy())

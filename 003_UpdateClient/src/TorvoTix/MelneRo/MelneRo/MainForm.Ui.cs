@@ -9,6 +9,22 @@ public partial class MainForm : Form
     public static ConfigStore3 ActiveConfig;
     private static readonly string PathKey = "ProxySettings";
 
+    // the configuration the start loads: LoginConfig.xml in the data folder (the file its folder checks name) with the
+    // application, proxy and WCF settings nodes; the downloader takes the proxy and WCF nodes, the proxy diagnosis the
+    // proxy that the proxy node names
+    private static void LoadConfiguration()
+    {
+        ConfigStore3.Configure(ConfigFile.GetText(), null, "LoginConfig.xml", "<configuration />", new FieldDescriptor[] { new FieldDescriptor(AppSettingsKey, 16, true, ConnectionSettings4.TryLoadSetting), new FieldDescriptor(PathKey, 9, true, ProxyConfig.HasSetting), new FieldDescriptor(WcfSettingsKey, null, false) });
+        ActiveConfig = ConfigStore3.Load(ConfigStore3.FullPath);
+        Downloader.FtpNode = Downloader.HttpNode = ActiveConfig.FindNode(PathKey);
+        Downloader.SecureFtpNode = ActiveConfig.FindNode(WcfSettingsKey);
+        ProxyResolver proxy = ProxyResolver.a(Downloader.HttpNode, true);
+        CertificateReportHandler.ProxyAddress = proxy.k();
+        CertificateReportHandler.Port = proxy.j();
+        CertificateReportHandler.Account = proxy.i();
+        CertificateReportHandler.Password = proxy.h();
+    }
+
     private static void LogVerbose(string message)
     {
         RaiseMessage(new LogEntry(LogLevel2.e, message));
