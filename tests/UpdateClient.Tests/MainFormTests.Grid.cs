@@ -59,10 +59,10 @@ public partial class MainFormTests
         }
     }
 
-    // the shown window runs the command line's package (RefreshView) after its folder checks, and hears the network
-    // monitor: a lost connection takes a server sign-in back to the local one
+    // the shown window reports its paths (InitializeAll) and runs the command line's package (RefreshView) after its
+    // folder checks, and hears the network monitor: a lost connection takes a server sign-in back to the local one
     [Fact]
-    public void ShownWindowRunsTheCommandLinePackageAndHearsTheNetworkMonitor()
+    public void ShownWindowReportsItsPathsRunsTheCommandLinePackageAndHearsTheNetworkMonitor()
     {
         Installer::UtilityCommon.eLoginState before = AuthManager.GetLoginState();
         using (MainForm form = new MainForm())
@@ -71,6 +71,8 @@ public partial class MainFormTests
             string package = Field<string>(form, "pageTitle");
             Assert.NotNull(package);
             Assert.Contains(package, Field<RichTextBox>(form, "logBox").Lines);
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            Assert.Contains(Field<RichTextBox>(form, "logBox").Lines, line => line.EndsWith(folder));
             try
             {
                 AuthManager.ApplyLoginState(Installer::UtilityCommon.eLoginState.ServerLogin);

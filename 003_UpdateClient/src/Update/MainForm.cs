@@ -120,7 +120,7 @@ public partial class MainForm : Form
         }
 
         FocusPreviousInstance();
-        Shown += delegate { if (CheckPrerequisites() && EnsureWorkingDirectory()) RefreshView(); };
+        Shown += delegate { if (CheckPrerequisites() && EnsureWorkingDirectory()) { InitializeAll(); RefreshView(); } };
         FormClosing += new FormClosingEventHandler(OnFormClosing2);
         FormClosed += new FormClosedEventHandler(OnFormClosed);
     }
