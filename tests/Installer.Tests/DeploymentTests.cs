@@ -70,8 +70,8 @@ public class DeploymentTests : IDisposable
         }
     }
 
-    // The changes themselves (RunDeployment): Execute reaches them once the package is loaded and compared,
-    // which Mono never lets it do (see the first test).
+    // The changes themselves (RunDeployment): Execute reaches them once the package has passed its check, which
+    // the sample never does (its entry and item section names are encoded, see MainFormTests' Start).
     private static ExecutionResult Apply(DeploymentTask task, ConfigChecker config)
     {
         task.Current = config;
@@ -79,10 +79,10 @@ public class DeploymentTests : IDisposable
         return ((ModeHolder)run.Invoke(task, new object[] { config, false, null })).CurrentMode;
     }
 
-    // Execute first checks the shared documents folder (Conversion's EnsureDirectory), which is "" under Mono:
-    // the run stops there, reports Code32500 and changes nothing.
+    // Execute looks the package up by the name it is given (DirectoryTransferTask.FindNode takes it for a path):
+    // a bare name is no file, so nothing is loaded, the run reports Code32500 and changes nothing.
     [Fact]
-    public void DeploymentStopsWhereMonoHasNoSharedDocumentsFolder()
+    public void DeploymentOfANameThatIsNoFileStopsAndChangesNothing()
     {
         Package("");
         DeploymentTask task = DeploymentTask.CreateDefault();

@@ -304,9 +304,21 @@ public class MainFormTests
         File.Copy(Path.Combine("Data", "package.xml"), package);
         try
         {
-            List<string> lines = Run("mnuStart", new[] { package });
-            // the deployment runs and its result is reported (under Mono it fails, see DeploymentTests)
+            MessageDialog.SuppressDialogs = false;
+            Form shown = null;
+            List<string> tree = null;
+            List<string> lines = Run(null, new[] { package }, form =>
+            {
+                shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuStart").PerformClick(), dialog => dialog.Close());
+                tree = Field<TreeView>(form, "navigationTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToList();
+            });
+            // the package chosen is read (it is not looked for by its bare name) and fails the package check, whose
+            // entry and item names are encoded (ConvertMasterFile); the deployment's lines reach the log tree, its
+            // failure message (encoded, empty) a message box of the window
             Assert.Contains(package + ": " + ExecutionResult.Failed, lines);
+            Assert.Contains(folder, tree);
+            Assert.DoesNotContain(PatchNode.ErrorPrefix + "galvilia", tree);
+            Assert.NotNull(shown);
         }
         finally
         {

@@ -66,7 +66,9 @@ public partial class MainForm : Form
 			return;
 		}
 		string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
-		ExecutionResult result = DeploymentTask.CreateDefault().Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
+		DeploymentTask task = DeploymentTask.CreateDefault();
+		task.Current = task.FindNode(Path.GetFullPath(FilePath));
+		ExecutionResult result = task.Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
 		ReportInfo(FilePath + ": " + result);
 	}
 

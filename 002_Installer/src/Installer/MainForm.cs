@@ -120,12 +120,15 @@ public partial class MainForm : Form
 		}
 	}
 
-	// the log tree hears the Logger and the form; the session starts
+	// the log tree hears the Logger, the form and the deployments, the window their messages; the session starts
 	private void RunStartup()
 	{
 		TreeController.ConfigureTree(navigationTree);
 		Logger.AddLogHandler(new Logger.LogHandler(TreeController.OnItemRequested));
 		AddErrorHandler(new CacheRecord(TreeController.OnItemRequested));
+		DeploymentTask.AddChanging(new DeploymentTask.Handler(TreeController.OnItemRequested));
+		DeploymentTask.AddChanged(new DeploymentTask.Handler(TreeController.OnItemRequested));
+		DeploymentTask.Loaded += new NameHolder(HandleError);
 		treeMargin = ClientSize - navigationTree.Size;
 		AccessControl2.Initialize();
 		Logger.Initialize();
@@ -283,6 +286,9 @@ public partial class MainForm : Form
 			isCompleted = true;
 			Logger.RemoveLogHandler(new Logger.LogHandler(TreeController.OnItemRequested));
 			RemoveErrorHandler(new CacheRecord(TreeController.OnItemRequested));
+			DeploymentTask.RemoveChanging(new DeploymentTask.Handler(TreeController.OnItemRequested));
+			DeploymentTask.RemoveChanged(new DeploymentTask.Handler(TreeController.OnItemRequested));
+			DeploymentTask.Loaded -= new NameHolder(HandleError);
 		}
 	}
 
