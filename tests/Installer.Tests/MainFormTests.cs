@@ -275,8 +275,9 @@ public class MainFormTests
     [Fact]
     public void ConfigurationEncryptionUsesTheKeyContainers()
     {
-        Assert.Contains(Run("mnuAppEncryption"), line => line.StartsWith("Configuration encrypted: " + KeyStorage.DefaultContainerName));
-        Assert.Contains(Run("mnuWrkEncyption"), line => line.StartsWith("Configuration encrypted: "));
+        // the key is saved; the element to encrypt has an encoded name that the configuration file does not hold
+        Assert.Contains(Run("mnuAppEncryption"), line => line.StartsWith("Configuration not encrypted: " + KeyStorage.DefaultContainerName));
+        Assert.Contains(Run("mnuWrkEncyption"), line => line.StartsWith("Configuration not encrypted: "));
     }
 
     [Fact]

@@ -220,10 +220,10 @@ public static class KeyStorage
         KeyStorage.SaveKeyFile(KeyStorage.DefaultContainerName);
     }
 
-    public static void SaveKeyFile(string A_0)
+    public static bool SaveKeyFile(string A_0)
     {
         KeyFile keyFile = (string.Compare(A_0, KeyStorage.DefaultContainerName, false) == 0) ? KeyFile.g() : KeyFile.f(A_0);
-        new XmlElementEncryptor(keyFile).Encrypt(KeyStorage.EncryptedElementName);
+        return new XmlElementEncryptor(keyFile).Encrypt(KeyStorage.EncryptedElementName);
     }
 
     public static bool TryDeleteFileLogged(string A_0, string A_1, StringBuilder A_2)

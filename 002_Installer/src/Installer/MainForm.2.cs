@@ -242,8 +242,7 @@ public partial class MainForm : Form
 	{
 		try
 		{
-			KeyStorage.SaveKeyFile(container);
-			ReportInfo("Configuration encrypted: " + container + " " + KeyStorage.GetResolvedFilePath(container));
+			ReportInfo((KeyStorage.SaveKeyFile(container) ? "Configuration encrypted: " : "Configuration not encrypted: ") + container + " " + KeyStorage.GetResolvedFilePath(container));
 		}
 		catch (Exception ex)
 		{
