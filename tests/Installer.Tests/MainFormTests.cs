@@ -227,13 +227,15 @@ public class MainFormTests
         string before = ClientContext.Settings.ServerUrl1;
         try
         {
-            Run(null, null, form => Answer(() => Field<ToolStripMenuItem>(form, "mnuSettings").PerformClick(), dialog =>
+            List<string> lines = Run(null, null, form => Answer(() => Field<ToolStripMenuItem>(form, "mnuSettings").PerformClick(), dialog =>
             {
                 PropertyGrid grid = dialog.Controls.OfType<PropertyGrid>().Single();
                 ((ProxySettings)grid.SelectedObject).ServerUrl1 = "http://localhost:8731/";
                 dialog.DialogResult = DialogResult.OK;
             }));
             Assert.Equal("http://localhost:8731/", ClientContext.Settings.ServerUrl1);
+            // the change report: one line for the one setting changed (the title and an encoded separator)
+            Assert.Contains(MainForm.GetTitle() + Environment.NewLine, lines);
         }
         finally
         {

@@ -163,8 +163,9 @@ public partial class MainForm : Form
 				return;
 			}
 		}
+		string report = settings.BuildReport(ClientContext.Settings, GetTitle());
 		ClientContext.Settings.Copy(settings);
-		ReportInfo(settings.BuildReport(ClientContext.Settings, GetTitle()));
+		ReportInfo(report);
 	}
 
 	private void OnAboutClick(object sender, EventArgs e)
