@@ -337,15 +337,20 @@ public class MainFormTests
         File.Copy(Path.Combine("Data", "package.xml"), PageCache2.GetFilePath(name));
         List<ErrorCode2> codes = new List<ErrorCode2>();
         Bootstrap.AddStatusHandler((sender, e) => codes.Add(e.GetCode()));
+        // no server listens there: the session is refused (here already where the client's address step meets
+        // its encoded placeholder, before the server is asked)
+        string before = ClientContext.Settings.ServerUrl1;
+        ClientContext.Settings.ServerUrl1 = "net.tcp://127.0.0.1:9/PingService";
         try
         {
             FlagPair result = Logger.RunSession("", new System.Collections.ArrayList { name }, new System.Collections.ArrayList(), true);
             Assert.False(result.GetPrimary() || result.GetSecondary());
-            Assert.NotEmpty(codes);
+            Assert.Contains(ErrorCode2.Code21017, codes);
             Assert.True(File.Exists(PageCache2.GetFilePath(name)));
         }
         finally
         {
+            ClientContext.Settings.ServerUrl1 = before;
             PageCache2.DeleteFile(name);
         }
     }

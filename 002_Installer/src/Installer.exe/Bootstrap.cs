@@ -51,6 +51,10 @@ public static class Bootstrap
     {
         ServiceClient client = new ServiceClient(ClientSettings.Extended, s ?? ClientContext.CreateDefault(), (s ?? ClientContext.CreateDefault()).GetAddress());
         ErrorCode2 code = client.Build();
+        if (code == ErrorCode2.Code0)
+        {
+            code = client.CreateResult();
+        }
         client.TryCloseChannel();
         if (code != ErrorCode2.Code0)
         {
