@@ -71,7 +71,7 @@ public class DeploymentTests : IDisposable
     }
 
     // The changes themselves (RunDeployment): Execute reaches them once the package has passed its check, which
-    // the sample never does (its entry and item section names are encoded, see MainFormTests' Start).
+    // the sample never does (its entry and item checks read encoded attribute names, see MainFormTests' Start).
     private static ExecutionResult Apply(DeploymentTask task, ConfigChecker config)
     {
         task.Current = config;

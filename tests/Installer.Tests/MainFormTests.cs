@@ -315,9 +315,9 @@ public class MainFormTests
                 shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuStart").PerformClick(), dialog => dialog.Close());
                 tree = Field<TreeView>(form, "navigationTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToList();
             });
-            // the package chosen is read (it is not looked for by its bare name) and fails the package check, whose
-            // entry and item names are encoded (ConvertMasterFile); the deployment's lines reach the log tree, its
-            // failure message (encoded, empty) a message box of the window
+            // the package chosen is read (not looked for by its bare name) and fails the package check, whose entry
+            // and item checks read encoded attribute names (ConvertMasterFile); the deployment's lines reach the log
+            // tree, its failure message (encoded, empty) a message box of the window
             Assert.Contains(package + ": " + ExecutionResult.Failed, lines);
             Assert.Contains(folder, tree);
             Assert.DoesNotContain(PatchNode.ErrorPrefix + "galvilia", tree);
