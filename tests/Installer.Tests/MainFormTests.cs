@@ -227,13 +227,15 @@ public class MainFormTests
         string before = ClientContext.Settings.ServerUrl1;
         try
         {
-            Run(null, null, form => Answer(() => Field<ToolStripMenuItem>(form, "mnuSettings").PerformClick(), dialog =>
+            List<string> lines = Run(null, null, form => Answer(() => Field<ToolStripMenuItem>(form, "mnuSettings").PerformClick(), dialog =>
             {
                 PropertyGrid grid = dialog.Controls.OfType<PropertyGrid>().Single();
                 ((ProxySettings)grid.SelectedObject).ServerUrl1 = "http://localhost:8731/";
                 dialog.DialogResult = DialogResult.OK;
             }));
             Assert.Equal("http://localhost:8731/", ClientContext.Settings.ServerUrl1);
+            // the change report: one line for the one setting changed (the title and an encoded separator)
+            Assert.Contains(MainForm.GetTitle() + Environment.NewLine, lines);
         }
         finally
         {
@@ -275,8 +277,9 @@ public class MainFormTests
     [Fact]
     public void ConfigurationEncryptionUsesTheKeyContainers()
     {
-        Assert.Contains(Run("mnuAppEncryption"), line => line.StartsWith("Configuration encrypted: " + KeyStorage.DefaultContainerName));
-        Assert.Contains(Run("mnuWrkEncyption"), line => line.StartsWith("Configuration encrypted: "));
+        // the key is saved; the element to encrypt has an encoded name that the configuration file does not hold
+        Assert.Contains(Run("mnuAppEncryption"), line => line.StartsWith("Configuration not encrypted: " + KeyStorage.DefaultContainerName));
+        Assert.Contains(Run("mnuWrkEncyption"), line => line.StartsWith("Configuration not encrypted: "));
     }
 
     [Fact]
@@ -304,9 +307,21 @@ public class MainFormTests
         File.Copy(Path.Combine("Data", "package.xml"), package);
         try
         {
-            List<string> lines = Run("mnuStart", new[] { package });
-            // the deployment runs and its result is reported (under Mono it fails, see DeploymentTests)
+            MessageDialog.SuppressDialogs = false;
+            Form shown = null;
+            List<string> tree = null;
+            List<string> lines = Run(null, new[] { package }, form =>
+            {
+                shown = Answer(() => Field<ToolStripMenuItem>(form, "mnuStart").PerformClick(), dialog => dialog.Close());
+                tree = Field<TreeView>(form, "navigationTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToList();
+            });
+            // the package chosen is read (not looked for by its bare name) and fails the package check, whose entry
+            // and item checks read encoded attribute names (ConvertMasterFile); the deployment's lines reach the log
+            // tree, its failure message (encoded, empty) a message box of the window
             Assert.Contains(package + ": " + ExecutionResult.Failed, lines);
+            Assert.Contains(folder, tree);
+            Assert.DoesNotContain(PatchNode.ErrorPrefix + "galvilia", tree);
+            Assert.NotNull(shown);
         }
         finally
         {
@@ -322,15 +337,20 @@ public class MainFormTests
         File.Copy(Path.Combine("Data", "package.xml"), PageCache2.GetFilePath(name));
         List<ErrorCode2> codes = new List<ErrorCode2>();
         Bootstrap.AddStatusHandler((sender, e) => codes.Add(e.GetCode()));
+        // no server listens there: the session is refused (here already where the client's address step meets
+        // its encoded placeholder, before the server is asked)
+        string before = ClientContext.Settings.ServerUrl1;
+        ClientContext.Settings.ServerUrl1 = "net.tcp://127.0.0.1:9/PingService";
         try
         {
             FlagPair result = Logger.RunSession("", new System.Collections.ArrayList { name }, new System.Collections.ArrayList(), true);
             Assert.False(result.GetPrimary() || result.GetSecondary());
-            Assert.NotEmpty(codes);
+            Assert.Contains(ErrorCode2.Code21017, codes);
             Assert.True(File.Exists(PageCache2.GetFilePath(name)));
         }
         finally
         {
+            ClientContext.Settings.ServerUrl1 = before;
             PageCache2.DeleteFile(name);
         }
     }

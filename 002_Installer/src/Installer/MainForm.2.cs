@@ -66,7 +66,9 @@ public partial class MainForm : Form
 			return;
 		}
 		string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
-		ExecutionResult result = DeploymentTask.CreateDefault().Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
+		DeploymentTask task = DeploymentTask.CreateDefault();
+		task.Current = task.FindNode(Path.GetFullPath(FilePath));
+		ExecutionResult result = task.Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
 		ReportInfo(FilePath + ": " + result);
 	}
 
@@ -161,8 +163,9 @@ public partial class MainForm : Form
 				return;
 			}
 		}
+		string report = settings.BuildReport(ClientContext.Settings, GetTitle());
 		ClientContext.Settings.Copy(settings);
-		ReportInfo(settings.BuildReport(ClientContext.Settings, GetTitle()));
+		ReportInfo(report);
 	}
 
 	private void OnAboutClick(object sender, EventArgs e)
@@ -240,8 +243,7 @@ public partial class MainForm : Form
 	{
 		try
 		{
-			KeyStorage.SaveKeyFile(container);
-			ReportInfo("Configuration encrypted: " + container + " " + KeyStorage.GetResolvedFilePath(container));
+			ReportInfo((KeyStorage.SaveKeyFile(container) ? "Configuration encrypted: " : "Configuration not encrypted: ") + container + " " + KeyStorage.GetResolvedFilePath(container));
 		}
 		catch (Exception ex)
 		{
