@@ -6,6 +6,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
+// the test host under Mono crashes now and then when test classes run side by side: they run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // I1, I3-I14: the main window's start and each menu job, through the form's own menu items. The shared
 // documents folder ("" under Mono) comes from %PUBLIC%\Documents, a temporary folder here.
 [Collection("Log")]

@@ -133,6 +133,8 @@ public class ContentCheckerTests
     {
         Environment.SetEnvironmentVariable("PUBLIC", Path.Combine(Path.GetTempPath(), "public-" + Guid.NewGuid().ToString("N")));
         string name = "Client" + Guid.NewGuid().ToString("N");
+        // the records start empty: those kept by another test or run may hold the same version
+        CacheManager.a(RecordStore.Create());
         new DirectoryImporter().Save(Load(name, "2.1.0.57"));
         RecordView record = CacheManager.b().FindRow(name);
         Assert.Equal("2.1.0.57", record.Path);

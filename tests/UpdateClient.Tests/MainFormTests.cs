@@ -5,6 +5,9 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
 
+// the test host under Mono crashes now and then when test classes run side by side: they run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The main window and its menu jobs: each test clicks the window's own menu item, which reaches the handler (in the
 // "Log" collection: the runtime checks read the registry the prerequisite tests change).
 [Collection("Log")]

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -19,6 +20,8 @@ public class ProgressTests
     [Fact]
     public void TrackerMovesTheBarByStepsOfTheAnnouncedTotal()
     {
+        // the tracker keeps the first bar it is given: a main window of another test may have given its own
+        typeof(ProgressTracker).GetField("progressBar", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         ProgressBar bar = new ProgressBar();
         ProgressTracker.BindProgressBar(bar);
 
