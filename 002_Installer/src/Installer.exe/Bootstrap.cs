@@ -49,7 +49,8 @@ public static class Bootstrap
 
     public static SessionMode b()
     {
-        ServiceClient client = new ServiceClient(ClientSettings.Extended, s ?? ClientContext.CreateDefault(), (s ?? ClientContext.CreateDefault()).GetAddress());
+        ClientContext context = s ?? ClientContext.CreateDefault();
+        ServiceClient client = new ServiceClient(ClientSettings.Extended, context, context.GetAddress());
         ErrorCode2 code = client.Build();
         if (code == ErrorCode2.Code0)
         {

@@ -65,9 +65,10 @@ public partial class MainForm : Form
 			OnOpenClick(sender, e);
 			return;
 		}
-		string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
+		string fullPath = Path.GetFullPath(FilePath);
+		string folder = Path.GetDirectoryName(fullPath);
 		DeploymentTask task = DeploymentTask.CreateDefault();
-		task.Current = task.FindNode(Path.GetFullPath(FilePath));
+		task.Current = task.FindNode(fullPath);
 		ExecutionResult result = task.Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
 		ReportInfo(FilePath + ": " + result);
 	}
