@@ -65,7 +65,7 @@ public static class VersionUtil
 			{
 				if (redist != default(eVCRedistVersion) && !IsInstalled(redist))
 				{
-					missing.Add(ConfigValueMapper.GetDisplayName(redist));
+					missing.Add(ConfigValueMapper.ToDisplayName(redist));
 				}
 			}
 		}

@@ -109,6 +109,17 @@ public class PrerequisiteTests
         Assert.False(VcRedistDetector2.IsRedistInstalled(eVCRedistVersion.eVCR2012x64));
     }
 
+    // the launcher's warning lists a runtime that is not installed under its name, not its platform
+    [Fact]
+    public void MissingRuntimeIsListedByItsName()
+    {
+        System.Collections.ArrayList runtimes = new System.Collections.ArrayList { eVCRedistVersion.eVCR2012x64up1 };
+        object[] missing = VersionUtil.FindMissing(default(eNetVersion), runtimes, null).ToArray();
+        // as the launcher does: the next check reads the runtimes again
+        VersionUtil.Refresh();
+        Assert.Equal(new object[] { ConfigValueMapper.ToDisplayName(eVCRedistVersion.eVCR2012x64up1) }, missing);
+    }
+
     [Fact]
     public void RuntimeListedAmongInstalledProgramsCoversItsPlatformUpToItsYear()
     {
