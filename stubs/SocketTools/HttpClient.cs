@@ -1,20 +1,13 @@
 // Stands in for the HTTP client of the commercial Catalyst SocketTools .NET library (no package is served):
-// the members this product calls. Connect checks that the server answers on its port; GetFile and GetFileSize
-// make the real requests over HttpWebRequest. The library's runtime licence stays in force: this stand-in can
-// verify no runtime key, so Initialize refuses every key and an uninitialized client connects nowhere.
+// the members this product calls. The library's runtime licence stays in force: this stand-in can verify no
+// runtime key, so Initialize refuses every key, an uninitialized client connects nowhere and its transfers fail
+// as those of a client that is not connected.
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 
 namespace SocketTools
 {
     public class HttpClient
     {
-        private string host;
-        private int port;
-        private bool initialized;
-
         public bool IsConnected { get; private set; }
         public ErrorCode LastError { get; private set; }
         public bool Secure { get; set; }
@@ -45,30 +38,9 @@ namespace SocketTools
             Disconnect();
         }
 
-        // the host may be given as a URL
         public bool Connect(string hostName, int serverPort)
         {
-            if (!initialized)
-                return Fail(ErrorCode.HttpcErrorInvalidHandle, 0, new InvalidOperationException("the client has no valid runtime licence"));
-            Uri url;
-            if (Uri.TryCreate(hostName, UriKind.Absolute, out url) && url.Scheme.StartsWith("http"))
-                hostName = url.Host;
-            try
-            {
-                using (TcpClient probe = new TcpClient())
-                {
-                    probe.Connect(hostName, serverPort);
-                }
-            }
-            catch (SocketException ex)
-            {
-                return Fail(ex.SocketErrorCode == SocketError.ConnectionRefused ? ErrorCode.HttpcErrorConnectionRefused : ErrorCode.HttpcErrorServerHostNotFound, ex.ErrorCode, ex);
-            }
-            host = hostName;
-            port = serverPort;
-            IsConnected = true;
-            LastError = ErrorCode.HttpcErrorNone;
-            return true;
+            return Fail(ErrorCode.HttpcErrorInvalidHandle, 0, new InvalidOperationException("the client has no valid runtime licence"));
         }
 
         public void Disconnect()
@@ -78,73 +50,12 @@ namespace SocketTools
 
         public bool GetFile(string localFile, string remoteFile)
         {
-            long done = 0;
-            try
-            {
-                using (HttpWebResponse response = (HttpWebResponse)CreateRequest(remoteFile, "GET").GetResponse())
-                using (Stream input = response.GetResponseStream())
-                using (FileStream output = File.Create(localFile))
-                {
-                    long total = response.ContentLength;
-                    byte[] buffer = new byte[8192];
-                    for (int read; (read = input.Read(buffer, 0, buffer.Length)) > 0; )
-                    {
-                        output.Write(buffer, 0, read);
-                        done += read;
-                        if (OnProgress != null)
-                            OnProgress(this, new ProgressEventArgs(done, total));
-                    }
-                }
-            }
-            catch (WebException ex)
-            {
-                return Fail(ex);
-            }
-            LastError = ErrorCode.HttpcErrorNone;
-            return true;
+            throw new HttpClientException("not connected", ErrorCode.HttpcErrorNotConnection, 10057);
         }
 
         public bool GetFileSize(string remoteFile, ref int fileSize)
         {
-            try
-            {
-                using (WebResponse response = CreateRequest(remoteFile, "HEAD").GetResponse())
-                    fileSize = (int)response.ContentLength;
-            }
-            catch (WebException ex)
-            {
-                return Fail(ex);
-            }
-            return true;
-        }
-
-        private WebRequest CreateRequest(string remoteFile, string method)
-        {
-            if (!IsConnected)
-                throw new HttpClientException("not connected", ErrorCode.HttpcErrorNotConnection, 10057);
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create((Secure ? "https://" : "http://") + host + ":" + port + "/" + remoteFile.TrimStart('/'));
-            request.Method = method;
-            request.KeepAlive = KeepAlive;
-            request.Timeout = Timeout * 1000;
-            if (!string.IsNullOrEmpty(UserName))
-                request.Credentials = new NetworkCredential(UserName, Password);
-            request.Proxy = null;
-            if (!string.IsNullOrEmpty(ProxyHost) && ProxyType == HttpProxyType.Http)
-                request.Proxy = new WebProxy(ProxyHost, ProxyPort) { Credentials = new NetworkCredential(ProxyUser, ProxyPassword) };
-            return request;
-        }
-
-        private bool Fail(WebException ex)
-        {
-            HttpWebResponse response = ex.Response as HttpWebResponse;
-            if (response == null)
-            {
-                SocketException socket = ex.InnerException as SocketException;
-                return Fail(ex.Status == WebExceptionStatus.Timeout ? ErrorCode.HttpcErrorOperationTimedOut : ErrorCode.HttpcErrorConnectionDropped, socket != null ? socket.ErrorCode : 10053, ex);
-            }
-            int status = (int)response.StatusCode;
-            response.Close();
-            return Fail(status == 404 ? ErrorCode.HttpcErrorResourceNotFound : status == 401 ? ErrorCode.HttpcErrorAuthenticationRequired : status == 403 ? ErrorCode.HttpcErrorAccessForbidden : ErrorCode.HttpcErrorServerException, status, ex);
+            throw new HttpClientException("not connected", ErrorCode.HttpcErrorNotConnection, 10057);
         }
 
         private bool Fail(ErrorCode code, int number, Exception cause)

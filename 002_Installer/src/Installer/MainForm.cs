@@ -259,7 +259,6 @@ public partial class MainForm : Form
 	// the unattended session of the packages named (Pages, then Cache) on the target folder
 	private FlagPair AcquireResult(ConnectionSettings settings)
 	{
-		PendingSettings = settings;
 		return Logger.RunSession(Title, Pages ?? new ArrayList(), Cache ?? new ArrayList(), settings == ConnectionSettings.Busy);
 	}
 

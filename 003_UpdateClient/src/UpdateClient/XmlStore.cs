@@ -1,5 +1,4 @@
 using System.Data;
-using System.Xml;
 
 // The update server lists: the XML data set the update service exported for a group, read from the group's
 // address (a file or URL); ResourceCache picks the group's and name's rows. LoadDataSet is a stand-in for the update
@@ -25,14 +24,11 @@ public static class XmlStore
 		return record;
 	}
 
-	// the values node and the data set of the latest reply that listed an update description
-	private static XmlNode lastNode;
-
+	// the data set of the latest reply that listed an update description (its values node is read by nothing)
 	private static DataSet lastRecords;
 
 	public static void ProcessNodes(XmlSettings reply)
 	{
-		lastNode = reply.MetaNode();
 	}
 
 	public static void ProcessRecords(XmlSettings reply)
