@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,9 +21,7 @@ public class MainFormTests
     {
         Directory.CreateDirectory(Path.Combine(Public, "Documents"));
         Environment.SetEnvironmentVariable("PUBLIC", Public);
-        EncodedNames.Set(typeof(ShortcutEntry), "TargetAttribute", "file");
-        EncodedNames.Set(typeof(ShortcutEntry), "LocationAttribute", "location");
-        EncodedNames.Set(typeof(ShortcutEntry), "WorkingDirectoryAttribute", "folder");
+        RuntimeHelpers.RunClassConstructor(typeof(ShortcutTests).TypeHandle);
     }
 
     private static void SetStatic(string name, object value, Type type = null)

@@ -38,7 +38,7 @@ public partial class MainFormTests
     {
         using (MainForm form = new MainForm())
         {
-            string log = Field<RichTextBox>(form, "logBox").Text;
+            string log = Log(form);
             Assert.Contains("BuildDate: ", log);
             Assert.Contains("Dir:       " + Environment.CurrentDirectory, log);
             Assert.Equal(5, Field<DataGridView>(form, "pageGrid").ColumnCount);

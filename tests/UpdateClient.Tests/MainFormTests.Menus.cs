@@ -82,7 +82,7 @@ public partial class MainFormTests
             CloseDialogsDuring(form, form.Show);
             foreach (string name in new[] { "LogAppPaths", "LogSpecialFolders" })
                 typeof(MainForm).GetMethod(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
-            string log = Field<RichTextBox>(form, "logBox").Text;
+            string log = Log(form);
             Assert.Contains(Path.GetDirectoryName(Application.ExecutablePath), log);
             Assert.Contains(SettingsStore.StorageDirectory(), log);
             Assert.Contains(Installer::PathResolver.GetFolderByKind(Installer::PathResolver.FolderKind.CommonDocuments), log);

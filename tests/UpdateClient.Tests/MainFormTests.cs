@@ -90,7 +90,7 @@ public partial class MainFormTests
                 }
                 DiagnosticLog.Reset();
                 Assert.Equal(1, Click(form, "Prerequisites", "VC++ 2005 SP1 x64"));
-                Assert.DoesNotContain(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Field<RichTextBox>(form, "logBox").Text);
+                Assert.DoesNotContain(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Log(form));
                 Registry.LocalMachine.DeleteSubKeyTree(entry, false);
                 DiagnosticLog.Reset();
                 Assert.Equal(0, Click(form, "Prerequisites", "VC++ 2005 SP1 x64"));
@@ -101,7 +101,7 @@ public partial class MainFormTests
                 DiagnosticLog.Reset();
                 Installer::MessageDialog.SuppressDialogs = false;
             }
-            Assert.Contains(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Field<RichTextBox>(form, "logBox").Text);
+            Assert.Contains(VcRedistDetector.GetDisplayName(Installer::UtilityCommon.eVCRedistVersion.eVCR2005x64sp1), Log(form));
         }
     }
 
@@ -113,7 +113,7 @@ public partial class MainFormTests
             CloseDialogsDuring(form, form.Show);
             Assert.Equal(0, Click(form, "Tools", "Environment report"));
             Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
-            string log = Field<RichTextBox>(form, "logBox").Text;
+            string log = Log(form);
             Assert.Contains("Computer domain OS: " + Environment.UserDomainName, log);
             Assert.Contains("System Language: ", log);
         }
