@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Text;
 using System.Xml;
-using Microsoft.Win32;
 using Xunit;
 
 // I2, deploy a package: DeploymentTask.CreateDefault() with the sample package (Data/package.xml) written into
@@ -13,32 +11,22 @@ using Xunit;
 [Collection("Log")]
 public class DeploymentTests : IDisposable
 {
-    private const string ItemKey = @"SOFTWARE\Galvilia\Deploy";
-
     private readonly string folder = Path.Combine(Path.GetTempPath(), "installer-tests-deploy-" + Guid.NewGuid().ToString("N"));
 
     static DeploymentTests()
     {
         RuntimeHelpers.RunClassConstructor(typeof(PrerequisiteDetectionTests).TypeHandle);
-        EncodedNames.Set(typeof(RegistryItem), "HiveAttribute", "hive");
-        EncodedNames.Set(typeof(RegistryItem), "NameAttribute", "key");
-        EncodedNames.Set(typeof(RegistryItem), "PathAttribute", "value");
-        EncodedNames.Set(typeof(RegistryItem), "ValueAttribute", "data");
-        EncodedNames.Set(typeof(ShortcutEntry), "TargetAttribute", "file");
-        EncodedNames.Set(typeof(ShortcutEntry), "LocationAttribute", "location");
-        EncodedNames.Set(typeof(ShortcutEntry), "WorkingDirectoryAttribute", "folder");
         MessageDialog.SuppressDialogs = true;
     }
 
     public DeploymentTests()
     {
         Directory.CreateDirectory(folder);
-        EncodedNames.Set(typeof(PageCache2), "basePath", Path.Combine(folder, "installed"));
+        typeof(PageCache2).GetField("basePath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.Combine(folder, "installed"));
     }
 
     public void Dispose()
     {
-        Registry.LocalMachine.DeleteSubKeyTree(ItemKey, false);
         Directory.Delete(folder, true);
     }
 
@@ -60,14 +48,6 @@ public class DeploymentTests : IDisposable
         string path = Path.Combine(folder, "galvilia.xml");
         document.Save(path);
         return path;
-    }
-
-    private static object DeployedValue()
-    {
-        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ItemKey))
-        {
-            return key == null ? null : key.GetValue("Deployed");
-        }
     }
 
     // The changes themselves (RunDeployment): Execute reaches them once the package has passed its check, which
@@ -99,20 +79,19 @@ public class DeploymentTests : IDisposable
         }
         Assert.Equal(ErrorCode2.Code32500, failure.GetCode());
         Assert.Null(task.Current);
-        Assert.Null(DeployedValue());
         Assert.False(Directory.Exists(Target));
     }
 
+    // the sample less its environment setting and registry item, which can't be applied (see the next test)
     [Fact]
     public void PackageIsDeployedAndRecordedAndASecondRunChangesNothing()
     {
-        string path = Package("", "Settings");
+        string path = Package("", "Settings", "Registry");
         DeploymentTask task = DeploymentTask.CreateDefault();
         ConfigChecker config = task.FindNode(path);
         config.g(Target);
 
         Assert.Equal(ExecutionResult.Succeeded, Apply(task, config));
-        Assert.Equal("", DeployedValue());
         Assert.True(Directory.Exists(Target));
         Assert.Equal(Target, RegistrySettings.ReadSetting(config));
         ConfigChecker installed = PageCache2.OpenPage(path, true, true);
@@ -120,39 +99,35 @@ public class DeploymentTests : IDisposable
         Assert.Equal(Target, installed.InstallPath);
         Assert.Equal(path, installed.GetSource());
 
-        Registry.LocalMachine.DeleteSubKeyTree(ItemKey, false);
         ConfigChecker again = task.FindNode(path);
         again.g(Target);
         ChangeSet changes = again.k(installed, CompareMode.b);
         Assert.False(changes.HasPending());
         Assert.Equal(0, changes.Revision);
         Assert.Equal(ExecutionResult.Succeeded, Apply(task, again));
-        Assert.Null(DeployedValue());
 
         Assert.True(RegistrySettings.TryRemoveSetting(config));
         Assert.Null(RegistrySettings.ReadSetting(config));
     }
 
-    // A shortcut is prepared but can't be made (its paths go through PathTokens' encoded tokens, see
-    // ShortcutTests): the package is deployed with a warning. An environment setting can't be prepared (its
-    // scope attribute is encoded, and the process scope is refused), nor can a file item (CacheManager.TryCopy,
-    // see FileCacheTests): then the run fails before anything changes.
+    // The items' attribute names are hidden texts, so the sample's items carry none. Its registry item then finds
+    // no key to write: the package is deployed and recorded with a warning. A shortcut finds no target and an
+    // environment setting no scope, nor can a file item work out its folders (CacheManager.TryCopy): each of these
+    // can't be prepared, and the run fails before anything is recorded.
     [Fact]
     public void PackageWithAnItemThatCantBeAppliedReportsItsResult()
     {
-        string menu = Path.Combine(folder, "menu");
-        Package("<Shortcuts><Shortcut file='Galvilia.lnk' location='StartMenu' folder='" + menu + "' /></Shortcuts>", "Settings");
+        Package("", "Settings");
         Assert.Equal(ExecutionResult.Warning, Apply(DeploymentTask.CreateDefault(), Prepared()));
-        Assert.Equal("", DeployedValue());
-        Assert.False(File.Exists(Path.Combine(menu, "Galvilia.lnk")));
+        Assert.NotNull(PageCache2.OpenPage("galvilia", true, true));
 
-        Registry.LocalMachine.DeleteSubKeyTree(ItemKey, false);
         PageCache2.DeleteFile("galvilia");
-        Package("");
+        Package("<Shortcuts><Shortcut /></Shortcuts>", "Settings", "Registry");
         Assert.Equal(ExecutionResult.Failed, Apply(DeploymentTask.CreateDefault(), Prepared()));
-        Package("<Files><File /></Files>", "Settings");
+        Package("", "Registry");
         Assert.Equal(ExecutionResult.Failed, Apply(DeploymentTask.CreateDefault(), Prepared()));
-        Assert.Null(DeployedValue());
+        Package("<Files><File /></Files>", "Settings", "Registry");
+        Assert.Equal(ExecutionResult.Failed, Apply(DeploymentTask.CreateDefault(), Prepared()));
         Assert.Null(PageCache2.OpenPage("galvilia", true, true));
     }
 

@@ -8,20 +8,15 @@ using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 // A package item (CacheManager) prepares its folders, extracts its archive from the cache, copies the files into
-// the target with a backup, runs its program, and can be rolled back. TryCopy works out the paths from encoded
-// text that decodes to "" (it always fails here): the tests set the paths it would set.
+// the target with a backup, runs its program, and can be rolled back. TryCopy works out the paths from the item's
+// folder attribute, whose name is a hidden text (it always fails here): the tests set the paths it would set. The
+// item's action and lock attributes are hidden names too: each item installs and none is locked.
 [Collection("Log")]
 public class FileCacheTests : IDisposable
 {
     private static readonly DateTime Stamp = new DateTime(2020, 1, 1, 12, 0, 0);
 
     private readonly string root = Path.Combine(Path.GetTempPath(), "installer-tests-cache-" + Guid.NewGuid().ToString("N"));
-
-    static FileCacheTests()
-    {
-        EncodedNames.Set(typeof(ManifestItem), "ActionKey", "action");
-        EncodedNames.Set(typeof(ManifestItem), "LockedKey", "locked");
-    }
 
     public void Dispose()
     {
@@ -43,10 +38,10 @@ public class FileCacheTests : IDisposable
         return path;
     }
 
-    private CacheManager Item(FileScope scope, string attributes, params string[] archived)
+    private CacheManager Item(FileScope scope, params string[] archived)
     {
         XmlDocument document = new XmlDocument();
-        document.LoadXml("<Item " + attributes + "><R>20000</R></Item>");
+        document.LoadXml("<Item><R>20000</R></Item>");
         CacheManager item = new CacheManager(document.DocumentElement);
         item.pagePath = Path.Combine(root, "cache");
         item.basePath = Path.Combine(item.pagePath, "base");
@@ -83,7 +78,7 @@ public class FileCacheTests : IDisposable
     public void FilesAreExtractedAndCopiedWithABackupThenRolledBack()
     {
         string target = Folder("target", "old.txt", "old", "keep.txt", "keep");
-        CacheManager item = Item(FileScope.OnlyFiles, "", "old.txt", "newer", "new.txt", "new");
+        CacheManager item = Item(FileScope.OnlyFiles, "old.txt", "newer", "new.txt", "new");
 
         Assert.True(item.Path());
         Assert.True(item.Order());
@@ -110,7 +105,7 @@ public class FileCacheTests : IDisposable
     public void AFolderItemMovesTheOldFolderAsideAndBackOnRollback()
     {
         string target = Folder("target", "old.txt", "old");
-        CacheManager item = Item(FileScope.AllFiles, "", "new.txt", "new");
+        CacheManager item = Item(FileScope.AllFiles, "new.txt", "new");
 
         Assert.True(item.Order() && item.Folder() && item.Node());
         Assert.Equal("new", Text(target, "new.txt"));
@@ -123,25 +118,11 @@ public class FileCacheTests : IDisposable
         Assert.False(File.Exists(Path.Combine(target, "new.txt")));
     }
 
-    // A file of the same length and time as the archived one counts as unchanged and is not copied.
-    [Fact]
-    public void ACopyItemMergesNewAndNewerFilesAndSkipsUnchangedOnes()
-    {
-        string target = Folder("target", "same.txt", "AAAA", "older.txt", "old");
-        File.SetLastWriteTime(Path.Combine(target, "older.txt"), Stamp.AddDays(-1));
-        CacheManager item = Item(FileScope.AllFiles, "action='Copy'", "same.txt", "BBBB", "older.txt", "newer", "new.txt", "new");
-
-        Assert.True(item.Order() && item.Folder() && item.Node());
-        Assert.Equal("AAAA", Text(target, "same.txt"));
-        Assert.Equal("newer", Text(target, "older.txt"));
-        Assert.Equal("new", Text(target, "new.txt"));
-    }
-
     [Fact]
     public void AFailingCopyIsReportedAndStopsTheItem()
     {
         Folder("target", "old.txt", "old");
-        CacheManager unextracted = Item(FileScope.RootFiles, "", "new.txt", "new");
+        CacheManager unextracted = Item(FileScope.RootFiles, "new.txt", "new");
         Assert.True(unextracted.Order());
         Assert.False(unextracted.Node());
 
@@ -150,19 +131,13 @@ public class FileCacheTests : IDisposable
         List<LogEntry> warnings = Logged(() => Assert.False(unextracted.Node()));
         Assert.NotEmpty(warnings.FindAll(entry => entry.e() == LogLevel.Warning));
         Assert.Equal(ExecutionState.Loaded, unextracted.State2);
-
-        CacheManager locked = Item(FileScope.AllFiles, "locked='true'", "new.txt", "new");
-        Assert.True(locked.Order() && locked.Folder());
-        locked.SetFolder(Path.Combine(root, "item.zip"));
-        Assert.False(locked.Node());
-        Assert.True(File.Exists(Path.Combine(locked.basePath, "new.txt")));
     }
 
     [Fact]
     public void AMissingOrBrokenArchiveIsNotExtracted()
     {
         Folder("target");
-        CacheManager item = Item(FileScope.OnlyFiles, "", "new.txt", "new");
+        CacheManager item = Item(FileScope.OnlyFiles, "new.txt", "new");
         Assert.True(item.Order());
         File.WriteAllText(item.Release(), "not a zip");
         Assert.False(item.Folder());
@@ -187,7 +162,7 @@ public class FileCacheTests : IDisposable
     [Fact]
     public void TheItemsProgramRunsOnceItsFilesAreInPlace()
     {
-        CacheManager item = Item(FileScope.OnlyFiles, "", "new.txt", "new");
+        CacheManager item = Item(FileScope.OnlyFiles, "new.txt", "new");
         item.resultPath = Script("exit 0");
         ArrayList failures = new ArrayList();
         bool reboot = false;

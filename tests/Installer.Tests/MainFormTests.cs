@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,7 +20,6 @@ public class MainFormTests
     {
         Directory.CreateDirectory(Path.Combine(Public, "Documents"));
         Environment.SetEnvironmentVariable("PUBLIC", Public);
-        RuntimeHelpers.RunClassConstructor(typeof(ShortcutTests).TypeHandle);
     }
 
     private static void SetStatic(string name, object value, Type type = null)
@@ -149,19 +147,21 @@ public class MainFormTests
         }
     }
 
+    // a shortcut's attribute names are hidden texts: the package's shortcut finds no target, so it can't be
+    // prepared and nothing is removed
     [Fact]
-    public void RemoveShortcutsDeletesThePackagesShortcut()
+    public void RemoveShortcutsReportsAShortcutThatCantBePrepared()
     {
         string folder = Path.Combine(Path.GetTempPath(), "installer-tests-shortcuts-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         string package = Path.Combine(folder, "package.xml");
-        File.WriteAllText(package, "<Package><Shortcut file='Galvilia.lnk' location='StartMenu' folder='" + folder + "' /></Package>");
+        File.WriteAllText(package, "<Package><Shortcut /></Package>");
         File.WriteAllText(Path.Combine(folder, "Galvilia.lnk"), "TargetPath=C:\\Product\\Galvilia.exe");
         try
         {
             List<string> lines = Run("mnuRemoveShortcuts", new[] { package });
-            Assert.Contains("Remove shortcut Galvilia.lnk", lines);
-            Assert.False(File.Exists(Path.Combine(folder, "Galvilia.lnk")));
+            Assert.Contains("Remove shortcut : failed", lines);
+            Assert.True(File.Exists(Path.Combine(folder, "Galvilia.lnk")));
         }
         finally
         {

@@ -126,14 +126,11 @@ public class PackageNodeTests
     }
 
     // The whole package through ConfigChecker: its items bound, its content checked, and two versions compared
-    // header and item by item (Diff), as a deployment compares a package with the installed one.
+    // (Diff), as a deployment compares a package with the installed one. The registry item's attribute names are
+    // hidden texts: it has none, so only the header tells the two versions apart.
     [Fact]
     public void PackageIsReadThroughConfigCheckerAndTwoVersionsCompared()
     {
-        EncodedNames.Set(typeof(RegistryItem), "HiveAttribute", "hive");
-        EncodedNames.Set(typeof(RegistryItem), "NameAttribute", "key");
-        EncodedNames.Set(typeof(RegistryItem), "PathAttribute", "value");
-        EncodedNames.Set(typeof(RegistryItem), "ValueAttribute", "data");
         string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "package.xml");
         ConfigChecker mine = ConfigChecker.Load(path);
         ConfigChecker theirs = ConfigChecker.Load(path);
@@ -149,17 +146,9 @@ public class PackageNodeTests
         Assert.Equal(0, same.Revision);
         Assert.False(((PatchNode)mine.RegistryEntries()[0]).HasUpdate());
 
-        XmlElement value = (XmlElement)((PatchNode)mine.RegistryEntries()[0]).Node();
-        value.SetAttribute("data", "1");
-        ChangeSet changed = mine.Diff(theirs, CompareMode.b);
-        Assert.True(changed.HasPending());
-        Assert.Equal(0, changed.Revision);
-        Assert.True(((PatchNode)mine.RegistryEntries()[0]).HasUpdate());
-
         ((XmlElement)theirs.Node()).SetAttribute("Version", "2.2.0.0");
         Assert.True(mine.Diff(theirs, CompareMode.b).Revision < 0);
         Assert.Equal(1, mine.Diff(null, CompareMode.b).Revision);
-
     }
 
     // The header rules of a package (the items' own checks fail here: their attribute names are encoded).

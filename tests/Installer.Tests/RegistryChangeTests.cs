@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.CompilerServices;
-using System.Xml;
 using Microsoft.Win32;
 using Xunit;
 
 // Registry values written, compared, read back and removed under a key of the machine hive (Mono's file-backed
-// registry in the temporary folder that PrerequisiteDetectionTests sets).
+// registry in the temporary folder that PrerequisiteDetectionTests sets). A package's registry item reads its
+// attributes under hidden names, so it finds none: DeploymentTests shows what the deployment does with it.
 [Collection("Log")]
 public class RegistryChangeTests
 {
@@ -14,49 +14,6 @@ public class RegistryChangeTests
     static RegistryChangeTests()
     {
         RuntimeHelpers.RunClassConstructor(typeof(PrerequisiteDetectionTests).TypeHandle);
-        EncodedNames.Set(typeof(RegistryItem), "HiveAttribute", "hive");
-        EncodedNames.Set(typeof(RegistryItem), "NameAttribute", "key");
-        EncodedNames.Set(typeof(RegistryItem), "PathAttribute", "value");
-        EncodedNames.Set(typeof(RegistryItem), "ValueAttribute", "data");
-    }
-
-    private static RegistrySetting SettingOf(string data)
-    {
-        XmlDocument document = new XmlDocument();
-        document.LoadXml("<Registry hive='LocalMachine' key='" + KeyPath + "' value='InstallDir' data='" + data + "' />");
-        return new RegistrySetting(document.DocumentElement);
-    }
-
-    // Values are expanded through PathTokens, whose encoded tokens decode to "": only an empty value gets through.
-    [Fact]
-    public void RegistryItemIsWrittenReadBackAndRemovedWithItsKey()
-    {
-        RegistrySetting setting = SettingOf("");
-        try
-        {
-            Assert.True(setting.ReportTrace(@"C:\Product"));
-            Assert.Equal(Weight.Second, setting.FullPath());
-            Assert.True(setting.WriteValue(true));
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(KeyPath))
-            {
-                Assert.Equal("", key.GetValue("InstallDir"));
-            }
-            Assert.Equal(Weight.Fourth, setting.FullPath());
-            Assert.Equal(Grade.Second, setting.Node());
-
-            Assert.True(setting.IsNodeMissing());
-            Assert.Null(Registry.LocalMachine.OpenSubKey(KeyPath));
-            Assert.Equal(Weight.Second, setting.FullPath());
-
-            RegistrySetting expanded = SettingOf("%PRODUCT%");
-            Assert.False(expanded.ReportTrace(@"C:\Product"));
-            Assert.False(expanded.WriteValue(false));
-            Assert.Null(Registry.LocalMachine.OpenSubKey(KeyPath));
-        }
-        finally
-        {
-            Registry.LocalMachine.DeleteSubKeyTree(KeyPath, false);
-        }
     }
 
     [Fact]

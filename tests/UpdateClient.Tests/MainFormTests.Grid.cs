@@ -20,16 +20,13 @@ public partial class MainFormTests
         return row;
     }
 
-    static string Install(string name, string version)
+    // a package's document in ConfigFile's folder; its root and attribute names are hidden texts, so it is not read
+    static string Install(string name)
     {
-        EncodedNames.Set(typeof(ConfigItem), "TypeAttribute", "update");
-        EncodedNames.Set(typeof(ConfigItem), "NameField", "name");
-        EncodedNames.Set(typeof(ConfigItem), "ValueField", "value");
-        EncodedNames.Set(typeof(ConfigItem), "ProductVersionAttribute", "productVersion");
         Directory.CreateDirectory(ConfigFile.GetText());
         Directory.CreateDirectory(Installer::PathResolver.GetFolderByKind(Installer::PathResolver.FolderKind.CommonDocuments));
         string path = ConfigFile.ResolvePath(name);
-        File.WriteAllText(path, "<update name='" + name + "' value='" + name + "' productVersion='" + version + "'/>");
+        File.WriteAllText(path, "<package/>");
         return path;
     }
 
@@ -88,8 +85,8 @@ public partial class MainFormTests
         }
     }
 
-    // U2: a change of the login state reloads the grid: an installed package behind the catalog and one not installed
-    // are listed, one neither offered nor installed is not. The columns' names are hidden texts that read as one
+    // U2: a change of the login state reloads the grid: an installed package (whose version is not read) and one not
+    // installed are listed, one neither offered nor installed is not. The columns' names are hidden texts that read as one
     // placeholder, so a row's cells are not found and its row stays empty: the row's actions (U4's update and removal)
     // stop there, and a click leaves the installed package as it is
     [Fact]
@@ -101,7 +98,7 @@ public partial class MainFormTests
         Record(store, "B" + tag, "1.0", true);
         Record(store, "C" + tag, "1.0", false);
         CacheManager.a(store);
-        string installed = Install("A" + tag, "1.0");
+        string installed = Install("A" + tag);
         Installer::UtilityCommon.eLoginState before = AuthManager.GetLoginState();
         using (MainForm form = new MainForm())
         {
@@ -127,13 +124,13 @@ public partial class MainFormTests
         File.Delete(installed);
     }
 
-    // the product's start (ProcessLauncher): a package whose program is not found is not started, and the window
-    // shows the launcher's report (RaiseStatusChanged)
+    // the product's start (ProcessLauncher): an installed package's document is not read, so its program is not
+    // started, and the window shows the launcher's report (RaiseStatusChanged)
     [Fact]
     public void LaunchThatFindsNoProgramIsReportedInTheWindow()
     {
         string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        string installed = Install(name, "1.0");
+        string installed = Install(name);
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);

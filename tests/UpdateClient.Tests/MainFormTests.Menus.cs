@@ -12,14 +12,15 @@ public partial class MainFormTests
     [Fact]
     public void ProxySettingsAreEditedOnlyInALoadedConfiguration()
     {
-        WithConfiguration("ProxySettings", "<ProxySettings><Host>proxy.local</Host></ProxySettings>", form =>
+        using (MainForm form = new MainForm())
         {
+            CloseDialogsDuring(form, form.Show);
             string before = MainForm.ActiveConfig.GetDocument().OuterXml;
             Click(form, "Tools", "Proxy settings");
             Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
             MainForm.ActiveConfig = null;
             Assert.Equal(0, Click(form, "Tools", "Proxy settings"));
-        });
+        }
     }
 
     [Fact]

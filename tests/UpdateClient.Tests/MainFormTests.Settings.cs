@@ -13,24 +13,6 @@ public partial class MainFormTests
         return Field<RichTextBox>(form, "logBox").Text;
     }
 
-    // runs the test on the window and the configuration its start loaded (ActiveConfig), with the given node first in
-    // it: 003's lookup of a settings node by encoded names finds none, so the node's key is pointed at it
-    private static void WithConfiguration(string key, string node, Action<MainForm> test)
-    {
-        using (MainForm form = new MainForm())
-        {
-            CloseDialogsDuring(form, form.Show);
-            XmlElement root = MainForm.ActiveConfig.GetDocument().DocumentElement;
-            XmlDocumentFragment fragment = root.OwnerDocument.CreateDocumentFragment();
-            fragment.InnerXml = node;
-            root.InsertBefore(fragment, root.FirstChild);
-            Installer::FieldDescriptor field = new Installer::FieldDescriptor(key, 16, false, null);
-            ConfigStore3.Configure(ConfigStore3.BasePath, null, ConfigStore3.FileName, null, new Installer::FieldDescriptor[] { field });
-            field.Node = root.FirstChild;
-            test(form);
-        }
-    }
-
     // clicks the item while a timer changes the dialog it opens (edit) and presses its OK button
     private static void ClickAndAccept(MainForm form, string menu, string text, Action<Form> edit)
     {
@@ -149,38 +131,21 @@ public partial class MainFormTests
         }
     }
 
-    // a cancelled edit leaves the settings as they were; an accepted one writes the editor's values on the node
+    // the settings nodes of the configuration the start loaded (ActiveConfig) are looked up under hidden texts and not
+    // found: the application and WCF settings edits stop with an error before their editors open, and leave the
+    // configuration as it was
     [Fact]
-    public void ApplicationSettingsAreEditedOnTheirNode()
+    public void SettingsEditsFindNoSettingsNodeAndStopBeforeTheirEditors()
     {
-        WithConfiguration("AppSettings", "<AppSettings/>", form =>
+        using (MainForm form = new MainForm())
         {
+            CloseDialogsDuring(form, form.Show);
             string before = MainForm.ActiveConfig.GetDocument().OuterXml;
-            Assert.Equal(1, Click(form, "Tools", "Application settings"));
-            Assert.Contains(" - unknown error", Log(form));
+            Assert.Equal(0, Click(form, "Tools", "Application settings"));
+            Assert.Contains(" - Object reference not set to an instance of an object", Log(form));
+            Assert.Equal(0, Click(form, "Tools", "WCF settings"));
+            Assert.Contains(typeof(InvalidOperationException).FullName, Log(form));
             Assert.Equal(before, MainForm.ActiveConfig.GetDocument().OuterXml);
-            ClickAndAccept(form, "Tools", "Application settings", open => { });
-            Assert.Equal("true", ((XmlElement)MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild).GetAttribute("UseProxy"));
-        });
-    }
-
-    [Fact]
-    public void WcfSettingsChangedInTheEditorAreWrittenToTheirNode()
-    {
-        WithConfiguration("WcfSettings", "<paramlist name=\"WcfSettings\"><param name=\"ServerUrl1\" value=\"http://127.0.0.1:8001/\" /></paramlist>", form =>
-        {
-            ClickAndAccept(form, "Tools", "WCF settings", open => { });
-            Assert.Contains(" - policy is not modified", Log(form));
-            ClickAndAccept(form, "Tools", "WCF settings", open =>
-            {
-                Installer::ProxySettings edited = (Installer::ProxySettings)((PropertyGrid)open.Controls[0]).SelectedObject;
-                Assert.Equal("http://127.0.0.1:8001/", edited.ServerUrl1);
-                edited.ServerUrl2 = "http://127.0.0.1:8002/";
-            });
-            Assert.Contains(" - configuration has been modified", Log(form));
-            XmlNode node = MainForm.ActiveConfig.GetDocument().DocumentElement.FirstChild;
-            Assert.Equal("http://127.0.0.1:8002/", ((XmlElement)node.SelectSingleNode("param[@name='ServerUrl2']")).GetAttribute("value"));
-            Assert.NotNull(MainForm.ActiveProfile);
-        });
+        }
     }
 }

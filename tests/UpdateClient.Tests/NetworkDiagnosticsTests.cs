@@ -111,9 +111,9 @@ public class NetworkProbeTests
     }
 }
 
-// U12 through the menu handlers' classes: the proxy rules (the manual setting and a rules file) point at ports of
-// this machine, one answering HTTP, one closed; the message boxes the report shows are answered with OK. (The start
-// takes the manual setting from the configuration's proxy node, whose lookup is a hidden text: it is set here.)
+// U12 through the menu handlers' classes: the proxy rules (a rules file) point at ports of this machine, one
+// answering HTTP, one closed; the message boxes the report shows are answered with OK. (The start takes the manual
+// setting from the configuration's proxy node, whose lookup is a hidden text: there is none.)
 [Collection("Log")]
 public class ProxyDiagnosisTests : System.IDisposable
 {
@@ -131,9 +131,7 @@ public class ProxyDiagnosisTests : System.IDisposable
         closed = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         new System.Threading.Thread(Serve) { IsBackground = true }.Start();
-        System.IO.File.WriteAllLines(rules, new[] { "closed;HttpProxy;127.0.0.1;" + closed + ";;user;secret" });
-        CertificateReportHandler.ProxyAddress = "127.0.0.1";
-        CertificateReportHandler.Port = open;
+        System.IO.File.WriteAllLines(rules, new[] { "open;Manual;127.0.0.1;" + open, "closed;HttpProxy;127.0.0.1;" + closed + ";;user;secret" });
         CertificateReportHandler.configPath = rules;
     }
 
@@ -141,8 +139,6 @@ public class ProxyDiagnosisTests : System.IDisposable
     {
         listener.Stop();
         System.IO.File.Delete(rules);
-        CertificateReportHandler.ProxyAddress = null;
-        CertificateReportHandler.Port = 0;
         CertificateReportHandler.configPath = null;
     }
 
@@ -211,8 +207,8 @@ public class ProxyDiagnosisTests : System.IDisposable
         int boxes;
         List<string> report = RunAnswering(() => new DiagnosticsRunner().RunDiagnostics(), out boxes);
 
-        // the manual proxy answered HTTP 200 (stage 3), the closed port failed (-1)
-        Assert.Contains(report, l => l.StartsWith("  Manual 127.0.0.1:" + open + " 3 "));
+        // the open port's proxy answered HTTP 200 (stage 3), the closed port failed (-1)
+        Assert.Contains(report, l => l.StartsWith("  open 127.0.0.1:" + open + " 3 "));
         Assert.Contains(report, l => l.StartsWith("  closed 127.0.0.1:" + closed + " -1 "));
         Assert.Contains("  0 / 1 / 0 / 1", report);
         // the trace of both steps is listed: the connection, the refusal and the proxy's answer
@@ -231,7 +227,6 @@ public class ProxyDiagnosisTests : System.IDisposable
         Assert.Contains(counted, l => l.StartsWith("2"));
         Assert.DoesNotContain(counted, l => l.Contains("secret"));
 
-        CertificateReportHandler.Port = 0;
         CertificateReportHandler.configPath = null;
         List<string> skipped = RunAnswering(() => new DiagnosticsRunner().RunChecks(), out boxes);
         Assert.DoesNotContain(skipped, l => l.Contains("127.0.0.1"));

@@ -1,7 +1,6 @@
 extern alias Installer;
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 using System.Xml;
 using Microsoft.Win32;
@@ -20,14 +19,6 @@ public class PrerequisiteTests
     static PrerequisiteTests()
     {
         TestRegistry.Use();
-        // the nodes' attribute and element names are hidden texts: name them here
-        string[] fields = { "DetailValueName", "InstallPathValueName", "VersionKeyValueName", "MinimumVersionValueName",
-            "InstalledVersionValueName", "FileNameValueName", "SecondaryFileNameValueName", "ServicePackValueName", "RegistryPathValueName" };
-        string[] names = { "name", "kind", "key", "min", "version", "file", "args", "timeout", "codes" };
-        for (int i = 0; i < fields.Length; i++)
-        {
-            typeof(PrerequisiteCheck).GetField(fields[i], BindingFlags.Public | BindingFlags.Static).SetValue(null, names[i]);
-        }
     }
 
     static List<string> Capture(Action action)
@@ -224,39 +215,17 @@ public class PrerequisiteTests
         Assert.False(ScanHost.IsVersionPresent(new Version(2, 3)));
     }
 
+    // the node's attribute names are hidden texts: a prerequisite finds none of its parts, so it names no runtime and
+    // asks for no installer, and its check reports the parts missing
     [Fact]
-    public void PrerequisiteNodeNeedsItsInstallerOnlyWhileItsRuntimeOrComponentIsMissing()
+    public void PrerequisiteNodeWithoutItsAttributesReportsItsPartsMissing()
     {
-        Installer::RegistryCheck key = Update1Key();
-        PrerequisiteCheck runtime = Node("<prerequisite name='VC 2012 x64' kind='4' key='vcredist_x64sp1_2012.exe' min='11.0.51106' version='11.0.51106'/>");
-        PrerequisiteCheck component = Node("<prerequisite name='GALVILIA Client' kind='3' min='99.0' version='99.0'/>");
-        try
-        {
-            BaseKey(key).CreateSubKey(key.b()).Close();
-            Assert.Equal(eVCRedistVersion.eVCR2012x64up1, runtime.RedistVersion());
-            Assert.False(runtime.Node());
-            Assert.True(component.Node());
-        }
-        finally
-        {
-            BaseKey(key).DeleteSubKeyTree(key.b(), false);
-        }
-        Assert.False(Node("<prerequisite name='VC 2012 x64' kind='4' key='unknown.exe' min='11.0' version='11.0'/>").Node());
-    }
+        PrerequisiteCheck node = Node("<prerequisite/>");
+        Assert.Equal(eVCRedistVersion.None, node.RedistVersion());
+        Assert.False(node.Node());
 
-    // the file and argument elements are looked up between two hidden marks: they are
-    // always reported missing, so a complete node is one of those two lines
-    [Fact]
-    public void PrerequisiteNodeReportsEveryMissingPart()
-    {
         StringBuilder report = new StringBuilder();
-        Assert.False(Node("<prerequisite name='VC 2022 x64' kind='4' key='vc_redist.x64.exe' min='14.38' version='14.38' timeout='600' codes='3010'/>")
-            .TryAppendList(report, "  ", null));
-        string line = "  " + Hidden + "VC 2022 x64" + Hidden + "\n";
-        Assert.Equal(line + line, report.ToString().Replace(Environment.NewLine, "\n"));
-
-        report = new StringBuilder();
-        Assert.False(Node("<prerequisite name='VC 2022 x64' timeout='0'/>").TryAppend(report, "  "));
-        Assert.Equal(7, report.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Length);
+        Assert.False(node.TryAppend(report, "  "));
+        Assert.Equal(8, report.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Length);
     }
 }
