@@ -1,15 +1,17 @@
 using System;
+using System.Collections.Generic;
 
 // The prerequisite checks of a deployment, against what this machine has: VC++ runtimes, the .NET Framework,
 // the Windows version and this program's version. Initialize forgets what was detected, so that the next
 // check looks again (after the user installed something).
 public static class CompatibilityGate
 {
-	private static DotNetFrameworkInfo framework;
+	// whether each .NET version asked for was found
+	private static Dictionary<DotNetVersion, bool> frameworks = new Dictionary<DotNetVersion, bool>();
 
 	public static void Initialize()
 	{
-		framework = null;
+		frameworks.Clear();
 	}
 
 	public static bool IsEntryValid(VcRedistVersion version)
@@ -25,12 +27,14 @@ public static class CompatibilityGate
 
 	public static bool IsPermitted(DotNetVersion version)
 	{
-		if (framework == null)
+		if (!frameworks.ContainsKey(version))
 		{
-			framework = new DotNetFrameworkInfo();
+			DotNetFrameworkInfo framework = new DotNetFrameworkInfo();
+			framework.UpdateFramework(version);
 			framework.DetectFromRegistry();
+			frameworks[version] = framework.GetIsEnabled();
 		}
-		return framework.GetFramework() >= version;
+		return frameworks[version];
 	}
 
 	public static bool IsVersionSupported(Version version)

@@ -331,6 +331,25 @@ public class MainFormTests
         }
     }
 
+    // a file that is no package is reported in the log (why it could not be read), and nothing is deployed
+    [Fact]
+    public void StartReportsAFileThatIsNoPackage()
+    {
+        string package = Path.Combine(Path.GetTempPath(), "installer-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+        File.WriteAllText(package, "not a package");
+        string reason = Assert.Throws<System.Xml.XmlException>(() => new System.Xml.XmlDocument().Load(package)).Message;
+        try
+        {
+            List<string> lines = Run("mnuStart", new[] { package });
+            Assert.Contains(lines, line => line.EndsWith(reason));
+            Assert.DoesNotContain(lines, line => line.StartsWith(package + ": "));
+        }
+        finally
+        {
+            File.Delete(package);
+        }
+    }
+
     [Fact]
     public void SessionDeploysNothingWithoutTheLicensingServersAnswer()
     {
@@ -355,6 +374,31 @@ public class MainFormTests
             ClientContext.Settings.ServerUrl1 = before;
             PageCache2.DeleteFile(name);
         }
+    }
+
+    // the licensing client's lines reach the log tree: the session's client reports why it could not be built
+    [Fact]
+    public void LicensingClientLinesReachTheLogTree()
+    {
+        List<string> tree = null;
+        List<string> reported = new List<string>();
+        ServiceClientBase.StateHandler handler = (sender, entry) => reported.Add(entry.d());
+        ServiceClientBase.AddHandler(handler);
+        try
+        {
+            Run(null, null, form =>
+            {
+                Logger.RunSession("", new System.Collections.ArrayList(), new System.Collections.ArrayList(), true);
+                tree = Field<TreeView>(form, "navigationTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToList();
+            });
+        }
+        finally
+        {
+            ServiceClientBase.RemoveHandler(handler);
+        }
+        List<string> lines = reported.SelectMany(entry => entry.Split('\n')).Select(line => line.Trim()).Where(line => line.Length > 0).ToList();
+        Assert.NotEmpty(lines);
+        Assert.All(lines, line => Assert.Contains(tree, node => node.Trim() == line));
     }
 
     [Fact]

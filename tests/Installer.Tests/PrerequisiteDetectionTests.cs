@@ -152,6 +152,34 @@ public class PrerequisiteDetectionTests
         }
     }
 
+    // the .NET check of Tools › .NET 4.8 and of a deployment's prerequisites (CompatibilityGate) looks for the version
+    // asked for, and keeps its answer until Initialize has it look again
+    [Fact]
+    public void GateLooksForTheVersionAskedForUntilInitialized()
+    {
+        CompatibilityGate.Initialize();
+        try
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(DotNetKey))
+            {
+                key.SetValue(Placeholder, 1);
+                key.SetValue("Version", "4.0.30319");
+            }
+            Assert.True(CompatibilityGate.IsPermitted(DotNetVersion.NET_4_0_Full));
+            Assert.False(CompatibilityGate.IsPermitted(DotNetVersion.NET_4_8_Full));
+
+            Registry.LocalMachine.DeleteSubKeyTree(DotNetKey, false);
+            Assert.True(CompatibilityGate.IsPermitted(DotNetVersion.NET_4_0_Full));
+            CompatibilityGate.Initialize();
+            Assert.False(CompatibilityGate.IsPermitted(DotNetVersion.NET_4_0_Full));
+        }
+        finally
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(DotNetKey, false);
+            CompatibilityGate.Initialize();
+        }
+    }
+
     [Fact]
     public void InstalledSoftwareIsListedWithItsVersion()
     {

@@ -68,7 +68,15 @@ public partial class MainForm : Form
 		string fullPath = Path.GetFullPath(FilePath);
 		string folder = Path.GetDirectoryName(fullPath);
 		DeploymentTask task = DeploymentTask.CreateDefault();
-		task.Current = task.FindNode(fullPath);
+		try
+		{
+			task.Current = task.FindNode(fullPath);
+		}
+		catch (Exception ex)
+		{
+			ReportError(ErrorPrefix + ex.Message);
+			return;
+		}
 		ExecutionResult result = task.Execute(Path.GetFileNameWithoutExtension(FilePath), folder, Title, false, false, true, true, null);
 		ReportInfo(FilePath + ": " + result);
 	}

@@ -120,7 +120,8 @@ public partial class MainForm : Form
 		}
 	}
 
-	// the log tree hears the Logger, the form and the deployments, the window their messages; the session starts
+	// the log tree hears the Logger, the form, the deployments and the licensing client, the window their messages;
+	// the session starts
 	private void RunStartup()
 	{
 		TreeController.ConfigureTree(navigationTree);
@@ -128,6 +129,7 @@ public partial class MainForm : Form
 		AddErrorHandler(new CacheRecord(TreeController.OnItemRequested));
 		DeploymentTask.AddChanging(new DeploymentTask.Handler(TreeController.OnItemRequested));
 		DeploymentTask.AddChanged(new DeploymentTask.Handler(TreeController.OnItemRequested));
+		ServiceClientBase.AddHandler(new ServiceClientBase.StateHandler(TreeController.OnItemRequested));
 		DeploymentTask.Loaded += new NameHolder(HandleError);
 		treeMargin = ClientSize - navigationTree.Size;
 		AccessControl2.Initialize();
@@ -287,6 +289,7 @@ public partial class MainForm : Form
 			RemoveErrorHandler(new CacheRecord(TreeController.OnItemRequested));
 			DeploymentTask.RemoveChanging(new DeploymentTask.Handler(TreeController.OnItemRequested));
 			DeploymentTask.RemoveChanged(new DeploymentTask.Handler(TreeController.OnItemRequested));
+			ServiceClientBase.RemoveHandler(new ServiceClientBase.StateHandler(TreeController.OnItemRequested));
 			DeploymentTask.Loaded -= new NameHolder(HandleError);
 		}
 	}
