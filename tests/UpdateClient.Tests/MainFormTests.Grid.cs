@@ -85,6 +85,20 @@ public partial class MainFormTests
         }
     }
 
+    // the window starts the network monitor: its addresses are hidden texts, so it finds the client offline, for which
+    // the title code gives no title
+    [Fact]
+    public void WindowStartsTheNetworkMonitorWhichFindsTheClientOffline()
+    {
+        NetworkMonitor.Refresh();
+        using (MainForm form = new MainForm())
+        {
+            Assert.Equal(ActionKind.Offline, NetworkMonitor.GetState());
+            Assert.Equal("", form.Text);
+        }
+        NetworkMonitor.Refresh();
+    }
+
     // U2: a change of the login state reloads the grid: an installed package (whose version is not read) and one not
     // installed are listed, one neither offered nor installed is not. The columns' names are hidden texts that read as one
     // placeholder, so a row's cells are not found and its row stays empty: the row's actions (U4's update and removal)

@@ -36,16 +36,21 @@ public partial class MainFormTests
         timer.Dispose();
     }
 
+    // the view modes read the configuration the start loaded; the mode's attribute name is a hidden text, so a
+    // switch finds no attribute to write and the mode stays as it was
     [Fact]
     public void ViewModeSwitchLogsAndKeepsTheMenuChecksInStep()
     {
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);
+            Assert.Same(MainForm.ActiveConfig.GetDocument(), typeof(XmlSettingsBase).GetField("document", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MainForm.ViewModes));
+            Installer::UtilityCommon.eViewMode before = MainForm.ViewModes.GetViewMode();
             ToolStripMenuItem x64 = Item(form, "View", "x86-x64"), all = Item(form, "View", "All");
             Click(form, "View", "All");
             Assert.Contains("switched to All view, reloading...", Log(form));
-            bool isX64 = MainForm.ViewModes.GetViewMode() == Installer::UtilityCommon.eViewMode.x64;
+            Assert.Equal(before, MainForm.ViewModes.GetViewMode());
+            bool isX64 = before == Installer::UtilityCommon.eViewMode.x64;
             Assert.Equal(isX64, x64.Checked);
             Assert.Equal(!isX64, all.Checked);
             Click(form, "View", "x86-x64");
@@ -55,15 +60,13 @@ public partial class MainFormTests
         }
     }
 
-    // the sign-in's own log lines reach the log tab; with nobody signed in, the title names the program and signing
-    // out neither reloads nor reminds
+    // the sign-in's own log lines reach the log tab; with nobody signed in, signing out neither reloads nor reminds
     [Fact]
     public void SignInStaysRefusedAndSignOutLeavesNobodySignedIn()
     {
         using (MainForm form = new MainForm())
         {
             CloseDialogsDuring(form, form.Show);
-            Assert.Contains(Application.ProductVersion, form.Text);
             string before = Log(form);
             Assert.True(Click(form, "File", "Log in") >= 1);
             Assert.NotEqual(before, Log(form));

@@ -17,6 +17,7 @@ public partial class MainForm : Form
         AuthManager.AddLoginStateHandler(new AuthManager.LoginStateHandlerList(HandleMenuAction));
         NetworkMonitor.AddStateListener(HandleLoginState);
         NetworkMonitor.AddNetworkListener(StartProgress);
+        NetworkMonitor.Start();
 
         this.Text = BuildTitle();
 

@@ -10,12 +10,13 @@ public partial class MainForm : Form
     private static readonly string PathKey = "ProxySettings";
 
     // the configuration the start loads: LoginConfig.xml in the data folder (the file its folder checks name) with the
-    // application, proxy and WCF settings nodes; the downloader takes the proxy and WCF nodes, the proxy diagnosis the
-    // proxy that the proxy node names
+    // application, proxy and WCF settings nodes; the view modes read its application settings, the downloader takes the
+    // proxy and WCF nodes, the proxy diagnosis the proxy that the proxy node names
     private static void LoadConfiguration()
     {
         ConfigStore3.Configure(ConfigFile.GetText(), null, "LoginConfig.xml", "<configuration />", new FieldDescriptor[] { new FieldDescriptor(AppSettingsKey, 16, true, ConnectionSettings4.TryLoadSetting), new FieldDescriptor(PathKey, 9, true, ProxyConfig.HasSetting), new FieldDescriptor(WcfSettingsKey, null, false) });
         ActiveConfig = ConfigStore3.Load(ConfigStore3.FullPath);
+        ViewModes = ConnectionSettings4.SetDocument(ActiveConfig.GetDocument(), AppSettingsKey);
         Downloader.FtpNode = Downloader.HttpNode = ActiveConfig.FindNode(PathKey);
         Downloader.SecureFtpNode = ActiveConfig.FindNode(WcfSettingsKey);
         ProxyResolver proxy = ProxyResolver.a(Downloader.HttpNode, true);
