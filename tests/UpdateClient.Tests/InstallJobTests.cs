@@ -1,4 +1,3 @@
-extern alias Installer;
 using System;
 using System.Xml;
 using Microsoft.Win32;
