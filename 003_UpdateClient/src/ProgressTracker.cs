@@ -179,7 +179,7 @@ public static class ProgressTracker
             if (args.Used > 0L)
             {
                 ProgressTracker.SetTotal(100L);
-                ProgressTracker.SetCurrent((long)((float)args.Used / (float)args.Remaining + 0.5));
+                ProgressTracker.SetCurrent((long)(100.0 * (float)args.Used / (float)args.Remaining + 0.5));
             }
             else if (args.Limit > 0L)
             {
