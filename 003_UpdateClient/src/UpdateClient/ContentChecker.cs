@@ -203,7 +203,7 @@ public partial class ContentChecker : ConfigItem
 			return false;
 		}
 		CopyOperation[] array = Filter();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; array != null && i < array.Length; i++)
 		{
 			CopyOperation copyOperation = array[i];
 			copyOperation.RunOperation(aa(), Key(), false);
