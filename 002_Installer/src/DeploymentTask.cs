@@ -1,173 +1,229 @@
+using System;
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+
 public abstract partial class DeploymentTask
 {
-	private bool VisitMembers(ConfigChecker A_0)
+	public static event NoteHolder Failed
 	{
-		bool result = true;
-		if (A_0 != null)
+		add { failedHandler = (NoteHolder)Delegate.Combine(failedHandler, value); }
+		remove { failedHandler = (NoteHolder)Delegate.Remove(failedHandler, value); }
+	}
+
+	public static event NameHolder Loaded
+	{
+		add { loadedHandler = (NameHolder)Delegate.Combine(loadedHandler, value); }
+		remove { loadedHandler = (NameHolder)Delegate.Remove(loadedHandler, value); }
+	}
+
+	protected void l(string text)
+	{
+		ReportInfo(text);
+	}
+
+	protected void LogInfo(string text)
+	{
+		ReportInfo(text);
+	}
+
+	protected void LogMessage(string text)
+	{
+		ReportInfo(text);
+	}
+
+	protected void RaiseFailed(ErrorCode2 code)
+	{
+		RaiseFailed(code, false);
+	}
+
+	protected void RaiseFailed(ErrorCode2 code, bool report)
+	{
+		if (report)
 		{
-			if (A_0.l() > 0)
+			WarnAbout(PathSettings.DescribeError(code));
+		}
+		NoteHolder handler = failedHandler;
+		if (handler != null)
+		{
+			handler(this, new StatusEventArgs(code));
+		}
+	}
+
+	protected void RaiseLoaded(PageEventArgs args)
+	{
+		NameHolder handler = loadedHandler;
+		if (handler != null)
+		{
+			handler(this, args);
+		}
+	}
+
+	protected void OnRefreshed()
+	{
+		EventHandler handler = Changed;
+		if (handler != null)
+		{
+			handler(this, EventArgs.Empty);
+		}
+	}
+
+	protected void PumpMessages()
+	{
+		Application.DoEvents();
+	}
+
+	// The program that the package names as its host: running or not.
+	protected HostInfo Resolve(ConfigChecker config, bool report)
+	{
+		string host = config.sections();
+		if (string.IsNullOrEmpty(host))
+		{
+			return new HostInfo(HostInfo.md.b);
+		}
+		try
+		{
+			bool running = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(host)).Length > 0;
+			if (report && running)
 			{
-				string text = Logger.Decode("", 5);
-				NotifyError(text);
-				l(text);
-				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(A_0.l());
-				RegistrySetting[] array = A_0.s();
-				for (int i = 0; i < array.Length; i++)
-				{
-					RegistrySetting setting = array[i];
-					if (((PatchNode)setting).HasUpdate())
-					{
-						if (!setting.Ensure(true))
-						{
-							result = false;
-						}
-						ProgressBarHelper.ReportProgress(1L);
-					}
-				}
-				NotifyError(Logger.Decode("", 5));
+				ReportWarning(PatchNode.ErrorPrefix + host);
+			}
+			return new HostInfo(running ? HostInfo.md.a : HostInfo.md.b);
+		}
+		catch (Exception ex)
+		{
+			WarnAbout(PatchNode.ErrorPrefix + ex.Message);
+			return new HostInfo(HostInfo.md.c);
+		}
+	}
+
+	// The package's description must be complete.
+	private bool a(ConfigChecker config, string prefix)
+	{
+		if (config.IsComplete())
+		{
+			return true;
+		}
+		WarnAbout(prefix + PatchNode.ErrorPrefix + config.a3());
+		return false;
+	}
+
+	// The number of faults in the package's description.
+	private int b(ConfigChecker config, string prefix)
+	{
+		StringBuilder output = new StringBuilder();
+		if (config.RenderContent(output, prefix))
+		{
+			return 0;
+		}
+		WarnAbout(output.ToString());
+		return 1;
+	}
+
+	private void a(Exception ex)
+	{
+		ReportDebug(ex.ToString());
+	}
+
+	private void t()
+	{
+		Reset();
+	}
+
+	private void u()
+	{
+		ProgressBarHelper.SyncWithCurrent();
+	}
+
+	private static ArrayList Pending(ConfigChecker config)
+	{
+		ArrayList items = new ArrayList();
+		items.AddRange(config.s());
+		items.AddRange(config.u());
+		items.AddRange(config.q());
+		items.AddRange(config.t());
+		items.AddRange(config.p());
+		items.AddRange(config.o());
+		return items;
+	}
+
+	// Second: no package; Fourth: nothing to change (only when not asked for all); Third: changes to make.
+	private Alignment Diff(ConfigChecker config, string prefix, bool all, bool report, bool secondary, bool forceFull, ChangeSet changes)
+	{
+		if (config == null)
+		{
+			return Alignment.Second;
+		}
+		int pending = 0;
+		foreach (PatchNode item in Pending(config))
+		{
+			if (forceFull || item.HasUpdate())
+			{
+				pending++;
 			}
 		}
-		return result;
-	}
-	private bool VisitProperties(ConfigChecker A_0)
-	{
-		bool result = true;
-		if (A_0 != null)
+		if (report)
 		{
-			if (A_0.k() > 0)
+			ReportInfo(prefix + pending);
+		}
+		if (pending == 0 && !all)
+		{
+			return Alignment.Fourth;
+		}
+		return Alignment.Third;
+	}
+
+	// Writes again every shortcut of the package that is missing or differs.
+	private void InstallShortcut(ConfigChecker config)
+	{
+		foreach (ShortcutItem shortcut in config.q())
+		{
+			if (shortcut.ReportDebug("") != Weight.Fourth)
 			{
-				string text = Logger.Decode("", 17);
-				NotifyError(text);
-				l(text);
-				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(A_0.k());
-				ShortcutItem[] array = A_0.q();
-				for (int i = 0; i < array.Length; i++)
-				{
-					ShortcutItem shortcut = array[i];
-					if (((PatchNode)shortcut).HasUpdate())
-					{
-						if (!shortcut.HasUpdate())
-						{
-							result = false;
-						}
-						ProgressBarHelper.ReportProgress(1L);
-					}
-				}
-				NotifyError(Logger.Decode("", 17));
+				shortcut.ReportTrace("");
 			}
 		}
-		return result;
 	}
-	private bool VisitEvents(ConfigChecker A_0)
+
+	// Removes the shortcuts that are still there after a removal.
+	private void CleanupOldShortcut(ConfigChecker config)
 	{
-		bool result = true;
-		if (A_0 != null)
+		foreach (ShortcutItem shortcut in config.q())
 		{
-			ReportWarning(Logger.Decode("", 1));
-			CacheManager[] array = A_0.t();
-			for (int i = 0; i < array.Length; i++)
+			if (shortcut.ReportDebug("") != Weight.Second)
 			{
-				CacheManager cache = array[i];
-				if (((PatchNode)cache).HasUpdate() && !cache.IsNodeMissing())
-				{
-					result = false;
-				}
-			}
-			EnsureDirectory(A_0);
-		}
-		return result;
-	}
-	private CacheOptions CreateRootEntry(ConfigChecker A_0, string A_1)
-	{
-		return BuildEntry(A_0, Logger.Decode("", 16), Logger.Decode("", 16), A_1);
-	}
-	private CacheOptions CreateTypeEntry(ConfigChecker A_0, string A_1)
-	{
-		return BuildEntry(A_0, Logger.Decode("", 2), Logger.Decode("", 2), A_1);
-	}
-	private CacheOptions CreateMemberEntry(ConfigChecker A_0, string A_1)
-	{
-		return BuildEntry(A_0, Logger.Decode("", 6), Logger.Decode("", 6), A_1);
-	}
-	private CacheOptions CreateFieldEntry(ConfigChecker A_0, string A_1)
-	{
-		return BuildEntry(A_0, Logger.Decode("", 3), Logger.Decode("", 3), A_1);
-	}
-	private CacheOptions BuildEntry(ConfigChecker A_0, string A_1, string A_2, string A_3)
-	{
-		CacheOptions result = new CacheOptions();
-		if (string.IsNullOrEmpty(A_3))
-		{
-			A_3 = "";
-		}
-		if (A_0 != null)
-		{
-			if (((BaseConfigNode)A_0).i() > 0)
-			{
-				string text = Logger.Decode("", 19) + A_2 + Logger.Decode("", 19);
-				NotifyError(text);
-				l(A_3 + text);
-				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(((BaseConfigNode)A_0).i());
-				PatchComponent[] array = A_0.p();
-				for (int i = 0; i < array.Length; i++)
-				{
-					PatchComponent component = array[i];
-					if (string.Compare(component.Label(), A_1, ignoreCase: true) != 0)
-					{
-						continue;
-					}
-					if (((PatchNode)component).HasUpdate() || component.IsEnabled())
-					{
-						if ((int)component.ReportWarning(A_3 + Logger.Decode("", 19)) != 0)
-						{
-							if (((SyncItem)component).HasUpdate())
-							{
-								result.isEnabled = false;
-							}
-						}
-						else
-						{
-							result.retryCount++;
-						}
-					}
-					ProgressBarHelper.ReportProgress(1L);
-				}
-				NotifyError(Logger.Decode("", 19));
+				shortcut.IsNodeMissing();
 			}
 		}
-		return result;
 	}
-	private bool VisitMethods(ConfigChecker A_0)
+
+	private static ArrayList CollectNames(ConfigChecker config, bool pendingOnly)
 	{
-		bool result = true;
-		isBusy = false;
-		if (A_0 != null)
+		ArrayList names = new ArrayList();
+		foreach (CacheManager cache in config.t())
 		{
-			if (((BaseConfigNode)A_0).g() > 0)
+			if ((!pendingOnly || ((PatchNode)cache).HasUpdate()) && !string.IsNullOrEmpty(cache.Title()))
 			{
-				EnvironmentPaths.Report((string)null);
-				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(((BaseConfigNode)A_0).g());
-				XmlSettingNode2[] array = A_0.o();
-				for (int i = 0; i < array.Length; i++)
-				{
-					XmlSettingNode2 setting = array[i];
-					if (((PatchNode)setting).HasUpdate() || setting.HasUpdate())
-					{
-						if (!setting.TryCheck(ref isBusy))
-						{
-							result = false;
-						}
-						ProgressBarHelper.ReportProgress(1L);
-					}
-				}
-				NotifyError(Logger.Decode("", 0));
+				names.Add(cache.Title());
 			}
 		}
-		return result;
+		return names;
+	}
+
+	private static string Sanitize(string text)
+	{
+		return text.Replace("\r\n", "\n").Replace('\r', '\n').Trim();
+	}
+
+	private static string WrapPattern(string text)
+	{
+		return "\"" + text + "\"";
+	}
+
+	private static string GetOsVersionText()
+	{
+		return Environment.OSVersion.VersionString;
 	}
 }

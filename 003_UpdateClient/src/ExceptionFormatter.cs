@@ -4,487 +4,252 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.Remoting;
-using System.Runtime.Serialization;
+using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Cryptography;
 using System.ServiceModel;
 using System.ServiceModel.Security;
-using System.Xml;
+using System.Text;
 
 public static partial class ExceptionFormatter
 {
-	private static ErrorCode2 ClassifyError(Exception exception, Type exceptionType)
+	private static void AppendWrappedLines(StringBuilder builder, string title, string text)
 	{
-		int stringKey = 1;
-		ErrorCode2 code = ErrorCode2.cq;
-
-		if (exceptionType == null)
+		try
 		{
-			return code;
-		}
-
-		if (exceptionType == typeof(SecurityException))
-		{
-			return ErrorCode2.bh;
-		}
-
-		if (exceptionType == typeof(InvalidOperationException))
-		{
-			string message = exception.Message != null ? exception.Message.ToLower() : string.Empty;
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
+			if (title == null)
 			{
-				code = ErrorCode2.dr;
+				title = "";
 			}
-			return code;
-		}
-
-		if (exceptionType == typeof(CryptographicException))
-		{
-			string message = exception.Message != null ? exception.Message.ToLower() : string.Empty;
-			if (message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
+			if (builder == null || string.IsNullOrEmpty(text))
 			{
-				return ErrorCode2.hn;
+				return;
 			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
+			string[] lines = text.Split(LineSeparators, StringSplitOptions.RemoveEmptyEntries);
+			if (StringArrayOps.IsEmptyArray(lines))
 			{
-				return ErrorCode2.j2;
+				return;
 			}
-			return ErrorCode2.bk;
-		}
-
-		if (exceptionType == typeof(FileNotFoundException))
-		{
-			return ErrorCode2.bi;
-		}
-
-		if (exceptionType == typeof(FileLoadException))
-		{
-			return ErrorCode2.bj;
-		}
-
-		if (exceptionType == typeof(WebException))
-		{
-			WebException webException = (WebException)exception;
-			switch (webException.Status)
+			builder.AppendFormat(Localizer.b(228), title);
+			builder.AppendLine();
+			string indent = title + Localizer.b(196);
+			for (int i = 0; i < lines.Length; i++)
 			{
-				case WebExceptionStatus.NameResolutionFailure:
-					return ErrorCode2.av;
-				case WebExceptionStatus.ConnectFailure:
-					return ErrorCode2.ay;
-				case WebExceptionStatus.ReceiveFailure:
-					return ErrorCode2.a6;
-				case WebExceptionStatus.SendFailure:
-					return ErrorCode2.a3;
-				case WebExceptionStatus.PipelineFailure:
-					return ErrorCode2.bb;
-				case WebExceptionStatus.RequestCanceled:
-					return ErrorCode2.bc;
-				case WebExceptionStatus.ProtocolError:
-					code = ErrorCode2.a8;
-					if (webException.Message != null)
-					{
-						ResolveListingReply(webException.Message.ToLower(), ref code);
-					}
-					return code;
-				case WebExceptionStatus.ConnectionClosed:
-					return ErrorCode2.bd;
-				case WebExceptionStatus.TrustFailure:
-					return ErrorCode2.bm;
-				case WebExceptionStatus.SecureChannelFailure:
-					return ErrorCode2.a0;
-				case WebExceptionStatus.ServerProtocolViolation:
-					return ErrorCode2.a9;
-				case WebExceptionStatus.KeepAliveFailure:
-					return ErrorCode2.ba;
-				case WebExceptionStatus.Pending:
-					return ErrorCode2.a4;
-				case WebExceptionStatus.Timeout:
+				string line = lines[i];
+				if (string.IsNullOrEmpty(line))
 				{
-					code = ErrorCode2.a5;
-					ZoneTimeWindow timeWindow = new ZoneTimeWindow(DateTime.Now);
-					if (timeWindow.IsWithinPeriod())
-					{
-						code = ErrorCode2.bf;
-						ConfigStrings.ExtraText = timeWindow.BuildReport();
-					}
-					else if (IsRecoverableNetworkError(exception))
-					{
-						code = ErrorCode2.cl;
-					}
-					return code;
+					continue;
 				}
-				case WebExceptionStatus.ProxyNameResolutionFailure:
-					return ErrorCode2.aw;
-				case WebExceptionStatus.UnknownError:
-					return ErrorCode2.be;
-				case WebExceptionStatus.MessageLengthLimitExceeded:
-					return ErrorCode2.a7;
-				case WebExceptionStatus.CacheEntryNotFound:
-					return ErrorCode2.a1;
-				case WebExceptionStatus.RequestProhibitedByCachePolicy:
-					return ErrorCode2.a2;
-				case WebExceptionStatus.RequestProhibitedByProxy:
-					return ErrorCode2.ax;
-				default:
-					return ErrorCode2.be;
-			}
-		}
-
-		if (exceptionType == typeof(ActionNotSupportedException))
-		{
-			return ErrorCode2.bt;
-		}
-
-		if (exceptionType == typeof(AddressAccessDeniedException))
-		{
-			return ErrorCode2.bu;
-		}
-
-		if (exceptionType == typeof(AddressAlreadyInUseException))
-		{
-			return ErrorCode2.bv;
-		}
-
-		if (exceptionType == typeof(ChannelTerminatedException))
-		{
-			return ErrorCode2.bw;
-		}
-
-		if (exceptionType == typeof(EndpointNotFoundException))
-		{
-			code = ErrorCode2.bx;
-			ZoneTimeWindow timeWindow = new ZoneTimeWindow(DateTime.Now);
-			if (timeWindow.IsWithinPeriod())
-			{
-				code = ErrorCode2.ck;
-				ConfigStrings.ExtraText = timeWindow.BuildReport();
-			}
-			else if (IsTransientNetworkError(exception))
-			{
-				code = ErrorCode2.cl;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(FaultException))
-		{
-			code = ErrorCode2.by;
-			if (exception.Message != null)
-			{
-				string message = exception.Message.ToLowerInvariant();
-				if (message != null && message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
+				string part = line;
+				int index = part.IndexOf(Localizer.b(196));
+				if (index > 0)
 				{
-					code = ErrorCode2.cb;
+					part = line.Substring(index);
 				}
+				builder.AppendFormat(Localizer.b(228), indent, part);
+				builder.AppendLine();
 			}
-			return code;
 		}
-
-		if (exceptionType == typeof(MessageSecurityException))
+		catch
 		{
-			string message = exception.Message != null ? exception.Message.ToLower() : string.Empty;
-			if (message.Contains(Localizer.b(string.Empty, stringKey))
-				|| message.Contains(Localizer.b(string.Empty, stringKey))
-				|| message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.el;
-			}
-			int matches = 0;
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				matches++;
-			}
-			if (matches >= 4)
-			{
-				return ErrorCode2.cj;
-			}
-			return ErrorCode2.bz;
 		}
+	}
 
-		if (exceptionType == typeof(ProtocolException))
+	public static int GetHResult(Exception exception)
+	{
+		int result = 0;
+		try
 		{
-			code = ErrorCode2.b0;
-			if (exception == null || exception.Message == null)
+			if (exception != null)
 			{
-				return code;
+				result = Marshal.GetHRForException(exception);
 			}
-			string message = exception.Message.ToLower();
-			if (ResolveListingReply(message, ref code))
+		}
+		catch
+		{
+		}
+		return result;
+	}
+
+	private static string FormatDetails(Exception exception)
+	{
+		return FormatByType(exception, null, ReportDetail.Summary);
+	}
+
+	public static string FormatException(Exception exception)
+	{
+		return FormatByType(exception, null, ReportDetail.Detailed);
+	}
+
+	private static string FormatByType(Exception exception, string title, ReportDetail detail)
+	{
+		if (exception == null)
+		{
+			return "";
+		}
+		if (string.IsNullOrEmpty(title))
+		{
+			title = null;
+		}
+		Type type = exception.GetType();
+		if (type == typeof(TargetInvocationException))
+		{
+			return FormatTargetInvocationDetails((TargetInvocationException)exception, title, detail);
+		}
+		if (type == typeof(SecurityException))
+		{
+			return FormatSecurityDetails((SecurityException)exception, title, detail);
+		}
+		if (type == typeof(ArgumentNullException))
+		{
+			return FormatArgumentNullDetails((ArgumentNullException)exception, title, detail);
+		}
+		if (type == typeof(ArgumentException))
+		{
+			return Describe((ArgumentException)exception, title, detail);
+		}
+		if (type == typeof(NotSupportedException))
+		{
+			return Describe((NotSupportedException)exception, title, detail);
+		}
+		if (type == typeof(MemberAccessException))
+		{
+			return Describe((MemberAccessException)exception, title, detail);
+		}
+		if (type == typeof(InvalidOperationException))
+		{
+			return Describe((InvalidOperationException)exception, title, detail);
+		}
+		if (type == typeof(TimeoutException))
+		{
+			return BuildReportChecked(exception, title, detail);
+		}
+		if (type == typeof(FileNotFoundException))
+		{
+			return FormatFileNotFound((FileNotFoundException)exception, title, detail);
+		}
+		if (type == typeof(FileLoadException))
+		{
+			return FormatFileLoad((FileLoadException)exception, title, detail);
+		}
+		if (type == typeof(InvalidDataException))
+		{
+			return FormatInvalidData((InvalidDataException)exception, title, detail);
+		}
+		if (type == typeof(HttpListenerException))
+		{
+			return DescribeListenerError((HttpListenerException)exception, title, detail);
+		}
+		if (type == typeof(CommunicationException))
+		{
+			return FormatCommunicationDetailed((CommunicationException)exception, title, detail);
+		}
+		if (type == typeof(AddressAlreadyInUseException))
+		{
+			return DescribeAddressInUse((AddressAlreadyInUseException)exception, title, detail);
+		}
+		if (type == typeof(EndpointNotFoundException))
+		{
+			return DescribeEndpointNotFoundDetailed((EndpointNotFoundException)exception, title, detail);
+		}
+		if (type == typeof(FaultException))
+		{
+			return DescribeFault((FaultException)exception, title, detail);
+		}
+		if (type == typeof(SecurityNegotiationException))
+		{
+			return DescribeNegotiation((SecurityNegotiationException)exception, title, detail);
+		}
+		if (type == typeof(SecurityTokenValidationException))
+		{
+			return FormatSecurityTokenException((SecurityTokenValidationException)exception, title, detail);
+		}
+		if (type == typeof(SocketException))
+		{
+			return FormatSocketException((SocketException)exception, title, detail);
+		}
+		if (type == typeof(ActionNotSupportedException))
+		{
+			return BuildExceptionReport((ActionNotSupportedException)exception, title, detail);
+		}
+		if (type == typeof(ProtocolException))
+		{
+			return FormatProtocolException((ProtocolException)exception, title, detail);
+		}
+		if (type == typeof(WebException))
+		{
+			return BuildWebExceptionReport((WebException)exception, title, detail);
+		}
+		if (type == typeof(CryptographicException))
+		{
+			return Describe((CryptographicException)exception, title, detail);
+		}
+		return BuildReportChecked(exception, title, detail);
+	}
+
+	private static void AppendInnerChain(ref StringBuilder builder, string stackTrace, ReportDetail detail)
+	{
+		if (detail == ReportDetail.Detailed)
+		{
+			AppendStackTrace(ref builder, stackTrace);
+		}
+	}
+
+	private static void AppendStackTrace(ref StringBuilder builder, string stackTrace)
+	{
+	}
+
+	public static string FormatFileNotFound(FileNotFoundException exception, string title, ReportDetail detail)
+	{
+		StringBuilder stringBuilder = new StringBuilder();
+		stringBuilder.AppendLine(Localizer.b(1194));
+		try
+		{
+			if (exception == null)
 			{
-				return code;
+				stringBuilder.AppendLine();
 			}
-			if (IsSecureCommand(message))
+			else if (exception.Message == null)
 			{
-				return ErrorCode2.cn;
+				stringBuilder.AppendLine();
 			}
-			if (IsPlainCommand(message))
+			else
 			{
-				return ErrorCode2.cc;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey))
-				&& message.Contains(Localizer.b(string.Empty, stringKey))
-				&& message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				code = ErrorCode2.bx;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(QuotaExceededException))
-		{
-			return ErrorCode2.b8;
-		}
-
-		if (exceptionType == typeof(SecurityAccessDeniedException))
-		{
-			return ErrorCode2.b1;
-		}
-
-		if (exceptionType == typeof(SecurityTokenValidationException))
-		{
-			code = ErrorCode2.b2;
-			if (exception != null && exception.Message != null
-				&& exception.Message.ToLower().Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				code = ErrorCode2.cd;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(SecurityNegotiationException))
-		{
-			return ErrorCode2.b2;
-		}
-
-		if (exceptionType == typeof(ServerTooBusyException))
-		{
-			return ErrorCode2.b3;
-		}
-
-		if (exceptionType == typeof(ServiceActivationException))
-		{
-			return ErrorCode2.b4;
-		}
-
-		if (exceptionType == typeof(CommunicationException))
-		{
-			return ErrorCode2.bs;
-		}
-
-		if (exceptionType == typeof(RemotingException))
-		{
-			string message = exception.Message != null ? exception.Message.ToLower() : string.Empty;
-			if (message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.hl;
-			}
-			return ErrorCode2.hm;
-		}
-
-		if (exceptionType == typeof(TargetInvocationException))
-		{
-			string innerMessage = string.Empty;
-			if (exception.InnerException != null && exception.InnerException.Message != null)
-			{
-				innerMessage = exception.InnerException.Message.ToLower();
-			}
-			if (innerMessage.Contains(Localizer.b(string.Empty, stringKey)) && innerMessage.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.hl;
-			}
-			return ErrorCode2.hm;
-		}
-
-		if (exceptionType == typeof(NotSupportedException))
-		{
-			return ErrorCode2.hl;
-		}
-
-		if (exceptionType == typeof(SocketTools.HttpClientException))
-		{
-			try
-			{
-				code = FromErrorNumber(((SocketTools.HttpClientException)exception).Number, ErrorCode2.b5);
-			}
-			catch
-			{
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(ComponentPro.Net.TlsException))
-		{
-			try
-			{
-				code = MapNetworkStatus(((ComponentPro.Net.NetworkException)(ComponentPro.Net.TlsException)exception).Status);
-			}
-			catch
-			{
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(ComponentPro.Net.FtpException))
-		{
-			try
-			{
-				ComponentPro.Net.FtpException ftpException = (ComponentPro.Net.FtpException)exception;
-				code = FromStatusAndMessage(ftpException.Status, ((ComponentPro.Net.NetworkException)ftpException).ProtocolCode);
-			}
-			catch
-			{
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(ComponentPro.Net.ProxySocketException))
-		{
-			try
-			{
-				code = MapProxySocketStatus(((ComponentPro.Net.ProxySocketException)exception).Status);
-			}
-			catch
-			{
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(SocketException))
-		{
-			return FromSocketException((SocketException)exception);
-		}
-
-		if (exceptionType == typeof(TimeoutException))
-		{
-			code = ErrorCode2.b6;
-			if (IsRecoverableNetworkError(exception))
-			{
-				code = ErrorCode2.cl;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(XmlException))
-		{
-			code = ErrorCode2.b7;
-			string message = exception.Message.ToLower();
-			if (message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				code = ErrorCode2.b8;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(InvalidCastException))
-		{
-			return ErrorCode2.bl;
-		}
-
-		if (exceptionType == typeof(NotImplementedException))
-		{
-			return ErrorCode2.bm;
-		}
-
-		if (exceptionType == typeof(MissingMemberException))
-		{
-			return ErrorCode2.bn;
-		}
-
-		if (exceptionType == typeof(TypeLoadException))
-		{
-			code = ErrorCode2.bo;
-			if (exception.Message != null
-				&& exception.Message.Contains(Localizer.b(string.Empty, stringKey))
-				&& exception.Message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				code = ErrorCode2.ce;
-			}
-			return code;
-		}
-
-		if (exceptionType == typeof(TypeInitializationException))
-		{
-			return ErrorCode2.bp;
-		}
-
-		if (exceptionType == typeof(SerializationException))
-		{
-			return ErrorCode2.bq;
-		}
-
-		if (exceptionType == typeof(ArgumentException))
-		{
-			if (exception.TargetSite != null
-				&& exception.TargetSite.Name != null
-				&& exception.TargetSite.Name.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				string message = exception.Message.ToLower();
-				int markerIndex = message.IndexOf(Localizer.b(string.Empty, stringKey));
-				if (markerIndex > 0 && message.IndexOf(Localizer.b(string.Empty, stringKey), markerIndex + 5) > 0)
+				stringBuilder.AppendLine(Localizer.b(1205) + exception.Message);
+				if (exception.FileName != null)
 				{
-					code = ErrorCode2.cf;
+					stringBuilder.AppendLine(Localizer.b(1213) + exception.FileName);
 				}
-				if (code == ErrorCode2.cq)
+				if (exception.FusionLog != null)
 				{
-					int firstIndex = message.IndexOf(Localizer.b(string.Empty, stringKey));
-					int secondIndex = message.IndexOf(Localizer.b(string.Empty, stringKey));
-					if (firstIndex > 0 && secondIndex > firstIndex)
-					{
-						code = ErrorCode2.ci;
-					}
-					else if (secondIndex > 0 && firstIndex > secondIndex)
-					{
-						code = ErrorCode2.cm;
-					}
+					stringBuilder.AppendFormat(Localizer.b(1219) + exception.FusionLog, Array.Empty<object>());
+					stringBuilder.AppendLine();
 				}
+				if (exception.TargetSite != null)
+				{
+					string arg = Localizer.b(1243);
+					MethodBase targetSite = exception.TargetSite;
+					string arg2;
+					if (targetSite == null)
+					{
+						arg2 = null;
+					}
+					else
+					{
+						arg2 = targetSite.ToString();
+					}
+					stringBuilder.AppendLine(arg + arg2);
+				}
+				if (detail == ReportDetail.Detailed)
+				{
+					AppendInnerChain(ref stringBuilder, exception.StackTrace, detail);
+				}
+				stringBuilder.Append(FormatDetails(exception.InnerException));
 			}
-			return code;
 		}
-
-		if (exceptionType == typeof(InvalidDataException))
+		catch
 		{
-			if (exception.Message.ToLower().Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.cg;
-			}
-			return ErrorCode2.br;
 		}
-
-		if (exceptionType == typeof(Exception))
-		{
-			string message = exception.Message != null ? exception.Message.ToLower() : string.Empty;
-			if (message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.b7;
-			}
-			if (message.Contains(Localizer.b(string.Empty, stringKey)) && message.Contains(Localizer.b(string.Empty, stringKey)))
-			{
-				return ErrorCode2.cx;
-			}
-			return ErrorCode2.cq;
-		}
-
-		return ErrorCode2.cq;
+		return stringBuilder.ToString();
 	}
 }

@@ -1,196 +1,155 @@
 using System;
-using System.Text;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using UtilityCommon;
 
+// The MainForm's own state and its logging helpers: every line goes out as a LogEntry through FilterModeB; the
+// window shows it in logBox.
 public partial class MainForm : Form
 {
-	private void CheckVcRedist2010X86Sp1(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = eVCRedistVersion.eVCR2010x86sp1;
-		try
-		{
-			if (VersionUtil.IsInstalled(version))
-			{
-				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 5));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 5), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 5));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 5));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじず", 5));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("", 5) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 5) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 5) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 5) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 5), MessageBoxButtons.OK);
-		}
-	}
+    public static ConnectionSettings4 ViewModes = new ConnectionSettings4();
+    private static MainForm instance;
+    public static event LogHandler FilterModeB;
+    private static readonly string logPrefix = "    ";
+    private static readonly string WarningPrefix = "*** ";
+    private bool hasFailed;
+    private int errorCount;
+    private int depthCounter;
+    private bool cleanupDone;
+    private int closeAttempts;
+    private bool isBusy;
+    private ConfigLoader2 configLoader;
+    private Configuration2 profileStore;
+    private ResultGridPresenter gridLoader;
+    // the fixed part of the window title (BuildTitle)
+    private string exportFileName;
+    // the package named on the command line (RunStartup), which the refresh runs
+    private string pageTitle;
+    // set at each start: the names the command line gives are not yet read
+    private bool hasPendingNames;
+    // a second copy of the program sends it to the first (WndProc), which renews its session (WM_APP + 1)
+    private const int SingleInstanceMessage = 0x8001;
+    // the DWORD the start-up check writes is the one EventLogReader keeps its entry ID in
+    private static readonly string registryPath = EventLogReader.registryKeyPath;
+    private static readonly string registryValueName = EventLogReader.registryValueName;
 
-	private void CheckVcRedist2010X64Sp1(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2010x64sp1;
-		try
-		{
-			if (VersionUtil.IsInstalled(version))
-			{
-				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 1), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 1));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 1) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 1), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 1));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 1));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじず", 1));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("", 1) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶ", 1) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 1) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 1) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 1) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじ", 1), MessageBoxButtons.OK);
-		}
-	}
+    private static string GetAppDataPath()
+    {
+        return FolderLocator.ResolveFolderKind(FolderLocator.FolderKind.AppData);
+    }
 
-	private void CheckVcRedist2012X86Update4(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2012x86up4;
-		try
-		{
-			if (VersionUtil.IsInstalled(version))
-			{
-				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 6));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 6) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 6), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじ", 6));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 6) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞ", 6) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆたきくぼげござじずぞだ", 6) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづ", 6) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづで", 6) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞ", 6), MessageBoxButtons.OK);
-		}
-	}
+    private string GetPageTitle()
+    {
+        return pageTitle;
+    }
 
-	private void CheckVcRedist2012X64Update4(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2012x64up4;
-		try
-		{
-			if (VersionUtil.IsInstalled(version))
-			{
-				MessageBox.Show(VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 4), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 4));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 4) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 4), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 4));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげご", 4) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほ", 4) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたき", 4) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござ", 4) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼ", 4) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆた", 4), MessageBoxButtons.OK);
-		}
-	}
+    private void SetPageTitle(string value)
+    {
+        pageTitle = value;
+    }
 
-	private void CheckVcRedist2022X86(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x86;
-		try
-		{
-			if (VersionUtil.a(version, AppStrings.MinimumVersion))
-			{
-				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥウグ", 12), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆただ", 12));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠アイイウ", 12) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆただち", 12), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアイイエ", 12));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥオ", 12));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァア", 12));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァ", 12));
-			stringBuilder.AppendLine(Localizer.b("", 12));
-			stringBuilder.AppendLine(Localizer.b("", 12));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ", 12) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ", 12) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤂っしゆただつ", 12) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶ", 12) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼ", 12) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだ", 12), MessageBoxButtons.OK);
-		}
-	}
+    private static string GetVersionText()
+    {
+        return Application.ProductVersion;
+    }
 
-	private void CheckVcRedist2022X64(object sender, EventArgs e)
-	{
-		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x64;
-		try
-		{
-			if (VersionUtil.a(version, AppStrings.MinimumVersion))
-			{
-				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥるれろわをんゔ", 11), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 11));
-				return;
-			}
-			StringBuilder stringBuilder = new StringBuilder();
-			stringBuilder.AppendFormat(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥるれろわ", 11) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 11), Array.Empty<object>());
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine();
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァ", 11));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠", 11));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠", 11));
-			stringBuilder.AppendLine(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァ", 11));
-			stringBuilder.AppendLine(Localizer.b("", 11));
-			stringBuilder.AppendLine(Localizer.b("", 11));
-			stringBuilder.AppendLine(Localizer.b("", 11));
-			if (new BrowseUrlAction(stringBuilder.ToString(), VcRedistDetector.GetInstallPath(version)).IsExpired())
-			{
-				LogInfo(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱᒨ", 11) + VcRedistDetector.GetDisplayName(version));
-			}
-			VersionUtil.Refresh();
-		}
-		catch (Exception ex)
-		{
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷヸぺ", 11) + VcRedistDetector.GetDisplayName(version));
-			LogError(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱヸぴふぷへぺほぼぽまみむめもゃや", 11) + ex.Message);
-			MessageBox.Show(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほ", 11) + VcRedistDetector.GetDisplayName(version) + Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへ", 11) + ex.Message, Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげ", 11), MessageBoxButtons.OK);
-		}
-	}
+    // the window's listeners: the log tab's tree is the log view; the parts' log and status lines go to the log tab,
+    // the grid's errors and the jobs' (RaiseStatusChanged) to a message box
+    private void InitializeSession()
+    {
+        NodeTreeManager.AttachTree(navTree);
+        Logger.AddLogHandler(OnLogEntry);
+        AuthManager.AddErrorHandler(OnLogEntry);
+        FolderProcessor.AddListener(OnLogEntry);
+        ConfigFile.AddChangeHandler(OnLogEntry);
+        RecordStore.AddChangeHandler(OnLogEntry);
+        ArchiveJob.AddLogListener(OnLogEntry);
+        ResultGridPresenter.LogWritten += OnLogEntry;
+        ResultGridPresenter.StatusWritten += OnLogEntry;
+        ResultGridPresenter.ErrorRaised += ShowStatusMessage;
+        AddStatusChanged(ShowStatusMessage);
+    }
+
+    // tells a copy of the program that already runs that another one was started
+    private static void FocusPreviousInstance()
+    {
+        try
+        {
+            Process current = Process.GetCurrentProcess();
+            foreach (Process other in Process.GetProcessesByName(current.ProcessName))
+            {
+                if (other.Id != current.Id && other.MainWindowHandle != IntPtr.Zero)
+                    PostMessage(other.MainWindowHandle, SingleInstanceMessage, IntPtr.Zero, IntPtr.Zero);
+            }
+        }
+        catch
+        {
+        }
+    }
+
+    [DllImport("user32.dll")]
+    private static extern bool PostMessage(IntPtr window, int message, IntPtr wParam, IntPtr lParam);
+
+    // the window is gone: the session ends with it
+    private void OnFormClosed(object sender, FormClosedEventArgs e)
+    {
+        ShutdownSession();
+    }
+
+    public static MainForm GetInstance()
+    {
+        return instance;
+    }
+
+    private static void LogInfo(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.a, message));
+    }
+
+    private static void LogWarning(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.g, message));
+    }
+
+    private static void LogError(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.h, message));
+    }
+
+    private static void LogQuietly(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.e, message));
+    }
+
+    private static void LogInfoWithFlag(string message, bool emphasised)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.a, message, emphasised));
+    }
+
+    // a line of the level no other helper writes (f)
+    private static void LogNothing(string message)
+    {
+        RaiseMessage(new LogEntry(LogLevel2.f, message));
+    }
+
+    private static void NotifyEmptyInfo()
+    {
+        LogInfo("");
+    }
+
+    private void OnLogEntry(object sender, LogEntry entry)
+    {
+        if (logBox.IsDisposed)
+            return;
+        if (logBox.InvokeRequired)
+            logBox.BeginInvoke(new LogHandler(OnLogEntry), new object[] { sender, entry });
+        else
+        {
+            NodeTreeManager.AddItem(entry);
+            if (entry.f() == LogLevel.b)
+                logBox.Clear();
+            else
+                logBox.AppendText(entry.d() + Environment.NewLine);
+        }
+    }
 }
