@@ -36,8 +36,8 @@ public static class ProgressTracker
         ProgressTracker.minimum = 0;
         ProgressTracker.maximum = 100;
         ProgressTracker.progressBar = null;
-        ProgressTracker.SetCurrent((long)ProgressTracker.minimum);
-        ProgressTracker.SetTotal((long)ProgressTracker.maximum);
+        ProgressTracker.SetCurrent(ProgressTracker.minimum);
+        ProgressTracker.SetTotal(ProgressTracker.maximum);
     }
 
     public static void BindProgressBar(ProgressBar bar)
@@ -55,7 +55,7 @@ public static class ProgressTracker
             ProgressTracker.progressBar.Value = 0;
             ProgressTracker.progressBar.Visible = true;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
         }
     }
@@ -66,7 +66,7 @@ public static class ProgressTracker
         {
             ProgressTracker.progressBar.BeginInvoke(new ProgressTracker.ResetTarget(ProgressTracker.ResetWithTotal), new object[1]
             {
-                (object) newTotal
+                newTotal
             });
         }
         else
@@ -78,7 +78,7 @@ public static class ProgressTracker
                 ProgressTracker.progressBar.Value = 0;
                 ProgressTracker.progressBar.Update();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -101,7 +101,7 @@ public static class ProgressTracker
                     ProgressTracker.progressBar.Update();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -113,7 +113,7 @@ public static class ProgressTracker
         {
             ProgressTracker.progressBar.BeginInvoke(new ProgressTracker.AdvanceTarget(ProgressTracker.AdvanceBy), new object[1]
             {
-                (object) amount
+                amount
             });
         }
         else
@@ -131,7 +131,7 @@ public static class ProgressTracker
                     ProgressTracker.progressBar.Update();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -141,7 +141,7 @@ public static class ProgressTracker
     {
         if (args == null)
             return;
-        if (args.Mode == 0)
+        if (args.Mode == LimitMode.None)
         {
             ProgressTracker.RefreshProgressBar();
             return;
@@ -214,7 +214,7 @@ public static class ProgressTracker
     {
         if (args == null)
             return;
-        if (args.Mode == 0)
+        if (args.Mode == LimitMode.None)
         {
             ProgressTracker.RefreshProgressBar();
             return;
