@@ -1,229 +1,293 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
-using System.IO;
 using System.Text;
-using System.Windows.Forms;
 
 public abstract partial class DeploymentTask
 {
-	public static event NoteHolder Failed
+	public static readonly bool IsDebugMode;
+
+	public static bool IsVerbose;
+
+	public ArrayList Items;
+
+	public ArrayList Entries;
+
+	private bool isComplete;
+
+	protected Corner Context;
+
+	public ConfigChecker Root;
+
+	public ConfigChecker Current;
+
+	public string Title;
+
+	private static readonly string TextOne;
+
+	protected static readonly string DefaultPrefix;
+
+	public static readonly string ExtensionName;
+
+	public static readonly string RootPath;
+
+	public static readonly string SeparatorText;
+
+	public static readonly string BasePath;
+
+	public static readonly string BaseDirectory;
+
+	private string label;
+
+	private string location;
+
+	private bool isReady;
+
+	private bool isBusy;
+
+	private bool isFailed;
+
+	private ErrorCode2? status;
+
+	private static readonly string ExpectedSuffix;
+
+	private static readonly string AlternateSuffix;
+
+	private static readonly string DataFolderName;
+
+	private static readonly string BasePath2;
+
+	private static readonly string ErrorPrefix;
+
+	private static readonly char[] InvalidFileChars;
+
+	private static readonly Version appVersion;
+
+	private static EventHandler Changed;
+
+	private static NameHolder loadedHandler;
+
+	private static NoteHolder failedHandler;
+
+	private static TextHolder activeSession;
+
+	private static Handler changing;
+
+	private static Handler changed;
+
+	[NonSerialized]
+	internal string CacheKey;
+
+	public bool IsEnabled = true;
+
+	public abstract ConfigChecker FindNode(string name);
+
+	protected abstract bool Localizer(ConfigChecker node);
+
+	public abstract void Visit(ConfigChecker node);
+
+	private void Label(string value)
 	{
-		add { failedHandler = (NoteHolder)Delegate.Combine(failedHandler, value); }
-		remove { failedHandler = (NoteHolder)Delegate.Remove(failedHandler, value); }
+		label = value;
 	}
 
-	public static event NameHolder Loaded
+	private void Location(string value)
 	{
-		add { loadedHandler = (NameHolder)Delegate.Combine(loadedHandler, value); }
-		remove { loadedHandler = (NameHolder)Delegate.Remove(loadedHandler, value); }
+		location = value;
 	}
 
-	protected void l(string text)
+	private void IsReady(bool value)
 	{
-		ReportInfo(text);
+		isReady = value;
 	}
 
-	protected void LogInfo(string text)
+	protected DeploymentTask()
 	{
-		ReportInfo(text);
+		Root = null;
+		Current = null;
+		Title = null;
+		Label(null);
+		Location(null);
+		IsReady(false);
+		Items = new ArrayList();
+		Entries = new ArrayList();
+		isBusy = false;
+		isFailed = false;
 	}
 
-	protected void LogMessage(string text)
+	public static DeploymentTask CreateDefault()
 	{
-		ReportInfo(text);
+		return new DirectoryTransferTask();
 	}
 
-	protected void RaiseFailed(ErrorCode2 code)
+	[DebuggerHidden]
+	protected ConfigChecker LoadItem(string path)
 	{
-		RaiseFailed(code, false);
-	}
-
-	protected void RaiseFailed(ErrorCode2 code, bool report)
-	{
-		if (report)
+		LogMessage(Logger.Decode("", 11) + path + Logger.Decode("", 11));
+		if (!ValidatePath(path, Logger.Decode("", 11), Phase.Second))
 		{
-			WarnAbout(PathSettings.DescribeError(code));
+			return null;
 		}
-		NoteHolder handler = failedHandler;
-		if (handler != null)
+		if (!IsSupportedOs(Phase.Second))
 		{
-			handler(this, new StatusEventArgs(code));
+			return null;
 		}
-	}
-
-	protected void RaiseLoaded(PageEventArgs args)
-	{
-		NameHolder handler = loadedHandler;
-		if (handler != null)
-		{
-			handler(this, args);
-		}
-	}
-
-	protected void OnRefreshed()
-	{
-		EventHandler handler = Changed;
-		if (handler != null)
-		{
-			handler(this, EventArgs.Empty);
-		}
-	}
-
-	protected void PumpMessages()
-	{
-		Application.DoEvents();
-	}
-
-	// The program that the package names as its host: running or not.
-	protected HostInfo Resolve(ConfigChecker config, bool report)
-	{
-		string host = config.sections();
-		if (string.IsNullOrEmpty(host))
-		{
-			return new HostInfo(HostInfo.md.b);
-		}
+		ConfigChecker checker = null;
 		try
 		{
-			bool running = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(host)).Length > 0;
-			if (report && running)
-			{
-				ReportWarning(PatchNode.ErrorPrefix + host);
-			}
-			return new HostInfo(running ? HostInfo.md.a : HostInfo.md.b);
+			checker = PageCache2.OpenPage(path, true, false);
 		}
 		catch (Exception ex)
 		{
-			WarnAbout(PatchNode.ErrorPrefix + ex.Message);
-			return new HostInfo(HostInfo.md.c);
+			WarnAbout(Logger.Decode("", 11) + ex.Message);
+			return null;
 		}
-	}
-
-	// The package's description must be complete.
-	private bool a(ConfigChecker config, string prefix)
-	{
-		if (config.IsComplete())
+		if (checker == null)
 		{
-			return true;
+			WarnAbout(Logger.Decode("", 11));
+			return null;
 		}
-		WarnAbout(prefix + PatchNode.ErrorPrefix + config.a3());
-		return false;
-	}
-
-	// The number of faults in the package's description.
-	private int b(ConfigChecker config, string prefix)
-	{
-		StringBuilder output = new StringBuilder();
-		if (config.RenderContent(output, prefix))
+		StringBuilder stringBuilder = new StringBuilder();
+		if (checker.RenderContent(stringBuilder, ""))
 		{
-			return 0;
+			return checker;
 		}
-		WarnAbout(output.ToString());
-		return 1;
+		WarnAbout(stringBuilder.ToString());
+		return null;
 	}
 
-	private void a(Exception ex)
+	[DebuggerHidden]
+	public ExecutionResult Execute(string name, string source, string destination, bool isUpdate, bool isForced, bool showPage, bool ready, DualCounter counter)
 	{
-		ReportDebug(ex.ToString());
-	}
-
-	private void t()
-	{
-		Reset();
-	}
-
-	private void u()
-	{
+		Status(null);
+		isBusy = false;
+		isFailed = false;
+		ExecutionResult result = ExecutionResult.Failed;
+		IsReady(ready);
+		DateTime now = DateTime.Now;
+		string text = string.Format(Logger.Decode("", 19), name);
+		LogMessage(text);
+		NotifyError(text);
+		ExportResult exportResult = RunUpdateFlow(name, source, destination, isUpdate, isForced);
 		ProgressBarHelper.SyncWithCurrent();
-	}
-
-	private static ArrayList Pending(ConfigChecker config)
-	{
-		ArrayList items = new ArrayList();
-		items.AddRange(config.s());
-		items.AddRange(config.u());
-		items.AddRange(config.q());
-		items.AddRange(config.t());
-		items.AddRange(config.p());
-		items.AddRange(config.o());
-		return items;
-	}
-
-	// Second: no package; Fourth: nothing to change (only when not asked for all); Third: changes to make.
-	private Alignment Diff(ConfigChecker config, string prefix, bool all, bool report, bool secondary, bool forceFull, ChangeSet changes)
-	{
-		if (config == null)
+		if (exportResult == ExportResult.UpToDate)
 		{
-			return Alignment.Second;
+			result = ExecutionResult.Succeeded;
+			NotifyError(Logger.Decode("", 19));
 		}
-		int pending = 0;
-		foreach (PatchNode item in Pending(config))
+		else if (exportResult == ExportResult.Skipped)
 		{
-			if (forceFull || item.HasUpdate())
+			result = ExecutionResult.Skipped;
+		}
+		else if (exportResult == ExportResult.Cancelled)
+		{
+			NotifyError(Logger.Decode("", 19));
+			RaiseNotified(name, true);
+			ModeHolder mVar = RunDeployment(Current, false, counter);
+			RaiseNotified(name, false);
+			ProgressBarHelper.SyncWithCurrent();
+			if (mVar.CurrentMode != ExecutionResult.Succeeded)
 			{
-				pending++;
+				string text2;
+				switch (mVar.CurrentMode)
+				{
+				case ExecutionResult.None:
+					text2 = Logger.Decode("", 19);
+					break;
+				case ExecutionResult.Cancelled:
+					text2 = Logger.Decode("", 19);
+					break;
+				case ExecutionResult.Failed:
+					text2 = Logger.Decode("", 19);
+					break;
+				case ExecutionResult.Warning:
+					text2 = Logger.Decode("", 19);
+					break;
+				case ExecutionResult.Partial:
+					text2 = Logger.Decode("", 19);
+					break;
+				case ExecutionResult.Aborted:
+					text2 = Logger.Decode("", 19);
+					break;
+				default:
+					text2 = "";
+					break;
+				}
+				WarnAbout(Logger.Decode("", 19));
+				WarnAbout(Logger.Decode("", 19) + text2);
+				if (mVar.CurrentMode == ExecutionResult.Warning)
+				{
+					WarnAbout(Logger.Decode("", 19));
+				}
+				ReportDebug(Logger.Decode("", 19));
+				ReportDebug(Logger.Decode("", 19) + StateFlags.SecondaryLabel);
+				NotifyError(string.Format(Logger.Decode("", 19), Current.GetSummary()));
+				if (counter != null)
+				{
+					counter.IncrementSecond(true);
+				}
+				else if (showPage)
+				{
+					PageEventArgs b2Var = new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19) + text2);
+					RaiseLoaded(b2Var);
+				}
+				RaiseFailed(ErrorCode2.Code32506, true);
 			}
+			result = mVar.CurrentMode;
 		}
-		if (report)
+		else
 		{
-			ReportInfo(prefix + pending);
-		}
-		if (pending == 0 && !all)
-		{
-			return Alignment.Fourth;
-		}
-		return Alignment.Third;
-	}
-
-	// Writes again every shortcut of the package that is missing or differs.
-	private void InstallShortcut(ConfigChecker config)
-	{
-		foreach (ShortcutItem shortcut in config.q())
-		{
-			if (shortcut.ReportDebug("") != Weight.Fourth)
+			result = ExecutionResult.Failed;
+			NotifyError(Logger.Decode("", 19));
+			if (counter != null)
 			{
-				shortcut.ReportTrace("");
+				counter.IncrementSecond(true);
 			}
-		}
-	}
-
-	// Removes the shortcuts that are still there after a removal.
-	private void CleanupOldShortcut(ConfigChecker config)
-	{
-		foreach (ShortcutItem shortcut in config.q())
-		{
-			if (shortcut.ReportDebug("") != Weight.Second)
+			else if (showPage)
 			{
-				shortcut.IsNodeMissing();
+				PageEventArgs b2Var2 = new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19));
+				RaiseLoaded(b2Var2);
 			}
-		}
-	}
-
-	private static ArrayList CollectNames(ConfigChecker config, bool pendingOnly)
-	{
-		ArrayList names = new ArrayList();
-		foreach (CacheManager cache in config.t())
-		{
-			if ((!pendingOnly || ((PatchNode)cache).HasUpdate()) && !string.IsNullOrEmpty(cache.Title()))
+			ErrorCode2 value = ErrorCode2.Code32500;
+			if (Status().HasValue)
 			{
-				names.Add(cache.Title());
+				value = Status().Value;
+				string text3 = Logger.Decode("", 19);
+				WarnAbout(text3 + PathSettings.DescribeError(Status().Value));
+				Reset();
 			}
+			RaiseFailed(value);
 		}
-		return names;
+		ProgressBarHelper.SyncWithCurrent();
+		DateTime end = DateTime.Now;
+		TimeSpan timeSpan = end.Subtract(now);
+		Reset();
+		LogMessage(Logger.Decode("", 19));
+		LogMessage(Logger.Decode("", 19) + end.ToString(TextOne));
+		if (timeSpan.Minutes > 0)
+		{
+			LogMessage(string.Format(Logger.Decode("", 19), Logger.Decode("", 19), timeSpan.Minutes, timeSpan.Seconds));
+		}
+		else
+		{
+			int num = timeSpan.Seconds;
+			if (num == 0)
+			{
+				num = 1;
+			}
+			LogMessage(string.Format(Logger.Decode("", 19), Logger.Decode("", 19), num));
+		}
+		Reset();
+		return result;
 	}
 
-	private static string Sanitize(string text)
+	public ErrorCode2? Status()
 	{
-		return text.Replace("\r\n", "\n").Replace('\r', '\n').Trim();
+		return status;
 	}
 
-	private static string WrapPattern(string text)
+	private void Status(ErrorCode2? value)
 	{
-		return "\"" + text + "\"";
-	}
-
-	private static string GetOsVersionText()
-	{
-		return Environment.OSVersion.VersionString;
+		status = value;
 	}
 }

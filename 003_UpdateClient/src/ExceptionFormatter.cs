@@ -1,255 +1,198 @@
 using System;
-using System.IdentityModel.Tokens;
-using System.IO;
-using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Security;
-using System.Security.Cryptography;
-using System.ServiceModel;
-using System.ServiceModel.Security;
-using System.Text;
 
 public static partial class ExceptionFormatter
 {
-	private static void AppendWrappedLines(StringBuilder builder, string title, string text)
-	{
-		try
-		{
-			if (title == null)
-			{
-				title = "";
-			}
-			if (builder == null || string.IsNullOrEmpty(text))
-			{
-				return;
-			}
-			string[] lines = text.Split(LineSeparators, StringSplitOptions.RemoveEmptyEntries);
-			if (StringArrayOps.IsEmptyArray(lines))
-			{
-				return;
-			}
-			builder.AppendFormat(Localizer.b(228), title);
-			builder.AppendLine();
-			string indent = title + Localizer.b(196);
-			for (int i = 0; i < lines.Length; i++)
-			{
-				string line = lines[i];
-				if (string.IsNullOrEmpty(line))
-				{
-					continue;
-				}
-				string part = line;
-				int index = part.IndexOf(Localizer.b(196));
-				if (index > 0)
-				{
-					part = line.Substring(index);
-				}
-				builder.AppendFormat(Localizer.b(228), indent, part);
-				builder.AppendLine();
-			}
-		}
-		catch
-		{
-		}
-	}
+    private static UrlFilter[] DefaultRules;
 
-	public static int GetHResult(Exception exception)
-	{
-		int result = 0;
-		try
-		{
-			if (exception != null)
-			{
-				result = Marshal.GetHRForException(exception);
-			}
-		}
-		catch
-		{
-		}
-		return result;
-	}
+    private static UrlFilter[] ExtendedRules;
+    public static readonly string DefaultLabel;
 
-	private static string FormatDetails(Exception exception)
-	{
-		return FormatByType(exception, null, ReportDetail.Summary);
-	}
+    private static string[] HeaderNames;
 
-	public static string FormatException(Exception exception)
-	{
-		return FormatByType(exception, null, ReportDetail.Detailed);
-	}
+    private static string[] KeywordList;
 
-	private static string FormatByType(Exception exception, string title, ReportDetail detail)
-	{
-		if (exception == null)
-		{
-			return "";
-		}
-		if (string.IsNullOrEmpty(title))
-		{
-			title = null;
-		}
-		Type type = exception.GetType();
-		if (type == typeof(TargetInvocationException))
-		{
-			return FormatTargetInvocationDetails((TargetInvocationException)exception, title, detail);
-		}
-		if (type == typeof(SecurityException))
-		{
-			return FormatSecurityDetails((SecurityException)exception, title, detail);
-		}
-		if (type == typeof(ArgumentNullException))
-		{
-			return FormatArgumentNullDetails((ArgumentNullException)exception, title, detail);
-		}
-		if (type == typeof(ArgumentException))
-		{
-			return Describe((ArgumentException)exception, title, detail);
-		}
-		if (type == typeof(NotSupportedException))
-		{
-			return Describe((NotSupportedException)exception, title, detail);
-		}
-		if (type == typeof(MemberAccessException))
-		{
-			return Describe((MemberAccessException)exception, title, detail);
-		}
-		if (type == typeof(InvalidOperationException))
-		{
-			return Describe((InvalidOperationException)exception, title, detail);
-		}
-		if (type == typeof(TimeoutException))
-		{
-			return BuildReportChecked(exception, title, detail);
-		}
-		if (type == typeof(FileNotFoundException))
-		{
-			return FormatFileNotFound((FileNotFoundException)exception, title, detail);
-		}
-		if (type == typeof(FileLoadException))
-		{
-			return FormatFileLoad((FileLoadException)exception, title, detail);
-		}
-		if (type == typeof(InvalidDataException))
-		{
-			return FormatInvalidData((InvalidDataException)exception, title, detail);
-		}
-		if (type == typeof(HttpListenerException))
-		{
-			return DescribeListenerError((HttpListenerException)exception, title, detail);
-		}
-		if (type == typeof(CommunicationException))
-		{
-			return FormatCommunicationDetailed((CommunicationException)exception, title, detail);
-		}
-		if (type == typeof(AddressAlreadyInUseException))
-		{
-			return DescribeAddressInUse((AddressAlreadyInUseException)exception, title, detail);
-		}
-		if (type == typeof(EndpointNotFoundException))
-		{
-			return DescribeEndpointNotFoundDetailed((EndpointNotFoundException)exception, title, detail);
-		}
-		if (type == typeof(FaultException))
-		{
-			return DescribeFault((FaultException)exception, title, detail);
-		}
-		if (type == typeof(SecurityNegotiationException))
-		{
-			return DescribeNegotiation((SecurityNegotiationException)exception, title, detail);
-		}
-		if (type == typeof(SecurityTokenValidationException))
-		{
-			return FormatSecurityTokenException((SecurityTokenValidationException)exception, title, detail);
-		}
-		if (type == typeof(SocketException))
-		{
-			return FormatSocketException((SocketException)exception, title, detail);
-		}
-		if (type == typeof(ActionNotSupportedException))
-		{
-			return BuildExceptionReport((ActionNotSupportedException)exception, title, detail);
-		}
-		if (type == typeof(ProtocolException))
-		{
-			return FormatProtocolException((ProtocolException)exception, title, detail);
-		}
-		if (type == typeof(WebException))
-		{
-			return BuildWebExceptionReport((WebException)exception, title, detail);
-		}
-		if (type == typeof(CryptographicException))
-		{
-			return Describe((CryptographicException)exception, title, detail);
-		}
-		return BuildReportChecked(exception, title, detail);
-	}
+    private static bool IsInitialized;
 
-	private static void AppendInnerChain(ref StringBuilder builder, string stackTrace, ReportDetail detail)
-	{
-		if (detail == ReportDetail.Detailed)
-		{
-			AppendStackTrace(ref builder, stackTrace);
-		}
-	}
+    private static readonly char[] LineSeparators;
 
-	private static void AppendStackTrace(ref StringBuilder builder, string stackTrace)
-	{
-	}
+    [NonSerialized]
+    internal static string cachedMessage;
 
-	public static string FormatFileNotFound(FileNotFoundException exception, string title, ReportDetail detail)
-	{
-		StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.AppendLine(Localizer.b(1194));
-		try
-		{
-			if (exception == null)
-			{
-				stringBuilder.AppendLine();
-			}
-			else if (exception.Message == null)
-			{
-				stringBuilder.AppendLine();
-			}
-			else
-			{
-				stringBuilder.AppendLine(Localizer.b(1205) + exception.Message);
-				if (exception.FileName != null)
-				{
-					stringBuilder.AppendLine(Localizer.b(1213) + exception.FileName);
-				}
-				if (exception.FusionLog != null)
-				{
-					stringBuilder.AppendFormat(Localizer.b(1219) + exception.FusionLog, Array.Empty<object>());
-					stringBuilder.AppendLine();
-				}
-				if (exception.TargetSite != null)
-				{
-					string arg = Localizer.b(1243);
-					MethodBase targetSite = exception.TargetSite;
-					string arg2;
-					if (targetSite == null)
-					{
-						arg2 = null;
-					}
-					else
-					{
-						arg2 = targetSite.ToString();
-					}
-					stringBuilder.AppendLine(arg + arg2);
-				}
-				if (detail == ReportDetail.Detailed)
-				{
-					AppendInnerChain(ref stringBuilder, exception.StackTrace, detail);
-				}
-				stringBuilder.Append(FormatDetails(exception.InnerException));
-			}
-		}
-		catch
-		{
-		}
-		return stringBuilder.ToString();
-	}
+    public static ErrorCode2 Classify(Exception exception)
+    {
+        return ExceptionFormatter.ResolveCode(exception, ErrorCode2.cq);
+    }
+
+    public static ErrorCode2 ResolveCode(Exception exception, ErrorCode2 fallback)
+    {
+        if (exception == null)
+        {
+            return ErrorCode2.a;
+        }
+
+        Type type = exception.GetType();
+        Exception baseException = exception.GetBaseException();
+        Type baseType = null;
+        if (baseException != null)
+        {
+            baseType = baseException.GetType();
+        }
+
+        ErrorCode2 baseCode = ExceptionFormatter.TryResolveCode(baseException, baseType);
+        ErrorCode2 code = ExceptionFormatter.TryResolveCode(exception, type);
+
+        if (baseCode == ErrorCode2.ai && code != ErrorCode2.cq)
+        {
+            if (code == ErrorCode2.ay)
+            {
+                return baseCode;
+            }
+            return code;
+        }
+
+        if (baseCode == ErrorCode2.by)
+        {
+            if (code == ErrorCode2.bz)
+            {
+                return ErrorCode2.el;
+            }
+            if (code == ErrorCode2.b2)
+            {
+                return code;
+            }
+        }
+
+        if (baseCode == ErrorCode2.cq)
+        {
+            if (code == ErrorCode2.cq)
+            {
+                return fallback;
+            }
+            return code;
+        }
+
+        if (code == ErrorCode2.bx)
+        {
+            if (baseCode == ErrorCode2.cg)
+            {
+                if (ExceptionFormatter.CountInnerExceptions(exception) <= 2)
+                {
+                    return ErrorCode2.cg;
+                }
+                Exception innerException = exception.InnerException;
+                if (innerException == null)
+                {
+                    return ErrorCode2.cg;
+                }
+                ErrorCode2 innerCode = ExceptionFormatter.TryResolveCode(innerException, innerException.GetType());
+                if (innerCode != ErrorCode2.cc)
+                {
+                    return ErrorCode2.cg;
+                }
+                return innerCode;
+            }
+            if (baseCode == ErrorCode2.a8 || baseCode == ErrorCode2.go || baseCode == ErrorCode2.g3)
+            {
+                return code;
+            }
+        }
+
+        if (code == ErrorCode2.bs && baseCode == ErrorCode2.bd)
+        {
+            return ErrorCode2.ch;
+        }
+
+        if (code == ErrorCode2.cl)
+        {
+            return ErrorCode2.cl;
+        }
+        if (baseCode != ErrorCode2.cl)
+        {
+            return baseCode;
+        }
+        return ErrorCode2.cl;
+    }
+
+    private static ErrorCode2 FromSocketException(SocketException exception)
+    {
+        if (exception == null)
+        {
+            return ErrorCode2.b5;
+        }
+
+        ErrorCode2 result = ExceptionFormatter.FromErrorNumber(exception.ErrorCode, ErrorCode2.b5);
+        if (result == ErrorCode2.ah && ExceptionFormatter.IsTransientNetworkError(exception))
+        {
+            result = ErrorCode2.cl;
+        }
+        return result;
+    }
+
+    private static ErrorCode2 FromErrorNumber(int errorNumber, ErrorCode2 fallback)
+    {
+        switch (errorNumber)
+        {
+            case 10004:
+            case 10013:
+            case 10014:
+            case 10022:
+            case 10024:
+            case 10035:
+            case 10036:
+            case 10037:
+            case 10038:
+            case 10039:
+            case 10040:
+            case 10041:
+            case 10042:
+            case 10043:
+            case 10044:
+            case 10045:
+            case 10046:
+            case 10047:
+            case 10048:
+            case 10049:
+            case 10050:
+            case 10051:
+            case 10052:
+            case 10053:
+            case 10054:
+            case 10055:
+            case 10056:
+            case 10057:
+            case 10058:
+            case 10060:
+            case 10061:
+            case 10064:
+            case 10065:
+            case 10067:
+            case 10091:
+            case 10092:
+            case 10093:
+            case 10101:
+            case 10109:
+            case 11001:
+            case 11002:
+            case 11003:
+            case 11004:
+                return (ErrorCode2)errorNumber;
+            default:
+                return fallback;
+        }
+    }
+
+    private static ErrorCode2 TryResolveCode(Exception exception, Type type)
+    {
+        ErrorCode2 result = ErrorCode2.bz;
+        try
+        {
+            result = ExceptionFormatter.ClassifyError(exception, type);
+        }
+        catch
+        {
+            return ErrorCode2.cq;
+        }
+        return result;
+    }
 }

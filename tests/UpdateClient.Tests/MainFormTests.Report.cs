@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
-// The PC report (PCDiagnostic.cs) and its Tools items.
+// The PC report (MainForm.Diagnostics.cs) and its Tools items.
 public partial class MainFormTests
 {
     [Fact]
