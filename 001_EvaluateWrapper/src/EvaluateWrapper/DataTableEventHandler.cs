@@ -1,49 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using vc.cppcli.modopts;
 using System.Data;
 
 unsafe internal partial class DataTableEventHandler
 {
-    private void ColumnChanged(object sender, DataColumnChangeEventArgs e)
+    private static Dictionary<DataTable, DataTableEventHandler> oDictionary = 
+                        new Dictionary<DataTable, DataTableEventHandler>();
+    private MDataTable* mDataTable;
+
+    bool bIsListening;
+    int iQuietCount;
+    bool bStarted;
+
+    DataColumnChangeEventHandler hColumnChanged;
+    DataColumnChangeEventHandler hColumnChanging;
+
+    DataRowChangeEventHandler hRowChanged;
+    DataRowChangeEventHandler hRowChanging;
+
+    DataRowChangeEventHandler hRowDeleted;
+    DataRowChangeEventHandler hRowDeleting;
+
+    DataTableClearEventHandler hTableCleared;
+    DataTableClearEventHandler hTableClearing;
+
+    DataTableNewRowEventHandler hTableNewRow;
+
+    public DataTableListenerCollection* pListeners;
+
+    public static DataTableEventHandler getHandler(DataTable doc)
     {
-        pListeners->Fire("ColumnChanged");
+        if (oDictionary.ContainsKey(doc))
+        {
+            return oDictionary[doc];
+        }
+        return null;
     }
 
-    private void ColumnChanging(object sender, DataColumnChangeEventArgs e)
+    private MObject* pManagedObject
     {
-        pListeners->Fire("ColumnChanging");
+        get { return (MObject*)((byte*)mDataTable + 4); }
     }
 
-    private void RowChanged(object sender, DataRowChangeEventArgs e)
+    private DataTable TopManaged
     {
-        pListeners->Fire("RowChanged");
+        get { return (DataTable)GCHandle.FromIntPtr((IntPtr)(*(int*)pManagedObject)).Target; }
     }
 
-    private void RowChanging(object sender, DataRowChangeEventArgs e)
+
+    public DataTableEventHandler(MDataTable* dom)
     {
-        pListeners->Fire("RowChanging");
+        mDataTable = dom;
+        bIsListening = false;
+
+        hColumnChanged = new DataColumnChangeEventHandler(ColumnChanged);
+        hColumnChanging = new DataColumnChangeEventHandler(ColumnChanging);
+        hRowChanged = new DataRowChangeEventHandler(RowChanged);
+        hRowChanging = new DataRowChangeEventHandler(RowChanging);
+        hRowDeleted = new DataRowChangeEventHandler(RowDeleted);
+        hRowDeleting = new DataRowChangeEventHandler(RowDeleting);
+        hTableCleared = new DataTableClearEventHandler(TableCleared);
+        hTableClearing = new DataTableClearEventHandler(TableClearing);
+        hTableNewRow = new DataTableNewRowEventHandler(TableNewRow);
+
+        pListeners = null;
+        DataTableListenerCollection* pNew = (DataTableListenerCollection*)Module1.@new(28u);
+        bool bConstructed = false;
+        try
+        {
+            if (pNew != null)
+            {
+                pListeners = Module1.fq(pNew);
+            }
+            bConstructed = true;
+        }
+        finally
+        {
+            if (!bConstructed)
+            {
+                Module1.delete((void*)pNew, 28u);
+            }
+        }
+
+        if (mDataTable != null && !Module1.gh(pManagedObject))
+        {
+            DataTable n = TopManaged;
+            if (!oDictionary.ContainsKey(n))
+            {
+                oDictionary[n] = this;
+            }
+        }
     }
 
-    private void RowDeleted(object sender, DataRowChangeEventArgs e)
+    public void PushQuiet()
     {
-        pListeners->Fire("RowDeleted");
+        if (iQuietCount == 0)
+        {
+            Enable(false);
+        }
+        iQuietCount++;
     }
 
-    private void RowDeleting(object sender, DataRowChangeEventArgs e)
+    public void PopQuiet()
     {
-        pListeners->Fire("RowDeleting");
+        iQuietCount--;
+
+        if (iQuietCount == 0)
+        {
+            Enable(true);
+        }
     }
 
-    private void TableCleared(object sender, DataTableClearEventArgs e)
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool IsEnabled()
     {
-        pListeners->Fire("TableCleared");
+        return bIsListening;
     }
 
-    private void TableClearing(object sender, DataTableClearEventArgs e)
+    public void Start()
     {
-        pListeners->Fire("TableClearing");
+        bStarted = true;
+        if (iQuietCount == 0)
+        {
+            Enable(true);
+        }
     }
 
-    private void TableNewRow(object sender, DataTableNewRowEventArgs e)
+    private void Enable([MarshalAs(UnmanagedType.U1)] bool b)
     {
-        pListeners->Fire("TableNewRow");
+        bool bEventHandlerStarted = true;
+
+        if (mDataTable != null && !Module1.gh(pManagedObject) &&
+            bStarted == bEventHandlerStarted)
+        {
+            if (b == false)
+            { // disable events
+                if (bIsListening == true)
+                {
+                    TopManaged.ColumnChanged -= hColumnChanged;
+                    TopManaged.ColumnChanging -= hColumnChanging;
+                    TopManaged.RowChanged -= hRowChanged;
+                    TopManaged.RowChanging -= hRowChanging;
+                    TopManaged.RowDeleted -= hRowDeleted;
+                    TopManaged.RowDeleting -= hRowDeleting;
+                    TopManaged.TableCleared -= hTableCleared;
+                    TopManaged.TableClearing -= hTableClearing;
+                    TopManaged.TableNewRow -= hTableNewRow;
+                }
+            }
+            else if (b == true)
+            { // enable events
+                if (!bIsListening)
+                {
+                    TopManaged.ColumnChanged += hColumnChanged;
+                    TopManaged.ColumnChanging += hColumnChanging;
+                    TopManaged.RowChanged += hRowChanged;
+                    TopManaged.RowChanging += hRowChanging;
+                    TopManaged.RowDeleted += hRowDeleted;
+                    TopManaged.RowDeleting += hRowDeleting;
+                    TopManaged.TableCleared += hTableCleared;
+                    TopManaged.TableClearing += hTableClearing;
+                    TopManaged.TableNewRow += hTableNewRow;
+                }
+            }
+            bIsListening = b;
+        }
     }
 }
