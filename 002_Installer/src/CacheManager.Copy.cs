@@ -13,7 +13,7 @@ public partial class CacheManager : ManifestItem
 
 		FileScope scope;
 
-		if ((int)State2 < 9)
+		if (State2 < ExecutionState.Loaded)
 		{
 			return false;
 		}
@@ -48,7 +48,7 @@ public partial class CacheManager : ManifestItem
 					}
 				case FileScope.AllFiles:
 					{
-						if ((int)Action() != 0)
+						if (Action() != InstallAction.Install)
 						{
 							DirectoryCopier.CopyDirectory(basePath, Key(), PatchNode.ErrorPrefix);
 						}

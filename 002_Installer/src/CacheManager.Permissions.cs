@@ -5,7 +5,7 @@ public partial class CacheManager : ManifestItem
 	public bool HasUpdate()
 	{
 		var result = true;
-		if ((int)State2 < 9)
+		if (State2 < ExecutionState.Loaded)
 		{
 			return false;
 		}

@@ -124,13 +124,13 @@ public partial class CacheManager : ManifestItem
 			this.State2 = ExecutionState.a;
 			return true;
 		}
-		if ((int)this.State2 >= 12)
+		if (this.State2 >= ExecutionState.m)
 		{
 			this.State2 = ExecutionState.a;
 			return true;
 		}
 		succeeded = true;
-		if ((int)this.State2 >= 10)
+		if (this.State2 >= ExecutionState.Ready)
 		{
 			try
 			{
@@ -174,11 +174,11 @@ public partial class CacheManager : ManifestItem
 			}
 			this.State2 = ExecutionState.i;
 		}
-		if ((int)this.State2 >= 8)
+		if (this.State2 >= ExecutionState.i)
 		{
 			this.State2 = ExecutionState.g;
 		}
-		if ((int)this.State2 >= 6)
+		if (this.State2 >= ExecutionState.g)
 		{
 			try
 			{
@@ -194,7 +194,7 @@ public partial class CacheManager : ManifestItem
 			}
 			this.State2 = ExecutionState.Idle;
 		}
-		if ((int)this.State2 >= 4)
+		if (this.State2 >= ExecutionState.Idle)
 		{
 			try
 			{
@@ -225,7 +225,7 @@ public partial class CacheManager : ManifestItem
 			}
 			this.State2 = ExecutionState.d;
 		}
-		if ((int)this.State2 >= 2)
+		if (this.State2 >= ExecutionState.Pending)
 		{
 			try
 			{
@@ -241,7 +241,7 @@ public partial class CacheManager : ManifestItem
 			}
 			this.State2 = ExecutionState.c;
 		}
-		if ((int)this.State2 >= 0)
+		if (this.State2 >= ExecutionState.a)
 		{
 			this.State2 = ExecutionState.a;
 		}

@@ -62,8 +62,7 @@ public class ConfigEntry : PatchNode {
                 isOk = false;
             }
             IsNodeMissing();
-            Stage stage = HasUpdate();
-            switch (stage) {
+            switch (HasUpdate()) {
             case Stage.Second:
                 if (IsNodeMissing() == null) {
                     xml.AppendLine(indent + Logger.Decode("", 8) + Name() + Logger.Decode("", 8));

@@ -247,7 +247,7 @@ public class DataStore {
             if (this.Table == null || this.Table.Rows == null || string.IsNullOrEmpty(key)) {
                 throw new Exception(Logger.Decode("", 17));
             }
-            DataRow dataRow = this.Table.Rows.Find((object)key);
+            DataRow dataRow = this.Table.Rows.Find(key);
             if (dataRow != null) {
                 return new RowRecord(dataRow);
             }

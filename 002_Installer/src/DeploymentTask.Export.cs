@@ -89,7 +89,7 @@ public abstract partial class DeploymentTask
 			string folderPath = Path.Combine(folder, folderName);
 			if (!Directory.Exists(folderPath))
 			{
-				Report((object)Logger.Decode("", key), folderPath);
+				Report(Logger.Decode("", key), folderPath);
 				return ExportResult.Error;
 			}
 			ReportInfo(Logger.Decode("", key) + folderPath);
@@ -99,7 +99,7 @@ public abstract partial class DeploymentTask
 		string filePath = Path.Combine(folder, folderName, fileName);
 		if (!File.Exists(filePath))
 		{
-			Report((object)Logger.Decode("", key), filePath);
+			Report(Logger.Decode("", key), filePath);
 			return ExportResult.Error;
 		}
 		ReportInfo(Logger.Decode("", key) + filePath);

@@ -85,7 +85,7 @@ public abstract partial class DeploymentTask
 				result.CurrentMode = ExecutionResult.d;
 				return result;
 			}
-			if (host.d() == 0)
+			if (host.d() == HostInfo.md.a)
 			{
 				WarnAbout(Logger.Decode("", key) + Current.sections() + Logger.Decode("", key));
 				result.CurrentMode = ExecutionResult.d;
@@ -265,11 +265,11 @@ public abstract partial class DeploymentTask
 		{
 			isComplete = true;
 		}
-		if (config.an() == 0 && config.am() == 0)
+		if (config.an() == Polarity.First && config.am() == 0)
 		{
 			Visit(config);
 		}
-		if (config.an() == 0)
+		if (config.an() == Polarity.First)
 		{
 			InstallShortcut(config);
 			ValidateItem(config);

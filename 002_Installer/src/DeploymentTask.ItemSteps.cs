@@ -122,7 +122,7 @@ public abstract partial class DeploymentTask
 					}
 					if (((PatchNode)component).HasUpdate() || component.IsEnabled())
 					{
-						if ((int)component.ReportWarning(A_3 + Logger.Decode("", 19)) != 0)
+						if (component.ReportWarning(A_3 + Logger.Decode("", 19)) != ErrorCode2.Code0)
 						{
 							if (((SyncItem)component).HasUpdate())
 							{

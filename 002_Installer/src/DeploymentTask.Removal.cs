@@ -141,7 +141,7 @@ public abstract partial class DeploymentTask
     private bool CheckItemRoot(ConfigChecker config)
     {
         HostInfo hostInfo = Resolve(config, true);
-        if (hostInfo.d() == 0)
+        if (hostInfo.d() == HostInfo.md.a)
         {
             WarnAbout("は正常に c 標nrし、チェックされました。" + config.a3() + "は正常に c 標n。");
             return true;

@@ -120,8 +120,7 @@ public abstract partial class DeploymentTask
 				}
 				else
 				{
-					DateTime dateTime = EnumTextExtensions.GetFileTime(fileInfo);
-					if (dateTime.CompareTo(EnumTextExtensions.GetFileTime(fileInfo2)) > 0)
+					if (EnumTextExtensions.GetFileTime(fileInfo).CompareTo(EnumTextExtensions.GetFileTime(fileInfo2)) > 0)
 					{
 						flag = true;
 					}

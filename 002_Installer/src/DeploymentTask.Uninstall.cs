@@ -110,8 +110,7 @@ public abstract partial class DeploymentTask
 		}
 		if (retStatus != Tier.First && retStatus != Tier.Seventh)
 		{
-			PageEventArgs args = new PageEventArgs(ResourceStrings.ErrorText, BaseDirectory + Logger.Decode("", num));
-			RaiseLoaded(args);
+			RaiseLoaded(new PageEventArgs(ResourceStrings.ErrorText, BaseDirectory + Logger.Decode("", num)));
 		}
 		return retStatus;
 	}

@@ -228,8 +228,7 @@ public abstract partial class DeploymentTask
 				}
 				else if (showPage)
 				{
-					PageEventArgs b2Var = new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19) + text2);
-					RaiseLoaded(b2Var);
+					RaiseLoaded(new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19) + text2));
 				}
 				RaiseFailed(ErrorCode2.Code32506, true);
 			}
@@ -245,15 +244,13 @@ public abstract partial class DeploymentTask
 			}
 			else if (showPage)
 			{
-				PageEventArgs b2Var2 = new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19));
-				RaiseLoaded(b2Var2);
+				RaiseLoaded(new PageEventArgs(ResourceStrings.ErrorText, BasePath + Logger.Decode("", 19)));
 			}
 			ErrorCode2 value = ErrorCode2.Code32500;
 			if (Status().HasValue)
 			{
 				value = Status().Value;
-				string text3 = Logger.Decode("", 19);
-				WarnAbout(text3 + PathSettings.DescribeError(Status().Value));
+				WarnAbout(Logger.Decode("", 19) + PathSettings.DescribeError(Status().Value));
 				Reset();
 			}
 			RaiseFailed(value);

@@ -455,8 +455,7 @@ public class DirectoryAccessHelper
             ArrayList knownPaths = GetSharePaths();
             if (knownPaths != null && !string.IsNullOrEmpty(madress))
             {
-                string text = madress.ToLower();
-                if (knownPaths.Contains(text))
+                if (knownPaths.Contains(madress.ToLower()))
                 {
                     result = true;
                 }

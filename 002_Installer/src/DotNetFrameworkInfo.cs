@@ -105,8 +105,7 @@ internal class DotNetFrameworkInfo : EventBus
 	public string GetDisplayName()
 	{
 		string result = "";
-		DotNetVersion framework = this.GetFramework();
-		switch (framework)
+		switch (this.GetFramework())
 		{
 		case DotNetVersion.NET_2_0:
 			result = Logger.Decode2("", 2) + EventBus.age + this.GetPrefix();
@@ -240,8 +239,7 @@ internal class DotNetFrameworkInfo : EventBus
 		string keyPath = null;
 		string installValueName = "";
 		string servicePackValueName = "";
-		DotNetVersion framework = this.GetFramework();
-		switch (framework)
+		switch (this.GetFramework())
 		{
 		case DotNetVersion.NET_2_0:
 			versionName = Logger.Decode2("", 6);

@@ -107,8 +107,7 @@ public class EnvironmentSetting : XmlSettingNode
             result = false;
         }
 
-        OwnerKind owner = base.Owner;
-        switch (owner)
+        switch (base.Owner)
         {
             case OwnerKind.User:
                 target = EnvironmentVariableTarget.User;

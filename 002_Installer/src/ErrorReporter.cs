@@ -632,7 +632,7 @@ public static class ErrorReporter
 	}
 	private static void LogError(string text)
 	{
-		Report(new LogEntry((object)null, LogLevel.Error, text));
+		Report(new LogEntry(null, LogLevel.Error, text));
 	}
 	private static void LogWarning(string text)
 	{

@@ -160,8 +160,7 @@ public static partial class ExceptionFormatter
 				if (exception.TargetSite != null)
 				{
 					string prefix = Logger.Decode("", key);
-					MethodBase targetSite = exception.TargetSite;
-					builder.AppendLine(prefix + targetSite?.ToString());
+					builder.AppendLine(prefix + exception.TargetSite?.ToString());
 				}
 				if (level == DetailLevel.Detailed)
 				{
@@ -206,8 +205,7 @@ public static partial class ExceptionFormatter
 				if (exception.TargetSite != null)
 				{
 					string prefix = Logger.Decode("", key);
-					MethodBase targetSite = exception.TargetSite;
-					builder.AppendLine(prefix + targetSite?.ToString());
+					builder.AppendLine(prefix + exception.TargetSite?.ToString());
 				}
 				if (level == DetailLevel.Detailed)
 				{

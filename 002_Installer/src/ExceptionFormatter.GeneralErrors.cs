@@ -33,8 +33,7 @@ public static partial class ExceptionFormatter
                     StringBuilder sb = stringBuilder;
                     string str = "";
                     MethodBase targetSite = exception.TargetSite;
-                    string obj = targetSite != null ? targetSite.ToString() : null;
-                    sb.AppendLine(str + obj);
+                    sb.AppendLine(str + (targetSite != null ? targetSite.ToString() : null));
                 }
                 if (exception.Data != null && exception.Data.Count > 0)
                 {
@@ -150,8 +149,7 @@ public static partial class ExceptionFormatter
                     StringBuilder stringBuilder1 = stringBuilder;
                     string str = "";//string 초기화
                     MethodBase targetSite = exception.TargetSite;
-                    string obj = targetSite != null ? targetSite.ToString() : null;
-                    stringBuilder1.AppendLine(str + obj);
+                    stringBuilder1.AppendLine(str + (targetSite != null ? targetSite.ToString() : null));
                 }
                 if (level == ExceptionFormatter.DetailLevel.Detailed)
                     AppendStackTrace(ref stringBuilder, exception.StackTrace, level);
@@ -193,8 +191,7 @@ public static partial class ExceptionFormatter
                 stringBuilder.AppendLine("" + exception.Demanded?.ToString());
                 StringBuilder stringBuilder1 = stringBuilder;
                 string str = "";//str을 빈 문자열로 초기화
-                SecurityAction action = exception.Action;
-                string obj = action.ToString();//obj에 action을 문자열로 변환하여 저장
+                string obj = exception.Action.ToString();//obj에 action을 문자열로 변환하여 저장
                 stringBuilder1.AppendLine(str + obj);
                 stringBuilder.AppendLine("" + exception.FirstPermissionThatFailed?.ToString());
                 stringBuilder.AppendLine("" + exception.Method?.ToString());

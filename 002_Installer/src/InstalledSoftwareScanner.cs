@@ -84,8 +84,8 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
                                                     string text2 = valueNames[j];
                                                     string text3 = registryKey4.GetValue(text2) as string;
                                                     string text4 = string.Compare(text2, "DisplayName", true) == 0 ? EventBus.age : "";
-                                                    string text5 = string.Format("{0}|{1}|{2}", (object)text4, (object)text2, (object)text3);
-                                                    this.entries.Add((object)text5);
+                                                    string text5 = string.Format("{0}|{1}|{2}", text4, text2, text3);
+                                                    this.entries.Add(text5);
                                                     if (string.IsNullOrEmpty(text3))
                                                     {
                                                         continue;

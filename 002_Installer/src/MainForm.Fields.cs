@@ -262,7 +262,7 @@ public partial class MainForm : Form
 		string registryKey = Logger.Decode("Ḹ攩絸Ḻ", 19);
 		string valueName = Logger.Decode("Ḹ攩絸Ḻ", 19);
 		string displayName = Logger.Decode("ỳ攩ῑ▷", 19);
-		this.CheckRegistryAndNotify(registryKey, valueName, displayName, SubtitleText, (long)ActiveCode);
+		this.CheckRegistryAndNotify(registryKey, valueName, displayName, SubtitleText, ActiveCode);
 	}
 
 	private void OnCheckDefaultVersionClick(object sender, EventArgs e)
@@ -270,6 +270,6 @@ public partial class MainForm : Form
 		string registryKey = Logger.Decode("汰慴摡", 0);
 		string valueName = Logger.Decode("佈健侭儨", 0);
 		string displayName = Logger.Decode("佈健侭儨", 0);
-		this.CheckRegistryAndNotify(registryKey, valueName, displayName, SubtitleText, (long)DefaultCode);
+		this.CheckRegistryAndNotify(registryKey, valueName, displayName, SubtitleText, DefaultCode);
 	}
 }

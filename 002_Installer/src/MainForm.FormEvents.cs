@@ -61,7 +61,7 @@ public partial class MainForm : Form
         if (!Confirmed)
         {
             Visible = false;
-            Opacity = (double)0.0;
+            Opacity = 0.0;
         }
 
         try

@@ -111,7 +111,7 @@ public partial class MainForm : Form
 
     protected static void ReportError(string text)
     {
-        NotifyEntry(new LogEntry((object)null, LogLevel.Error, text));
+        NotifyEntry(new LogEntry(null, LogLevel.Error, text));
     }
 
     protected static void ReportFrom(object sender, string text)

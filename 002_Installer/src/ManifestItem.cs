@@ -216,10 +216,10 @@ public class ManifestItem : PatchNode
     ArrayList arrayList = PatchNode.ParseIdList(this.Folder());
     if (arrayList.Count == 0)
     {
-      arrayList.Add((object) 0);
-      arrayList.Add((object) 1603);
-      arrayList.Add((object) 1638);
-      arrayList.Add((object) 5100);
+      arrayList.Add(0);
+      arrayList.Add(1603);
+      arrayList.Add(1638);
+      arrayList.Add(5100);
     }
     return arrayList;
   }
@@ -234,8 +234,8 @@ public class ManifestItem : PatchNode
     ArrayList arrayList = PatchNode.ParseIdList(this.HasUpdate());
     if (arrayList.Count == 0)
     {
-      arrayList.Add((object) 1641);
-      arrayList.Add((object) 3010);
+      arrayList.Add(1641);
+      arrayList.Add(3010);
     }
     return arrayList;
   }
@@ -299,13 +299,13 @@ public class ManifestItem : PatchNode
       if (seenTitles != null)
       {
         string str = this.Title();
-        if (seenTitles.Contains((object) str))
+        if (seenTitles.Contains(str))
         {
           output.AppendLine(prefix + Logger.Decode("", 6) + this.Title() + Logger.Decode("", 6));
           ++errors;
         }
         else
-          seenTitles.Add((object) str);
+          seenTitles.Add(str);
       }
     }
     catch (Exception ex)
@@ -416,7 +416,7 @@ public class ManifestItem : PatchNode
     {
       if (parent == null || string.IsNullOrEmpty(name))
         return (string) null;
-      XmlNode node = parent.SelectSingleNode(string.Format("cl:{0}", (object) name));
+      XmlNode node = parent.SelectSingleNode(string.Format("cl:{0}", name));
       if (node == null)
         return (string) null;
       string str = node.InnerText.Trim();

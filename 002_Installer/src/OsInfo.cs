@@ -88,8 +88,7 @@ public static class OsInfo
 					object obj2 = item[Strings.LevelString];
 					if (obj2 != null)
 					{
-						uint num = (uint)obj2;
-						switch (num)
+						switch ((uint)obj2)
 						{
 						case 2u:
 							text += Strings.L2String;

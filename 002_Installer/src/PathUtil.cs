@@ -47,8 +47,7 @@ public class PathUtil
         {
             return null;
         }
-        int num = array.Length - 1;
-        return array[num];
+        return array[array.Length - 1];
     }
 
     /// <summary>

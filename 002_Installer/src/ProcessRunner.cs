@@ -149,17 +149,14 @@ public class ProcessRunner
 		}
 		Thread.Sleep(250);
 		record.ApplyTexts(output, errors, messages);
-		int? code = GetExitCode();
-		if (!code.HasValue)
+		if (!GetExitCode().HasValue)
 		{
 			SetExitCode((int)ErrorCode2.Code32600);
 		}
 		record.UpdateOptionalValue(GetExitCode());
-		TimeSpan? time = GetElapsed();
-		if (!time.HasValue)
+		if (!GetElapsed().HasValue)
 		{
-			DateTime now = DateTime.Now;
-			SetElapsed(now.Subtract(startTime));
+			SetElapsed(DateTime.Now.Subtract(startTime));
 		}
 		return record;
 	}
@@ -228,8 +225,7 @@ public class ProcessRunner
 				{
 				}
 			}
-			DateTime now = DateTime.Now;
-			SetElapsed(now.Subtract(startTime));
+			SetElapsed(DateTime.Now.Subtract(startTime));
 		}
 		catch
 		{

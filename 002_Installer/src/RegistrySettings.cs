@@ -150,8 +150,7 @@ public static class RegistrySettings
 			{
 				return result;
 			}
-			string subkey = RegistrySetting.StripRootKey(text, registryView);
-			registryKey = registryKey2.OpenSubKey(subkey, true);
+			registryKey = registryKey2.OpenSubKey(RegistrySetting.StripRootKey(text, registryView), true);
 			if (registryKey != null)
 			{
 				registryKey.DeleteValue(A_0.y(), false);

@@ -52,55 +52,55 @@ public class ServiceClient : ServiceClientBase
     catch (NullReferenceException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, Logger.Decode("", 10));
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatException((Exception) ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, Logger.Decode("", 10));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatException((Exception) ex, (string) null));
     }
     catch (EndpointNotFoundException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatEndpointNotFound(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatEndpointNotFound(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (ProtocolException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.Describe(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.Describe(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (TimeoutException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatTimeoutWithSource(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatTimeoutWithSource(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (MessageSecurityException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatCommunication((CommunicationException) ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatCommunication((CommunicationException) ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (InvalidOperationException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatInvalidOperation(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatInvalidOperation(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (ArgumentException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatArgument(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatArgument(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (SecurityNegotiationException ex)
     {
       this.SetPendingException((Exception) ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.Describe(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.Describe(ex, (string) null));
       result = ExceptionFormatter.ClassifyException((Exception) ex);
     }
     catch (Exception ex)
     {
       this.SetPendingException(ex);
-      ServiceClientBase.ReportWithSender((object) null, ExceptionFormatter.FormatException(ex, (string) null));
+      ServiceClientBase.ReportWithSender(null, ExceptionFormatter.FormatException(ex, (string) null));
       result = ExceptionFormatter.ClassifyException(ex);
     }
     return result;

@@ -277,7 +277,7 @@ public abstract class ServiceClientBase
         {
             if (Config.MaxMessageSize > binding.MaxReceivedMessageSize)
             {
-                binding.MaxReceivedMessageSize = (long)Config.MaxMessageSize;
+                binding.MaxReceivedMessageSize = Config.MaxMessageSize;
             }
         }
         catch (Exception ex)
@@ -476,7 +476,7 @@ public abstract class ServiceClientBase
         {
             if (Config.MaxMessageSize > binding.MaxReceivedMessageSize)
             {
-                binding.MaxReceivedMessageSize = (long)Config.MaxMessageSize;
+                binding.MaxReceivedMessageSize = Config.MaxMessageSize;
             }
         }
         catch (Exception ex)

@@ -114,8 +114,7 @@ public class XmlValueReader
                 DataSet dataSet = new DataSet();
                 System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new System.IO.StringReader(xml));
                 dataSet.ReadXml(reader, readMode);
-                DataSet result = dataSet;
-                return result;
+                return dataSet;
             }
             catch (System.Exception ex)
             {

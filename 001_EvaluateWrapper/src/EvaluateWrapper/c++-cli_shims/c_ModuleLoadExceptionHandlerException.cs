@@ -63,8 +63,7 @@ namespace c
             {
                 text2 = string.Empty;
             }
-            object[] objArray1 = new object[] { base.GetType(), ((this.Message != null) ? this.Message : string.Empty), ((text3 != null) ? text3 : string.Empty), ((text2 != null) ? text2 : string.Empty) };
-            text = System.String.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", objArray1);
+            text = System.String.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", new object[] { base.GetType(), ((this.Message != null) ? this.Message : string.Empty), ((text3 != null) ? text3 : string.Empty), ((text2 != null) ? text2 : string.Empty) });
             GC.KeepAlive(this);
             return text;
         }
@@ -74,7 +73,7 @@ namespace c
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
-            info.AddValue("NestedException", (object)this.NestedException, typeof(System.Exception));
+            info.AddValue("NestedException", this.NestedException, typeof(System.Exception));
             GC.KeepAlive(this);
         }
         #endregion
