@@ -110,7 +110,7 @@ public abstract partial class ArchiveJob
 		}
 		LogInfo(Localizer.b("schSlaveFTP", 3));
 		ProgressTracker.RefreshProgressBar();
-		ProgressTracker.ResetWithTotal((long)checker.SelectItems());
+		ProgressTracker.ResetWithTotal(checker.SelectItems());
 		CopyOperation[] array = checker.Filter();
 		for (int i = 0; i < array.Length; i++)
 		{
@@ -139,7 +139,7 @@ public abstract partial class ArchiveJob
 		}
 		LogInfo(Localizer.b("schSlaveFTP", 1) + checker.aa());
 		ProgressTracker.RefreshProgressBar();
-		ProgressTracker.ResetWithTotal((long)checker.SelectItems());
+		ProgressTracker.ResetWithTotal(checker.SelectItems());
 		CopyOperation[] array = checker.Filter();
 		for (int i = 0; i < array.Length; i++)
 		{
@@ -232,7 +232,7 @@ public abstract partial class ArchiveJob
 		}
 
 		ProgressTracker.RefreshProgressBar();
-		ProgressTracker.ResetWithTotal((long)checker.SelectItems());
+		ProgressTracker.ResetWithTotal(checker.SelectItems());
 		CopyOperation[] array = checker.Filter();
 		int i;
 

@@ -290,12 +290,12 @@ public abstract partial class ArchiveJob
             isClosed = true;
         }
 
-        if (a_item.ReadPlatform() == 0 && a_item.PostInstall() == 0)
+        if (a_item.ReadPlatform() == ConnectionState.Disabled && a_item.PostInstall() == UtilityCommon.ePostInstall.NoAction)
         {
             Save(a_item);
         }
 
-        if (a_item.ReadPlatform() == 0)
+        if (a_item.ReadPlatform() == ConnectionState.Disabled)
         {
             InstallItem(a_item);
             RunStep(a_item);

@@ -428,7 +428,7 @@ public abstract partial class ArchiveJob
             if (result == EmitResult.Succeeded)
             {
                 LogInfo(Localizer.Get("", 13));
-                if (this.Item.ReadPlatform() == default(ConnectionState) && this.Item.PostInstall() == 0)
+                if (this.Item.ReadPlatform() == default(ConnectionState) && this.Item.PostInstall() == UtilityCommon.ePostInstall.NoAction)
                 {
                     this.Save(this.Item);
                 }

@@ -95,8 +95,7 @@ public abstract partial class ArchiveJob
 			}
 			CollectExplorerPaths(shellWindows, text, arrayList);
 		}
-		DateTime now = DateTime.Now;
-		TimeSpan timeSpan = now.Subtract(value);
+		TimeSpan timeSpan = DateTime.Now.Subtract(value);
 		LogInfo(string.Format(Localizer.Assemble("7268756E6E6E46906C5", 9), Localizer.Assemble("745F60755F604A5D6F630", 9), timeSpan.TotalSeconds));
 		return arrayList;
 	}

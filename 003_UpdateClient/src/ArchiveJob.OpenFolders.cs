@@ -35,7 +35,7 @@ public abstract partial class ArchiveJob
         {
             try
             {
-                if ((int)operation.ExpectedResult() == 0)
+                if (operation.ExpectedResult() == UtilityCommon.eModuleType.Unknown)
                     continue;
                 string target = operation.ExpectedText();
                 if (string.IsNullOrEmpty(target))

@@ -106,7 +106,7 @@ public abstract partial class ArchiveJob
         {
             if (includeReady || !entry.IsReady())
             {
-                if (entry.Target == 0)
+                if (entry.Target == ClientProfile.Default2)
                 {
                     var entryKind = entry.KeyName();
                     if (entryKind != ItemKind2.None)

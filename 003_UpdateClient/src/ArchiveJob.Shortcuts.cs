@@ -129,7 +129,7 @@ public abstract partial class ArchiveJob {
 			ShortcutItem2 shortcut = shortcuts[index];
 			if (shortcut == null)
 				continue;
-			if ((int) ((ShortcutItem)shortcut).Access() != 0)
+			if (((ShortcutItem)shortcut).Access() != ShortcutItem.eAccessType.Common)
 				continue;
 			if (shortcut.Shortcut() != ShortcutItem.eShortcutType.Desktop)
 				continue;

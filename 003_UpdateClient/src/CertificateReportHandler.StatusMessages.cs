@@ -78,7 +78,7 @@ public partial class CertificateReportHandler
             case 8796093022208L:
                 return Localizer.b("", key);
             default:
-                return string.Format(Localizer.b("", key), (object)code);
+                return string.Format(Localizer.b("", key), code);
         }
     }
 }

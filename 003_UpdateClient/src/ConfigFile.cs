@@ -254,7 +254,7 @@ public class ConfigFile
             NetworkMonitor.Refresh();
             text1 = Localizer.b("", 11);
 
-            if ((int)settings.ReadKind() == 0)
+            if (settings.ReadKind() == ErrorCode2.Success)
             {
                 XmlDataSetReader reader = new XmlDataSetReader(settings.MetaNode());
                 XmlDocument xmlDocument = reader.ToXmlDocument();

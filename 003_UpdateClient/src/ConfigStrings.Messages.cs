@@ -488,7 +488,7 @@ public partial class ConfigStrings
 			break;
 		case ErrorCode2.eu:
 		case ErrorCode2.ex:
-			text = string.Format(Localizer.b("", decoderKey), (object)AppConstants.PrimaryKey);
+			text = string.Format(Localizer.b("", decoderKey), AppConstants.PrimaryKey);
 			break;
 		case ErrorCode2.ev:
 			text = Text13 + BuildPrefix();
@@ -743,7 +743,7 @@ public partial class ConfigStrings
 			text = Localizer.b("", decoderKey);
 			break;
 		case ErrorCode2.hx:
-			text = string.Format(Localizer.b("", decoderKey), (object)AppConstants.SecondaryKey);
+			text = string.Format(Localizer.b("", decoderKey), AppConstants.SecondaryKey);
 			break;
 		case ErrorCode2.hy:
 			text = Text14;

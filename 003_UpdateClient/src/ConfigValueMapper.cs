@@ -178,7 +178,7 @@ public static partial class ConfigValueMapper
     /// <returns>Display text for the view mode.</returns>
     public static string ViewModeName(this UtilityCommon.eViewMode viewMode)
     {
-        if ((int)viewMode == 0)
+        if (viewMode == UtilityCommon.eViewMode.All)
         {
             return Localizer.b("", 19);
         }
@@ -200,7 +200,7 @@ public static partial class ConfigValueMapper
     /// <returns>Display text for the action kind.</returns>
     public static string CacheScopeName(this ActionKind kind)
     {
-        if ((int)kind == 0)
+        if (kind == ActionKind.Unknown)
         {
             return Localizer.b("", 14);
         }

@@ -22,7 +22,7 @@ public class ConnectivityChecker : ReportBase
 		if (NetworkInterface.GetIsNetworkAvailable())
 			ReportBase.c(ReportBase.sa + "network available");
 		else
-			ReportBase.a((object)null, "no network available");
+			ReportBase.a(null, "no network available");
 		ReportBase.a();
 	}
 }

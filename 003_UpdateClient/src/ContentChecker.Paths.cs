@@ -83,8 +83,7 @@ public partial class ContentChecker : ConfigItem
 			return;
 		}
 		string str = Localizer.b("", 13) + this.Name() + Localizer.b("", 13);
-		string text2 = Path.Combine(text, baseDirectory, str);
-		base.Save(text2);
+		base.Save(Path.Combine(text, baseDirectory, str));
 	}
 
 	static ContentChecker()

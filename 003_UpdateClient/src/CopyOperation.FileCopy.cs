@@ -21,8 +21,7 @@ public partial class CopyOperation : ValidationItem
 		bool flag = false;
 		try
 		{
-			UtilityCommon.eModuleType eModuleType = this.ExpectedResult();
-			switch (eModuleType)
+			switch (this.ExpectedResult())
 			{
 			case UtilityCommon.eModuleType.RootFiles:
 			case UtilityCommon.eModuleType.OnlyFiles:
@@ -34,7 +33,7 @@ public partial class CopyOperation : ValidationItem
 				this.State = EntryStatus.l;
 				break;
 			case UtilityCommon.eModuleType.AllFiles:
-				if (this.InstallMethod() != default)
+				if (this.InstallMethod() != UtilityCommon.eMethod.None)
 				{
 					DirectoryCopier.CopyDirectory(this.TargetDirectory, this.ExpectedText(), ConfigNode.SecondKey);
 				}

@@ -36,8 +36,7 @@ public partial class CopyOperation : ValidationItem
             {
                 return true;
             }
-            UtilityCommon.eModuleType moduleInstallAct = this.ExpectedResult();
-            switch (moduleInstallAct)
+            switch (this.ExpectedResult())
             {
                 case UtilityCommon.eModuleType.RootFiles:
                 case UtilityCommon.eModuleType.OnlyFiles:

@@ -134,8 +134,7 @@ public partial class CopyOperation : ValidationItem
         {
             try
             {
-                UtilityCommon.eModuleType moduleType = this.ExpectedResult();
-                switch (moduleType)
+                switch (this.ExpectedResult())
                 {
                     case UtilityCommon.eModuleType.RootFiles:
                     case UtilityCommon.eModuleType.OnlyFiles:
@@ -207,8 +206,7 @@ public partial class CopyOperation : ValidationItem
         {
             try
             {
-                UtilityCommon.eModuleType moduleType2 = this.ExpectedResult();
-                switch (moduleType2)
+                switch (this.ExpectedResult())
                 {
                     case UtilityCommon.eModuleType.SystemFiles:
                     case UtilityCommon.eModuleType.AllFiles:

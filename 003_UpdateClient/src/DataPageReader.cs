@@ -167,7 +167,7 @@ public class DataPageReader
 				{
 					DataPageReader.LogStatus(string.Format(Localizer.GetString("", 18), page + 1, pageCount));
 					byte[] block = this.client.ReadFileBlock(name, page);
-					this.WriteProgress((long)(page + 1), (long)pageCount);
+					this.WriteProgress(page + 1, pageCount);
 					if (ByteArrayUtil.IsNullOrEmpty(block))
 					{
 						status = ErrorCode2.EmptyBlock;
@@ -436,8 +436,7 @@ public class DataPageReader
 			if (verbose)
 			{
 				DataPageReader.LogError(null, Localizer.GetString("", 12));
-				string text2 = ExceptionFormatter.Describe(ex2, null);
-				DataPageReader.LogError(null, text2);
+				DataPageReader.LogError(null, ExceptionFormatter.Describe(ex2, null));
 			}
 			item = ExceptionFormatter.ResolveCode(ex2, ErrorCode2.GeneralFailure);
 		}

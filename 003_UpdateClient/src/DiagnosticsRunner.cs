@@ -37,13 +37,13 @@ public class DiagnosticsRunner : ReportBase
             }
             else
             {
-                ReportBase.a((object)null, Localizer.b("", 3));
+                ReportBase.a(null, Localizer.b("", 3));
             }
         }
         catch (Exception exception)
         {
             ReportBase.a();
-            ReportBase.a((object)null, exception.Message);
+            ReportBase.a(null, exception.Message);
         }
     }
 
@@ -88,12 +88,12 @@ public class DiagnosticsRunner : ReportBase
                 }
                 else
                 {
-                    ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
                 }
             }
             catch (Exception exception)
             {
-                ReportBase.a((object)null, ReportBase.sa + exception.Message);
+                ReportBase.a(null, ReportBase.sa + exception.Message);
             }
             ReportBase.a();
 
@@ -104,7 +104,7 @@ public class DiagnosticsRunner : ReportBase
                 NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces();
                 if (interfaces == null || interfaces.Length == 0)
                 {
-                    ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
                 }
                 else
                 {
@@ -123,7 +123,7 @@ public class DiagnosticsRunner : ReportBase
             }
             catch (Exception exception)
             {
-                ReportBase.a((object)null, ReportBase.sa + exception.Message);
+                ReportBase.a(null, ReportBase.sa + exception.Message);
             }
             ReportBase.a();
 
@@ -179,16 +179,16 @@ public class DiagnosticsRunner : ReportBase
                 }
                 if (!string.IsNullOrEmpty(hostError))
                 {
-                    ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey) + hostError);
+                    ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + hostError);
                 }
             }
             else if (!string.IsNullOrEmpty(hostError))
             {
-                ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey) + hostError);
+                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + hostError);
             }
             else
             {
-                ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey));
+                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey));
             }
 
             ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
@@ -200,16 +200,16 @@ public class DiagnosticsRunner : ReportBase
                 }
                 if (!string.IsNullOrEmpty(entryError))
                 {
-                    ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey) + entryError);
+                    ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + entryError);
                 }
             }
             else if (!string.IsNullOrEmpty(entryError))
             {
-                ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey) + entryError);
+                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + entryError);
             }
             else
             {
-                ReportBase.a((object)null, ReportBase.sb + Localizer.b("", textKey));
+                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey));
             }
 
             // Ping of the first host
@@ -220,15 +220,15 @@ public class DiagnosticsRunner : ReportBase
             ReportBase.c(ReportBase.sa + Localizer.b("", textKey) + hostPing.Busy.ToString());
             if (!string.IsNullOrEmpty(hostPing.ErrorMessage))
             {
-                ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey) + hostPing.ErrorMessage);
+                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + hostPing.ErrorMessage);
             }
             if (!string.IsNullOrEmpty(hostPing.Status))
             {
-                ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey));
+                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
                 string[] statusLines = hostPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in statusLines)
                 {
-                    ReportBase.a((object)null, ReportBase.sb + line);
+                    ReportBase.a(null, ReportBase.sb + line);
                 }
             }
 
@@ -241,15 +241,15 @@ public class DiagnosticsRunner : ReportBase
             ReportBase.c(ReportBase.sa + Localizer.b("", textKey) + secondPing.Busy.ToString());
             if (!string.IsNullOrEmpty(secondPing.ErrorMessage))
             {
-                ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey) + secondPing.ErrorMessage);
+                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + secondPing.ErrorMessage);
             }
             if (!string.IsNullOrEmpty(secondPing.Status))
             {
-                ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey));
+                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
                 string[] statusLines = secondPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in statusLines)
                 {
-                    ReportBase.a((object)null, ReportBase.sb + line);
+                    ReportBase.a(null, ReportBase.sb + line);
                 }
             }
             ReportBase.a();
@@ -266,7 +266,7 @@ public class DiagnosticsRunner : ReportBase
                 }
                 else
                 {
-                    ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey) + host);
+                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + host);
                 }
                 ReportBase.a();
                 ReportBase.b();
@@ -324,7 +324,7 @@ public class DiagnosticsRunner : ReportBase
                 }
                 catch (Exception exception)
                 {
-                    ReportBase.a((object)null, ReportBase.sa + Localizer.b("", textKey) + exception.Message);
+                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + exception.Message);
                 }
             }
             finally
@@ -548,7 +548,7 @@ public class DiagnosticsRunner : ReportBase
                     ReportBase.a(Localizer.b("", textKey));
                     ReportBase.a(Localizer.b("", textKey));
                     ReportBase.a(Localizer.b("", textKey));
-                    ReportBase.a(string.Format(Localizer.b("", textKey), (object)AppConstants.SecondaryKey));
+                    ReportBase.a(string.Format(Localizer.b("", textKey), AppConstants.SecondaryKey));
                 }
             }
             if (traceController != null)
@@ -577,8 +577,8 @@ public class DiagnosticsRunner : ReportBase
         catch (Exception exception)
         {
             int entryId = EntryRegistry.Register(new MessageStep());
-            ReportBase.a((object)entryId, Localizer.b("", textKey));
-            ReportBase.a((object)entryId, Localizer.b("", textKey) + exception.Message);
+            ReportBase.a(entryId, Localizer.b("", textKey));
+            ReportBase.a(entryId, Localizer.b("", textKey) + exception.Message);
         }
         finally
         {
@@ -593,7 +593,7 @@ public class DiagnosticsRunner : ReportBase
         {
             if (!ReportBase.a(Markers))
             {
-                ReportBase.a((object)null, Localizer.b("", 10));
+                ReportBase.a(null, Localizer.b("", 10));
             }
             else
             {
@@ -603,7 +603,7 @@ public class DiagnosticsRunner : ReportBase
         catch (Exception exception)
         {
             ReportBase.a();
-            ReportBase.a((object)null, exception.Message);
+            ReportBase.a(null, exception.Message);
         }
     }
 
@@ -629,8 +629,8 @@ public class DiagnosticsRunner : ReportBase
         catch (Exception exception)
         {
             int entryId = EntryRegistry.Register(new MessageStep());
-            ReportBase.a((object)entryId, Localizer.b("", textKey));
-            ReportBase.a((object)entryId, Localizer.b("", textKey) + exception.Message);
+            ReportBase.a(entryId, Localizer.b("", textKey));
+            ReportBase.a(entryId, Localizer.b("", textKey) + exception.Message);
         }
         finally
         {

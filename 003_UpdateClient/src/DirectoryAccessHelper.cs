@@ -41,8 +41,7 @@ public class DirectoryAccessHelper
 
 	public static bool GrantReadWriteAccessSilently(string path)
 	{
-		bool throwOnError = false;
-		return GrantReadWriteAccess(path, throwOnError);
+		return GrantReadWriteAccess(path, false);
 	}
 
 	public static bool GrantReadWriteAccess(string path, bool throwOnError)
@@ -52,8 +51,7 @@ public class DirectoryAccessHelper
 
 	public static bool GrantFullControlSilently(string path)
 	{
-		bool throwOnError = false;
-		return GrantFullControlAccess(path, throwOnError);
+		return GrantFullControlAccess(path, false);
 	}
 
 	public static bool GrantFullControlAccess(string path, bool throwOnError)
@@ -63,8 +61,7 @@ public class DirectoryAccessHelper
 
 	public static bool GrantFullControlAccessSilently(string path)
 	{
-		bool throwOnError = false;
-		return GrantFullControlDirectory(path, throwOnError);
+		return GrantFullControlDirectory(path, false);
 	}
 
 	public static bool GrantFullControlDirectory(string path, bool throwOnError)
@@ -119,8 +116,7 @@ public class DirectoryAccessHelper
 				Directory.CreateDirectory(path);
 			}
 			SecurityIdentifier identity = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
-			InheritanceFlags inheritanceFlags = InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit;
-			FileSystemAccessRule fileSystemAccessRule = new FileSystemAccessRule(identity, rights, inheritanceFlags, PropagationFlags.None, AccessControlType.Allow);
+			FileSystemAccessRule fileSystemAccessRule = new FileSystemAccessRule(identity, rights, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
 			AccessControlSections includeSections = AccessControlSections.Access;
 			DirectorySecurity accessControl = Directory.GetAccessControl(path, includeSections);
 			_ = accessControl.GetAccessRules(includeExplicit: true, includeInherited: true, typeof(NTAccount)).Count;
@@ -167,8 +163,7 @@ public class DirectoryAccessHelper
 			{
 				return result;
 			}
-			AccessControlSections includeSections = AccessControlSections.Access;
-			DirectorySecurity directorySecurity = Directory.GetAccessControl(path, includeSections);
+			DirectorySecurity directorySecurity = Directory.GetAccessControl(path, AccessControlSections.Access);
 			AuthorizationRuleCollection rulesBefore = directorySecurity.GetAccessRules(includeExplicit: true, includeInherited: true, typeof(NTAccount));
 			int countBefore = rulesBefore.Count;
 			FileSystemAccessRule fileSystemAccessRule = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), rights, AccessControlType.Allow);
@@ -259,8 +254,7 @@ public class DirectoryAccessHelper
 			{
 				return result;
 			}
-			AccessControlSections includeSections = AccessControlSections.Access;
-			AuthorizationRuleCollection accessRules = Directory.GetAccessControl(path, includeSections).GetAccessRules(includeExplicit: true, includeInherited: true, typeof(NTAccount));
+			AuthorizationRuleCollection accessRules = Directory.GetAccessControl(path, AccessControlSections.Access).GetAccessRules(includeExplicit: true, includeInherited: true, typeof(NTAccount));
 			WindowsIdentity windowsIdentity = WindowsIdentity.GetCurrent();
 			IEnumerator enumerator = accessRules.GetEnumerator();
 			try
@@ -387,8 +381,7 @@ public class DirectoryAccessHelper
 			ArrayList arrayList = this.GetMappedDrives();
 			if (arrayList != null && !string.IsNullOrEmpty(targetPath))
 			{
-				string text = targetPath.ToLower();
-				if (arrayList.Contains(text))
+				if (arrayList.Contains(targetPath.ToLower()))
 				{
 					return true;
 				}

@@ -120,8 +120,7 @@ public class DirectoryImporter : ArchiveJob
             fileInfo.CopyTo(destFileName, overwrite: true);
             ProgressTracker.AdvanceBy(1L);
         }
-        int num = files.Length;
-        ArchiveJob.LogInfo("Downloaded " + num + " file(s)");
+        ArchiveJob.LogInfo("Downloaded " + files.Length + " file(s)");
         return true;
     }
 

@@ -92,7 +92,7 @@ public class Downloader
         foreach (TransferStep step in steps)
         {
             result = step(source, target, files);
-            if (result == default(ErrorCode2))
+            if (result == ErrorCode2.Success)
             {
                 break;
             }
@@ -139,7 +139,7 @@ public class Downloader
 
             settings.b();
             result = Download(context, settings, source, target, files, logPrefix);
-            if (result == default(ErrorCode2))
+            if (result == ErrorCode2.Success)
             {
                 return result;
             }
@@ -194,7 +194,7 @@ public class Downloader
 
             settings.b();
             result = Download(context, settings, source, target, files, logPrefix);
-            if (result == default(ErrorCode2))
+            if (result == ErrorCode2.Success)
             {
                 return result;
             }
@@ -274,7 +274,7 @@ public class Downloader
             }
 
             result = Download(context, options, source, target, files, logPrefix);
-            if (result == default(ErrorCode2))
+            if (result == ErrorCode2.Success)
             {
                 return result;
             }
@@ -307,7 +307,7 @@ public class Downloader
                 FtpTransfer.MaxRetries = maxRetries;
                 if (FtpTransfer.RunDownloadFiles(context, settings, target, names))
                 {
-                    result = default(ErrorCode2);
+                    result = ErrorCode2.Success;
                 }
                 else
                 {

@@ -220,7 +220,7 @@ public static class EventLogReader
 					client.ApplyAddress(logName);
 					client.IsConfigured = false;
 					code = client.GetDefaultStatus();
-					if (code == 0)
+					if (code == ErrorCode2.Success)
 					{
 						step = Localizer.b("", 4);
 						code = client.CreateStatus();
@@ -247,7 +247,7 @@ public static class EventLogReader
 		}
 		WriteSeparator();
 		LogInfo(Localizer.b("", 4));
-		if (code != 0)
+		if (code != ErrorCode2.Success)
 		{
 			LogError(string.Format(Localizer.b("", 4), Localizer.b("", 4), ConfigStrings.c(code)));
 		}
@@ -276,7 +276,7 @@ public static class EventLogReader
 	private static ChannelOptions CreateOptions(Paths type)
 	{
 		ChannelOptions options = ChannelOptions.ad();
-		if (type == 0)
+		if (type == Paths.a)
 		{
 			return options;
 		}

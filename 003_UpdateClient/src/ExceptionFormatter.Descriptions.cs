@@ -93,8 +93,7 @@ public static partial class ExceptionFormatter
                 }
                 if (exception.InnerException != null)
                 {
-                    string text = Describe(exception.InnerException, null);
-                    stringBuilder.Append(text);
+                    stringBuilder.Append(Describe(exception.InnerException, null));
                 }
             }
             else

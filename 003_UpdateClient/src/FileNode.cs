@@ -53,7 +53,7 @@ public class FileNode : PrerequisiteCheck
     {
         try
         {
-            if ((int)this.RedistVersion() == 0)
+            if (this.RedistVersion() == UtilityCommon.eVCRedistVersion.None)
             {
                 if (!this.IsPathMatch() || this.InstalledVersion() == null || this.MinimumVersion() == null)
                 {

@@ -77,14 +77,14 @@ public class FileUpdater : FileDownloaderBase
             SetTransferFlag();
             ErrorCode2 errorCode = reader.Open(channelOptions.ab(), channelOptions.aa(), p, pageSize, channelOptions);
             ReportOpenResult(base.c(), errorCode);
-            if (errorCode != 0)
+            if (errorCode != ErrorCode2.Success)
             {
                 throw new Exception(Localizer.b("UC.open.error", num) + ConfigStrings.c(errorCode));
             }
             byte[] data = null;
             errorCode = reader.ReadRange(remoteName, length, hash, out data);
             ReportReadResult(base.c(), errorCode);
-            if (errorCode != 0)
+            if (errorCode != ErrorCode2.Success)
             {
                 throw new Exception(ConfigStrings.c(errorCode));
             }
@@ -252,14 +252,14 @@ public class FileUpdater : FileDownloaderBase
 
     private void ValidateChannel()
     {
-        ErrorCode2 errorCode = default(ErrorCode2);
+        ErrorCode2 errorCode = ErrorCode2.Success;
         if (channelOptions == null)
         {
             throw new Exception(Localizer.b("UC.error.fi.sig.object.null", 1));
         }
         StringBuilder stringBuilder = new StringBuilder();
         errorCode = ChannelOptions.Validate(channelOptions, true, true, stringBuilder);
-        if (errorCode != 0)
+        if (errorCode != ErrorCode2.Success)
         {
             throw new Exception(ConfigStrings.c(errorCode));
         }
@@ -270,7 +270,7 @@ public class FileUpdater : FileDownloaderBase
         int num = 4;
         if (source != null)
         {
-            if (errorCode != 0)
+            if (errorCode != ErrorCode2.Success)
             {
                 source.a(string.Format(Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
             }
@@ -286,7 +286,7 @@ public class FileUpdater : FileDownloaderBase
         int num = 12;
         if (source != null)
         {
-            if (errorCode != 0)
+            if (errorCode != ErrorCode2.Success)
             {
                 source.a(string.Format(FileDownloaderBase.s + Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
             }

@@ -251,7 +251,7 @@ public class FolderProcessor
 			StringBuilder builder = new StringBuilder();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
 			builder.AppendLine();
-			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), (object)FolderProcessor.selectedFolder);
+			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), FolderProcessor.selectedFolder);
 			builder.AppendLine();
 			builder.AppendLine();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
@@ -266,7 +266,7 @@ public class FolderProcessor
 			StringBuilder builder = new StringBuilder();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
 			builder.AppendLine();
-			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), (object)FolderProcessor.selectedFolder);
+			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), FolderProcessor.selectedFolder);
 			builder.AppendLine();
 			builder.AppendLine();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
@@ -303,7 +303,7 @@ public class FolderProcessor
 			StringBuilder builder = new StringBuilder();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));
 			builder.AppendLine();
-			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), (object)FolderProcessor.selectedFolder);
+			builder.AppendFormat(Localizer.b("MW|g$|!ff", 0), FolderProcessor.selectedFolder);
 			builder.AppendLine();
 			builder.AppendLine();
 			builder.AppendLine(Localizer.b("MW|g$|!ff", 0));

@@ -40,8 +40,7 @@ public class FrameworkScanner : CacheBase
 				builder.r();
 				if (builder.d() && !this.versions.ContainsKey(builder.c()))
 				{
-					object value = builder;
-					this.versions.Add(builder.c(), value);
+					this.versions.Add(builder.c(), builder);
 				}
 			}
 			catch (Exception)

@@ -256,10 +256,10 @@ public partial class MainForm : Form
 		int num3 = EntryRegistry.Register(new DirectoryLocation(ConfigStore3.BasePath));
 		int num4 = EntryRegistry.Register(new DirectoryLocation(SettingsStore.StorageDirectory()));
 		int num5 = EntryRegistry.Register(new DirectoryLocation(ConfigFile.GetText()));
-		LogWithSender((object)num2, logPrefix + Localizer.b("", num) + GetAppDataPath());
-		LogWithSender((object)num3, logPrefix + Localizer.b("", num) + ConfigStore3.FullPath);
-		LogWithSender((object)num4, logPrefix + Localizer.b("", num) + SettingsStore.StorageFilePath());
-		LogWithSender((object)num5, logPrefix + Localizer.b("", num) + ConfigFile.GetText());
+		LogWithSender(num2, logPrefix + Localizer.b("", num) + GetAppDataPath());
+		LogWithSender(num3, logPrefix + Localizer.b("", num) + ConfigStore3.FullPath);
+		LogWithSender(num4, logPrefix + Localizer.b("", num) + SettingsStore.StorageFilePath());
+		LogWithSender(num5, logPrefix + Localizer.b("", num) + ConfigFile.GetText());
 		LogInfo(logPrefix + Localizer.b("", num) + Environment.CurrentDirectory);
 	}
 }

@@ -187,8 +187,7 @@ public class NetworkProbe : ComponentBase, CacheBase
 
         try
         {
-            bool available = NetworkInterface.GetIsNetworkAvailable();
-            this.networkAvailable = available;
+            this.networkAvailable = NetworkInterface.GetIsNetworkAvailable();
         }
         catch (Exception ex)
         {

@@ -123,7 +123,7 @@ public static class PropertyXmlSerializer
     {
         XmlElement container = (XmlElement)null;
         if (name != null)
-            container = parent.SelectSingleNode(string.Format("./*[@name=\'{1}\']", (object)"", (object)name)) as XmlElement;
+            container = parent.SelectSingleNode(string.Format("./*[@name=\'{1}\']", "", name)) as XmlElement;
         else
             container = parent.SelectSingleNode("./var") as XmlElement;
         if (container == null && create)
@@ -138,7 +138,7 @@ public static class PropertyXmlSerializer
 
     private static XmlElement FindVariable(XmlElement parent, string name, bool create)
     {
-        string path = string.Format("./*[@name=\'{1}\']", (object)"", (object)name);
+        string path = string.Format("./*[@name=\'{1}\']", "", name);
         XmlElement variable = parent.SelectSingleNode(path) as XmlElement;
         if (variable == null && create)
         {
@@ -227,7 +227,7 @@ public static class PropertyXmlSerializer
                 stringBuilder.AppendLine("" + exception.Message);
             else
                 stringBuilder.AppendLine("");
-            stringBuilder.AppendLine("" + (object)exception.GetType());
+            stringBuilder.AppendLine("" + exception.GetType());
         }
         catch (Exception ex)
         {

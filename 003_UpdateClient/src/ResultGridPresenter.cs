@@ -319,7 +319,7 @@ public class ResultGridPresenter {
 						versionCell.Value = SearchText;
 						versionCell.Tag = CellKind.Count;
 					}
-					behindCell.Value = FormatSize((long)record.Size);
+					behindCell.Value = FormatSize(record.Size);
 				}
 				catch (Exception ex) {
 					LogError(String.Format(Localizer.b("PopulateDataGridException3temp", 13), ex.TargetSite, ex.Source, ex.Message));

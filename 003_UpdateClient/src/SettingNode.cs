@@ -102,8 +102,7 @@ public class SettingNode : ConfigNode
                 result = false;
             }
             this.IsEmpty();
-            ItemCategory category = this.IsReady();
-            switch (category)
+            switch (this.IsReady())
             {
                 case ItemCategory.Ascending2:
                     break;

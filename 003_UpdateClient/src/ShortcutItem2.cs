@@ -361,8 +361,7 @@ public class ShortcutItem2 : ShortcutItem
       {
         if (this.Shortcut() == ShortcutItem.eShortcutType.StartMenu)
         {
-          string[] fileSystemEntries = Directory.GetFileSystemEntries(this.folderPath);
-          if (fileSystemEntries.Length == 0)
+          if (Directory.GetFileSystemEntries(this.folderPath).Length == 0)
             DirectoryHelper.DeleteDirectory(this.folderPath, false);
         }
       }

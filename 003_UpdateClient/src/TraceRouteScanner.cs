@@ -29,7 +29,6 @@ public class TraceRouteScanner
 
 	public bool RunTrace(string host)
 	{
-		bool result;
 		try
 		{
 			this.Hops = new ArrayList();
@@ -56,8 +55,7 @@ public class TraceRouteScanner
 			this.StatusText = ex2.Message;
 			this.LogFrom(null, prefix + "路由跟踪失败、或系统已禁止ICMP偵测封包" + ex2.Message);
 		}
-		result = false;
-		return result;
+		return false;
 	}
 
 	private void OnHopStarting(object sender, TraceRouteHopStartingEventArgs e)

@@ -114,8 +114,7 @@ public class UrlFilter
 	{
 		if (StringArrayOps.IsEmptyArray(values))
 		{
-			string[] array = new string[0];
-			return array;
+			return new string[0];
 		}
 		string[] array2 = new string[values.Length];
 		int num = 0;

@@ -487,11 +487,9 @@ public class ValidationItem : ConfigNode
 
 	public static void Report(ValidationItem item, bool verbose)
 	{
-		ItemKind kind;
 		if (verbose)
 		{
-			kind = item.loadState;
-			switch (kind)
+			switch (item.loadState)
 			{
 			case ItemKind.Folder:
 				ConfigNode.LogAtLevelA(ConfigNode.FirstKey + Localizer.b("Μ\u001f", 10) + item.DisplayName() + Localizer.b("Μ\u001f", 10));
@@ -510,8 +508,7 @@ public class ValidationItem : ConfigNode
 				return;
 			}
 		}
-		kind = item.loadState;
-		switch (kind)
+		switch (item.loadState)
 		{
 		case ItemKind.Folder:
 			ConfigNode.LogAtLevelA(ConfigNode.FirstKey + Localizer.b("Μ\u001f", 10) + item.DisplayName() + Localizer.b("Μ\u001f", 10));

@@ -414,7 +414,7 @@ public abstract class WcfClientBase
 		{
 			if (Config.u() > binding.MaxReceivedMessageSize)
 			{
-				binding.MaxReceivedMessageSize = (long)Config.u();
+				binding.MaxReceivedMessageSize = Config.u();
 			}
 		}
 		catch (Exception ex)
@@ -603,7 +603,7 @@ public abstract class WcfClientBase
 		{
 			if (Config.u() > binding.MaxReceivedMessageSize)
 			{
-				binding.MaxReceivedMessageSize = (long)Config.u();
+				binding.MaxReceivedMessageSize = Config.u();
 			}
 		}
 		catch (Exception ex)

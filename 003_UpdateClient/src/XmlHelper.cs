@@ -128,8 +128,7 @@ public static class XmlHelper
 
     public static XmlNode EnsureElement(XmlNode node, string key, string value)
     {
-        XmlNode xmlNode = XmlHelper.AddElement(node, key, value, false);
-        return xmlNode;
+        return XmlHelper.AddElement(node, key, value, false);
     }
 
     public static XmlNode AddElement(XmlNode node, string key, string value, bool append)
@@ -560,8 +559,7 @@ public static class XmlHelper
     {
         try
         {
-            string s = null;
-            string text = XmlHelper.ReadAttributeOr(node, name, s);
+            string text = XmlHelper.ReadAttributeOr(node, name, null);
             Version version;
             if (!string.IsNullOrEmpty(text) && Version.TryParse(text, out version) && version != (Version) null)
                 return version;

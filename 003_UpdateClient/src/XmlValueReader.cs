@@ -14,8 +14,7 @@ public class XmlValueReader
 
 	private static ValueKind ParseKind(string text, ValueKind defaultKind)
 	{
-		bool flag = string.IsNullOrEmpty(text);
-		if (flag)
+		if (string.IsNullOrEmpty(text))
 		{
 			return defaultKind;
 		}
@@ -46,20 +45,16 @@ public class XmlValueReader
 	{
 		try
 		{
-			bool flag = node != null;
-			if (flag)
+			if (node != null)
 			{
 				XmlAttributeCollection attributes = node.Attributes;
-				bool flag2 = attributes != null;
-				if (flag2)
+				if (attributes != null)
 				{
 					XmlAttribute attribute = attributes[Localizer.b(668746, 313)];
-					bool flag3 = attribute != null;
-					if (flag3)
+					if (attribute != null)
 					{
 						string value = attribute.Value;
-						bool flag4 = !string.IsNullOrEmpty(value);
-						if (flag4)
+						if (!string.IsNullOrEmpty(value))
 						{
 							return ParseKind(value, ValueKind.Standard);
 						}
@@ -77,12 +72,10 @@ public class XmlValueReader
 	{
 		try
 		{
-			bool flag = node != null;
-			if (flag)
+			if (node != null)
 			{
 				string text = XmlHelper.ReadInnerText(node);
-				bool flag2 = text != null;
-				if (flag2)
+				if (text != null)
 				{
 					text = text.Trim();
 				}

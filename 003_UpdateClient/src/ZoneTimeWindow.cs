@@ -160,8 +160,7 @@ public class ZoneTimeWindow
 	private void ComputeSystemWindow()
 	{
 		int daysToAdd = 0;
-		DayOfWeek dayOfWeek = SystemTime.DayOfWeek;
-		switch (dayOfWeek)
+		switch (SystemTime.DayOfWeek)
 		{
 		case DayOfWeek.Sunday:
 			daysToAdd = 0;
