@@ -145,7 +145,7 @@ public abstract partial class ArchiveJob
 	private bool VerifyAndLog(ContentChecker content)
 	{
 		RoleAssignment d = LoadResources(content, true);
-		if (d.GetRole() != RoleAssignment.AccessLevel.Standard)
+		if (d.GetRole() != 0)
 		{
 			d.GetRole();
 			return false;
