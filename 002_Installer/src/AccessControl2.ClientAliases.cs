@@ -8,32 +8,32 @@ public static partial class AccessControl2
 
 	// 003's names for its PC report: b() the error of the role check, c() whether the process runs elevated, d() the
 	// role's name, e(), f(), g() whether the user is a guest, a user, a power user
-	public static string b()
+	public static string RoleCheckError()
 	{
 		return errorMessage;
 	}
 
-	public static bool c()
+	public static bool IsProcessElevated()
 	{
 		return isElevated;
 	}
 
-	public static string d()
+	public static string CurrentRoleName()
 	{
 		return GetRoleName();
 	}
 
-	public static bool e()
+	public static bool IsInGuestRole()
 	{
 		return isGuest;
 	}
 
-	public static bool f()
+	public static bool IsInUserRole()
 	{
 		return isUser;
 	}
 
-	public static bool g()
+	public static bool IsInPowerUserRole()
 	{
 		return GetIsPowerUser();
 	}

@@ -33,12 +33,12 @@ public static partial class AccessControl2
 	internal static string cacheName;
 
 	// 003's names: a() reads the roles again, h() tells whether the user is an administrator
-	public static void a()
+	public static void LoadUserRoles()
 	{
 		Initialize();
 	}
 
-	public static bool h()
+	public static bool IsInAdminRole()
 	{
 		return GetIsAdmin();
 	}
@@ -85,7 +85,7 @@ public static partial class AccessControl2
 
 	public static string GetRoleName()
 	{
-		return AccessText.a(GetCurrentLevel());
+		return AccessText.GetAccessLevelName(GetCurrentLevel());
 	}
 
 	public static bool HasAccess(AccessLevel level)

@@ -2,7 +2,7 @@ using System;
 
 public static class AccessText
 {
-	public static string a(AccessLevel level)
+	public static string GetAccessLevelName(AccessLevel level)
 	{
 		switch (level)
 		{
@@ -19,11 +19,11 @@ public static class AccessText
 		}
 	}
 
-	public static AccessLevel a(string text, AccessLevel defaultLevel)
+	public static AccessLevel ParseAccessLevel(string text, AccessLevel defaultLevel)
 	{
 		foreach (AccessLevel level in Enum.GetValues(typeof(AccessLevel)))
 		{
-			if (string.Compare(text, level.ToString(), true) == 0 || string.Compare(text, a(level), true) == 0)
+			if (string.Compare(text, level.ToString(), true) == 0 || string.Compare(text, GetAccessLevelName(level), true) == 0)
 			{
 				return level;
 			}

@@ -23,32 +23,32 @@ public class AccountInfo
 		return new AccountInfo(AccessLevel.User, true);
 	}
 
-	public static AccountInfo c()
+	public static AccountInfo ForUser()
 	{
 		return ForCurrentUser();
 	}
 
-	public static AccountInfo d()
+	public static AccountInfo ForAdmin()
 	{
 		return ForMachine();
 	}
 
-	public static AccountInfo a()
+	public static AccountInfo ForUnknown()
 	{
 		return new AccountInfo(AccessLevel.Unknown, false);
 	}
 
-	public static AccountInfo b()
+	public static AccountInfo ForGuest()
 	{
 		return new AccountInfo(AccessLevel.Guest, true);
 	}
 
-	public AccessLevel e()
+	public AccessLevel GetAccessLevel()
 	{
 		return level;
 	}
 
-	public bool f()
+	public bool MayProceed()
 	{
 		return complete;
 	}

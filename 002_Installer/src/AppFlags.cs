@@ -19,23 +19,23 @@ public class AppFlags
 		label = "";
 	}
 
-	public bool a(ItemHandler handler)
+	public bool TryAttachHandler(ItemHandler handler)
 	{
 		if (handler == null)
 		{
 			return false;
 		}
 		this.handler = handler;
-		version = handler.c();
+		version = handler.GetRedistVersion();
 		return true;
 	}
 
-	public VcRedistVersion i()
+	public VcRedistVersion GetRedistVersion()
 	{
 		return version;
 	}
 
-	public bool c()
+	public bool IsRuntimeInstalled()
 	{
 		return installed;
 	}
@@ -49,9 +49,9 @@ public class AppFlags
 		{
 			return;
 		}
-		if (handler.b() != null)
+		if (handler.GetValueChecks() != null)
 		{
-			foreach (RegistryCheck check in handler.b())
+			foreach (RegistryCheck check in handler.GetValueChecks())
 			{
 				string text = Read(check);
 				if (!string.IsNullOrEmpty(text))
@@ -62,13 +62,13 @@ public class AppFlags
 				}
 			}
 		}
-		if (handler.a() != null)
+		if (handler.GetKeyChecks() != null)
 		{
-			foreach (RegistryCheck check in handler.a())
+			foreach (RegistryCheck check in handler.GetKeyChecks())
 			{
 				if (!string.IsNullOrEmpty(Read(check)))
 				{
-					level |= check.e();
+					level |= check.GetCheckFlags();
 				}
 			}
 		}
@@ -76,7 +76,7 @@ public class AppFlags
 
 	public void Refresh()
 	{
-		EventBus.a(new object[] { EventBus.age + version.GetDisplayName() + " " + version.GetYear() + ": " + (installed ? label : "-") + " (" + level + ")" });
+		EventBus.WriteMessage(new object[] { EventBus.age + version.GetDisplayName() + " " + version.GetYear() + ": " + (installed ? label : "-") + " (" + level + ")" });
 	}
 
 	private static string Read(RegistryCheck check)
@@ -84,24 +84,24 @@ public class AppFlags
 		RegistryKey key = null;
 		try
 		{
-			RegistryKey baseKey = check.d();
-			if (check.c() == RegistryView.Registry32 || check.c() == RegistryView.Registry64)
+			RegistryKey baseKey = check.GetHive();
+			if (check.GetRegistryView() == RegistryView.Registry32 || check.GetRegistryView() == RegistryView.Registry64)
 			{
-				if (check.d() == Registry.LocalMachine)
+				if (check.GetHive() == Registry.LocalMachine)
 				{
-					baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.c());
+					baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.GetRegistryView());
 				}
-				if (check.d() == Registry.CurrentUser)
+				if (check.GetHive() == Registry.CurrentUser)
 				{
-					baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, check.c());
+					baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, check.GetRegistryView());
 				}
 			}
-			key = baseKey.OpenSubKey(check.b());
+			key = baseKey.OpenSubKey(check.GetKeyPath());
 			if (key == null)
 			{
 				return null;
 			}
-			return check.a() == null ? key.Name : Convert.ToString(key.GetValue(check.a()));
+			return check.GetValueName() == null ? key.Name : Convert.ToString(key.GetValue(check.GetValueName()));
 		}
 		catch
 		{
@@ -126,7 +126,7 @@ public class AppFlags
 	}
 
 	// Where a VC++ runtime is downloaded from.
-	public static string a(VcRedistVersion version)
+	public static string GetDownloadUrl(VcRedistVersion version)
 	{
 		return "https://learn.microsoft.com/cpp/windows/latest-supported-vc-redist#" + version;
 	}

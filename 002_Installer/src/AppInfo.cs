@@ -1,4 +1,4 @@
 public static class AppInfo
 {
-	public static readonly string t = "4.8 Full";
+	public static readonly string Net48FullName = "4.8 Full";
 }

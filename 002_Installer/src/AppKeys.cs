@@ -8,7 +8,7 @@ public static class AppKeys
 	{
 	}
 
-	public static bool c()
+	public static bool IsRunningAsAdministrator()
 	{
 		try
 		{

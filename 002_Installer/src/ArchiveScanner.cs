@@ -68,20 +68,20 @@ internal class ArchiveScanner
         try
         {
             ZipExtractor extractor = new ZipExtractor(fastZipEvents);
-            extractor.b(true);
-            extractor.a(true);
-            extractor.a(archivePath, targetDirectory, null);
+            extractor.SetCreateEmptyDirectories(true);
+            extractor.SetRestoreDateTimeOnExtract(true);
+            extractor.ExtractArchive(archivePath, targetDirectory, null);
         }
         catch (IOException e2)
         {
-            this.State().a = e2;
+            this.State().extractIOException = e2;
             string text = string.Format(Logger.Decode("³„›ˆ‘‡’‚ƒ‚¬‰†ªŸ©ª—„‚", 0), archivePath, e2.GetType(), e2.Message);
             this.errors.Add(text);
             flag = false;
         }
         catch (SystemException ex)
         {
-            this.State().b = ex;
+            this.State().extractSystemException = ex;
             string text2 = string.Format(Logger.Decode("³„›ˆ‘‡’‚ƒ‚¬‰†ªŸ©ª—„‚", 0), archivePath, ex.GetType(), ex.Message);
             this.errors.Add(text2);
             flag = false;

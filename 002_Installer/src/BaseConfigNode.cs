@@ -43,7 +43,7 @@ public class BaseConfigNode
 	}
 
 	// The root must be a package element.
-	public bool a()
+	public bool IsPackageRoot()
 	{
 		return root != null && root.Name == adr.TrimStart('/');
 	}
@@ -83,7 +83,7 @@ public class BaseConfigNode
 		return defaultValue;
 	}
 
-	public static int a(ArrayList first, ArrayList second)
+	public static int CompareListsIgnoreCase(ArrayList first, ArrayList second)
 	{
 		if (first.Count != second.Count)
 		{
@@ -231,67 +231,67 @@ public class BaseConfigNode
 		return SyncNodes().Count;
 	}
 
-	public XmlNodeList h()
+	public XmlNodeList RequirementNodes()
 	{
 		return UpdateNodes();
 	}
 
-	public XmlNodeList j()
+	public XmlNodeList ComponentNodes()
 	{
 		return SyncNodes();
 	}
 
-	public XmlNodeList l()
+	public XmlNodeList GetShortcutNodes()
 	{
 		return ShortcutNodes();
 	}
 
-	public XmlNodeList m()
+	public XmlNodeList EntryNodes()
 	{
 		return ConfigEntries();
 	}
 
-	public XmlNodeList o()
+	public XmlNodeList GetRegistryNodes()
 	{
 		return RegistryNodes();
 	}
 
-	public XmlNodeList q()
+	public XmlNodeList FileNodes()
 	{
 		return Nodes("Files/File");
 	}
 
-	public XmlNodeList s()
+	public XmlNodeList GetSettingNodes()
 	{
 		return SettingNodes();
 	}
 
-	public int g()
+	public int RequirementCount()
 	{
 		return UpdateNodes().Count;
 	}
 
-	public int i()
+	public int ComponentCount()
 	{
 		return SyncNodes().Count;
 	}
 
-	public int k()
+	public int ShortcutCount()
 	{
 		return ShortcutNodes().Count;
 	}
 
-	public int n()
+	public int RegistryValueCount()
 	{
 		return RegistryNodes().Count;
 	}
 
-	public int p()
+	public int FileNodeCount()
 	{
-		return q().Count;
+		return FileNodes().Count;
 	}
 
-	public int r()
+	public int SettingCount()
 	{
 		return SettingNodes().Count;
 	}

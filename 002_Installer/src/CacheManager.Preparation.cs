@@ -6,14 +6,14 @@ public partial class CacheManager : ManifestItem
 {
     public AccountInfo Location()
     {
-        AccountInfo accountInfo = AccountInfo.b();
+        AccountInfo accountInfo = AccountInfo.ForGuest();
         PatchNode.ReportFailure(PatchNode.InfoPrefix + Title());
         try
         {
             FileScope fileScope = Reply();
             if (fileScope == FileScope.File)
             {
-                return AccountInfo.d();
+                return AccountInfo.ForAdmin();
             }
             if (fileScope >= FileScope.Directory && fileScope <= FileScope.Shortcut)
             {
@@ -27,7 +27,7 @@ public partial class CacheManager : ManifestItem
                 {
                     PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + Key());
                     PatchNode.ReportDebug(PatchNode.ErrorPrefix + Logger.Decode("", 11));
-                    return AccountInfo.a();
+                    return AccountInfo.ForUnknown();
                 }
                 string value = Key().ToLower();
                 string text2 = PathResolver.GetFolderByKind(PathResolver.FolderKind.CommonDocuments);
@@ -36,34 +36,34 @@ public partial class CacheManager : ManifestItem
                     text2 = text2.ToLower();
                     if (value.StartsWith(text2))
                     {
-                        return AccountInfo.c();
+                        return AccountInfo.ForUser();
                     }
                 }
                 string text = PathResolver.GetFolderByKind(PathResolver.FolderKind.None);
                 if (string.IsNullOrEmpty(text))
                 {
-                    return AccountInfo.d();
+                    return AccountInfo.ForAdmin();
                 }
                 text = PathUtil.JoinPath(PathUtil.RemoveTrailingSegment(PathUtil.SplitPath(text))).ToLower();
                 if (!value.StartsWith(text))
                 {
-                    return AccountInfo.d();
+                    return AccountInfo.ForAdmin();
                 }
-                return AccountInfo.c();
+                return AccountInfo.ForUser();
             }
         }
         catch (Exception ex)
         {
             PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + Key());
             PatchNode.ReportWarning(PatchNode.ErrorPrefix + Logger.Decode("", 11) + ex.Message);
-            accountInfo = AccountInfo.a();
+            accountInfo = AccountInfo.ForUnknown();
         }
         return accountInfo;
     }
 
     private static AccountInfo ResolvePath(string A_0)
     {
-        AccountInfo accountInfo = AccountInfo.b();
+        AccountInfo accountInfo = AccountInfo.ForGuest();
         try
         {
             if (!string.IsNullOrEmpty(A_0))
@@ -75,7 +75,7 @@ public partial class CacheManager : ManifestItem
                     value2 = value2.ToLower();
                     if (value.StartsWith(value2))
                     {
-                        return AccountInfo.d();
+                        return AccountInfo.ForAdmin();
                     }
                 }
                 string text = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles).ToLower();
@@ -89,7 +89,7 @@ public partial class CacheManager : ManifestItem
                     }
                     if (value.StartsWith(text))
                     {
-                        return AccountInfo.d();
+                        return AccountInfo.ForAdmin();
                     }
                 }
             }
@@ -120,7 +120,7 @@ public partial class CacheManager : ManifestItem
                 foreach (string item in archiveScanner.ErrorLog())
                 {
                     PatchNode.ReportWarning(PatchNode.ErrorPrefix + item);
-                    if (archiveScanner.State() != null && archiveScanner.State().a != null && archiveScanner.State().a.Message != null)
+                    if (archiveScanner.State() != null && archiveScanner.State().extractIOException != null && archiveScanner.State().extractIOException.Message != null)
                     {
                         PatchNode.ReportDebug(PatchNode.ErrorPrefix + Logger.Decode("", 5));
                     }

@@ -37,7 +37,7 @@ public partial class CacheManager : ManifestItem
 		PendingItems = new ArrayList(100);
 	}
 
-	public static CacheManager[] a(XmlNodeList nodes)
+	public static CacheManager[] FromNodeList(XmlNodeList nodes)
 	{
 		if (nodes == null || nodes.Count <= 0)
 		{

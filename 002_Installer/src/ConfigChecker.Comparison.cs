@@ -16,7 +16,7 @@ public partial class ConfigChecker : BaseConfigNode {
             throw new Exception(Logger.Decode("", key) + this.PathTemplate().ToString() + Logger.Decode("", key) + other.PathTemplate().ToString());
         }
         ConfigChecker target = (ConfigChecker)other;
-        if (target.f())
+        if (target.IsPackageLocked())
         {
             result.IsLocked = true;
         }
@@ -27,55 +27,55 @@ public partial class ConfigChecker : BaseConfigNode {
                 result.MarkPending(true);
             if (string.Compare(this.a2(), target.a2(), true) != 0)
                 result.MarkPending(true);
-            if (string.Compare(this.az(), target.az(), true) != 0)
+            if (string.Compare(this.GetPublisher(), target.GetPublisher(), true) != 0)
                 result.MarkPending(true);
-            if (string.Compare(this.ay(), target.ay(), true) != 0)
+            if (string.Compare(this.PackageUrl(), target.PackageUrl(), true) != 0)
                 result.MarkPending(true);
             if (this.fallbackVersion() != target.fallbackVersion())
                 result.MarkPending(true);
             if (this.sourcePath() != target.sourcePath())
                 result.MarkPending(true);
-            if (BaseConfigNode.a(this.fallbacks(), target.fallbacks()) != 0)
+            if (BaseConfigNode.CompareListsIgnoreCase(this.fallbacks(), target.fallbacks()) != 0)
                 result.MarkPending(true);
-            if (BaseConfigNode.a(this.defaultText(), target.defaultText()) != 0)
+            if (BaseConfigNode.CompareListsIgnoreCase(this.defaultText(), target.defaultText()) != 0)
                 result.MarkPending(true);
             if (TextNormalizer.CompareTextWithPlaceholder(this.separators(), target.separators(), true) != 0)
                 result.MarkPending(true);
-            if (this.aq() != target.aq())
+            if (this.NeedsCommonPaths() != target.NeedsCommonPaths())
                 result.MarkPending(true);
-            if (this.ap() != target.ap())
+            if (this.RequiresRestart() != target.RequiresRestart())
                 result.MarkPending(true);
-            if (string.Compare(this.ao(), target.ao(), true) != 0)
+            if (string.Compare(this.RequiredAccessText(), target.RequiredAccessText(), true) != 0)
                 result.MarkPending(true);
-            if (this.an() != target.an())
+            if (this.ModePolarity() != target.ModePolarity())
                 result.MarkPending(true);
-            if (this.am() != target.am())
+            if (this.GetStage() != target.GetStage())
                 result.MarkPending(true);
-            if (this.al() != target.al())
+            if (this.IsPerUser() != target.IsPerUser())
                 result.MarkPending(true);
-            if (this.ak() != target.ak())
+            if (this.IsSigned() != target.IsSigned())
                 result.MarkPending(true);
-            if (string.Compare(this.aj(), target.aj(), true) != 0)
+            if (string.Compare(this.CultureName(), target.CultureName(), true) != 0)
                 result.MarkPending(true);
-            if (this.ai() != target.ai())
+            if (this.IsShared() != target.IsShared())
                 result.MarkPending(true);
-            if (this.ah() != target.ah())
+            if (this.IsPackageEnabled() != target.IsPackageEnabled())
                 result.MarkPending(true);
-            if (this.ag() != target.ag())
+            if (this.IsPackageHidden() != target.IsPackageHidden())
                 result.MarkPending(true);
-            result.Revision = string.Compare(this.af(), target.af(), false);
+            result.Revision = string.Compare(this.PackageVersion(), target.PackageVersion(), false);
             if (result.Revision != 0)
                 result.MarkPending(true);
-            if (this.ae() != target.ae())
+            if (this.RepairEnabled() != target.RepairEnabled())
                 result.MarkPending(true);
-            if (string.Compare(this.ad(), target.ad(), false) != 0)
+            if (string.Compare(this.PackageId(), target.PackageId(), false) != 0)
                 result.MarkPending(true);
         }
 
         if (mode == CompareMode.b)
         {
-            XmlSettingNode[] mineSettings = EnvironmentSetting.ToBaseArray(this.u());
-            XmlSettingNode[] theirSettings = EnvironmentSetting.ToBaseArray(target.u());
+            XmlSettingNode[] mineSettings = EnvironmentSetting.ToBaseArray(this.GetEnvironmentSettings());
+            XmlSettingNode[] theirSettings = EnvironmentSetting.ToBaseArray(target.GetEnvironmentSettings());
             foreach (XmlSettingNode item in theirSettings)
                 item.State = UpdateStatus.Deleted;
             foreach (XmlSettingNode item in mineSettings)
@@ -101,8 +101,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b || mode == default(CompareMode))
         {
-            ManifestItem[] mineItems = CacheManager.ToBaseArray(this.t());
-            ManifestItem[] theirItems = CacheManager.ToBaseArray(target.t());
+            ManifestItem[] mineItems = CacheManager.ToBaseArray(this.GetCaches());
+            ManifestItem[] theirItems = CacheManager.ToBaseArray(target.GetCaches());
             foreach (ManifestItem item in theirItems)
                 item.State = UpdateStatus.Deleted;
             foreach (ManifestItem item in mineItems)
@@ -128,8 +128,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b)
         {
-            RegistryItem[] mineRegistry = RegistrySetting.ToBaseItems(this.s());
-            RegistryItem[] theirRegistry = RegistrySetting.ToBaseItems(target.s());
+            RegistryItem[] mineRegistry = RegistrySetting.ToBaseItems(this.GetRegistrySettings());
+            RegistryItem[] theirRegistry = RegistrySetting.ToBaseItems(target.GetRegistrySettings());
             foreach (RegistryItem item in theirRegistry)
                 item.State = UpdateStatus.Deleted;
             foreach (RegistryItem item in mineRegistry)
@@ -155,8 +155,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b || mode == default(CompareMode))
         {
-            ConfigEntry[] mineEntries = XmlNodeWrapper.ToBaseArray(this.r());
-            ConfigEntry[] theirEntries = XmlNodeWrapper.ToBaseArray(target.r());
+            ConfigEntry[] mineEntries = XmlNodeWrapper.ToBaseArray(this.GetEntries());
+            ConfigEntry[] theirEntries = XmlNodeWrapper.ToBaseArray(target.GetEntries());
             foreach (ConfigEntry item in theirEntries)
                 item.State = UpdateStatus.Deleted;
             foreach (ConfigEntry item in mineEntries)
@@ -182,8 +182,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b)
         {
-            ShortcutEntry[] mineShortcuts = ShortcutItem.ToBaseArray(this.q());
-            ShortcutEntry[] theirShortcuts = ShortcutItem.ToBaseArray(target.q());
+            ShortcutEntry[] mineShortcuts = ShortcutItem.ToBaseArray(this.GetShortcuts());
+            ShortcutEntry[] theirShortcuts = ShortcutItem.ToBaseArray(target.GetShortcuts());
             foreach (ShortcutEntry item in theirShortcuts)
                 item.State = UpdateStatus.Deleted;
             foreach (ShortcutEntry item in mineShortcuts)
@@ -209,8 +209,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b)
         {
-            SyncItem[] mineSync = PatchComponent.NormalizeAll(this.p());
-            SyncItem[] theirSync = PatchComponent.NormalizeAll(target.p());
+            SyncItem[] mineSync = PatchComponent.NormalizeAll(this.GetComponents());
+            SyncItem[] theirSync = PatchComponent.NormalizeAll(target.GetComponents());
             foreach (SyncItem item in theirSync)
                 item.State = UpdateStatus.Deleted;
             foreach (SyncItem item in mineSync)
@@ -236,8 +236,8 @@ public partial class ConfigChecker : BaseConfigNode {
 
         if (mode == CompareMode.b)
         {
-            UpdateItem[] mineUpdates = XmlSettingNode2.ToBaseArray(this.o());
-            UpdateItem[] theirUpdates = XmlSettingNode2.ToBaseArray(target.o());
+            UpdateItem[] mineUpdates = XmlSettingNode2.ToBaseArray(this.GetRequirements());
+            UpdateItem[] theirUpdates = XmlSettingNode2.ToBaseArray(target.GetRequirements());
             foreach (UpdateItem item in theirUpdates)
                 item.State = UpdateStatus.Deleted;
             foreach (UpdateItem item in mineUpdates)

@@ -17,7 +17,7 @@ public partial class ConfigChecker : BaseConfigNode
             if(rootNode == null) {
             } else {
                 ConfigChecker config = new ConfigChecker(document, rootNode);
-                ((BaseConfigNode)config).a();
+                ((BaseConfigNode)config).IsPackageRoot();
                 return config;
             }
             throw new Exception(Logger.Decode("䉀", 18));
@@ -40,12 +40,12 @@ public partial class ConfigChecker : BaseConfigNode
 
     private void BindChildren()
     {
-        this.a(ShortcutItem.FromXmlNodes(base.l()));
-        this.a(EnvironmentSetting.FromNodes(base.s()));
-        this.a(RegistrySetting.FromNodes(base.o()));
-        this.a(XmlNodeWrapper.WrapNodes(base.m()));
-        this.a(PatchComponent.CreateFromNodes(base.j()));
-        this.a(XmlSettingNode2.ParseAll(base.h()));
-        this.a(CacheManager.a(base.q()));
+        this.SetShortcuts(ShortcutItem.FromXmlNodes(base.GetShortcutNodes()));
+        this.SetEnvironmentSettings(EnvironmentSetting.FromNodes(base.GetSettingNodes()));
+        this.SetRegistrySettings(RegistrySetting.FromNodes(base.GetRegistryNodes()));
+        this.SetEntries(XmlNodeWrapper.WrapNodes(base.EntryNodes()));
+        this.SetComponents(PatchComponent.CreateFromNodes(base.ComponentNodes()));
+        this.SetRequirements(XmlSettingNode2.ParseAll(base.RequirementNodes()));
+        this.SetCaches(CacheManager.FromNodeList(base.FileNodes()));
     }
 }

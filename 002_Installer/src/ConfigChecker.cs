@@ -38,33 +38,33 @@ public partial class ConfigChecker : BaseConfigNode
 		reference = value;
 	}
 
-	private void a(ShortcutItem[] value) { shortcuts = value; }
+	private void SetShortcuts(ShortcutItem[] value) { shortcuts = value; }
 
-	private void a(EnvironmentSetting[] value) { environment = value; }
+	private void SetEnvironmentSettings(EnvironmentSetting[] value) { environment = value; }
 
-	private void a(RegistrySetting[] value) { registry = value; }
+	private void SetRegistrySettings(RegistrySetting[] value) { registry = value; }
 
-	private void a(XmlNodeWrapper[] value) { entries = value; }
+	private void SetEntries(XmlNodeWrapper[] value) { entries = value; }
 
-	private void a(PatchComponent[] value) { components = value; }
+	private void SetComponents(PatchComponent[] value) { components = value; }
 
-	private void a(XmlSettingNode2[] value) { requirements = value; }
+	private void SetRequirements(XmlSettingNode2[] value) { requirements = value; }
 
-	private void a(CacheManager[] value) { caches = value; }
+	private void SetCaches(CacheManager[] value) { caches = value; }
 
-	public new ShortcutItem[] q() { return shortcuts; }
+	public ShortcutItem[] GetShortcuts() { return shortcuts; }
 
-	public EnvironmentSetting[] u() { return environment; }
+	public EnvironmentSetting[] GetEnvironmentSettings() { return environment; }
 
-	public new RegistrySetting[] s() { return registry; }
+	public RegistrySetting[] GetRegistrySettings() { return registry; }
 
-	public new XmlNodeWrapper[] r() { return entries; }
+	public XmlNodeWrapper[] GetEntries() { return entries; }
 
-	public new PatchComponent[] p() { return components; }
+	public PatchComponent[] GetComponents() { return components; }
 
-	public new XmlSettingNode2[] o() { return requirements; }
+	public XmlSettingNode2[] GetRequirements() { return requirements; }
 
-	public CacheManager[] t() { return caches; }
+	public CacheManager[] GetCaches() { return caches; }
 
 	public ShortcutItem[] Shortcuts() { return shortcuts; }
 
@@ -88,15 +88,15 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public CacheManager[] CacheEntries() { return caches; }
 
-	public new int m() { return caches.Length; }
+	public int GetCacheCount() { return caches.Length; }
 
-	public new int n() { return environment.Length; }
+	public int GetEnvironmentCount() { return environment.Length; }
 
-	public new int l() { return registry.Length; }
+	public int GetRegistryCount() { return registry.Length; }
 
 	public int EntryCount() { return caches.Length; }
 
-	public ChangeSet k(BaseConfigNode other, CompareMode mode) { return Diff(other, mode); }
+	public ChangeSet CompareWithPackage(BaseConfigNode other, CompareMode mode) { return Diff(other, mode); }
 
 	public XmlNode ItemsNode() { return Node() == null ? null : Node().SelectSingleNode("Items"); }
 
@@ -118,11 +118,11 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public string VersionText() { return Attr("Version"); }
 
-	public string af() { return Attr("Version"); }
+	public string PackageVersion() { return Attr("Version"); }
 
 	public string GetPackageId() { return Attr("Id"); }
 
-	public string ad() { return Attr("Id"); }
+	public string PackageId() { return Attr("Id"); }
 
 	public string GetProductCode() { return Attr("ProductCode"); }
 
@@ -146,7 +146,7 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public bool PromptForPath() { return Flag("Prompt", false); }
 
-	public string x() { return InstallPath; }
+	public string InstallFolder() { return InstallPath; }
 
 	public string TargetDirectory() { return InstallPath; }
 
@@ -156,15 +156,15 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public string DataDirectory() { return InstallPath == null ? null : Path.Combine(InstallPath, Attr("DataFolder") ?? ""); }
 
-	public string v() { return Attr("TempFolder"); }
+	public string GetTempFolder() { return Attr("TempFolder"); }
 
-	public bool w() { return Flag("RemoveFolder", false); }
+	public bool ShouldRemoveFolder() { return Flag("RemoveFolder", false); }
 
-	public string aa() { return Attr("RegistryKey"); }
+	public string RegistryKeyPath() { return Attr("RegistryKey"); }
 
-	public string y() { return Attr("RegistryValue"); }
+	public string RegistryValueName() { return Attr("RegistryValue"); }
 
-	public RegistryView z() { return EnumTextExtensions.ParseRegistryView(Attr("RegistryView"), RegistryView.Default); }
+	public RegistryView GetRegistryView() { return EnumTextExtensions.ParseRegistryView(Attr("RegistryView"), RegistryView.Default); }
 
 	public string Dependency() { return Attr("Dependency"); }
 
@@ -174,37 +174,37 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public bool UsesCommonPaths() { return Flag("UsesCommonPaths", false); }
 
-	public bool aq() { return UsesCommonPaths(); }
+	public bool NeedsCommonPaths() { return UsesCommonPaths(); }
 
-	public string at() { return Attr("LogName"); }
+	public string PackageLogName() { return Attr("LogName"); }
 
-	public bool ar() { return Flag("LogService", false); }
+	public bool UsesLogService() { return Flag("LogService", false); }
 
 	public string GetRequiredLevel() { return Attr("Access"); }
 
-	public string ao() { return Attr("Access"); }
+	public string RequiredAccessText() { return Attr("Access"); }
 
-	public Polarity GetPolarity() { return an(); }
+	public Polarity GetPolarity() { return ModePolarity(); }
 
-	public Polarity an() { return Attr("Mode") == "Register" ? Polarity.Second : Polarity.First; }
+	public Polarity ModePolarity() { return Attr("Mode") == "Register" ? Polarity.Second : Polarity.First; }
 
-	public int am() { int stage; return int.TryParse(Attr("Stage"), out stage) ? stage : 0; }
+	public int GetStage() { int stage; return int.TryParse(Attr("Stage"), out stage) ? stage : 0; }
 
 	public bool IsLoaded() { return Node() != null; }
 
 	public bool IsLocked() { return Flag("Locked", false); }
 
-	public bool f() { return IsLocked(); }
+	public bool IsPackageLocked() { return IsLocked(); }
 
 	public bool IsPinned() { return Flag("Pinned", false); }
 
-	public bool b() { return Flag("Silent", true); }
+	public bool IsSilent() { return Flag("Silent", true); }
 
-	public bool d() { return Flag("HostCheck", false); }
+	public bool HostCheckEnabled() { return Flag("HostCheck", false); }
 
 	public string sections() { return Attr("Host"); }
 
-	public bool ah() { return Flag("Enabled", true); }
+	public bool IsPackageEnabled() { return Flag("Enabled", true); }
 
 	public string SettingsText() { return Attr("Settings"); }
 
@@ -226,15 +226,15 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public Version MinimumBuild() { string text = Attr("MinBuild"); return string.IsNullOrEmpty(text) ? new Version(0, 0, 0, 0) : new Version(text); }
 
-	public new ArrayList i() { return GetRequiredVcRedists(); }
+	public ArrayList RequiredVcRedists() { return GetRequiredVcRedists(); }
 
-	public new DotNetVersion j() { return GetRequiredDotNetVersion(); }
+	public DotNetVersion RequiredDotNetVersion() { return GetRequiredDotNetVersion(); }
 
-	public new Version h() { return TryGetVersion(); }
+	public Version RequiredOsVersion() { return TryGetVersion(); }
 
-	public new Version g() { return GetHighestBuild(); }
+	public Version HighestRequiredBuild() { return GetHighestBuild(); }
 
-	public void g(string destination)
+	public void SetInstallPath(string destination)
 	{
 		if (!string.IsNullOrEmpty(destination))
 		{
@@ -243,11 +243,11 @@ public partial class ConfigChecker : BaseConfigNode
 	}
 
 	// Header values that only the comparison of two versions reads.
-	public string az() { return Attr("Publisher"); }
+	public string GetPublisher() { return Attr("Publisher"); }
 
-	public string ay() { return Attr("Url"); }
+	public string PackageUrl() { return Attr("Url"); }
 
-	public string aj() { return Attr("Culture"); }
+	public string CultureName() { return Attr("Culture"); }
 
 	public string fallbackVersion() { return Attr("FallbackVersion"); }
 
@@ -259,17 +259,17 @@ public partial class ConfigChecker : BaseConfigNode
 
 	public ArrayList defaultText() { return List("Defaults"); }
 
-	public bool ap() { return Flag("Restart", false); }
+	public bool RequiresRestart() { return Flag("Restart", false); }
 
-	public bool ai() { return Flag("Shared", false); }
+	public bool IsShared() { return Flag("Shared", false); }
 
-	public bool ag() { return Flag("Hidden", false); }
+	public bool IsPackageHidden() { return Flag("Hidden", false); }
 
-	public bool ae() { return Flag("Repair", false); }
+	public bool RepairEnabled() { return Flag("Repair", false); }
 
-	public bool ak() { return Flag("Signed", false); }
+	public bool IsSigned() { return Flag("Signed", false); }
 
-	public bool al() { return Flag("PerUser", false); }
+	public bool IsPerUser() { return Flag("PerUser", false); }
 
 	private ArrayList List(string name)
 	{
@@ -305,7 +305,7 @@ public partial class ConfigChecker : BaseConfigNode
 	}
 
 	// Marks the package as installed in its own document.
-	public void a(bool installed)
+	public void MarkInstalled(bool installed)
 	{
 		((XmlElement)Node()).SetAttribute("Installed", installed ? "true" : "false");
 		((XmlElement)Node()).SetAttribute("InstalledVersion", GetVersion() ?? "");

@@ -19,12 +19,12 @@ public abstract partial class DeploymentTask
         {
             return;
         }
-        if (aConfig.m() <= 0)
+        if (aConfig.GetCacheCount() <= 0)
         {
             return;
         }
-        l(Logger.Decode("", lCode));
-        CacheManager[] lItems = aConfig.t();
+        LogInfoLine(Logger.Decode("", lCode));
+        CacheManager[] lItems = aConfig.GetCaches();
         for (Int32 i = 0; i < lItems.Length; i++)
         {
             CacheManager lItem = lItems[i];
@@ -82,15 +82,15 @@ public abstract partial class DeploymentTask
         {
             return;
         }
-        if (aConfig.m() == 0)
+        if (aConfig.GetCacheCount() == 0)
         {
             ReportWarning(Logger.Decode("", lCode));
             return;
         }
-        l(Logger.Decode("", lCode));
+        LogInfoLine(Logger.Decode("", lCode));
         ProgressBarHelper.SyncWithCurrent();
-        ProgressBarHelper.Reset(aConfig.m());
-        CacheManager[] lItems = aConfig.t();
+        ProgressBarHelper.Reset(aConfig.GetCacheCount());
+        CacheManager[] lItems = aConfig.GetCaches();
         for (Int32 i = 0; i < lItems.Length; i++)
         {
             CacheManager lItem = lItems[i];
@@ -117,14 +117,14 @@ public abstract partial class DeploymentTask
         {
             return;
         }
-        if (aConfig.m() <= 0)
+        if (aConfig.GetCacheCount() <= 0)
         {
             return;
         }
-        l(Logger.Decode("", lCode) + aConfig.x());
+        LogInfoLine(Logger.Decode("", lCode) + aConfig.InstallFolder());
         ProgressBarHelper.SyncWithCurrent();
-        ProgressBarHelper.Reset(aConfig.m());
-        CacheManager[] lItems = aConfig.t();
+        ProgressBarHelper.Reset(aConfig.GetCacheCount());
+        CacheManager[] lItems = aConfig.GetCaches();
         for (Int32 i = 0; i < lItems.Length; i++)
         {
             CacheManager lItem = lItems[i];
@@ -136,7 +136,7 @@ public abstract partial class DeploymentTask
             if (ContainsName(aSkippedNames, lItem.Title()))
             {
                 NotifyError(Logger.Decode("", lCode));
-                l(string.Format(Logger.Decode("", lCode), Logger.Decode("", lCode), lItem.Title()));
+                LogInfoLine(string.Format(Logger.Decode("", lCode), Logger.Decode("", lCode), lItem.Title()));
                 ReportWarning(string.Format(Logger.Decode("", lCode), Logger.Decode("", lCode)));
             }
             else
@@ -194,25 +194,25 @@ public abstract partial class DeploymentTask
         Int32 lCode = 19;
         if (aConfig != null)
         {
-            l(Logger.Decode("", lCode));
+            LogInfoLine(Logger.Decode("", lCode));
             try
             {
-                if (!String.IsNullOrEmpty(aConfig.v()) && System.IO.Directory.Exists(aConfig.v()))
+                if (!String.IsNullOrEmpty(aConfig.GetTempFolder()) && System.IO.Directory.Exists(aConfig.GetTempFolder()))
                 {
-                    l(Logger.Decode("", lCode) + aConfig.v());
-                    DirectoryHelper.DeleteDirectory(aConfig.v(), true);
+                    LogInfoLine(Logger.Decode("", lCode) + aConfig.GetTempFolder());
+                    DirectoryHelper.DeleteDirectory(aConfig.GetTempFolder(), true);
                 }
             }
             catch
             {
             }
-            if (aConfig.m() <= 0)
+            if (aConfig.GetCacheCount() <= 0)
             {
                 return;
             }
             ProgressBarHelper.SyncWithCurrent();
-            ProgressBarHelper.Reset(aConfig.m());
-            CacheManager[] lItems = aConfig.t();
+            ProgressBarHelper.Reset(aConfig.GetCacheCount());
+            CacheManager[] lItems = aConfig.GetCaches();
             for (Int32 i = 0; i < lItems.Length; i++)
             {
                 CacheManager lItem = lItems[i];
@@ -231,14 +231,14 @@ public abstract partial class DeploymentTask
         CacheOptions lValue = new CacheOptions();
         if (aConfig != null)
         {
-            if (aConfig.n() > 0)
+            if (aConfig.GetEnvironmentCount() > 0)
             {
                 string lsMessage = Logger.Decode("", lCode);
                 NotifyError(lsMessage);
-                l(lsMessage);
+                LogInfoLine(lsMessage);
                 ProgressBarHelper.SyncWithCurrent();
-                ProgressBarHelper.Reset(aConfig.n());
-                EnvironmentSetting[] lSettings = aConfig.u();
+                ProgressBarHelper.Reset(aConfig.GetEnvironmentCount());
+                EnvironmentSetting[] lSettings = aConfig.GetEnvironmentSettings();
                 for (int i = 0; i < lSettings.Length; i++)
                 {
                     EnvironmentSetting lSetting = lSettings[i];

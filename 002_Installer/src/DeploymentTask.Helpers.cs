@@ -19,7 +19,7 @@ public abstract partial class DeploymentTask
 		remove { loadedHandler = (NameHolder)Delegate.Remove(loadedHandler, value); }
 	}
 
-	protected void l(string text)
+	protected void LogInfoLine(string text)
 	{
 		ReportInfo(text);
 	}
@@ -100,7 +100,7 @@ public abstract partial class DeploymentTask
 	}
 
 	// The package's description must be complete.
-	private bool a(ConfigChecker config, string prefix)
+	private bool CheckDescriptionComplete(ConfigChecker config, string prefix)
 	{
 		if (config.IsComplete())
 		{
@@ -111,7 +111,7 @@ public abstract partial class DeploymentTask
 	}
 
 	// The number of faults in the package's description.
-	private int b(ConfigChecker config, string prefix)
+	private int CountDescriptionErrors(ConfigChecker config, string prefix)
 	{
 		StringBuilder output = new StringBuilder();
 		if (config.RenderContent(output, prefix))
@@ -122,7 +122,7 @@ public abstract partial class DeploymentTask
 		return 1;
 	}
 
-	private void a(Exception ex)
+	private void LogExceptionDebug(Exception ex)
 	{
 		ReportDebug(ex.ToString());
 	}
@@ -132,7 +132,7 @@ public abstract partial class DeploymentTask
 		Reset();
 	}
 
-	private void u()
+	private void CompleteProgressBar()
 	{
 		ProgressBarHelper.SyncWithCurrent();
 	}
@@ -140,12 +140,12 @@ public abstract partial class DeploymentTask
 	private static ArrayList Pending(ConfigChecker config)
 	{
 		ArrayList items = new ArrayList();
-		items.AddRange(config.s());
-		items.AddRange(config.u());
-		items.AddRange(config.q());
-		items.AddRange(config.t());
-		items.AddRange(config.p());
-		items.AddRange(config.o());
+		items.AddRange(config.GetRegistrySettings());
+		items.AddRange(config.GetEnvironmentSettings());
+		items.AddRange(config.GetShortcuts());
+		items.AddRange(config.GetCaches());
+		items.AddRange(config.GetComponents());
+		items.AddRange(config.GetRequirements());
 		return items;
 	}
 
@@ -178,7 +178,7 @@ public abstract partial class DeploymentTask
 	// Writes again every shortcut of the package that is missing or differs.
 	private void InstallShortcut(ConfigChecker config)
 	{
-		foreach (ShortcutItem shortcut in config.q())
+		foreach (ShortcutItem shortcut in config.GetShortcuts())
 		{
 			if (shortcut.ReportDebug("") != Weight.Fourth)
 			{
@@ -190,7 +190,7 @@ public abstract partial class DeploymentTask
 	// Removes the shortcuts that are still there after a removal.
 	private void CleanupOldShortcut(ConfigChecker config)
 	{
-		foreach (ShortcutItem shortcut in config.q())
+		foreach (ShortcutItem shortcut in config.GetShortcuts())
 		{
 			if (shortcut.ReportDebug("") != Weight.Second)
 			{
@@ -202,7 +202,7 @@ public abstract partial class DeploymentTask
 	private static ArrayList CollectNames(ConfigChecker config, bool pendingOnly)
 	{
 		ArrayList names = new ArrayList();
-		foreach (CacheManager cache in config.t())
+		foreach (CacheManager cache in config.GetCaches())
 		{
 			if ((!pendingOnly || ((PatchNode)cache).HasUpdate()) && !string.IsNullOrEmpty(cache.Title()))
 			{

@@ -25,7 +25,7 @@ public abstract partial class DeploymentTask
 			}
 		}
 
-		l(Logger.Decode("", key));
+		LogInfoLine(Logger.Decode("", key));
 		PathResolver.CreateFlag = true;
 		bool valid = config.Validate(true, true, new bool?(IsVerbose));
 		PathResolver.CreateFlag = false;
@@ -35,35 +35,35 @@ public abstract partial class DeploymentTask
 			return result;
 		}
 
-		l(Logger.Decode("", key));
+		LogInfoLine(Logger.Decode("", key));
 		AccountInfo account = BuildActions(config, Visibility.First);
-		l(Logger.Decode("", key) + AccessText.a(account.e()));
-		if (!account.f())
+		LogInfoLine(Logger.Decode("", key) + AccessText.GetAccessLevelName(account.GetAccessLevel()));
+		if (!account.MayProceed())
 		{
 			WarnAbout(Logger.Decode("", key));
 			result.CurrentMode = ExecutionResult.d;
 			return result;
 		}
-		if (!AccessControl2.HasAccess(account.e()))
+		if (!AccessControl2.HasAccess(account.GetAccessLevel()))
 		{
-			Report(null, Logger.Decode("", key) + AccessText.a(account.e()) + Logger.Decode("", key));
+			Report(null, Logger.Decode("", key) + AccessText.GetAccessLevelName(account.GetAccessLevel()) + Logger.Decode("", key));
 			result.CurrentMode = ExecutionResult.c;
 			return result;
 		}
-		if (account.e() == AccessLevel.Admin)
+		if (account.GetAccessLevel() == AccessLevel.Admin)
 		{
-			if (!AppKeys.c())
+			if (!AppKeys.IsRunningAsAdministrator())
 			{
 				Report(null, Logger.Decode("", key));
 				ReportDebug(Logger.Decode("", key));
 				result.CurrentMode = ExecutionResult.c;
 				return result;
 			}
-			l(Logger.Decode("", key));
+			LogInfoLine(Logger.Decode("", key));
 		}
 		else
 		{
-			l(Logger.Decode("", key));
+			LogInfoLine(Logger.Decode("", key));
 		}
 
 		if (!CreateRootEntry(config, "").a)
@@ -76,16 +76,16 @@ public abstract partial class DeploymentTask
 			}
 		}
 
-		if (Current.d())
+		if (Current.HostCheckEnabled())
 		{
 			HostInfo host = Resolve(Current, true);
-			if (host.d() == HostInfo.md.c)
+			if (host.GetHostState() == HostInfo.md.c)
 			{
 				WarnAbout(Logger.Decode("", key) + Current.sections() + Logger.Decode("", key));
 				result.CurrentMode = ExecutionResult.d;
 				return result;
 			}
-			if (host.d() == HostInfo.md.a)
+			if (host.GetHostState() == HostInfo.md.a)
 			{
 				WarnAbout(Logger.Decode("", key) + Current.sections() + Logger.Decode("", key));
 				result.CurrentMode = ExecutionResult.d;
@@ -98,7 +98,7 @@ public abstract partial class DeploymentTask
 			result.CurrentMode = ExecutionResult.d;
 			return result;
 		}
-		l(Logger.Decode("", key));
+		LogInfoLine(Logger.Decode("", key));
 		if (!ValidateTarget(config))
 		{
 			EnsureDirectory(config);
@@ -117,18 +117,18 @@ public abstract partial class DeploymentTask
 			{
 				ValidateEntry(config);
 			}
-			l(Logger.Decode("", key));
+			LogInfoLine(Logger.Decode("", key));
 			VerifyEntries(config);
 			ProcessChildren(config);
 			result.CurrentMode = ExecutionResult.h;
 			CollectEntries(config, Items, Entries, problems, ref isBusy);
 			EnsureDirectory(config);
-			u();
+			CompleteProgressBar();
 			result.CurrentMode = ExecutionResult.h;
 		}
 		catch (Exception ex)
 		{
-			a(ex);
+			LogExceptionDebug(ex);
 			result.CurrentMode = ExecutionResult.e;
 			WarnAbout(Logger.Decode("", key) + ex.Message);
 			PathResolver.CreateFlag = false;
@@ -238,16 +238,16 @@ public abstract partial class DeploymentTask
 		}
 
 		ArrayList paths = new ArrayList();
-		if (config.aq() && !FileSystemPaths.CollectPaths(paths) && paths.Count > 0)
+		if (config.NeedsCommonPaths() && !FileSystemPaths.CollectPaths(paths) && paths.Count > 0)
 		{
 			Reset();
-			l(Logger.Decode("", key));
+			LogInfoLine(Logger.Decode("", key));
 			foreach (string path in paths)
 			{
-				l(Logger.Decode("", key) + path);
+				LogInfoLine(Logger.Decode("", key) + path);
 			}
 			Reset();
-			l(Logger.Decode("", key));
+			LogInfoLine(Logger.Decode("", key));
 			int processed = FileSystemPaths.ProcessItems();
 			if (processed > 0)
 			{
@@ -255,21 +255,21 @@ public abstract partial class DeploymentTask
 			}
 			else
 			{
-				l(Logger.Decode("", key));
+				LogInfoLine(Logger.Decode("", key));
 			}
 		}
 
-		config.a(true);
+		config.MarkInstalled(true);
 		config.Persist();
-		if (config.m() > 0 || config.n() > 0 || config.l() > 0 || config.k() > 0)
+		if (config.GetCacheCount() > 0 || config.GetEnvironmentCount() > 0 || config.GetRegistryCount() > 0 || config.ShortcutCount() > 0)
 		{
 			isComplete = true;
 		}
-		if (config.an() == Polarity.First && config.am() == 0)
+		if (config.ModePolarity() == Polarity.First && config.GetStage() == 0)
 		{
 			Visit(config);
 		}
-		if (config.an() == Polarity.First)
+		if (config.ModePolarity() == Polarity.First)
 		{
 			InstallShortcut(config);
 			ValidateItem(config);

@@ -6,14 +6,14 @@ public abstract partial class DeploymentTask
 		bool result = true;
 		if (A_0 != null)
 		{
-			if (A_0.l() > 0)
+			if (A_0.GetRegistryCount() > 0)
 			{
 				string text = Logger.Decode("", 5);
 				NotifyError(text);
-				l(text);
+				LogInfoLine(text);
 				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(A_0.l());
-				RegistrySetting[] array = A_0.s();
+				ProgressBarHelper.Reset(A_0.GetRegistryCount());
+				RegistrySetting[] array = A_0.GetRegistrySettings();
 				for (int i = 0; i < array.Length; i++)
 				{
 					RegistrySetting setting = array[i];
@@ -36,14 +36,14 @@ public abstract partial class DeploymentTask
 		bool result = true;
 		if (A_0 != null)
 		{
-			if (A_0.k() > 0)
+			if (A_0.ShortcutCount() > 0)
 			{
 				string text = Logger.Decode("", 17);
 				NotifyError(text);
-				l(text);
+				LogInfoLine(text);
 				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(A_0.k());
-				ShortcutItem[] array = A_0.q();
+				ProgressBarHelper.Reset(A_0.ShortcutCount());
+				ShortcutItem[] array = A_0.GetShortcuts();
 				for (int i = 0; i < array.Length; i++)
 				{
 					ShortcutItem shortcut = array[i];
@@ -67,7 +67,7 @@ public abstract partial class DeploymentTask
 		if (A_0 != null)
 		{
 			ReportWarning(Logger.Decode("", 1));
-			CacheManager[] array = A_0.t();
+			CacheManager[] array = A_0.GetCaches();
 			for (int i = 0; i < array.Length; i++)
 			{
 				CacheManager cache = array[i];
@@ -105,14 +105,14 @@ public abstract partial class DeploymentTask
 		}
 		if (A_0 != null)
 		{
-			if (((BaseConfigNode)A_0).i() > 0)
+			if (((BaseConfigNode)A_0).ComponentCount() > 0)
 			{
 				string text = Logger.Decode("", 19) + A_2 + Logger.Decode("", 19);
 				NotifyError(text);
-				l(A_3 + text);
+				LogInfoLine(A_3 + text);
 				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(((BaseConfigNode)A_0).i());
-				PatchComponent[] array = A_0.p();
+				ProgressBarHelper.Reset(((BaseConfigNode)A_0).ComponentCount());
+				PatchComponent[] array = A_0.GetComponents();
 				for (int i = 0; i < array.Length; i++)
 				{
 					PatchComponent component = array[i];
@@ -147,12 +147,12 @@ public abstract partial class DeploymentTask
 		isBusy = false;
 		if (A_0 != null)
 		{
-			if (((BaseConfigNode)A_0).g() > 0)
+			if (((BaseConfigNode)A_0).RequirementCount() > 0)
 			{
 				EnvironmentPaths.Report((string)null);
 				ProgressBarHelper.SyncWithCurrent();
-				ProgressBarHelper.Reset(((BaseConfigNode)A_0).g());
-				XmlSettingNode2[] array = A_0.o();
+				ProgressBarHelper.Reset(((BaseConfigNode)A_0).RequirementCount());
+				XmlSettingNode2[] array = A_0.GetRequirements();
 				for (int i = 0; i < array.Length; i++)
 				{
 					XmlSettingNode2 setting = array[i];

@@ -13,17 +13,17 @@ public abstract partial class DeploymentTask
         bool flag3 = true;
         try
         {
-            if (((BaseConfigNode)config).p() > 0)
+            if (((BaseConfigNode)config).FileNodeCount() > 0)
             {
-                l(Logger.Decode("", 19));
+                LogInfoLine(Logger.Decode("", 19));
                 ProgressBarHelper.SyncWithCurrent();
-                ProgressBarHelper.Reset(((BaseConfigNode)config).p());
-                CacheManager[] array = config.t();
+                ProgressBarHelper.Reset(((BaseConfigNode)config).FileNodeCount());
+                CacheManager[] array = config.GetCaches();
                 for (int i = 0; i < array.Length; i++)
                 {
                     CacheManager cacheManager = array[i];
                     NotifyError(string.Format(Logger.Decode("", 19), cacheManager.Title()));
-                    cacheManager.TryCopy(config.x(), config.a0(), false);
+                    cacheManager.TryCopy(config.InstallFolder(), config.a0(), false);
                     if (cacheManager.ReportDebug(Logger.Decode("", 19)))
                     {
                         NotifyError(Logger.Decode("", 19));
@@ -41,12 +41,12 @@ public abstract partial class DeploymentTask
                     Application.DoEvents();
                 }
             }
-            if (((BaseConfigNode)config).k() > 0)
+            if (((BaseConfigNode)config).ShortcutCount() > 0)
             {
-                l(Logger.Decode("", 19));
+                LogInfoLine(Logger.Decode("", 19));
                 ProgressBarHelper.SyncWithCurrent();
-                ProgressBarHelper.Reset(((BaseConfigNode)config).k());
-                ShortcutItem[] array2 = config.q();
+                ProgressBarHelper.Reset(((BaseConfigNode)config).ShortcutCount());
+                ShortcutItem[] array2 = config.GetShortcuts();
                 for (int j = 0; j < array2.Length; j++)
                 {
                     ShortcutItem shortcutItem = array2[j];
@@ -65,12 +65,12 @@ public abstract partial class DeploymentTask
             {
                 flag2 = false;
             }
-            if (((BaseConfigNode)config).n() > 0)
+            if (((BaseConfigNode)config).RegistryValueCount() > 0)
             {
-                l(Logger.Decode("", 19));
+                LogInfoLine(Logger.Decode("", 19));
                 ProgressBarHelper.SyncWithCurrent();
-                ProgressBarHelper.Reset(((BaseConfigNode)config).n());
-                RegistrySetting[] array3 = config.s();
+                ProgressBarHelper.Reset(((BaseConfigNode)config).RegistryValueCount());
+                RegistrySetting[] array3 = config.GetRegistrySettings();
                 for (int k = 0; k < array3.Length; k++)
                 {
                     RegistrySetting registrySetting = array3[k];
@@ -85,12 +85,12 @@ public abstract partial class DeploymentTask
                     ProgressBarHelper.ReportProgress(1L);
                 }
             }
-            if (((BaseConfigNode)config).r() > 0)
+            if (((BaseConfigNode)config).SettingCount() > 0)
             {
-                l(Logger.Decode("", 19));
+                LogInfoLine(Logger.Decode("", 19));
                 ProgressBarHelper.SyncWithCurrent();
-                ProgressBarHelper.Reset(((BaseConfigNode)config).r());
-                EnvironmentSetting[] array4 = config.u();
+                ProgressBarHelper.Reset(((BaseConfigNode)config).SettingCount());
+                EnvironmentSetting[] array4 = config.GetEnvironmentSettings();
                 for (int m = 0; m < array4.Length; m++)
                 {
                     EnvironmentSetting environmentSetting = array4[m];
@@ -105,19 +105,19 @@ public abstract partial class DeploymentTask
                     ProgressBarHelper.ReportProgress(1L);
                 }
             }
-            if (config.w())
+            if (config.ShouldRemoveFolder())
             {
-                l(Logger.Decode("", 19));
+                LogInfoLine(Logger.Decode("", 19));
                 try
                 {
-                    if (Directory.Exists(config.x()))
+                    if (Directory.Exists(config.InstallFolder()))
                     {
-                        DirectoryHelper.DeleteDirectory(config.x(), true);
+                        DirectoryHelper.DeleteDirectory(config.InstallFolder(), true);
                     }
                 }
                 catch (Exception ex)
                 {
-                    Report(null, Logger.Decode("", 19) + config.x());
+                    Report(null, Logger.Decode("", 19) + config.InstallFolder());
                     Report(null, Logger.Decode("", 19) + ex.Message);
                     return false;
                 }
@@ -141,18 +141,18 @@ public abstract partial class DeploymentTask
     private bool CheckItemRoot(ConfigChecker config)
     {
         HostInfo hostInfo = Resolve(config, true);
-        if (hostInfo.d() == HostInfo.md.a)
+        if (hostInfo.GetHostState() == HostInfo.md.a)
         {
             WarnAbout("は正常に c 標nrし、チェックされました。" + config.a3() + "は正常に c 標n。");
             return true;
         }
-        hostInfo.d();
+        hostInfo.GetHostState();
         return false;
     }
 
     private bool ConfirmOverwrite(ConfigChecker config)
     {
-        l("旧バージョンとの整合性がありません。");
+        LogInfoLine("旧バージョンとの整合性がありません。");
         ArrayList arrayList = CollectItems(config);
         if (arrayList == null || arrayList.Count == 0)
         {
@@ -167,10 +167,10 @@ public abstract partial class DeploymentTask
         DialogResult dialogResult = MessageBox.Show(text, "インストール", MessageBoxButtons.YesNo, MessageBoxIcon.Hand);
         if (dialogResult == DialogResult.Yes || dialogResult == DialogResult.OK)
         {
-            l(Logger.Decode("", 6));
+            LogInfoLine(Logger.Decode("", 6));
             return true;
         }
-        l("インストールを中断しました。");
+        LogInfoLine("インストールを中断しました。");
         return false;
     }
 

@@ -66,17 +66,17 @@ public abstract partial class DeploymentTask
 			return Tier.Third;
 		}
 		ReportInfo(Logger.Decode("", 9));
-		AccessLevel required = AccessText.a(checker.GetRequiredLevel(), AccessLevel.Admin);
+		AccessLevel required = AccessText.ParseAccessLevel(checker.GetRequiredLevel(), AccessLevel.Admin);
 		if (!AccessControl2.HasAccess(required))
 		{
 			StringBuilder message = new StringBuilder();
 			if (required == AccessLevel.Admin)
 			{
-				message.AppendFormat(Logger.Decode("", 9), AccessText.a(required), checker.GetTitle());
+				message.AppendFormat(Logger.Decode("", 9), AccessText.GetAccessLevelName(required), checker.GetTitle());
 			}
 			else
 			{
-				message.AppendFormat(Logger.Decode("", 9), AccessText.a(required), checker.GetTitle());
+				message.AppendFormat(Logger.Decode("", 9), AccessText.GetAccessLevelName(required), checker.GetTitle());
 			}
 			Report(null, message.ToString());
 			if (!silent)
@@ -94,20 +94,20 @@ public abstract partial class DeploymentTask
 		}
 		ReportInfo(Logger.Decode("", 9));
 		AccountInfo account = BuildActions(checker, Visibility.Second);
-		ReportInfo(Logger.Decode("", 9) + AccessText.a(account.e()));
-		if (!account.f())
+		ReportInfo(Logger.Decode("", 9) + AccessText.GetAccessLevelName(account.GetAccessLevel()));
+		if (!account.MayProceed())
 		{
 			WarnAbout(Logger.Decode("", 9));
 			return Tier.Third;
 		}
-		if (!AccessControl2.HasAccess(account.e()))
+		if (!AccessControl2.HasAccess(account.GetAccessLevel()))
 		{
-			Report(null, Logger.Decode("", 9) + AccessText.a(account.e()) + Logger.Decode("", 9));
+			Report(null, Logger.Decode("", 9) + AccessText.GetAccessLevelName(account.GetAccessLevel()) + Logger.Decode("", 9));
 			return Tier.Third;
 		}
-		if (account.e() == AccessLevel.Admin)
+		if (account.GetAccessLevel() == AccessLevel.Admin)
 		{
-			if (!AppKeys.c())
+			if (!AppKeys.IsRunningAsAdministrator())
 			{
 				Report(null, Logger.Decode("", 9));
 				ReportDebug(Logger.Decode("", 9));

@@ -54,7 +54,7 @@ public abstract partial class DeploymentTask
 
             if (answer == DialogResult.Cancel)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
                 return ExportResult.Skipped;
             }
         }
@@ -80,20 +80,20 @@ public abstract partial class DeploymentTask
             return ExportResult.i;
         }
 
-        this.Current.g(options);
+        this.Current.SetInstallPath(options);
 
-        if (!this.Current.ah())
+        if (!this.Current.IsPackageEnabled())
         {
             WarnAbout(Logger.Decode("", textKey));
             return ExportResult.i;
         }
 
-        if (b(this.Current, Logger.Decode("", textKey)) != 0)
+        if (CountDescriptionErrors(this.Current, Logger.Decode("", textKey)) != 0)
         {
             return ExportResult.i;
         }
 
-        if (!a(this.Current, Logger.Decode("", textKey)))
+        if (!CheckDescriptionComplete(this.Current, Logger.Decode("", textKey)))
         {
             return ExportResult.i;
         }
@@ -112,7 +112,7 @@ public abstract partial class DeploymentTask
         int issueCount = 0;
         bool hasWarnings = false;
 
-        if (((BaseConfigNode)this.Current).g() > 0)
+        if (((BaseConfigNode)this.Current).RequirementCount() > 0)
         {
             EnvironmentPaths.Report(null);
             Reset();
@@ -121,21 +121,21 @@ public abstract partial class DeploymentTask
 
             if (EnvironmentPaths.get_quinaryList() == null || EnvironmentPaths.get_quinaryList().Count == 0)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
             }
             else
             {
                 foreach (string entry in EnvironmentPaths.get_quinaryList())
                 {
-                    l(Logger.Decode("", textKey) + entry);
+                    LogInfoLine(Logger.Decode("", textKey) + entry);
                 }
             }
 
             Reset();
-            l(Logger.Decode("", textKey));
+            LogInfoLine(Logger.Decode("", textKey));
             Reset();
 
-            XmlSettingNode2[] settings = this.Current.o();
+            XmlSettingNode2[] settings = this.Current.GetRequirements();
 
             for (int index = 0; index < settings.Length; index++)
             {
@@ -147,7 +147,7 @@ public abstract partial class DeploymentTask
 
                     if (!setting.TryWrite(details, Logger.Decode("", textKey)))
                     {
-                        l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                        LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
                             EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
                         WarnAbout(details.ToString());
                         hasWarnings = true;
@@ -156,7 +156,7 @@ public abstract partial class DeploymentTask
                     {
                         if (!setting.HasUpdate())
                         {
-                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
                                 EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
                         }
                         else if (!setting.IsNodeMissing())
@@ -165,7 +165,7 @@ public abstract partial class DeploymentTask
                         }
                         else
                         {
-                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
+                            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey),
                                 EnumTextExtensions.ToVersionName(setting.Flags()), setting.MinVersion()));
                             issueCount++;
                         }
@@ -176,7 +176,7 @@ public abstract partial class DeploymentTask
 
                         if (!setting.HasUpdate())
                         {
-                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
+                            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
                         }
                         else if (!setting.IsNodeMissing())
                         {
@@ -195,7 +195,7 @@ public abstract partial class DeploymentTask
                         }
                         else
                         {
-                            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
+                            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), itemName, setting.MinVersion()));
                             issueCount++;
                         }
                     }
@@ -215,10 +215,10 @@ public abstract partial class DeploymentTask
             }
         }
 
-        if (((BaseConfigNode)this.Current).g() > 0 && issueCount > 0)
+        if (((BaseConfigNode)this.Current).RequirementCount() > 0 && issueCount > 0)
         {
             Reset();
-            l(Logger.Decode("", textKey));
+            LogInfoLine(Logger.Decode("", textKey));
             Reset();
             NotifyError(Logger.Decode("", textKey));
 
@@ -244,12 +244,12 @@ public abstract partial class DeploymentTask
         #region PREREQUISITES
 
         Reset();
-        l(Logger.Decode("", textKey));
+        LogInfoLine(Logger.Decode("", textKey));
 
-        ArrayList redistList = this.Current.i();
-        DotNetVersion framework = this.Current.j();
-        Version requiredVersion = this.Current.h();
-        Version targetVersion = this.Current.g();
+        ArrayList redistList = this.Current.RequiredVcRedists();
+        DotNetVersion framework = this.Current.RequiredDotNetVersion();
+        Version requiredVersion = this.Current.RequiredOsVersion();
+        Version targetVersion = this.Current.HighestRequiredBuild();
         bool needsPrerequisites = false;
 
         if (redistList != null && redistList.Count > 0)
@@ -289,7 +289,7 @@ public abstract partial class DeploymentTask
                     continue;
                 }
 
-                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToVersionName(redist)));
+                LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToVersionName(redist)));
 
                 if (CompatibilityGate.IsEntryValid(redist))
                 {
@@ -308,7 +308,7 @@ public abstract partial class DeploymentTask
                     return ExportResult.Error;
                 }
 
-                if (!new BrowserLauncher(redistLink.ToString(), AppFlags.a(redist)).OpenInBrowser())
+                if (!new BrowserLauncher(redistLink.ToString(), AppFlags.GetDownloadUrl(redist)).OpenInBrowser())
                 {
                     return ExportResult.i;
                 }
@@ -322,7 +322,7 @@ public abstract partial class DeploymentTask
         if (framework != default(DotNetVersion))
         {
             Reset();
-            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToDisplayName(framework)));
+            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), EnumTextExtensions.ToDisplayName(framework)));
 
             if (!CompatibilityGate.IsPermitted(framework))
             {
@@ -352,7 +352,7 @@ public abstract partial class DeploymentTask
         if (requiredVersion != null)
         {
             Reset();
-            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), requiredVersion));
+            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), requiredVersion));
 
             if (!CompatibilityGate.IsVersionSupported(requiredVersion))
             {
@@ -373,7 +373,7 @@ public abstract partial class DeploymentTask
         if (targetVersion != null)
         {
             Reset();
-            l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), targetVersion));
+            LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), targetVersion));
 
             if (!CompatibilityGate.IsVersionCurrent(targetVersion))
             {
@@ -391,19 +391,19 @@ public abstract partial class DeploymentTask
             }
         }
 
-        if (!string.IsNullOrEmpty(this.Current.at()))
+        if (!string.IsNullOrEmpty(this.Current.PackageLogName()))
         {
             if (this.Current.@as())
             {
-                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
+                LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
             }
-            else if (this.Current.ar())
+            else if (this.Current.UsesLogService())
             {
-                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
+                LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey)));
             }
             else
             {
-                l(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), this.Current.at()));
+                LogInfoLine(string.Format(Logger.Decode("", textKey), Logger.Decode("", textKey), this.Current.PackageLogName()));
             }
         }
 
@@ -412,8 +412,8 @@ public abstract partial class DeploymentTask
         #region ACCESS
 
         AccessControl2.Initialize();
-        l(Logger.Decode("", textKey));
-        AccessLevel accessLevel = AccessText.a(this.Current.ao(), AccessLevel.Admin);
+        LogInfoLine(Logger.Decode("", textKey));
+        AccessLevel accessLevel = AccessText.ParseAccessLevel(this.Current.RequiredAccessText(), AccessLevel.Admin);
 
         if (!AccessControl2.HasAccess(accessLevel))
         {
@@ -421,11 +421,11 @@ public abstract partial class DeploymentTask
 
             if (accessLevel != AccessLevel.Admin)
             {
-                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.a(accessLevel), this.Current.a2());
+                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.GetAccessLevelName(accessLevel), this.Current.a2());
             }
             else
             {
-                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.a(accessLevel), this.Current.a2());
+                accessMessage.AppendFormat(Logger.Decode("", textKey), AccessText.GetAccessLevelName(accessLevel), this.Current.a2());
             }
 
             Report(null, accessMessage.ToString());
@@ -436,8 +436,8 @@ public abstract partial class DeploymentTask
             return ExportResult.i;
         }
 
-        if ((this.Current != null && ((BaseConfigNode)this.Current).k() > 0) ||
-            (this.Root != null && ((BaseConfigNode)this.Root).k() > 0))
+        if ((this.Current != null && ((BaseConfigNode)this.Current).ShortcutCount() > 0) ||
+            (this.Root != null && ((BaseConfigNode)this.Root).ShortcutCount() > 0))
         {
             if (!CanCreateShell())
             {
@@ -450,21 +450,21 @@ public abstract partial class DeploymentTask
 
         #region CHANGES
 
-        l(Logger.Decode("", textKey));
+        LogInfoLine(Logger.Decode("", textKey));
 
         ChangeSet changes = forceFull
-            ? this.Current.k((BaseConfigNode)null, CompareMode.b)
-            : this.Current.k((BaseConfigNode)this.Root, CompareMode.b);
+            ? this.Current.CompareWithPackage((BaseConfigNode)null, CompareMode.b)
+            : this.Current.CompareWithPackage((BaseConfigNode)this.Root, CompareMode.b);
 
         if (changes.Revision < 0)
         {
             WarnAbout(Logger.Decode("", textKey));
-            WarnAbout(Logger.Decode("", textKey) + this.Root.af());
-            WarnAbout(Logger.Decode("", textKey) + this.Current.af());
+            WarnAbout(Logger.Decode("", textKey) + this.Root.PackageVersion());
+            WarnAbout(Logger.Decode("", textKey) + this.Current.PackageVersion());
             return ExportResult.f;
         }
 
-        if (this.Current.an() == Polarity.Second)
+        if (this.Current.ModePolarity() == Polarity.Second)
         {
             ExportResult exportResult = ExportSelection(this.Current);
 
@@ -474,31 +474,31 @@ public abstract partial class DeploymentTask
             }
         }
 
-        if (IsVerbose && !this.Current.b())
+        if (IsVerbose && !this.Current.IsSilent())
         {
             return ExportResult.i;
         }
 
-        bool isSecondary = this.Current.an() == Polarity.Second;
+        bool isSecondary = this.Current.ModePolarity() == Polarity.Second;
         Alignment diffResult = Alignment.First;
 
         if (changes.Revision != 0 || changes.HasPending())
         {
             if (changes.IsLocked)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
             }
-            else if (this.Current.an() == Polarity.Second)
+            else if (this.Current.ModePolarity() == Polarity.Second)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
             }
             else if (forceFull)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
             }
             else
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
             }
         }
         else
@@ -513,14 +513,14 @@ public abstract partial class DeploymentTask
 
             if (diffResult == Alignment.Fourth)
             {
-                l(Logger.Decode("", textKey));
+                LogInfoLine(Logger.Decode("", textKey));
 
-                if (this.Current.an() == default(Polarity) && this.Current.am() == 0)
+                if (this.Current.ModePolarity() == default(Polarity) && this.Current.GetStage() == 0)
                 {
                     Visit(this.Current);
                 }
 
-                if (this.Current.an() != default(Polarity))
+                if (this.Current.ModePolarity() != default(Polarity))
                 {
                     return ExportResult.f;
                 }
@@ -535,18 +535,18 @@ public abstract partial class DeploymentTask
 
                 ArrayList paths = new ArrayList();
 
-                if (this.Current.aq() && !FileSystemPaths.CollectPaths(paths) && paths.Count > 0)
+                if (this.Current.NeedsCommonPaths() && !FileSystemPaths.CollectPaths(paths) && paths.Count > 0)
                 {
                     Reset();
-                    l(Logger.Decode("", textKey));
+                    LogInfoLine(Logger.Decode("", textKey));
 
                     foreach (string path in paths)
                     {
-                        l(Logger.Decode("", textKey) + path);
+                        LogInfoLine(Logger.Decode("", textKey) + path);
                     }
 
                     Reset();
-                    l(Logger.Decode("", textKey));
+                    LogInfoLine(Logger.Decode("", textKey));
                     int processedCount = FileSystemPaths.ProcessItems();
 
                     if (processedCount > 0)
@@ -555,7 +555,7 @@ public abstract partial class DeploymentTask
                     }
                     else
                     {
-                        l(Logger.Decode("", textKey));
+                        LogInfoLine(Logger.Decode("", textKey));
                     }
                 }
 
@@ -565,13 +565,13 @@ public abstract partial class DeploymentTask
 
             if (diffResult == Alignment.Third)
             {
-                if (this.Current.an() == Polarity.Second)
+                if (this.Current.ModePolarity() == Polarity.Second)
                 {
-                    l(Logger.Decode("", textKey));
+                    LogInfoLine(Logger.Decode("", textKey));
                 }
                 else
                 {
-                    l(Logger.Decode("", textKey));
+                    LogInfoLine(Logger.Decode("", textKey));
                 }
             }
         }
@@ -587,19 +587,19 @@ public abstract partial class DeploymentTask
             }
         }
 
-        l(Logger.Decode("", textKey));
+        LogInfoLine(Logger.Decode("", textKey));
         changes.CommitAll();
 
-        if (!this.Current.d())
+        if (!this.Current.HostCheckEnabled())
         {
             HostInfo host = Resolve(this.Current, true);
 
-            if (host.d() == HostInfo.md.c)
+            if (host.GetHostState() == HostInfo.md.c)
             {
                 return ExportResult.g;
             }
 
-            if (host.d() == default(HostInfo.md))
+            if (host.GetHostState() == default(HostInfo.md))
             {
                 WarnAbout(Logger.Decode("", textKey) + this.Current.a3() + Logger.Decode("", textKey));
                 return ExportResult.g;

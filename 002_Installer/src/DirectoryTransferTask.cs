@@ -19,7 +19,7 @@ public class DirectoryTransferTask : DeploymentTask
 	// The items' files must be there before anything changes.
 	protected override bool Localizer(ConfigChecker node)
 	{
-		if (node.t().Length == 0 || (!string.IsNullOrEmpty(node.a0()) && Directory.Exists(node.a0())))
+		if (node.GetCaches().Length == 0 || (!string.IsNullOrEmpty(node.a0()) && Directory.Exists(node.a0())))
 		{
 			return true;
 		}
@@ -30,10 +30,10 @@ public class DirectoryTransferTask : DeploymentTask
 	// What the package installed, item by item.
 	public override void Visit(ConfigChecker node)
 	{
-		RegistryItem.ProcessAll(new ArrayList(RegistrySetting.ToBaseItems(node.s())), true);
-		XmlSettingNode.EmitAll(new ArrayList(EnvironmentSetting.ToBaseArray(node.u())), true);
-		ShortcutEntry.ApplyAll(new ArrayList(ShortcutItem.ToBaseArray(node.q())), true);
-		ManifestItem.ReportAll(new ArrayList(CacheManager.ToBaseArray(node.t())), true);
-		SyncItem.ApplyAll(new ArrayList(PatchComponent.NormalizeAll(node.p())), true);
+		RegistryItem.ProcessAll(new ArrayList(RegistrySetting.ToBaseItems(node.GetRegistrySettings())), true);
+		XmlSettingNode.EmitAll(new ArrayList(EnvironmentSetting.ToBaseArray(node.GetEnvironmentSettings())), true);
+		ShortcutEntry.ApplyAll(new ArrayList(ShortcutItem.ToBaseArray(node.GetShortcuts())), true);
+		ManifestItem.ReportAll(new ArrayList(CacheManager.ToBaseArray(node.GetCaches())), true);
+		SyncItem.ApplyAll(new ArrayList(PatchComponent.NormalizeAll(node.GetComponents())), true);
 	}
 }

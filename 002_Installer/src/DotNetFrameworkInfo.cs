@@ -83,7 +83,7 @@ internal class DotNetFrameworkInfo : EventBus
 			result = "4.7.2 Full";
 			break;
 		case DotNetVersion.NET_4_8_Full:
-			result = AppInfo.t;
+			result = AppInfo.Net48FullName;
 			break;
 		default:
 			result = "Unknown";
@@ -596,7 +596,7 @@ internal class DotNetFrameworkInfo : EventBus
 			switch (this.GetIsEnabled())
 			{
 			case true:
-				EventBus.a(new object[]
+				EventBus.WriteMessage(new object[]
 				{
 					EventBus.age + this.GetFullName()
 				});

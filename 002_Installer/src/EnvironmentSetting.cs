@@ -170,11 +170,11 @@ public class EnvironmentSetting : XmlSettingNode
 
     public new AccountInfo Description()
     {
-        AccountInfo account = AccountInfo.d();
+        AccountInfo account = AccountInfo.ForAdmin();
 
         if (base.Owner == OwnerKind.User)
         {
-            return AccountInfo.c();
+            return AccountInfo.ForUser();
         }
 
         return account;

@@ -35,7 +35,7 @@ public class EventBus
 	{
 	}
 
-	protected void b()
+	protected void InvokeRelease()
 	{
 		Release();
 	}
@@ -45,12 +45,12 @@ public class EventBus
 		return false;
 	}
 
-	public static void a()
+	public static void WriteBlankLine()
 	{
 		Logger.Write(new LogEntry(LogLevel.a, ""));
 	}
 
-	public static void a(object[] items)
+	public static void WriteMessage(object[] items)
 	{
 		if (items == null || items.Length == 0)
 		{

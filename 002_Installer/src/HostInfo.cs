@@ -19,7 +19,7 @@ public class HostInfo
 		this.state = state;
 	}
 
-	public md d()
+	public md GetHostState()
 	{
 		return state;
 	}

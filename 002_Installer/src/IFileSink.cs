@@ -5,7 +5,7 @@ public abstract class IFileSink
 {
 	private bool cancelled;
 
-	protected void a(bool value)
+	protected void SetCancelled(bool value)
 	{
 		cancelled = value;
 	}

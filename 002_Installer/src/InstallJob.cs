@@ -23,37 +23,37 @@ public class InstallJob
 		this.isStop = isStop;
 	}
 
-	public DateTime a()
+	public DateTime GetStartTime()
 	{
 		return startTime;
 	}
 
-	public void a(DateTime value)
+	public void SetStartTime(DateTime value)
 	{
 		startTime = value;
 	}
 
-	public void a(int value)
+	public void SetProcessId(int value)
 	{
 		processId = value;
 	}
 
-	public bool b()
+	public bool StopsService()
 	{
 		return isStop;
 	}
 
-	public bool c()
+	public bool StartsService()
 	{
 		return isStart;
 	}
 
-	public int d()
+	public int GetProcessId()
 	{
 		return processId;
 	}
 
-	public bool? e()
+	public bool? GetServiceExists()
 	{
 		return serviceExists;
 	}

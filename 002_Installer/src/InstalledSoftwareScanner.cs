@@ -44,7 +44,7 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
     {
         if (InstalledSoftwareScanner.IsReady)
         {
-            EventBus.a(new object[]
+            EventBus.WriteMessage(new object[]
             {
                 Logger.Decode("", 11)
             });
@@ -141,8 +141,8 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
     {
         try
         {
-            EventBus.a();
-            EventBus.a(new object[]
+            EventBus.WriteBlankLine();
+            EventBus.WriteMessage(new object[]
                 {
             "Checking for GALVILIA Client install...", true
             });
@@ -154,7 +154,7 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
                     while (enumerator.MoveNext())
                     {
                         string str = (string)enumerator.Current;
-                        EventBus.a(new object[]
+                        EventBus.WriteMessage(new object[]
                         {
                             age + str
                         });
@@ -171,7 +171,7 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
             }
             else
             {
-                EventBus.a(new object[]
+                EventBus.WriteMessage(new object[]
                 {
             age+"GALVILIA Client install not detected"
                 });

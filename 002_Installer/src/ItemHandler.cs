@@ -13,17 +13,17 @@ public class ItemHandler
 		this.keyChecks = keyChecks;
 	}
 
-	public RegistryCheck[] a()
+	public RegistryCheck[] GetKeyChecks()
 	{
 		return keyChecks;
 	}
 
-	public RegistryCheck[] b()
+	public RegistryCheck[] GetValueChecks()
 	{
 		return valueChecks;
 	}
 
-	public VcRedistVersion c()
+	public VcRedistVersion GetRedistVersion()
 	{
 		return version;
 	}

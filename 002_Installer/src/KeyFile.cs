@@ -11,12 +11,12 @@ public class KeyFile
 		this.containerName = containerName;
 	}
 
-	public static KeyFile g()
+	public static KeyFile ForDefaultContainer()
 	{
-		return f(KeyStorage.DefaultContainerName);
+		return ForContainer(KeyStorage.DefaultContainerName);
 	}
 
-	public static KeyFile f(string containerName)
+	public static KeyFile ForContainer(string containerName)
 	{
 		return new KeyFile(containerName);
 	}

@@ -222,7 +222,7 @@ public static class KeyStorage
 
     public static bool SaveKeyFile(string A_0)
     {
-        KeyFile keyFile = (string.Compare(A_0, KeyStorage.DefaultContainerName, false) == 0) ? KeyFile.g() : KeyFile.f(A_0);
+        KeyFile keyFile = (string.Compare(A_0, KeyStorage.DefaultContainerName, false) == 0) ? KeyFile.ForDefaultContainer() : KeyFile.ForContainer(A_0);
         return new XmlElementEncryptor(keyFile).Encrypt(KeyStorage.EncryptedElementName);
     }
 

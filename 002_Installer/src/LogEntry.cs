@@ -39,32 +39,32 @@ public class LogEntry : EventArgs
         this.emphasize = emphasize;
     }
 
-    public DateTime a()
+    public DateTime EntryTime()
     {
         return time;
     }
 
-    public object b()
+    public object EntrySource()
     {
         return source;
     }
 
-    public bool c()
+    public bool IsEmphasized()
     {
         return emphasize;
     }
 
-    public string d()
+    public string EntryText()
     {
         return text;
     }
 
-    public LogLevel e()
+    public LogLevel EntryLevel()
     {
         return level;
     }
 
-    public Level f()
+    public Level EntryCommand()
     {
         return command;
     }

@@ -27,7 +27,7 @@ public static class Logger2
 	{
 		try
 		{
-			File.AppendAllText(FilePath, entry.a().ToString("s") + " " + entry.e() + " " + entry.d() + Environment.NewLine);
+			File.AppendAllText(FilePath, entry.EntryTime().ToString("s") + " " + entry.EntryLevel() + " " + entry.EntryText() + Environment.NewLine);
 		}
 		catch
 		{

@@ -167,7 +167,7 @@ public partial class MainForm : Form
 		{
 			return;
 		}
-		if (!AppKeys.c())
+		if (!AppKeys.IsRunningAsAdministrator())
 		{
 			MessageBox.Show(Logger.Decode("獩洠湡敵敬ͩⵥ┽唽唽唽唽唽唽唽唽唽唽唽唽ഽഽ᬴⭽⤴亨樫", 17), Logger.Decode("獩洠湡敵敬ͩⵥ┽唽唽唽唽唽唽唽唽唽唽唽唽ഽഽ᬴⭽⤴亨楫", 17), MessageBoxButtons.OK);
 			return;

@@ -127,7 +127,7 @@ public partial class MainForm : Form
 				MessageDialog.ShowMessage(AppFlags.GetDescription(version) + en.CancelMsgBoxDetails, en.InstallMsgBoxWindowTitleNDP);
 				return;
 			}
-			if (new BrowserLauncher(en.InstallMsgBoxText + AppFlags.GetDescription(version) + Environment.NewLine + en.InstallMsgBoxCheckHelp, AppFlags.a(version)).OpenInBrowser())
+			if (new BrowserLauncher(en.InstallMsgBoxText + AppFlags.GetDescription(version) + Environment.NewLine + en.InstallMsgBoxCheckHelp, AppFlags.GetDownloadUrl(version)).OpenInBrowser())
 			{
 				ReportInfo(en.LogTextDownload + AppFlags.GetDescription(version));
 			}

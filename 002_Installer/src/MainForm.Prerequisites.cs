@@ -93,7 +93,7 @@ public partial class MainForm : Form
             builder.AppendLine();
             builder.AppendLine(en.InstallMsgBoxCheckHelp);
             builder.AppendLine(en.CheckForUpdates1);
-            if (new BrowserLauncher(builder.ToString(), AppFlags.a(dotnetVersion))
+            if (new BrowserLauncher(builder.ToString(), AppFlags.GetDownloadUrl(dotnetVersion))
                      .OpenInBrowser())
             {
                 ReportInfo(en.LogTextDownload
@@ -136,7 +136,7 @@ public partial class MainForm : Form
             builder.AppendLine();
             builder.AppendLine(en.InstallMsgBoxCheckHelp);
             builder.AppendLine(en.CheckForUpdates1);
-            if (new BrowserLauncher(builder.ToString(), AppFlags.a(dotnetVersion))
+            if (new BrowserLauncher(builder.ToString(), AppFlags.GetDownloadUrl(dotnetVersion))
                      .OpenInBrowser())
             {
                 ReportInfo(en.LogTextDownload
@@ -180,7 +180,7 @@ public partial class MainForm : Form
             builder.AppendLine(en.InstallMsgBoxCheckHelp);
             builder.AppendLine(en.CheckForUpdates1);
             builder.AppendLine(en.CheckForUpdates1);
-            if (new BrowserLauncher(builder.ToString(), AppFlags.a(dotnetVersion))
+            if (new BrowserLauncher(builder.ToString(), AppFlags.GetDownloadUrl(dotnetVersion))
                      .OpenInBrowser())
             {
                 ReportInfo(en.LogTextDownload
@@ -224,7 +224,7 @@ public partial class MainForm : Form
             builder.AppendLine(en.InstallMsgBoxCheckHelp);
             builder.AppendLine(en.CheckForUpdates1);
             builder.AppendLine(en.CheckForUpdates1);
-            if (new BrowserLauncher(builder.ToString(), AppFlags.a(dotnetVersion))
+            if (new BrowserLauncher(builder.ToString(), AppFlags.GetDownloadUrl(dotnetVersion))
                      .OpenInBrowser())
             {
                 ReportInfo(en.LogTextDownload

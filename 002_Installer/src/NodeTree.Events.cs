@@ -6,17 +6,17 @@ public partial class NodeTree
 
 	private static void PublishMessage(string text)
 	{
-		EventBus.a(new object[] { text });
+		EventBus.WriteMessage(new object[] { text });
 	}
 
 	private static void PublishWithFlag(string text, bool emphasize)
 	{
-		EventBus.a(new object[] { text, emphasize });
+		EventBus.WriteMessage(new object[] { text, emphasize });
 	}
 
 	private static void PublishDefault()
 	{
-		EventBus.a();
+		EventBus.WriteBlankLine();
 	}
 
 	public ItemHandler[] Handlers()

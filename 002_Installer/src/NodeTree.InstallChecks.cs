@@ -13,7 +13,7 @@ public partial class NodeTree : IStateMachine
 				foreach (DictionaryEntry entry in entries)
 				{
 					AppFlags flags = (AppFlags)entry.Value;
-					if (flags != null && flags.i() == version && flags.c())
+					if (flags != null && flags.GetRedistVersion() == version && flags.IsRuntimeInstalled())
 					{
 						return true;
 					}

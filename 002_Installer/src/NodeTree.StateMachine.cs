@@ -25,7 +25,7 @@ public partial class NodeTree : IStateMachine
                 continue;
             }
             AppFlags item = new AppFlags();
-            if (!item.a(handler))
+            if (!item.TryAttachHandler(handler))
             {
                 continue;
             }

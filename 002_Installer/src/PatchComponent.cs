@@ -104,9 +104,9 @@ public class PatchComponent : SyncItem
 	{
 		if (base.IsHidden())
 		{
-			return AccountInfo.d();
+			return AccountInfo.ForAdmin();
 		}
-		return AccountInfo.c();
+		return AccountInfo.ForUser();
 	}
 
 	public ErrorCode2 ReportWarning(string logPrefix)
@@ -201,12 +201,12 @@ public class PatchComponent : SyncItem
 							process.StartInfo = startInfo;
 							process.EnableRaisingEvents = true;
 							process.Exited += new EventHandler(OnProcessExited);
-							job.a(startTime);
+							job.SetStartTime(startTime);
 
 							if (process.Start())
 							{
-								job.a(process.Id);
-								runningJobs.Add(job.d(), job);
+								job.SetProcessId(process.Id);
+								runningJobs.Add(job.GetProcessId(), job);
 								PatchNode.ReportFailure(logPrefix + PatchNode.PageBody + Logger.Decode("", step));
 
 								if (process.WaitForExit(base.Node()))
@@ -220,8 +220,8 @@ public class PatchComponent : SyncItem
 									}
 									else if (process.ExitCode == 2)
 									{
-										job.c();
-										if (ErrorFormatter.ShouldRetry(2u, job.c(), job.b(), false))
+										job.StartsService();
+										if (ErrorFormatter.ShouldRetry(2u, job.StartsService(), job.StopsService(), false))
 										{
 											if (serviceExists == false)
 											{
@@ -247,7 +247,7 @@ public class PatchComponent : SyncItem
 									}
 
 									process.Close();
-									if (job.b() && commandResult == ErrorCode2.Code0)
+									if (job.StopsService() && commandResult == ErrorCode2.Code0)
 									{
 										Thread.Sleep(3000);
 									}
@@ -328,14 +328,14 @@ public class PatchComponent : SyncItem
 					InstallJob job = (InstallJob) runningJobs.GetByIndex(index);
 					try
 					{
-						elapsed = DateTime.Now.Subtract(job.a());
+						elapsed = DateTime.Now.Subtract(job.GetStartTime());
 					}
 					catch
 					{
 					}
-					serviceExists = job.e();
-					isStart = job.c();
-					isStop = job.b();
+					serviceExists = job.GetServiceExists();
+					isStart = job.StartsService();
+					isStop = job.StopsService();
 				}
 				catch
 				{

@@ -36,27 +36,27 @@ public class RegistryCheck
 		this.valueName = valueName;
 	}
 
-	public string a()
+	public string GetValueName()
 	{
 		return valueName;
 	}
 
-	public string b()
+	public string GetKeyPath()
 	{
 		return keyPath;
 	}
 
-	public RegistryView c()
+	public RegistryView GetRegistryView()
 	{
 		return view;
 	}
 
-	public RegistryKey d()
+	public RegistryKey GetHive()
 	{
 		return hive;
 	}
 
-	public int e()
+	public int GetCheckFlags()
 	{
 		return flags;
 	}

@@ -16,15 +16,15 @@ public static class RegistrySettings
 		bool result;
 		try
 		{
-			string text = A_0.aa();
-			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.y()))
+			string text = A_0.RegistryKeyPath();
+			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.RegistryValueName()))
 			{
 				RegistrySettings.Log(string.Format(Logger.Decode("跼跹跠跠跺跴跶跤跸", num), A_0.a3()));
 				result = false;
 			}
 			else
 			{
-				RegistryView registryView = A_0.z();
+				RegistryView registryView = A_0.GetRegistryView();
 				RegistryKey registryKey2 = RegistrySetting.ParseRootKey(text, registryView);
 				if (registryKey2 == null)
 				{
@@ -37,7 +37,7 @@ public static class RegistrySettings
 					try
 					{
 						registryKey = registryKey2.OpenSubKey(text2, false);
-						if (registryKey != null && string.Compare((string)registryKey.GetValue(A_0.y()), A_0.x()) == 0)
+						if (registryKey != null && string.Compare((string)registryKey.GetValue(A_0.RegistryValueName()), A_0.InstallFolder()) == 0)
 						{
 							return true;
 						}
@@ -56,7 +56,7 @@ public static class RegistrySettings
 					registryKey = registryKey2.CreateSubKey(text2);
 					if (registryKey != null)
 					{
-						registryKey.SetValue(A_0.y(), A_0.x());
+						registryKey.SetValue(A_0.RegistryValueName(), A_0.InstallFolder());
 					}
 					result = true;
 				}
@@ -92,12 +92,12 @@ public static class RegistrySettings
 			{
 				return null;
 			}
-			string text = A_0.aa();
-			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.y()))
+			string text = A_0.RegistryKeyPath();
+			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.RegistryValueName()))
 			{
 				return null;
 			}
-			RegistryView registryView = A_0.z();
+			RegistryView registryView = A_0.GetRegistryView();
 			RegistryKey registryKey = RegistrySetting.ParseRootKey(text, registryView);
 			if (registryKey == null)
 			{
@@ -108,7 +108,7 @@ public static class RegistrySettings
 			{
 				return null;
 			}
-			string text2 = (string)registryKey2.GetValue(A_0.y(), "");
+			string text2 = (string)registryKey2.GetValue(A_0.RegistryValueName(), "");
 			if (text2 != null)
 			{
 				text2 = text2.Trim();
@@ -139,9 +139,9 @@ public static class RegistrySettings
 		int num = 19;
 		try
 		{
-			RegistryView registryView = A_0.z();
-			string text = A_0.aa();
-			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.y()))
+			RegistryView registryView = A_0.GetRegistryView();
+			string text = A_0.RegistryKeyPath();
+			if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(A_0.RegistryValueName()))
 			{
 				return result;
 			}
@@ -153,7 +153,7 @@ public static class RegistrySettings
 			registryKey = registryKey2.OpenSubKey(RegistrySetting.StripRootKey(text, registryView), true);
 			if (registryKey != null)
 			{
-				registryKey.DeleteValue(A_0.y(), false);
+				registryKey.DeleteValue(A_0.RegistryValueName(), false);
 			}
 			result = true;
 		}

@@ -25,12 +25,12 @@ public class RegistryValueWriter : IFileSink
 		this.subKeyPath = subKeyPath;
 		this.valueName = valueName;
 		this.value = value;
-		base.a(false);
+		base.SetCancelled(false);
 	}
 	public override bool WriteValue()
 	{
 		int num2 = 15;
-		base.a(false);
+		base.SetCancelled(false);
 		bool result = false;
 		try
 		{
@@ -67,7 +67,7 @@ public class RegistryValueWriter : IFileSink
 			stringBuilder.AppendLine(Logger.Decode("ꀮ", num2));
 			if (MessageBox.Show(stringBuilder.ToString(), Logger.Decode("ꂮ", num2), MessageBoxButtons.OKCancel) != DialogResult.OK)
 			{
-				base.a(true);
+				base.SetCancelled(true);
 				return false;
 			}
 			RegistryKey registryKey = null;

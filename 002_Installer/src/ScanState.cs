@@ -4,9 +4,9 @@ using System.IO;
 // The exception that stopped an extraction (003 calls it ZipExtractDetails: ioException, exception).
 public class ScanState
 {
-	public IOException a;
+	public IOException extractIOException;
 
-	public SystemException b;
+	public SystemException extractSystemException;
 
 	public ScanState()
 	{

@@ -126,9 +126,9 @@ public class ShortcutItem : ShortcutEntry {
     }
 
     public AccountInfo Name() {
-        AccountInfo result = AccountInfo.d();
+        AccountInfo result = AccountInfo.ForAdmin();
         if (base.Scope() == ShortcutEntry.ShortcutScope.Personal && Location() == ShortcutEntry.ShortcutLocation.Desktop)
-            return AccountInfo.c();
+            return AccountInfo.ForUser();
         return result;
     }
 

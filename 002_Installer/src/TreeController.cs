@@ -378,46 +378,46 @@ public class TreeController
     {
       return;
     }
-    if (entry.f() == Level.Second)
+    if (entry.EntryCommand() == Level.Second)
     {
       ResetSelection();
       ReloadAll();
       return;
     }
-    if (entry.f() == Level.Third)
+    if (entry.EntryCommand() == Level.Third)
     {
       BeginTreeUpdate();
       return;
     }
-    if (entry.f() == Level.Fourth)
+    if (entry.EntryCommand() == Level.Fourth)
     {
       EndTreeUpdate();
       return;
     }
-    if (entry.f() == Level.Fifth)
+    if (entry.EntryCommand() == Level.Fifth)
     {
       RefreshView();
       return;
     }
-    if (entry.f() == Level.Sixth || entry.f() == Level.Seventh)
+    if (entry.EntryCommand() == Level.Sixth || entry.EntryCommand() == Level.Seventh)
     {
-      SetVisibility(entry.f());
+      SetVisibility(entry.EntryCommand());
       return;
     }
-    if (string.IsNullOrEmpty(entry.d()))
+    if (string.IsNullOrEmpty(entry.EntryText()))
     {
       return;
     }
 
     try
     {
-      TreeNode node = new TreeNode(entry.d());
-      node.Tag = entry.b();
-      if (entry.c())
+      TreeNode node = new TreeNode(entry.EntryText());
+      node.Tag = entry.EntrySource();
+      if (entry.IsEmphasized())
       {
         node.NodeFont = boldFont;
       }
-      switch (entry.e())
+      switch (entry.EntryLevel())
       {
         case LogLevel.d:
           node.ForeColor = infoColor;
@@ -441,7 +441,7 @@ public class TreeController
       string prefix = "";
       if (IsFiltering)
       {
-        DateTime time = entry.a();
+        DateTime time = entry.EntryTime();
         prefix = ShowTimestamps ? time.ToString(timeFormat) : time.ToString(dateFormat);
       }
       AddNode(node, prefix);

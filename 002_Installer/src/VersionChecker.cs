@@ -37,7 +37,7 @@ public class VersionChecker : EventBus, IStateMachine
 
 		if (Enabled)
 		{
-			EventBus.a(new object[] { string.Format(Logger.Decode(":a", 15), Title) });
+			EventBus.WriteMessage(new object[] { string.Format(Logger.Decode(":a", 15), Title) });
 		}
 
 		baseKey = null;
@@ -138,7 +138,7 @@ public class VersionChecker : EventBus, IStateMachine
 			{
 				if (Enabled)
 				{
-					EventBus.a(new object[] { string.Format(Logger.Decode("b=,", 3), EventBus.age, fileName, arguments) });
+					EventBus.WriteMessage(new object[] { string.Format(Logger.Decode("b=,", 3), EventBus.age, fileName, arguments) });
 				}
 
 				outputBuffer = new StringBuilder();
@@ -196,7 +196,7 @@ public class VersionChecker : EventBus, IStateMachine
 			output = outputBuffer.ToString();
 			error = errorBuffer.ToString();
 			result = ParseOutput(output, error, exceptionMessage);
-			b();
+			InvokeRelease();
 		}
 		catch
 		{
@@ -289,15 +289,15 @@ public class VersionChecker : EventBus, IStateMachine
 	{
 		try
 		{
-			EventBus.a();
-			EventBus.a(new object[] { Title, true });
+			EventBus.WriteBlankLine();
+			EventBus.WriteMessage(new object[] { Title, true });
 			if (!string.IsNullOrEmpty(DetectedVersion))
 			{
-				EventBus.a(new object[] { EventBus.age + DetectedVersion });
+				EventBus.WriteMessage(new object[] { EventBus.age + DetectedVersion });
 			}
 			else
 			{
-				EventBus.a(new object[] { EventBus.age + Logger.Decode("=faf`k`d7", 8) });
+				EventBus.WriteMessage(new object[] { EventBus.age + Logger.Decode("=faf`k`d7", 8) });
 			}
 		}
 		catch

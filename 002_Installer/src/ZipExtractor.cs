@@ -11,17 +11,17 @@ public class ZipExtractor : FastZip
 	{
 	}
 
-	public void b(bool value)
+	public void SetCreateEmptyDirectories(bool value)
 	{
 		CreateEmptyDirectories = value;
 	}
 
-	public void a(bool value)
+	public void SetRestoreDateTimeOnExtract(bool value)
 	{
 		RestoreDateTimeOnExtract = value;
 	}
 
-	public void a(string zipFileName, string targetDirectory, string fileFilter)
+	public void ExtractArchive(string zipFileName, string targetDirectory, string fileFilter)
 	{
 		ExtractZip(zipFileName, targetDirectory, fileFilter);
 	}

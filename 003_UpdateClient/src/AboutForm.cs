@@ -13,7 +13,7 @@ public class AboutForm : Form
 
 	private TextBox text;
 	private LinkLabel link;
-	private Button ok;
+	private Button confirmButton;
 	private Button cancel;
 
 	public AboutForm()
@@ -26,16 +26,16 @@ public class AboutForm : Form
 		link = new LinkLabel();
 		link.SetBounds(12, 220, 460, 20);
 		link.LinkClicked += OnLinkClicked;
-		ok = new Button();
-		ok.Text = "OK";
-		ok.DialogResult = DialogResult.OK;
-		ok.SetBounds(316, 250, 75, 23);
+		confirmButton = new Button();
+		confirmButton.Text = "OK";
+		confirmButton.DialogResult = DialogResult.OK;
+		confirmButton.SetBounds(316, 250, 75, 23);
 		cancel = new Button();
 		cancel.Text = "Cancel";
 		cancel.DialogResult = DialogResult.Cancel;
 		cancel.SetBounds(397, 250, 75, 23);
-		Controls.AddRange(new Control[] { text, link, ok, cancel });
-		AcceptButton = ok;
+		Controls.AddRange(new Control[] { text, link, confirmButton, cancel });
+		AcceptButton = confirmButton;
 		CancelButton = cancel;
 		FormBorderStyle = FormBorderStyle.FixedDialog;
 		StartPosition = FormStartPosition.CenterParent;

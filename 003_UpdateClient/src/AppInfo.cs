@@ -6,40 +6,40 @@ public static class AppInfo
 	public static readonly string aj = "";
 
 	// the download pages of the VC++ redistributables (VcRedistDetector.GetInstallPath); they are not recoverable
-	public static readonly string a = "";
+	public static readonly string VcRedist2005X86Sp1DownloadUrl = "";
 
-	public static readonly string b = "";
+	public static readonly string VcRedist2005X64Sp1DownloadUrl = "";
 
-	public static readonly string c = "";
+	public static readonly string VcRedist2008X86Sp1DownloadUrl = "";
 
-	public static readonly string d = "";
+	public static readonly string VcRedist2008X64Sp1DownloadUrl = "";
 
-	public static readonly string e = "";
+	public static readonly string VcRedist2010X86DownloadUrl = "";
 
-	public static readonly string f = "";
+	public static readonly string VcRedist2010X86Sp1DownloadUrl = "";
 
-	public static readonly string g = "";
+	public static readonly string VcRedist2010X64Sp1DownloadUrl = "";
 
-	public static readonly string h = "";
+	public static readonly string VcRedist2012X86Up4DownloadUrl = "";
 
-	public static readonly string i = "";
+	public static readonly string VcRedist2012X64Up4DownloadUrl = "";
 
 	// the .NET Framework download page (ArgumentBuilder.GetInstallPath); not recoverable
-	public static readonly string j = "";
+	public static readonly string NetFrameworkDownloadUrl = "";
 
-	public static readonly string k = "";
+	public static readonly string VcRedist2015X86DownloadUrl = "";
 
-	public static readonly string l = "";
+	public static readonly string VcRedist2015X64DownloadUrl = "";
 
-	public static readonly string m = "";
+	public static readonly string VcRedist2017X86DownloadUrl = "";
 
-	public static readonly string n = "";
+	public static readonly string VcRedist2017X64DownloadUrl = "";
 
-	public static readonly string o = "";
+	public static readonly string VcRedist2019X86DownloadUrl = "";
 
-	public static readonly string p = "";
+	public static readonly string VcRedist2019X64DownloadUrl = "";
 
-	public static readonly string r = "";
+	public static readonly string VcRedist2022X86DownloadUrl = "";
 
-	public static readonly string s = "";
+	public static readonly string VcRedist2022X64DownloadUrl = "";
 }

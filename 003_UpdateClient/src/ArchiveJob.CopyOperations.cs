@@ -137,7 +137,7 @@ public abstract partial class ArchiveJob
 		{
 			return;
 		}
-		LogInfo(Localizer.b("schSlaveFTP", 1) + checker.aa());
+		LogInfo(Localizer.b("schSlaveFTP", 1) + checker.InstallFolder());
 		ProgressTracker.RefreshProgressBar();
 		ProgressTracker.ResetWithTotal(checker.SelectItems());
 		CopyOperation[] array = checker.Filter();

@@ -60,7 +60,7 @@ public abstract partial class ArchiveJob
         {
             LogInfo(Localizer.b("", 11));
         }
-        else if (ConfigGate.c())
+        else if (ConfigGate.IsRunningElevated())
         {
             LogInfo(Localizer.b("", 11));
         }
@@ -99,7 +99,7 @@ public abstract partial class ArchiveJob
             }
         }
 
-        if (!ConfigReader.c(a_item))
+        if (!ConfigReader.IsInstallFolderReady(a_item))
         {
             result.a = Result.d;
             return result;
@@ -135,7 +135,7 @@ public abstract partial class ArchiveJob
         }
         catch (Exception ex)
         {
-            h(ex);
+            LogAndHandleError(ex);
             result.a = Result.e;
             LogWarning(Localizer.b("", 11) + ex.Message);
             PathResolver.CreateFlag = false;
@@ -147,10 +147,10 @@ public abstract partial class ArchiveJob
         }
         finally
         {
-            i();
+            MaskSecretsAfterProcessing();
         }
 
-        v();
+        ResetProgressBar();
         result.a = Result.h;
 
         // Tell the user about the items that failed and ask whether to go on
@@ -221,7 +221,7 @@ public abstract partial class ArchiveJob
             }
             else
             {
-                a_callback.b(true);
+                a_callback.SetRestartRequested(true);
             }
         }
 
@@ -250,7 +250,7 @@ public abstract partial class ArchiveJob
 
         if (result.a != Result.h && a_callback != null)
         {
-            a_callback.a(true);
+            a_callback.SetRunFailed(true);
         }
 
         if (a_item.IsActive() && !ChangeNotifier.IsReady())
@@ -282,7 +282,7 @@ public abstract partial class ArchiveJob
             }
         }
 
-        a_item.a(true);
+        a_item.MarkInstalled(true);
         a_item.Persist();
 
         if (a_item.SelectItems() > 0 || a_item.ChildCount() > 0 || a_item.ItemCount() > 0 || a_item.SelectNodes2() > 0)

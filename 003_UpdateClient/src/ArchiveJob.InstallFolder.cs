@@ -48,7 +48,7 @@ public abstract partial class ArchiveJob
         try
         {
             LogInfo(Localizer.b("尡娣买嗫搭尳嚿序鰥䍷摄俶覊嫱嬣鬋", 17));
-            text2 = ConfigReader.b(Item);
+            text2 = ConfigReader.ReadRecordedInstallFolder(Item);
         }
         catch (Exception ex)
         {

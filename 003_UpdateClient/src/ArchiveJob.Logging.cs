@@ -96,7 +96,7 @@ public abstract partial class ArchiveJob
 	{
 		if (report)
 		{
-			LogWarning(ConfigStrings.c(code));
+			LogWarning(ConfigStrings.FormatErrorCode(code));
 		}
 		ProcessRequest(code);
 	}
@@ -167,18 +167,18 @@ public abstract partial class ArchiveJob
 	{
 	}
 
-	private void h(Exception ex)
+	private void LogAndHandleError(Exception ex)
 	{
 		LogDebug(ex.ToString());
 		HandleError(ex);
 	}
 
-	private void i()
+	private void MaskSecretsAfterProcessing()
 	{
 		MaskSecrets();
 	}
 
-	private void v()
+	private void ResetProgressBar()
 	{
 		ProgressTracker.RefreshProgressBar();
 	}

@@ -13,13 +13,13 @@ public abstract partial class ArchiveJob
             return null;
         if (!entry.ResolveState(false, true, IsMuted))
             return null;
-        if (string.IsNullOrEmpty(entry.aa()))
+        if (string.IsNullOrEmpty(entry.InstallFolder()))
             return paths;
 
         bool valid = true;
         foreach (CopyOperation operation in entry.Filter())
         {
-            if (!operation.RunOperation(entry.aa(), entry.Key(), false))
+            if (!operation.RunOperation(entry.InstallFolder(), entry.Key(), false))
             {
                 LogInfo(Localizer.GetString("", 6) + operation.DisplayName());
                 valid = false;
@@ -28,8 +28,8 @@ public abstract partial class ArchiveJob
         if (!valid)
             return null;
 
-        if (!string.IsNullOrEmpty(entry.aa()))
-            paths.Add(lowerCase ? entry.aa().ToLower() : entry.aa());
+        if (!string.IsNullOrEmpty(entry.InstallFolder()))
+            paths.Add(lowerCase ? entry.InstallFolder().ToLower() : entry.InstallFolder());
 
         foreach (CopyOperation operation in entry.Filter())
         {

@@ -18,7 +18,7 @@ public abstract partial class ArchiveJob
 
             var pendingOperations = checker.Filter();
             for (var index = 0; index < pendingOperations.Length; index++)
-                pendingOperations[index].RunOperation(checker.aa(), checker.Key(), false);
+                pendingOperations[index].RunOperation(checker.InstallFolder(), checker.Key(), false);
         }
 
         var operationsChanged = false;

@@ -29,7 +29,7 @@ public abstract partial class ArchiveJob
 				{
 					CopyOperation operation = array2[num];
 					LogDebug(string.Format("", operation.DisplayName()));
-					operation.RunOperation(content.aa(), content.Key(), false);
+					operation.RunOperation(content.InstallFolder(), content.Key(), false);
 					if (operation.Discard(""))
 					{
 						LogDebug("");
@@ -116,14 +116,14 @@ public abstract partial class ArchiveJob
 				LogInfo("");
 				try
 				{
-					if (Directory.Exists(content.aa()))
+					if (Directory.Exists(content.InstallFolder()))
 					{
-						DirectoryHelper.DeleteDirectory(content.aa(), true);
+						DirectoryHelper.DeleteDirectory(content.InstallFolder(), true);
 					}
 				}
 				catch (Exception ex)
 				{
-					LogSourced(null, "" + content.aa());
+					LogSourced(null, "" + content.InstallFolder());
 					LogSourced(null, "" + ex.Message);
 					return false;
 				}

@@ -16,7 +16,7 @@ public abstract partial class ArchiveJob {
 			LogInfo(Localizer.Get("", 4));
 			return;
 		}
-		if (string.IsNullOrEmpty(item.aa())) {
+		if (string.IsNullOrEmpty(item.InstallFolder())) {
 			LogWarning(Localizer.Get("󣽥", 4));
 			return;
 		}
@@ -30,7 +30,7 @@ public abstract partial class ArchiveJob {
 		}
 		string name = item.Value() + Localizer.Get("􃞆", 4);
 		string description = item.Value();
-		string target = Path.Combine(item.aa(), ((ConfigItem)item).Suffix(),
+		string target = Path.Combine(item.InstallFolder(), ((ConfigItem)item).Suffix(),
 			((ConfigItem)item).Separator());
 		string icon = target;
 		string arguments;
@@ -59,7 +59,7 @@ public abstract partial class ArchiveJob {
 		ShortcutItem.eWindowStyle windowStyle = ShortcutItem.eWindowStyle.Normal;
 		string folder = PathResolver.GetFolderByKind(PathResolver.FolderKind.Roaming);
 		if (CreateShortcutFile(name, description, target, icon, arguments, workingDirectory, folder, windowStyle,
-			item.aa()))
+			item.InstallFolder()))
 			LogInfo(Localizer.Get("", 4));
 		else
 			LogWarning(Localizer.Get("󣼖", 4));

@@ -15,13 +15,13 @@ public abstract partial class ArchiveJob
             return userType;
         }
 
-        if (!String.IsNullOrEmpty(computerInfo.aa()) && !String.IsNullOrEmpty(((ConfigItem)computerInfo).Prefix()))
+        if (!String.IsNullOrEmpty(computerInfo.InstallFolder()) && !String.IsNullOrEmpty(((ConfigItem)computerInfo).Prefix()))
         {
-            if (computerInfo.aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase)
-                || computerInfo.aa().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase))
+            if (computerInfo.InstallFolder().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase)
+                || computerInfo.InstallFolder().StartsWith(Localizer.b("", 5), StringComparison.InvariantCultureIgnoreCase))
             {
-                String configured_path = ConfigReader.b(computerInfo);
-                bool same_path = String.Compare(computerInfo.aa(), configured_path, true) == 0;
+                String configured_path = ConfigReader.ReadRecordedInstallFolder(computerInfo);
+                bool same_path = String.Compare(computerInfo.InstallFolder(), configured_path, true) == 0;
                 if (!same_path || updatetype == AccessMode.Warning)
                 {
                     userType.ApplyFrom(UserAccount.CreateAdmin());
@@ -54,7 +54,7 @@ public abstract partial class ArchiveJob
         {
             if (((ConfigNode)element).IsReady() || updatetype == AccessMode.Warning)
             {
-                userType.ApplyFrom(element.c());
+                userType.ApplyFrom(element.RequiredAccount());
             }
         }
 
@@ -70,11 +70,11 @@ public abstract partial class ArchiveJob
 
         foreach (AttributeRef attribute in computerInfo.AttributeCount())
         {
-            if (String.Compare(attribute.j(), path_to_config, false) == 0)
+            if (String.Compare(attribute.LevelLabel(), path_to_config, false) == 0)
             {
-                if (((ConfigNode)attribute).IsReady() || attribute.f() || updatetype == AccessMode.Warning)
+                if (((ConfigNode)attribute).IsReady() || attribute.IsSettingEnabled() || updatetype == AccessMode.Warning)
                 {
-                    userType.ApplyFrom(attribute.a());
+                    userType.ApplyFrom(attribute.GetRequiredUserAccount());
                 }
             }
         }
@@ -107,7 +107,7 @@ public abstract partial class ArchiveJob
             return true;
         }
 
-        if (String.IsNullOrEmpty(computerInfo.aa()))
+        if (String.IsNullOrEmpty(computerInfo.InstallFolder()))
         {
             LogSourced(null, Localizer.b("", 6));
             return false;
@@ -119,12 +119,12 @@ public abstract partial class ArchiveJob
             return false;
         }
 
-        if (!Directory.Exists(computerInfo.aa()))
+        if (!Directory.Exists(computerInfo.InstallFolder()))
         {
             try
             {
-                LogInfo("Directory is not valid. Preparing to create. " + computerInfo.aa());
-                Directory.CreateDirectory(computerInfo.aa());
+                LogInfo("Directory is not valid. Preparing to create. " + computerInfo.InstallFolder());
+                Directory.CreateDirectory(computerInfo.InstallFolder());
             }
             catch (Exception ex)
             {

@@ -205,7 +205,7 @@ public abstract partial class ArchiveJob
 				LogDebug(string.Format(Localizer.b("", 13), Item.Name()));
 				if (callback != null)
 				{
-					callback.a(true);
+					callback.SetRunFailed(true);
 				}
 				else if (raiseErrors)
 				{
@@ -221,7 +221,7 @@ public abstract partial class ArchiveJob
 			LogDebug(Localizer.b("", 13));
 			if (callback != null)
 			{
-				callback.a(true);
+				callback.SetRunFailed(true);
 			}
 			else if (raiseErrors)
 			{
@@ -231,7 +231,7 @@ public abstract partial class ArchiveJob
 			if (GetStatus().HasValue)
 			{
 				code = GetStatus().Value;
-				LogWarning(Localizer.b("", 13) + ConfigStrings.c(GetStatus().Value));
+				LogWarning(Localizer.b("", 13) + ConfigStrings.FormatErrorCode(GetStatus().Value));
 				WriteDefault();
 			}
 			ProcessRequest(code);

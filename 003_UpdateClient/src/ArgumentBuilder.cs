@@ -5,32 +5,32 @@ public class ArgumentBuilder
 {
 	private readonly DotNetFrameworkInfo info = new DotNetFrameworkInfo();
 
-	public void a(eNetVersion version)
+	public void SetNetVersion(eNetVersion version)
 	{
 		info.UpdateFramework((DotNetVersion)version);
 	}
 
-	public void r()
+	public void DetectFramework()
 	{
 		info.Initialize();
 	}
 
-	public bool d()
+	public bool IsFrameworkInstalled()
 	{
 		return info.GetIsEnabled();
 	}
 
-	public eNetVersion c()
+	public eNetVersion GetNetVersionKey()
 	{
-		return h();
+		return GetNetVersion();
 	}
 
-	public eNetVersion h()
+	public eNetVersion GetNetVersion()
 	{
 		return (eNetVersion)info.GetFramework();
 	}
 
-	public void s()
+	public void ReportVersion()
 	{
 		info.Refresh();
 	}
@@ -38,6 +38,6 @@ public class ArgumentBuilder
 	// the download page of a .NET Framework version
 	public static string GetInstallPath(eNetVersion version)
 	{
-		return AppInfo.j;
+		return AppInfo.NetFrameworkDownloadUrl;
 	}
 }

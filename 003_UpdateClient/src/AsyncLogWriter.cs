@@ -6,7 +6,7 @@ public static class AsyncLogWriter
 {
 	public static void TryFormatEvent(ErrorCode2 code)
 	{
-		string text = ConfigStrings.c(code);
+		string text = ConfigStrings.FormatErrorCode(code);
 		ThreadPool.QueueUserWorkItem(delegate
 		{
 			Trace.WriteLine(text);

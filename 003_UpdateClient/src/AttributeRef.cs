@@ -9,7 +9,7 @@ public class AttributeRef : XmlSetting
 	{
 	}
 
-	public static AttributeRef[] a(XmlNodeList nodes)
+	public static AttributeRef[] FromNodeList(XmlNodeList nodes)
 	{
 		if (nodes == null || nodes.Count <= 0)
 		{
@@ -34,7 +34,7 @@ public class AttributeRef : XmlSetting
 		return result;
 	}
 
-	public bool f(string folder)
+	public bool ExpandPathForFolder(string folder)
 	{
 		try
 		{
@@ -48,18 +48,18 @@ public class AttributeRef : XmlSetting
 	}
 
 	// the kind of run the setting belongs to (ConfigValueMapper.GetLevelLabel)
-	public string j()
+	public string LevelLabel()
 	{
 		return Title;
 	}
 
-	public bool f()
+	public bool IsSettingEnabled()
 	{
 		return Enabled;
 	}
 
 	// the rights the setting needs: a required setting is written by the administrator
-	public UserAccount a()
+	public UserAccount GetRequiredUserAccount()
 	{
 		return Required ? UserAccount.CreateAdmin() : UserAccount.CreateUser();
 	}

@@ -201,7 +201,7 @@ public static class AuthManager
                 {
                     LogInfo(g_sLogPrefix + Localizer.b("", 17));
 
-                    if (!VersionUtil.a(UtilityCommon.eVCRedistVersion.eVCR2022x86, AppStrings.MinimumVersion))
+                    if (!VersionUtil.IsRedistPresent(UtilityCommon.eVCRedistVersion.eVCR2022x86, AppStrings.MinimumVersion))
                     {
                         string sMessage = String.Format(Localizer.b("", 17), VcRedistDetector.GetDisplayName(UtilityCommon.eVCRedistVersion.eVCR2022x86), AppStrings.MinimumVersion.ToString(4));
                         LogSeparator();
@@ -417,11 +417,11 @@ public static class AuthManager
         if (sodProgress == null)
         {
             sodProgress = new ConfigLoader2(3000, Localizer.b("", 19));
-            sodProgress.e();
-            sodProgress.c(new EventHandler(OnHeartbeat));
+            sodProgress.SetFireOnce();
+            sodProgress.AddTickHandler(new EventHandler(OnHeartbeat));
         }
 
-        sodProgress.d();
+        sodProgress.RestartTimer();
     }
 
     // Updates the login state when the stored credentials have changed
@@ -519,7 +519,7 @@ public static class AuthManager
                     || String.Compare(ginfo.Key, Localizer.b("", 16)) == 0)
                     sb.AppendFormat(Localizer.b("", 16), ginfo.Offset);
                 else
-                    sb.AppendFormat(Localizer.b("", 16), ConfigStrings.c(ginfo.Result), ConfigStrings.ResolveMessage(ginfo.Result));
+                    sb.AppendFormat(Localizer.b("", 16), ConfigStrings.FormatErrorCode(ginfo.Result), ConfigStrings.ResolveMessage(ginfo.Result));
 
                 e.ErrorMessage = sb.ToString();
                 e.Valid = false;

@@ -5,29 +5,29 @@ public class CacheItem
 {
 	private DataSet set;
 
-	public static CacheItem b(DataSet set)
+	public static CacheItem FromDataSet(DataSet set)
 	{
 		CacheItem item = new CacheItem();
 		item.set = set;
 		return item;
 	}
 
-	public DataSet e()
+	public DataSet GetDataSet()
 	{
 		return set;
 	}
 
-	public ItemTable d()
+	public ItemTable GetFtpTable()
 	{
 		return set.Tables.Contains("ftp") ? new ItemTable(set.Tables["ftp"]) : null;
 	}
 
-	public ItemDetailTable c()
+	public ItemDetailTable GetHttpTable()
 	{
 		return set.Tables.Contains("http") ? new ItemDetailTable(set.Tables["http"]) : null;
 	}
 
-	public ProcedureRunner b()
+	public ProcedureRunner GetServiceTable()
 	{
 		return set.Tables.Contains("service") ? new ProcedureRunner(set.Tables["service"]) : null;
 	}

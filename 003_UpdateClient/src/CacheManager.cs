@@ -11,13 +11,13 @@ public static class CacheManager
 	}
 
 	// the records are loaded
-	public static bool c()
+	public static bool IsStoreLoaded()
 	{
 		return store != null;
 	}
 
 	// the records: the kept ones, or an empty store when none are kept
-	public static RecordStore b()
+	public static RecordStore GetRecords()
 	{
 		if (store == null)
 		{
@@ -35,7 +35,7 @@ public static class CacheManager
 	}
 
 	// keeps these records
-	public static void a(RecordStore records)
+	public static void SaveRecords(RecordStore records)
 	{
 		store = records;
 		string path = FilePath();

@@ -56,7 +56,7 @@ public partial class CertificateReportHandler
         }
         if (this.handle != null)
         {
-            this.handle.a(stringBuilder.ToString());
+            this.handle.AddLine(stringBuilder.ToString());
         }
         if (e == null)
         {
@@ -113,18 +113,18 @@ public partial class CertificateReportHandler
                 continue;
             }
             stringBuilder = new StringBuilder();
-            if (string.Compare(current.o(), Localizer.b("", 4), true) != 0)
+            if (string.Compare(current.GetProtocolKeyword(), Localizer.b("", 4), true) != 0)
             {
                 stringBuilder.AppendFormat(Localizer.b("", 4), new object[]
                 {
                     num,
                     ruleCount,
-                    current.t(),
-                    current.s().ToString(),
-                    CertificateReportHandler.BuildCacheKey(current.l(), current.n(), current.m()),
-                    CertificateReportHandler.FirstNonEmpty(current.o()),
-                    CertificateReportHandler.MaskSecret(current.i()),
-                    CertificateReportHandler.MaskPassword(current.h())
+                    current.GetRuleName(),
+                    current.GetProxyType().ToString(),
+                    CertificateReportHandler.BuildCacheKey(current.GetProxyUri(), current.GetProxyHost(), current.GetProxyPort()),
+                    CertificateReportHandler.FirstNonEmpty(current.GetProtocolKeyword()),
+                    CertificateReportHandler.MaskSecret(current.GetRuleUser()),
+                    CertificateReportHandler.MaskPassword(current.GetRulePassword())
                 });
             }
             else
@@ -133,14 +133,14 @@ public partial class CertificateReportHandler
                 {
                     num,
                     ruleCount,
-                    current.t(),
-                    current.s().ToString(),
-                    CertificateReportHandler.BuildCacheKey(current.l(), current.n(), current.m()),
-                    CertificateReportHandler.FirstNonEmpty(current.o()),
-                    CertificateReportHandler.NormalizeKeyword(current.k()),
-                    CertificateReportHandler.SelectNonEmpty(current.j()),
-                    CertificateReportHandler.MaskSecret(current.i()),
-                    CertificateReportHandler.MaskPassword(current.h())
+                    current.GetRuleName(),
+                    current.GetProxyType().ToString(),
+                    CertificateReportHandler.BuildCacheKey(current.GetProxyUri(), current.GetProxyHost(), current.GetProxyPort()),
+                    CertificateReportHandler.FirstNonEmpty(current.GetProtocolKeyword()),
+                    CertificateReportHandler.NormalizeKeyword(current.GetKeyword()),
+                    CertificateReportHandler.SelectNonEmpty(current.GetProxyDomain()),
+                    CertificateReportHandler.MaskSecret(current.GetRuleUser()),
+                    CertificateReportHandler.MaskPassword(current.GetRulePassword())
                 });
             }
             stringBuilder.AppendLine();

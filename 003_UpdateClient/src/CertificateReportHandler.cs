@@ -87,13 +87,13 @@ public partial class CertificateReportHandler
 				using (TcpClient client = Connect(entry))
 				{
 					this.stages[entry] = 1;
-					Trace(trace, entry.n() + ":" + entry.m() + " connected");
+					Trace(trace, entry.GetProxyHost() + ":" + entry.GetProxyPort() + " connected");
 				}
 			}
 			catch (Exception ex)
 			{
 				this.stages[entry] = -1;
-				Trace(trace, entry.n() + ":" + entry.m() + " " + ex.Message);
+				Trace(trace, entry.GetProxyHost() + ":" + entry.GetProxyPort() + " " + ex.Message);
 			}
 			this.durations[entry] = (int)watch.ElapsedMilliseconds;
 		}
@@ -113,7 +113,7 @@ public partial class CertificateReportHandler
 				using (TcpClient client = Connect(entry))
 				{
 					NetworkStream stream = client.GetStream();
-					byte[] request = Encoding.ASCII.GetBytes("HEAD http://" + entry.n() + "/ HTTP/1.0\r\n\r\n");
+					byte[] request = Encoding.ASCII.GetBytes("HEAD http://" + entry.GetProxyHost() + "/ HTTP/1.0\r\n\r\n");
 					stream.Write(request, 0, request.Length);
 					string status = new StreamReader(stream, Encoding.ASCII).ReadLine();
 					if (string.IsNullOrEmpty(status))
@@ -123,12 +123,12 @@ public partial class CertificateReportHandler
 					string[] parts = status.Split(' ');
 					int code;
 					this.stages[entry] = parts.Length > 1 && int.TryParse(parts[1], out code) && code < 400 ? 3 : 2;
-					Trace(trace, entry.n() + ":" + entry.m() + " " + status);
+					Trace(trace, entry.GetProxyHost() + ":" + entry.GetProxyPort() + " " + status);
 				}
 			}
 			catch (Exception ex)
 			{
-				Trace(trace, entry.n() + ":" + entry.m() + " " + ex.Message);
+				Trace(trace, entry.GetProxyHost() + ":" + entry.GetProxyPort() + " " + ex.Message);
 			}
 		}
 		this.running = false;
@@ -140,7 +140,7 @@ public partial class CertificateReportHandler
 		{
 			object stage = this.stages[entry];
 			object duration = this.durations[entry];
-			this.Publish(RemotePrefix + entry.t() + " " + entry.n() + ":" + entry.m().ToString() + " " + (stage == null ? 0 : (int)stage).ToString()
+			this.Publish(RemotePrefix + entry.GetRuleName() + " " + entry.GetProxyHost() + ":" + entry.GetProxyPort().ToString() + " " + (stage == null ? 0 : (int)stage).ToString()
 				+ " " + FormatDuration(duration == null ? 0 : (int)duration));
 		}
 	}
@@ -190,7 +190,7 @@ public partial class CertificateReportHandler
 	{
 		foreach (FileEntry entry in CertificateReportHandler.entries)
 		{
-			if (entry.t() == "Manual" && this.stages[entry] is int && (int)this.stages[entry] == 3)
+			if (entry.GetRuleName() == "Manual" && this.stages[entry] is int && (int)this.stages[entry] == 3)
 			{
 				return true;
 			}
@@ -221,9 +221,9 @@ public partial class CertificateReportHandler
 		TcpClient client = new TcpClient();
 		try
 		{
-			if (!client.ConnectAsync(entry.n(), entry.m()).Wait(3000))
+			if (!client.ConnectAsync(entry.GetProxyHost(), entry.GetProxyPort()).Wait(3000))
 			{
-				throw new TimeoutException(entry.n() + ":" + entry.m().ToString());
+				throw new TimeoutException(entry.GetProxyHost() + ":" + entry.GetProxyPort().ToString());
 			}
 		}
 		catch (AggregateException ex)
@@ -244,7 +244,7 @@ public partial class CertificateReportHandler
 	{
 		if (trace != null)
 		{
-			trace.a(text);
+			trace.AddLine(text);
 		}
 	}
 

@@ -13,7 +13,7 @@ public class ChannelOptions
 	private int messageSize = 65536;
 	private TimeSpan openTimeout = TimeSpan.FromMinutes(1), closeTimeout = TimeSpan.FromMinutes(1), sendTimeout = TimeSpan.FromMinutes(1), receiveTimeout = TimeSpan.FromMinutes(10);
 
-	public static ChannelOptions a(XmlNode node, bool useDefault)
+	public static ChannelOptions FromSettingsNode(XmlNode node, bool useDefault)
 	{
 		if (node == null)
 		{
@@ -60,40 +60,40 @@ public class ChannelOptions
 	}
 
 	public string GetPrimaryAddress() { return primary; }
-	public string y() { return primary; }
+	public string GetPrimaryServiceAddress() { return primary; }
 	// default options: no node read yet
-	public static ChannelOptions ad() { return new ChannelOptions(); }
+	public static ChannelOptions CreateDefaultOptions() { return new ChannelOptions(); }
 	public string GetSecondaryAddress() { return secondary; }
 	public string GetBackupAddress() { return backup; }
 	public string GetFallbackAddress() { return fallback; }
-	public void m(string value) { primary = value; }
-	public void l(string value) { secondary = value; }
-	public void k(string value) { backup = value; }
-	public void j(string value) { fallback = value; }
+	public void SetPrimaryAddress(string value) { primary = value; }
+	public void SetSecondaryAddress(string value) { secondary = value; }
+	public void SetBackupAddress(string value) { backup = value; }
+	public void SetFallbackAddress(string value) { fallback = value; }
 
 	public string ab() { return userName; }
 	public string aa() { return password; }
 	public void o(string value) { userName = value; }
 	public void n(string value) { password = value; }
-	public void c(bool value) { compressed = value; }
+	public void SetCompressed(bool value) { compressed = value; }
 
 	public bool UsesCertificate() { return certificate; }
-	public string m() { return clientCredential; }
-	public string n() { return messageCredential; }
-	public string l() { return proxyMode; }
-	public string k() { return proxyAddress; }
-	public string i() { return proxyAuthentication; }
-	public string h() { return proxyUser; }
-	public string g() { return proxyPassword; }
-	public string f() { return proxyCredential; }
-	public bool t() { return expect100; }
-	public int u() { return messageSize; }
+	public string GetClientCredentialType() { return clientCredential; }
+	public string GetMessageCredentialType() { return messageCredential; }
+	public string GetProxyMode() { return proxyMode; }
+	public string GetProxyAddress() { return proxyAddress; }
+	public string GetProxyAuthentication() { return proxyAuthentication; }
+	public string GetProxyUserName() { return proxyUser; }
+	public string GetProxyUserPassword() { return proxyPassword; }
+	public string GetProxyCredentialType() { return proxyCredential; }
+	public bool UsesExpect100Continue() { return expect100; }
+	public int GetMaxMessageSize() { return messageSize; }
 	public void SetBufferSize(int value) { messageSize = value; }
-	public TimeSpan p() { return receiveTimeout; }
-	public TimeSpan q() { return sendTimeout; }
-	public TimeSpan r() { return closeTimeout; }
-	public TimeSpan s() { return openTimeout; }
+	public TimeSpan GetReceiveTimeout() { return receiveTimeout; }
+	public TimeSpan GetSendTimeout() { return sendTimeout; }
+	public TimeSpan GetCloseTimeout() { return closeTimeout; }
+	public TimeSpan GetOpenTimeout() { return openTimeout; }
 
 	// the options as one line of the log (the passwords left out)
-	public string ac() { return "primary=" + primary + " secondary=" + secondary + " user=" + userName + " proxy=" + proxyMode + " " + proxyAddress + " expect100=" + expect100; }
+	public string DescribeForLog() { return "primary=" + primary + " secondary=" + secondary + " user=" + userName + " proxy=" + proxyMode + " " + proxyAddress + " expect100=" + expect100; }
 }

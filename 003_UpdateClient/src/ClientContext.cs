@@ -10,17 +10,17 @@ public class ClientContext
 	private string host, scheme, kind, user, password, root, folder, path;
 	private int port;
 
-	public static ClientContext a(ItemRow row)
+	public static ClientContext FromItemRow(ItemRow row)
 	{
 		return FromRow(row.Row, LookupKeys.LookupKey2);
 	}
 
-	public static ClientContext a(ItemDetailRow row)
+	public static ClientContext FromItemDetailRow(ItemDetailRow row)
 	{
 		return FromRow(row.Row, null);
 	}
 
-	public static ClientContext a(ViewWrapper view)
+	public static ClientContext FromViewRow(ViewWrapper view)
 	{
 		return FromRow(view.Row, Localizer.b("UC.cch.default", 8));
 	}
@@ -50,47 +50,47 @@ public class ClientContext
 		return Convert.ToString(row[column]);
 	}
 
-	public string b()
+	public string GetAccountPassword()
 	{
 		return password;
 	}
 
-	public string c()
+	public string GetAccountUser()
 	{
 		return user;
 	}
 
-	public string d()
+	public string GetSubFolder()
 	{
 		return path;
 	}
 
-	public string e()
+	public string GetFolder()
 	{
 		return folder;
 	}
 
-	public string f()
+	public string GetRoot()
 	{
 		return root;
 	}
 
-	public int g()
+	public int GetPort()
 	{
 		return port;
 	}
 
-	public string h()
+	public string GetHost()
 	{
 		return host;
 	}
 
-	public string j()
+	public string GetScheme()
 	{
 		return scheme;
 	}
 
-	public string k()
+	public string GetTransferKind()
 	{
 		return kind;
 	}

@@ -4,22 +4,22 @@ public class CompletionCallback
 	private bool failed;
 	private bool restart;
 
-	public void a(bool value)
+	public void SetRunFailed(bool value)
 	{
 		failed = value;
 	}
 
-	public bool a()
+	public bool HasFailed()
 	{
 		return failed;
 	}
 
-	public void b(bool value)
+	public void SetRestartRequested(bool value)
 	{
 		restart = value;
 	}
 
-	public bool c()
+	public bool IsRestartRequested()
 	{
 		return restart;
 	}

@@ -10,7 +10,7 @@ public abstract class ComponentBase
 
 	public static string aag = "            ";
 
-	public static string f = "                ";
+	public static string IndentLevel4 = "                ";
 
 	public virtual void ScanRegistry()
 	{
@@ -36,17 +36,17 @@ public abstract class ComponentBase
 	{
 	}
 
-	public static string a(string text)
+	public static string NullToEmpty(string text)
 	{
 		return text ?? "";
 	}
 
-	public static void a(LogEntry entry)
+	public static void WriteLogEntry(LogEntry entry)
 	{
 		Logger.Write(entry);
 	}
 
-	public static void a(object[] items)
+	public static void WriteErrorLine(object[] items)
 	{
 		if (items == null || items.Length == 0)
 		{
@@ -54,32 +54,32 @@ public abstract class ComponentBase
 		}
 		if (items.Length > 1)
 		{
-			a(new LogEntry(items[0], LogLevel2.h, Convert.ToString(items[1])));
+			WriteLogEntry(new LogEntry(items[0], LogLevel2.h, Convert.ToString(items[1])));
 			return;
 		}
-		a(new LogEntry(LogLevel2.h, Convert.ToString(items[0])));
+		WriteLogEntry(new LogEntry(LogLevel2.h, Convert.ToString(items[0])));
 	}
 
-	public static void b(object[] items)
+	public static void WriteWarningLine(object[] items)
 	{
 		if (items != null && items.Length != 0)
 		{
-			a(new LogEntry(LogLevel2.g, Convert.ToString(items[0])));
+			WriteLogEntry(new LogEntry(LogLevel2.g, Convert.ToString(items[0])));
 		}
 	}
 
-	public static void b()
+	public static void WriteBlankLine()
 	{
-		a(new LogEntry(LogLevel2.a, ""));
+		WriteLogEntry(new LogEntry(LogLevel2.a, ""));
 	}
 
-	public static void c(object[] items)
+	public static void WriteInfoLine(object[] items)
 	{
 		if (items == null || items.Length == 0)
 		{
 			return;
 		}
 		bool emphasize = items.Length > 1 && items[1] is bool && (bool)items[1];
-		a(new LogEntry(LogLevel2.a, Convert.ToString(items[0]), emphasize));
+		WriteLogEntry(new LogEntry(LogLevel2.a, Convert.ToString(items[0]), emphasize));
 	}
 }

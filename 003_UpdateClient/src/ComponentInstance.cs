@@ -4,7 +4,7 @@ using System.Reflection;
 // (FilteredPropertyDescriptor); the label names a bool property or field of the object
 public class ComponentInstance
 {
-    public virtual bool p(string label)
+    public virtual bool AllowsEditing(string label)
     {
         PropertyInfo property = this.GetType().GetProperty(label, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         if (property != null && property.PropertyType == typeof(bool))

@@ -38,22 +38,22 @@ public class ComponentRegistry : CacheBase
         StringComparison comparisonType = StringComparison.InvariantCultureIgnoreCase;
         foreach (EntryDescriptor descriptor in DiagnosticLog.Pages)
         {
-            if (descriptor == null || descriptor.a == null || descriptor.b == null)
+            if (descriptor == null || descriptor.ProgramName == null || descriptor.ProgramVersion == null)
             {
                 continue;
             }
-            if (descriptor.a.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0
-                || descriptor.a.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0
-                || descriptor.a.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0)
+            if (descriptor.ProgramName.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0
+                || descriptor.ProgramName.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0
+                || descriptor.ProgramName.IndexOf(Localizer.b("", 4), 0, comparisonType) < 0)
             {
                 continue;
             }
             Version version = null;
-            if (!Version.TryParse(descriptor.b, out version) || version == null)
+            if (!Version.TryParse(descriptor.ProgramVersion, out version) || version == null)
             {
                 continue;
             }
-            RegistryEntry entry = new RegistryEntry(descriptor.a, descriptor.b, version);
+            RegistryEntry entry = new RegistryEntry(descriptor.ProgramName, descriptor.ProgramVersion, version);
             this.entries.Add(entry);
         }
     }
@@ -72,7 +72,7 @@ public class ComponentRegistry : CacheBase
             {
                 if (current != null)
                 {
-                    Log(string.Format(Localizer.b("", 10), title, ComponentBase.a(current.b()), current.a()));
+                    Log(string.Format(Localizer.b("", 10), title, ComponentBase.NullToEmpty(current.GetVersionLabel()), current.GetComponentName()));
                 }
             }
             return;
@@ -116,7 +116,7 @@ public class ComponentRegistry : CacheBase
         }
         foreach (RegistryEntry current in GetInstance().entries)
         {
-            if (current != null && current.a() != null && current.d != null && current.d.CompareTo(A_0) >= 0)
+            if (current != null && current.GetComponentName() != null && current.EntryVersion != null && current.EntryVersion.CompareTo(A_0) >= 0)
             {
                 return true;
             }

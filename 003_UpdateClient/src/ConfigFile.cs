@@ -114,7 +114,7 @@ public class ConfigFile
 
         LogInfo(Localizer.b("", 17));
         updateFileInfo = ContentChecker.FromPath(p_sUrl);
-        updateFileInfo.h(filePath);
+        updateFileInfo.SaveLocalCopy(filePath);
         return updateFileInfo;
     }
 

@@ -1,21 +1,21 @@
 // Whether this process runs with the administrator's rights (Installer's AppKeys.c).
 public static class ConfigGate
 {
-	public static bool c()
+	public static bool IsRunningElevated()
 	{
-		return AppKeys.c();
+		return AppKeys.IsRunningAsAdministrator();
 	}
 
 	// an elevated process starts the product through the task scheduler, at the user's level
 	public static bool IsActive()
 	{
-		return c();
+		return IsRunningElevated();
 	}
 
 	// the program runs elevated
 	public static bool IsConfigured()
 	{
-		return c();
+		return IsRunningElevated();
 	}
 
 	// with User Account Control on, a start that needs the administrator's rights ends, to be started elevated
@@ -37,22 +37,22 @@ public static class ConfigGate
 
 	// the PC report's gates: d() whether the user account control is on, e() whether a failed check is reported with
 	// its error (the verbose setting), b() the user's type and a() its name
-	public static bool d()
+	public static bool IsUacEnabled()
 	{
 		return IsExitAllowed();
 	}
 
-	public static bool e()
+	public static bool IsVerboseReporting()
 	{
 		return MainForm.ViewModes.IsVerbose();
 	}
 
-	public static UtilityCommon.eUserType b()
+	public static UtilityCommon.eUserType GetCurrentUserType()
 	{
 		return (UtilityCommon.eUserType)AccessControl2.GetCurrentLevel();
 	}
 
-	public static string a(UtilityCommon.eUserType type)
+	public static string GetUserTypeName(UtilityCommon.eUserType type)
 	{
 		return UserRoleNames.GetRoleName(type);
 	}

@@ -181,18 +181,18 @@ public abstract class ConfigItem
 
             if (string.IsNullOrEmpty(value))
             {
-                return DefaultValues.r;
+                return DefaultValues.DefaultNetVersion;
             }
             else
             {
-                return ConfigValueMapper.ParseNetVersion(value, DefaultValues.r);
+                return ConfigValueMapper.ParseNetVersion(value, DefaultValues.DefaultNetVersion);
             }
         }
         catch
         {
         }
 
-        return DefaultValues.r;
+        return DefaultValues.DefaultNetVersion;
     }
 
     public UtilityCommon.eVCRedistVersion ReadVCRedistVersion()
@@ -208,23 +208,23 @@ public abstract class ConfigItem
 
             if (string.IsNullOrEmpty(value))
             {
-                return DefaultValues.s;
+                return DefaultValues.DefaultVCRedistVersion;
             }
             else
             {
-                return ConfigValueMapper.MapKeyToVersion(value, DefaultValues.s);
+                return ConfigValueMapper.MapKeyToVersion(value, DefaultValues.DefaultVCRedistVersion);
             }
         }
         catch
         {
         }
 
-        return DefaultValues.s;
+        return DefaultValues.DefaultVCRedistVersion;
     }
 
     public System.Version ReadProductVersion()
     {
-        System.Version version = DefaultValues.v;
+        System.Version version = DefaultValues.DefaultProductVersion;
         try
         {
             string value = ReadAttribute(this.Node(), ProductVersionAttribute, (string)null);
@@ -314,11 +314,11 @@ public abstract class ConfigItem
         try
         {
             string value = ReadAttribute(this.Node(), SizeAttribute, (string)null);
-            int result = DefaultValues.o;
+            int result = DefaultValues.DefaultCount;
 
             if (string.IsNullOrEmpty(value))
             {
-                return DefaultValues.o;
+                return DefaultValues.DefaultCount;
             }
             else
             {
@@ -333,7 +333,7 @@ public abstract class ConfigItem
         {
         }
 
-        return DefaultValues.o;
+        return DefaultValues.DefaultCount;
     }
 
     public string ReadArchitecture()
@@ -391,11 +391,11 @@ public abstract class ConfigItem
         try
         {
             string value = ReadAttribute(this.Node(), RequiredAttribute, (string)null);
-            bool result = DefaultValues.ae;
+            bool result = DefaultValues.DefaultFlag;
 
             if (string.IsNullOrEmpty(value))
             {
-                return DefaultValues.ae;
+                return DefaultValues.DefaultFlag;
             }
             else
             {
@@ -407,7 +407,7 @@ public abstract class ConfigItem
         {
         }
 
-        return DefaultValues.ae;
+        return DefaultValues.DefaultFlag;
     }
 
     public int ReadSize()

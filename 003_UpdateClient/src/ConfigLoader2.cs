@@ -16,18 +16,18 @@ public class ConfigLoader2
 		this.timer.Tick += this.OnTick;
 	}
 
-	public void c(EventHandler handler)
+	public void AddTickHandler(EventHandler handler)
 	{
 		this.timer.Tick += handler;
 	}
 
-	public void d()
+	public void RestartTimer()
 	{
 		this.timer.Stop();
 		this.timer.Start();
 	}
 
-	public void e()
+	public void SetFireOnce()
 	{
 		this.once = true;
 	}

@@ -7,13 +7,13 @@ using Microsoft.Win32;
 public static partial class ConfigReader
 {
 	// nothing to copy, or the install folder is known and there
-	public static bool c(ContentChecker item)
+	public static bool IsInstallFolderReady(ContentChecker item)
 	{
-		if (item.Filter().Length == 0 || (!string.IsNullOrEmpty(item.aa()) && Directory.Exists(item.aa())))
+		if (item.Filter().Length == 0 || (!string.IsNullOrEmpty(item.InstallFolder()) && Directory.Exists(item.InstallFolder())))
 		{
 			return true;
 		}
-		ConfigNode.LogAtLevelG(item.Name() + ": " + item.aa());
+		ConfigNode.LogAtLevelG(item.Name() + ": " + item.InstallFolder());
 		return false;
 	}
 
@@ -34,7 +34,7 @@ public static partial class ConfigReader
 			}
 			using (RegistryKey key = root.CreateSubKey(RegistrySetting.StripRootKey(item.Caption(), view)))
 			{
-				key.SetValue(item.Prefix(), item.aa() ?? "");
+				key.SetValue(item.Prefix(), item.InstallFolder() ?? "");
 			}
 			return true;
 		}

@@ -5,7 +5,7 @@ using Microsoft.Win32;
 // registry key Caption() (as Installer's RegistrySettings.ReadSetting does for a package).
 public static partial class ConfigReader
 {
-	public static string b(ContentChecker item)
+	public static string ReadRecordedInstallFolder(ContentChecker item)
 	{
 		try
 		{

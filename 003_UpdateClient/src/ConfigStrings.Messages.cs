@@ -175,7 +175,7 @@ public partial class ConfigStrings
 			text = Text20 + BuildPrefix();
 			break;
 		case ErrorCode2.bf:
-			text = a() + Text14 + BuildPrefix();
+			text = GetExtraText() + Text14 + BuildPrefix();
 			break;
 		case ErrorCode2.bh:
 			text = Text1 + Text19;
@@ -279,7 +279,7 @@ public partial class ConfigStrings
 			text = BuildSeparator();
 			break;
 		case ErrorCode2.ck:
-			text = a() + Text14 + BuildPrefix();
+			text = GetExtraText() + Text14 + BuildPrefix();
 			break;
 		case ErrorCode2.cl:
 			text = Localizer.b("", decoderKey) + BuildPrefix();
@@ -691,7 +691,7 @@ public partial class ConfigStrings
 			text = Text13 + BuildPrefix();
 			break;
 		case ErrorCode2.g3:
-			text = a() + Text14 + BuildPrefix();
+			text = GetExtraText() + Text14 + BuildPrefix();
 			break;
 		case ErrorCode2.g6:
 		case ErrorCode2.g7:

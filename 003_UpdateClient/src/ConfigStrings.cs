@@ -27,25 +27,25 @@ public partial class ConfigStrings
 		return suffix;
 	}
 
-	private static string a()
+	private static string GetExtraText()
 	{
 		return ExtraText ?? "";
 	}
 
 	// whether the error lies with the proxy (its settings are worth a look)
-	public static bool a(ErrorCode2 code)
+	public static bool IsProxyError(ErrorCode2 code)
 	{
 		return code == ErrorCode2.ProxyNameResolutionFailure || code == ErrorCode2.ProxyAuthenticationFailed || code == ErrorCode2.ProxyProtocolError || code == ErrorCode2.UnsupportedProxyType;
 	}
 
-	public static string c(ErrorCode2 code)
+	public static string FormatErrorCode(ErrorCode2 code)
 	{
 		return code + " (" + (int)code + ")";
 	}
 
 	public static string GetStatusText(ErrorCode2 code)
 	{
-		return c(code);
+		return FormatErrorCode(code);
 	}
 
 	public static string GetMessage(ErrorCode2 code)

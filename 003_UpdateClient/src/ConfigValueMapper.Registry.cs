@@ -22,13 +22,13 @@ public static partial class ConfigValueMapper
     {
         null                                                                => defaultValue,
         ""                                                                  => defaultValue,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.b, true ) == 0  => RegistryValueKind.None,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.a, true ) == 0  => RegistryValueKind.MultiString,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.e, true ) == 0  => RegistryValueKind.QWord,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.f, true ) == 0  => RegistryValueKind.Binary,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.c, true ) == 0  => RegistryValueKind.String,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.d, true ) == 0  => RegistryValueKind.ExpandString,
-        _ when string.Compare( text, UtilityCommon.eVCRedist.g, true ) == 0  => RegistryValueKind.DWord,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegNone, true ) == 0  => RegistryValueKind.None,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegMultiSz, true ) == 0  => RegistryValueKind.MultiString,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegQword, true ) == 0  => RegistryValueKind.QWord,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegBinary, true ) == 0  => RegistryValueKind.Binary,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegSz, true ) == 0  => RegistryValueKind.String,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegExpandSz, true ) == 0  => RegistryValueKind.ExpandString,
+        _ when string.Compare( text, UtilityCommon.eVCRedist.RegDword, true ) == 0  => RegistryValueKind.DWord,
         _                                                                   => defaultValue,
     };
 
@@ -58,12 +58,12 @@ public static partial class ConfigValueMapper
     { 
         null                                                                    => defaultValue,
         ""                                                                      => defaultValue,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.a, true ) == 0  => Architecture.b,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.ar, true ) == 0 => Architecture.b,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.au, true ) == 0 => Architecture.c,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.av, true ) == 0 => Architecture.c,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.aw, true ) == 0 => Architecture.a,
-        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.ax, true ) == 0 => Architecture.a,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.LocalMachineShortName, true ) == 0  => Architecture.b,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.LocalMachineLongName, true ) == 0 => Architecture.b,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.CurrentUserShortName, true ) == 0 => Architecture.c,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.CurrentUserLongName, true ) == 0 => Architecture.c,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.UsersShortName, true ) == 0 => Architecture.a,
+        _ when string.Compare( text, UtilityCommon.eWMIQueryRoot.UsersLongName, true ) == 0 => Architecture.a,
         _                                                                       => defaultValue,
     };
 

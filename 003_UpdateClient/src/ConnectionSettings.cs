@@ -8,7 +8,7 @@ public class ConnectionSettings
 	public bool Passive = true;
 	public bool Secure;
 
-	public static ConnectionSettings a(XmlNode node, bool useDefault)
+	public static ConnectionSettings FromSettingsNode(XmlNode node, bool useDefault)
 	{
 		if (node == null)
 		{
@@ -22,7 +22,7 @@ public class ConnectionSettings
 	}
 
 	// a timeout left out is 60 seconds
-	public void b()
+	public void ApplyDefaultTimeout()
 	{
 		if (Timeout <= 0)
 		{
@@ -31,7 +31,7 @@ public class ConnectionSettings
 	}
 
 	// the settings as one line of the log
-	public string c()
+	public string ToLogLine()
 	{
 		return "timeout=" + Timeout + " passive=" + Passive + " secure=" + Secure;
 	}

@@ -415,17 +415,17 @@ public class ConnectionSettings4 : XmlSettingsBase
 
     // The result grid and the login dialog call the options by letter: the bool options lettered in the order they are
     // declared, after ApplyDefaults (a); l is the view mode.
-    public bool e()
+    public bool GetKeepAlive()
     {
         return IsKeepAlive();
     }
 
-    public bool f()
+    public bool GetCompress()
     {
         return IsCompress();
     }
 
-    public bool g()
+    public bool GetVerbose()
     {
         return IsVerbose();
     }
@@ -440,17 +440,17 @@ public class ConnectionSettings4 : XmlSettingsBase
         return IsSecure();
     }
 
-    public bool i()
+    public bool GetTrace()
     {
         return IsTrace();
     }
 
-    public bool k()
+    public bool GetDebug()
     {
         return IsDebug();
     }
 
-    public UtilityCommon.eViewMode l()
+    public UtilityCommon.eViewMode CurrentViewMode()
     {
         return GetViewMode();
     }

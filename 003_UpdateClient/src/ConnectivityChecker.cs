@@ -6,23 +6,23 @@ public class ConnectivityChecker : ReportBase
 {
 	public void RunNetworkDiagnostics()
 	{
-		ReportBase.a();
+		ReportBase.WriteBlankLine();
 		foreach (NetworkInterface adapter in NetworkInterface.GetAllNetworkInterfaces())
 		{
-			ReportBase.c(ReportBase.sa + adapter.Name + ": " + adapter.OperationalStatus);
+			ReportBase.WriteInfo(ReportBase.ItemIndent + adapter.Name + ": " + adapter.OperationalStatus);
 			foreach (UnicastIPAddressInformation address in adapter.GetIPProperties().UnicastAddresses)
-				ReportBase.c(ReportBase.sb + address.Address);
+				ReportBase.WriteInfo(ReportBase.DetailIndent + address.Address);
 		}
-		ReportBase.a();
+		ReportBase.WriteBlankLine();
 	}
 
 	public void ValidateRequirements()
 	{
-		ReportBase.a();
+		ReportBase.WriteBlankLine();
 		if (NetworkInterface.GetIsNetworkAvailable())
-			ReportBase.c(ReportBase.sa + "network available");
+			ReportBase.WriteInfo(ReportBase.ItemIndent + "network available");
 		else
-			ReportBase.a(null, "no network available");
-		ReportBase.a();
+			ReportBase.WriteError(null, "no network available");
+		ReportBase.WriteBlankLine();
 	}
 }

@@ -9,7 +9,7 @@ public class ConsoleStatusReporter : HostListSource
 
 	protected override void OnStop()
 	{
-		foreach (string line in a())
+		foreach (string line in GetTraceLines())
 		{
 			Console.WriteLine(line);
 		}

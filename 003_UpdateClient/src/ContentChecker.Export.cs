@@ -6,58 +6,58 @@ public partial class ContentChecker : ConfigItem
 {
     public bool ExportDocument(bool A_0, bool A_1, ContentChecker A_2, bool? A_3)
     {
-        if (string.IsNullOrEmpty(this.aa()))
+        if (string.IsNullOrEmpty(this.InstallFolder()))
         {
             try
             {
                 if (string.IsNullOrEmpty(this.Title()))
                 {
-                    this.f(base.Title());
+                    this.SetInstallFolder(base.Title());
                 }
                 else
                 {
-                    this.f(this.Title());
+                    this.SetInstallFolder(this.Title());
                 }
                 string initialPath = null;
                 bool askUser = false;
-                if (string.IsNullOrEmpty(this.aa()) || this.aa().Contains(Localizer.b("欁൶ㄭがꡙꝛ", 11)))
+                if (string.IsNullOrEmpty(this.InstallFolder()) || this.InstallFolder().Contains(Localizer.b("欁൶ㄭがꡙꝛ", 11)))
                 {
                     askUser = true;
                     initialPath = "";
                 }
-                if (!string.IsNullOrEmpty(this.aa()))
+                if (!string.IsNullOrEmpty(this.InstallFolder()))
                 {
                     bool pathSet = false;
-                    if (PathTokens.ContainsTokens(this.aa()))
+                    if (PathTokens.ContainsTokens(this.InstallFolder()))
                     {
-                        this.f(PathTokens.ExpandPlaceholders(this.aa()));
+                        this.SetInstallFolder(PathTokens.ExpandPlaceholders(this.InstallFolder()));
                         pathSet = true;
                     }
-                    else if (this.aa().Contains(Localizer.b("敮਽ⓘ", 11)))
+                    else if (this.InstallFolder().Contains(Localizer.b("敮਽ⓘ", 11)))
                     {
-                        this.f("");
+                        this.SetInstallFolder("");
                         pathSet = true;
                     }
                     if (!pathSet && string.IsNullOrEmpty(this.Title()))
                     {
-                        this.f(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), base.Title()));
+                        this.SetInstallFolder(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), base.Title()));
                     }
-                    initialPath = this.aa();
+                    initialPath = this.InstallFolder();
                 }
                 if (base.ReadSwitch() && !A_3.GetValueOrDefault())
                 {
                     askUser = true;
                 }
-                if (IsValidPath(this.aa()))
+                if (IsValidPath(this.InstallFolder()))
                 {
                     askUser = true;
                 }
                 if (askUser)
                 {
-                    string storedPath = ConfigReader.b(this);
+                    string storedPath = ConfigReader.ReadRecordedInstallFolder(this);
                     if (!string.IsNullOrEmpty(storedPath))
                     {
-                        this.f(storedPath);
+                        this.SetInstallFolder(storedPath);
                     }
                     else if (this.TryAdopt(A_2))
                     {
@@ -65,7 +65,7 @@ public partial class ContentChecker : ConfigItem
                     }
                     else if (!A_0)
                     {
-                        this.f("");
+                        this.SetInstallFolder("");
                         return false;
                     }
                     else
@@ -83,49 +83,49 @@ public partial class ContentChecker : ConfigItem
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏conte₡€₮┱┳┯┽❵❵❟❷❼革", 11) + this.Name());
                                 ConfigItem.TrySetPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
-                                this.f(null);
+                                this.SetInstallFolder(null);
                                 return false;
                             }
-                            this.f(modalWindow.SelectedFolder);
-                            ConfigItem.FromXml(string.Format(Localizer.b("⁷㶺ၵ⇿⁻┿✳⑽┴㵹㱶ักꤑꚠៅ㲽ⳮばꯩ壝募ෂพఽ泊", 11), ConfigItem.FallbackPath, this.aa()));
-                            if (IsValidPath(this.aa()))
+                            this.SetInstallFolder(modalWindow.SelectedFolder);
+                            ConfigItem.FromXml(string.Format(Localizer.b("⁷㶺ၵ⇿⁻┿✳⑽┴㵹㱶ักꤑꚠៅ㲽ⳮばꯩ壝募ෂพఽ泊", 11), ConfigItem.FallbackPath, this.InstallFolder()));
+                            if (IsValidPath(this.InstallFolder()))
                             {
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
-                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.aa());
-                                MessageDialog.ShowMessageWithIcon(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.aa(), Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                                this.f(null);
+                                ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.InstallFolder());
+                                MessageDialog.ShowMessageWithIcon(Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.InstallFolder(), Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                this.SetInstallFolder(null);
                             }
                             else
                             {
                                 retry = false;
                             }
                         }
-                        if (string.IsNullOrEmpty(this.aa()))
+                        if (string.IsNullOrEmpty(this.InstallFolder()))
                         {
                             ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                             ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                             ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
-                            this.f(null);
+                            this.SetInstallFolder(null);
                             return false;
                         }
                     }
                 }
-                else if (string.IsNullOrEmpty(this.aa()))
+                else if (string.IsNullOrEmpty(this.InstallFolder()))
                 {
                     ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                     ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                     ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
                     ConfigItem.TrySetPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
-                    this.f(null);
+                    this.SetInstallFolder(null);
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                this.f(null);
+                this.SetInstallFolder(null);
                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11));
                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + ex.Message);
                 ConfigItem.FromPath(ConfigItem.FallbackPath + Localizer.b("楁ॸ㎧⎥⁦⎤∏≧⑪┼▩◸❻❺打丣卹", 11) + this.Name());
@@ -136,7 +136,7 @@ public partial class ContentChecker : ConfigItem
         bool result = true;
         foreach (EnvironmentVariableNode variable in this.Separator())
         {
-            if (!variable.LogAtLevelD(this.aa()))
+            if (!variable.LogAtLevelD(this.InstallFolder()))
             {
                 if (A_1)
                 {
@@ -147,7 +147,7 @@ public partial class ContentChecker : ConfigItem
         }
         foreach (CopyOperation operation in this.Filter())
         {
-            if (!operation.RunOperation(this.aa(), this.Key(), false))
+            if (!operation.RunOperation(this.InstallFolder(), this.Key(), false))
             {
                 if (A_1)
                 {
@@ -158,7 +158,7 @@ public partial class ContentChecker : ConfigItem
         }
         foreach (Element element in this.Tag())
         {
-            if (!element.a(this.aa()))
+            if (!element.ResolveValueForFolder(this.InstallFolder()))
             {
                 if (A_1)
                 {
@@ -169,7 +169,7 @@ public partial class ContentChecker : ConfigItem
         }
         foreach (ShortcutItem2 shortcut in this.SelectAttributes())
         {
-            if (!shortcut.LogAtLevelG(this.aa()))
+            if (!shortcut.LogAtLevelG(this.InstallFolder()))
             {
                 if (A_1)
                 {
@@ -180,7 +180,7 @@ public partial class ContentChecker : ConfigItem
         }
         foreach (AttributeRef attribute in this.AttributeCount())
         {
-            if (!attribute.f(this.aa()))
+            if (!attribute.ExpandPathForFolder(this.InstallFolder()))
             {
                 if (A_1)
                 {

@@ -41,14 +41,14 @@ public partial class ContentChecker : ConfigItem
         this.hasDefault = false;
         this.SetSource(ConfigKind.c);
         this.InitializeSections();
-        this.g((string)null);
+        this.SetPreviousFolder((string)null);
     }
 
     public ContentChecker(XmlDocument document, XmlNode node) : base(document, node)
     {
         this.SetSource(ConfigKind.c);
         this.InitializeSections();
-        this.g((string)null);
+        this.SetPreviousFolder((string)null);
     }
 
     public static ContentChecker FromText(string text)
@@ -117,12 +117,12 @@ public partial class ContentChecker : ConfigItem
 
     private void InitializeSections()
     {
-        this.a(ShortcutItem2.LoadAll(base.SelectEntries()));
-        this.a(EnvironmentVariableNode.FromXmlNodes(base.SelectAttributes()));
-        this.a(Element.a(base.SelectItems()));
-        this.a(XmlItem.FromNodes(base.SelectNodes2()));
-        this.a(AttributeRef.a(base.SelectLinks()));
-        this.a(FileNode.FromXmlNodes(base.HasItems()));
-        this.a(CopyOperation.a(base.SelectChildren()));
+        this.SetShortcuts(ShortcutItem2.LoadAll(base.SelectEntries()));
+        this.SetVariables(EnvironmentVariableNode.FromXmlNodes(base.SelectAttributes()));
+        this.SetRegistryItems(Element.FromNodeList(base.SelectItems()));
+        this.SetSettings(XmlItem.FromNodes(base.SelectNodes2()));
+        this.SetXmlSettings(AttributeRef.FromNodeList(base.SelectLinks()));
+        this.SetPrerequisites(FileNode.FromXmlNodes(base.HasItems()));
+        this.SetModules(CopyOperation.FromNodeList(base.SelectChildren()));
     }
 }

@@ -28,7 +28,7 @@ public partial class ContentChecker : ConfigItem
 	// the package's program in its install folder
 	public string GetExecutablePath()
 	{
-		return Path.Combine(aa(), base.Suffix() ?? "", base.Separator() ?? "");
+		return Path.Combine(InstallFolder(), base.Suffix() ?? "", base.Separator() ?? "");
 	}
 
 	public void SetArguments(string arguments)
@@ -49,7 +49,7 @@ public partial class ContentChecker : ConfigItem
 	}
 
 	// marks the package as installed in its own document
-	public void a(bool installed)
+	public void MarkInstalled(bool installed)
 	{
 		((System.Xml.XmlElement)Node()).SetAttribute("Installed", installed ? "true" : "false");
 	}

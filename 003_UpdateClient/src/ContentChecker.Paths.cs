@@ -10,11 +10,11 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		if (string.IsNullOrEmpty(other.aa()))
+		if (string.IsNullOrEmpty(other.InstallFolder()))
 		{
 			return false;
 		}
-		this.f(other.aa());
+		this.SetInstallFolder(other.InstallFolder());
 		return true;
 	}
 
@@ -24,7 +24,7 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		this.f(path);
+		this.SetInstallFolder(path);
 		return true;
 	}
 

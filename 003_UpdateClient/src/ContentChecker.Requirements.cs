@@ -173,7 +173,7 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		if (string.IsNullOrEmpty(aa()))
+		if (string.IsNullOrEmpty(InstallFolder()))
 		{
 			return false;
 		}
@@ -198,7 +198,7 @@ public partial class ContentChecker : ConfigItem
 		{
 			return false;
 		}
-		if (!Directory.Exists(aa()))
+		if (!Directory.Exists(InstallFolder()))
 		{
 			return false;
 		}
@@ -206,7 +206,7 @@ public partial class ContentChecker : ConfigItem
 		for (int i = 0; array != null && i < array.Length; i++)
 		{
 			CopyOperation copyOperation = array[i];
-			copyOperation.RunOperation(aa(), Key(), false);
+			copyOperation.RunOperation(InstallFolder(), Key(), false);
 			if (!copyOperation.Succeeded())
 			{
 				return false;

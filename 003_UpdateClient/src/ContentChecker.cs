@@ -36,19 +36,19 @@ public partial class ContentChecker : ConfigItem
 
 	private string previousFolder;
 
-	private void a(ShortcutItem2[] value) { shortcuts = value; }
+	private void SetShortcuts(ShortcutItem2[] value) { shortcuts = value; }
 
-	private void a(EnvironmentVariableNode[] value) { variables = value; }
+	private void SetVariables(EnvironmentVariableNode[] value) { variables = value; }
 
-	private void a(Element[] value) { registryItems = value; }
+	private void SetRegistryItems(Element[] value) { registryItems = value; }
 
-	private void a(XmlItem[] value) { settings = value; }
+	private void SetSettings(XmlItem[] value) { settings = value; }
 
-	private void a(AttributeRef[] value) { xmlSettings = value; }
+	private void SetXmlSettings(AttributeRef[] value) { xmlSettings = value; }
 
-	private void a(FileNode[] value) { prerequisites = value; }
+	private void SetPrerequisites(FileNode[] value) { prerequisites = value; }
 
-	private void a(CopyOperation[] value) { modules = value; }
+	private void SetModules(CopyOperation[] value) { modules = value; }
 
 	public new ShortcutItem2[] SelectAttributes() { return shortcuts; }
 
@@ -63,15 +63,15 @@ public partial class ContentChecker : ConfigItem
 	public new CopyOperation[] Filter() { return modules; }
 
 	// The folder the configuration is exported to.
-	public string aa() { return installFolder; }
+	public string InstallFolder() { return installFolder; }
 
-	public void f(string value) { installFolder = value; }
+	public void SetInstallFolder(string value) { installFolder = value; }
 
 	// The folder of an earlier installation, if one is known.
 	public new string Title() { return previousFolder; }
 
-	private void g(string value) { previousFolder = value; }
+	private void SetPreviousFolder(string value) { previousFolder = value; }
 
 	// keeps the description as a local copy in the given file
-	public void h(string path) { base.Save(path); }
+	public void SaveLocalCopy(string path) { base.Save(path); }
 }

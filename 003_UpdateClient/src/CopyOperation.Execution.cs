@@ -155,7 +155,7 @@ public partial class CopyOperation : ValidationItem {
 					old.Add(string.Format(Status.lresp, this.DisplayName(), x.NativeErrorCode, x.Message));
 
 					if (x.NativeErrorCode == 2) {
-						string notend = (x.Message != null && !x.Message.EndsWith(".")) ? Status.em : "";
+						string notend = (x.Message != null && !x.Message.EndsWith(".")) ? Status.fullStop : "";
 
 						message = string.Format(Status.lrsfeplsnad, x.NativeErrorCode, x.Message, notend, app);
 					} else {

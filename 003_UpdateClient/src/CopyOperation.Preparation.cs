@@ -244,9 +244,9 @@ public partial class CopyOperation : ValidationItem
                     ConfigNode.LogAtLevelH(ConfigNode.SecondKey + failure);
                     if (zip.ExtractDetails != null)
                     {
-                        if (zip.ExtractDetails.a != null)
+                        if (zip.ExtractDetails.extractIOException != null)
                         {
-                            if (zip.ExtractDetails.a.Message != null)
+                            if (zip.ExtractDetails.extractIOException.Message != null)
                             {
                                 ConfigNode.LogAtLevelD(ConfigNode.SecondKey + "Unzip Error: ");
                             }

@@ -35,7 +35,7 @@ public partial class CopyOperation : ValidationItem
 	{
 	}
 
-	public static CopyOperation[] a(XmlNodeList nodes)
+	public static CopyOperation[] FromNodeList(XmlNodeList nodes)
 	{
 		if (nodes == null || nodes.Count <= 0)
 		{

@@ -8,51 +8,51 @@ public abstract class DiagnosticBase
 
 	public string axm;
 
-	public string f;
+	public string configuredLabel;
 
-	protected string h;
+	protected string configuredFolder;
 
-	protected string i;
+	protected string searchFileName;
 
-	protected string j;
+	protected string searchFolder;
 
-	protected string k;
+	protected string alternativeFileName;
 
-	protected string m;
+	protected string diagnosticLabel;
 
-	protected bool n;
+	protected bool isInitialized;
 
 	public virtual bool TryInitialize()
 	{
-		return this.b();
+		return this.LocateFile();
 	}
 
-	public static void a(string message)
+	public static void LogErrorMessage(string message)
 	{
 		Logger.Write(new LogEntry(LogLevel2.h, message));
 	}
 
-	public string e()
+	public string GetDiagnosticLabel()
 	{
-		return this.m ?? this.f ?? this.GetType().Name;
+		return this.diagnosticLabel ?? this.configuredLabel ?? this.GetType().Name;
 	}
 
-	protected bool b()
+	protected bool LocateFile()
 	{
-		if (string.IsNullOrEmpty(this.j) || string.IsNullOrEmpty(this.i))
+		if (string.IsNullOrEmpty(this.searchFolder) || string.IsNullOrEmpty(this.searchFileName))
 		{
 			return false;
 		}
-		if (File.Exists(Path.Combine(this.j, this.i)))
+		if (File.Exists(Path.Combine(this.searchFolder, this.searchFileName)))
 		{
 			return true;
 		}
-		if (!string.IsNullOrEmpty(this.k) && File.Exists(Path.Combine(this.j, this.k)))
+		if (!string.IsNullOrEmpty(this.alternativeFileName) && File.Exists(Path.Combine(this.searchFolder, this.alternativeFileName)))
 		{
-			this.i = this.k;
+			this.searchFileName = this.alternativeFileName;
 			return true;
 		}
-		DiagnosticBase.a(this.e() + ": " + Path.Combine(this.j, this.i));
+		DiagnosticBase.LogErrorMessage(this.GetDiagnosticLabel() + ": " + Path.Combine(this.searchFolder, this.searchFileName));
 		return false;
 	}
 }

@@ -60,12 +60,12 @@ public static partial class DiagnosticLog
 	private static InstallRecord ParseRuntime(EntryDescriptor page)
 	{
 		Version version;
-		if (page.a == null || page.a.IndexOf("Visual C++", StringComparison.OrdinalIgnoreCase) < 0 || !Version.TryParse(page.b ?? "", out version))
+		if (page.ProgramName == null || page.ProgramName.IndexOf("Visual C++", StringComparison.OrdinalIgnoreCase) < 0 || !Version.TryParse(page.ProgramVersion ?? "", out version))
 		{
 			return null;
 		}
 		int year = 0;
-		foreach (string part in page.a.Split(' ', '-'))
+		foreach (string part in page.ProgramName.Split(' ', '-'))
 		{
 			int number;
 			if (part.Length == 4 && int.TryParse(part, out number) && number >= 2005)
@@ -73,7 +73,7 @@ public static partial class DiagnosticLog
 				year = number;
 			}
 		}
-		bool x64 = page.a.IndexOf("x64", StringComparison.OrdinalIgnoreCase) >= 0;
+		bool x64 = page.ProgramName.IndexOf("x64", StringComparison.OrdinalIgnoreCase) >= 0;
 		return year == 0 ? null : new InstallRecord(year, x64 ? Architecture.X64 : Architecture.X86, x64 ? "x64" : "x86", version);
 	}
 }

@@ -12,9 +12,9 @@ public static partial class DiagnosticLog
 		List<string> hints = new List<string>();
 		foreach (EntryDescriptor page in Pages)
 		{
-			if (!string.IsNullOrEmpty(page.a) && (string.IsNullOrEmpty(filter) || page.a.IndexOf(filter, System.StringComparison.OrdinalIgnoreCase) >= 0))
+			if (!string.IsNullOrEmpty(page.ProgramName) && (string.IsNullOrEmpty(filter) || page.ProgramName.IndexOf(filter, System.StringComparison.OrdinalIgnoreCase) >= 0))
 			{
-				hints.Add(page.a);
+				hints.Add(page.ProgramName);
 			}
 		}
 		Hints = hints;

@@ -5,7 +5,7 @@ public static partial class DiagnosticLog
 {
 	private static string FormatVersion(string edition, string versionText)
 	{
-		string defaultVersion = Resource.aa;
+		string defaultVersion = Resource.DefaultVersionText;
 		string suffix = Resource.ab;
 		string result = defaultVersion + suffix;
 		if (string.IsNullOrEmpty(versionText))
@@ -18,9 +18,9 @@ public static partial class DiagnosticLog
 			Version version = new Version(versionText);
 			if (version != null)
 			{
-				stringBuilder.AppendFormat(Resource.by, version.Major);
-				stringBuilder.AppendFormat(Resource.bz, version.Minor);
-				stringBuilder.AppendFormat(Resource.ca, version.Build);
+				stringBuilder.AppendFormat(Resource.MajorVersionFormat, version.Major);
+				stringBuilder.AppendFormat(Resource.MinorVersionFormat, version.Minor);
+				stringBuilder.AppendFormat(Resource.BuildNumberFormat, version.Build);
 				if (version.Revision != -1)
 				{
 					stringBuilder.AppendFormat(" (Build {0})", version.Revision);
@@ -60,9 +60,9 @@ public static partial class DiagnosticLog
 		if (profile == null)
 		{
 			profile = new Profile();
-			profile.r();
+			profile.LoadInstalledVersion();
 		}
-		return profile.a(version);
+		return profile.IsVersionMet(version);
 	}
 
 	public static void AddHandler(LogHandler handler)

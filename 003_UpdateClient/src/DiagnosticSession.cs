@@ -6,63 +6,63 @@ public class DiagnosticSession : CertificateReportHandler
 
 	public static OutputMode aqe;
 
-	public bool i()
+	public bool HasProxyToTest()
 	{
 		return this.EditSettings();
 	}
 
-	public void f()
+	public void WriteProxySettings()
 	{
 		this.WriteLog();
 	}
 
-	public void h()
+	public void BuildProxyRules()
 	{
 		this.RebuildEntries();
 	}
 
-	public int v()
+	public int ProxyRuleCount()
 	{
 		return this.RuleCount();
 	}
 
-	public void g()
+	public void ConnectToRulePorts()
 	{
-		ReportBase.a(aqd, true);
+		ReportBase.WriteEmphasizedInfo(aqd, true);
 		this.RunTransfer(null);
 	}
 
-	public void d()
+	public void RequestRuleAnswers()
 	{
 		this.Run(null);
 	}
 
-	public void c()
+	public void WriteRuleResults()
 	{
 		this.WriteEntries();
 	}
 
-	public void b()
+	public void WriteResultCounts()
 	{
 		this.WriteAll();
 	}
 
-	public void e()
+	public void WriteRuleList()
 	{
 		this.DumpEntries();
 	}
 
-	public bool m()
+	public bool ManualProxySucceeded()
 	{
 		return this.IsOpen();
 	}
 
-	public bool l()
+	public bool IsTestRunning()
 	{
 		return this.IsRunning();
 	}
 
-	public int s()
+	public int SucceededRuleCount()
 	{
 		return this.PendingCount();
 	}

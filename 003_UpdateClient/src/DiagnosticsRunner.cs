@@ -31,19 +31,19 @@ public class DiagnosticsRunner : ReportBase
     {
         try
         {
-            if (ReportBase.a(Markers))
+            if (ReportBase.WriteNoticeLines(Markers))
             {
                 RunNetworkDiagnostics();
             }
             else
             {
-                ReportBase.a(null, Localizer.b("", 3));
+                ReportBase.WriteError(null, Localizer.b("", 3));
             }
         }
         catch (Exception exception)
         {
-            ReportBase.a();
-            ReportBase.a(null, exception.Message);
+            ReportBase.WriteBlankLine();
+            ReportBase.WriteError(null, exception.Message);
         }
     }
 
@@ -52,8 +52,8 @@ public class DiagnosticsRunner : ReportBase
         int textKey = 10;
         try
         {
-            ReportBase.a();
-            this.g();
+            ReportBase.WriteBlankLine();
+            this.WriteTimestamp();
             string host = Localizer.b("", textKey);
             string secondHost = Localizer.b("", textKey);
             CertificateReportHandler handler = new CertificateReportHandler();
@@ -67,15 +67,15 @@ public class DiagnosticsRunner : ReportBase
                 settingsEdited = handler.EditSettings();
             }
 
-            this.e();
-            base.d();
-            base.c();
+            this.WriteUserAndMachine();
+            base.WriteOsVersion();
+            base.WriteRuntimeVersion();
             Cursor.Current = Cursors.WaitCursor;
-            ReportBase.a();
-            ReportBase.a(ReportTitle + Localizer.b("", textKey), true);
+            ReportBase.WriteBlankLine();
+            ReportBase.WriteEmphasizedInfo(ReportTitle + Localizer.b("", textKey), true);
             DateTime startTime = DateTime.Now;
-            ReportBase.a();
-            ReportBase.c(ReportBase.rz + Localizer.b("", textKey));
+            ReportBase.WriteBlankLine();
+            ReportBase.WriteInfo(ReportBase.SectionIndent + Localizer.b("", textKey));
 
             // Network availability
             bool networkAvailable = false;
@@ -84,27 +84,27 @@ public class DiagnosticsRunner : ReportBase
                 networkAvailable = NetworkInterface.GetIsNetworkAvailable();
                 if (networkAvailable)
                 {
-                    ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
                 }
                 else
                 {
-                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey));
                 }
             }
             catch (Exception exception)
             {
-                ReportBase.a(null, ReportBase.sa + exception.Message);
+                ReportBase.WriteError(null, ReportBase.ItemIndent + exception.Message);
             }
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
 
             // Network adapters
             try
             {
-                ReportBase.c(Localizer.b("", textKey));
+                ReportBase.WriteInfo(Localizer.b("", textKey));
                 NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces();
                 if (interfaces == null || interfaces.Length == 0)
                 {
-                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey));
                 }
                 else
                 {
@@ -115,17 +115,17 @@ public class DiagnosticsRunner : ReportBase
                         {
                             continue;
                         }
-                        adapters.AppendFormat(ReportBase.sa + Localizer.b("", textKey), new object[] { adapter.Name, adapter.Description, adapter.NetworkInterfaceType, adapter.OperationalStatus });
+                        adapters.AppendFormat(ReportBase.ItemIndent + Localizer.b("", textKey), new object[] { adapter.Name, adapter.Description, adapter.NetworkInterfaceType, adapter.OperationalStatus });
                         adapters.AppendLine();
                     }
-                    ReportBase.c(adapters.ToString());
+                    ReportBase.WriteInfo(adapters.ToString());
                 }
             }
             catch (Exception exception)
             {
-                ReportBase.a(null, ReportBase.sa + exception.Message);
+                ReportBase.WriteError(null, ReportBase.ItemIndent + exception.Message);
             }
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
 
             // Name resolution
             IPAddress[] hostAddresses = null;
@@ -169,112 +169,112 @@ public class DiagnosticsRunner : ReportBase
                 entryError = exception.Message;
             }
 
-            ReportBase.c(ReportBase.rz + Localizer.b("", textKey));
-            ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
+            ReportBase.WriteInfo(ReportBase.SectionIndent + Localizer.b("", textKey));
+            ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
             if (hostAddresses != null)
             {
                 foreach (IPAddress address in hostAddresses)
                 {
-                    ReportBase.c(ReportBase.sb + address.ToString());
+                    ReportBase.WriteInfo(ReportBase.DetailIndent + address.ToString());
                 }
                 if (!string.IsNullOrEmpty(hostError))
                 {
-                    ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + hostError);
+                    ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey) + hostError);
                 }
             }
             else if (!string.IsNullOrEmpty(hostError))
             {
-                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + hostError);
+                ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey) + hostError);
             }
             else
             {
-                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey));
+                ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey));
             }
 
-            ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
+            ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
             if (entryAddresses != null)
             {
                 foreach (IPAddress address in entryAddresses)
                 {
-                    ReportBase.c(ReportBase.sb + address.ToString());
+                    ReportBase.WriteInfo(ReportBase.DetailIndent + address.ToString());
                 }
                 if (!string.IsNullOrEmpty(entryError))
                 {
-                    ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + entryError);
+                    ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey) + entryError);
                 }
             }
             else if (!string.IsNullOrEmpty(entryError))
             {
-                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey) + entryError);
+                ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey) + entryError);
             }
             else
             {
-                ReportBase.a(null, ReportBase.sb + Localizer.b("", textKey));
+                ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", textKey));
             }
 
             // Ping of the first host
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
             PingMonitor hostPing = new PingMonitor();
             hostPing.Ping(host);
-            ReportBase.c(Localizer.b("", textKey) + hostPing.Address);
-            ReportBase.c(ReportBase.sa + Localizer.b("", textKey) + hostPing.Busy.ToString());
+            ReportBase.WriteInfo(Localizer.b("", textKey) + hostPing.Address);
+            ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey) + hostPing.Busy.ToString());
             if (!string.IsNullOrEmpty(hostPing.ErrorMessage))
             {
-                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + hostPing.ErrorMessage);
+                ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey) + hostPing.ErrorMessage);
             }
             if (!string.IsNullOrEmpty(hostPing.Status))
             {
-                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
+                ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey));
                 string[] statusLines = hostPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in statusLines)
                 {
-                    ReportBase.a(null, ReportBase.sb + line);
+                    ReportBase.WriteError(null, ReportBase.DetailIndent + line);
                 }
             }
 
             // Ping of the second host
-            ReportBase.a();
-            ReportBase.b();
+            ReportBase.WriteBlankLine();
+            ReportBase.PumpWindowEvents();
             PingMonitor secondPing = new PingMonitor();
             secondPing.Ping(secondHost);
-            ReportBase.c(Localizer.b("", textKey) + secondPing.Address);
-            ReportBase.c(ReportBase.sa + Localizer.b("", textKey) + secondPing.Busy.ToString());
+            ReportBase.WriteInfo(Localizer.b("", textKey) + secondPing.Address);
+            ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey) + secondPing.Busy.ToString());
             if (!string.IsNullOrEmpty(secondPing.ErrorMessage))
             {
-                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + secondPing.ErrorMessage);
+                ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey) + secondPing.ErrorMessage);
             }
             if (!string.IsNullOrEmpty(secondPing.Status))
             {
-                ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey));
+                ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey));
                 string[] statusLines = secondPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in statusLines)
                 {
-                    ReportBase.a(null, ReportBase.sb + line);
+                    ReportBase.WriteError(null, ReportBase.DetailIndent + line);
                 }
             }
-            ReportBase.a();
-            ReportBase.b();
+            ReportBase.WriteBlankLine();
+            ReportBase.PumpWindowEvents();
 
             // Optional route trace
-            if (ReportBase.rt)
+            if (ReportBase.TraceRouteEnabled)
             {
-                ReportBase.c(Localizer.b("", textKey) + host);
+                ReportBase.WriteInfo(Localizer.b("", textKey) + host);
                 TraceRouteScanner scanner = new TraceRouteScanner();
                 if (scanner.RunTrace(host))
                 {
-                    ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
+                    ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
                 }
                 else
                 {
-                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + host);
+                    ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey) + host);
                 }
-                ReportBase.a();
-                ReportBase.b();
+                ReportBase.WriteBlankLine();
+                ReportBase.PumpWindowEvents();
             }
 
-            ReportBase.c(Localizer.b("", textKey) + host);
-            ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
-            ReportBase.a();
+            ReportBase.WriteInfo(Localizer.b("", textKey) + host);
+            ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
+            ReportBase.WriteBlankLine();
 
             // Proxy and port rules
             TraceLevelController traceController = null;
@@ -285,8 +285,8 @@ public class DiagnosticsRunner : ReportBase
                     if (settingsEdited)
                     {
                         handler.WriteLog();
-                        ReportBase.a();
-                        ReportBase.a(Localizer.b("", textKey), true);
+                        ReportBase.WriteBlankLine();
+                        ReportBase.WriteEmphasizedInfo(Localizer.b("", textKey), true);
                         handler.RebuildEntries();
                         if (handler.RuleCount() > 1)
                         {
@@ -302,12 +302,12 @@ public class DiagnosticsRunner : ReportBase
                             prompt.AppendFormat(Localizer.b("", textKey));
                             if (MessageBox.Show(prompt.ToString(), AppStrings.PortLabel, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
                             {
-                                ReportBase.c(Localizer.b("", textKey));
+                                ReportBase.WriteInfo(Localizer.b("", textKey));
                                 return;
                             }
                         }
                         traceController = new TraceLevelController();
-                        traceController.f();
+                        traceController.StartCollecting();
                         handler.RunTransfer(traceController);
                         traceController.UseWarningLevel();
                         handler.Run(traceController);
@@ -316,24 +316,24 @@ public class DiagnosticsRunner : ReportBase
                     }
                     else
                     {
-                        ReportBase.a();
-                        ReportBase.a(Localizer.b("", textKey), true);
-                        ReportBase.a();
-                        ReportBase.c(ReportBase.sa + Localizer.b("", textKey));
+                        ReportBase.WriteBlankLine();
+                        ReportBase.WriteEmphasizedInfo(Localizer.b("", textKey), true);
+                        ReportBase.WriteBlankLine();
+                        ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", textKey));
                     }
                 }
                 catch (Exception exception)
                 {
-                    ReportBase.a(null, ReportBase.sa + Localizer.b("", textKey) + exception.Message);
+                    ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", textKey) + exception.Message);
                 }
             }
             finally
             {
                 if (traceController != null)
                 {
-                    traceController.e();
+                    traceController.StopCollecting();
                 }
-                ReportBase.b();
+                ReportBase.PumpWindowEvents();
             }
 
             // Findings
@@ -365,10 +365,10 @@ public class DiagnosticsRunner : ReportBase
             {
                 if (!hostPing.Busy && !secondPing.Busy)
                 {
-                    if (ReportBase.rs)
+                    if (ReportBase.AdminCheckEnabled)
                     {
-                        AccessControl2.a();
-                        if (AccessControl2.h())
+                        AccessControl2.LoadUserRoles();
+                        if (AccessControl2.IsInAdminRole())
                         {
                             findings.AppendLine(Localizer.b("", textKey));
                         }
@@ -386,7 +386,7 @@ public class DiagnosticsRunner : ReportBase
             }
 
             findings.AppendLine(Localizer.b("", textKey));
-            findings.AppendLine(ReportBase.sa);
+            findings.AppendLine(ReportBase.ItemIndent);
             if (!networkAvailable)
             {
                 findings.AppendLine(Localizer.b("", textKey));
@@ -410,9 +410,9 @@ public class DiagnosticsRunner : ReportBase
 
             if (networkAvailable && settingsEdited)
             {
-                findings.AppendLine(ReportBase.sa);
+                findings.AppendLine(ReportBase.ItemIndent);
                 findings.AppendLine(Localizer.b("", textKey));
-                findings.AppendLine(ReportBase.sa);
+                findings.AppendLine(ReportBase.ItemIndent);
 
                 bool ready = handler.IsReady();
                 bool loaded = handler.IsLoaded();
@@ -443,9 +443,9 @@ public class DiagnosticsRunner : ReportBase
                     }
                 }
 
-                findings.AppendLine(ReportBase.sa);
+                findings.AppendLine(ReportBase.ItemIndent);
                 findings.AppendLine(Localizer.b("", textKey));
-                findings.AppendLine(ReportBase.sa);
+                findings.AppendLine(ReportBase.ItemIndent);
 
                 int rules = handler.RuleCount();
                 int safePorts = handler.SafePortCount();
@@ -512,23 +512,23 @@ public class DiagnosticsRunner : ReportBase
 
             if (findings.Length > 0)
             {
-                ReportBase.a();
-                ReportBase.a(Localizer.b("", textKey), true);
-                ReportBase.a();
-                ReportBase.c(findings.ToString());
+                ReportBase.WriteBlankLine();
+                ReportBase.WriteEmphasizedInfo(Localizer.b("", textKey), true);
+                ReportBase.WriteBlankLine();
+                ReportBase.WriteInfo(findings.ToString());
             }
 
             // Rule listing of the trace controller
             if (handler != null && traceController != null)
             {
-                string[] lines = traceController.a();
+                string[] lines = traceController.CollectedLines();
                 if (lines != null && lines.Length != 0)
                 {
-                    ReportBase.a();
-                    ReportBase.a(Localizer.b("", textKey), true);
+                    ReportBase.WriteBlankLine();
+                    ReportBase.WriteEmphasizedInfo(Localizer.b("", textKey), true);
                     Cursor previousCursor = Cursor.Current;
                     Cursor.Current = Cursors.WaitCursor;
-                    this.a(LogLevel.c);
+                    this.SendLogCommand(LogLevel.c);
                     for (int index = 0; index < lines.Length; index++)
                     {
                         string line = lines[index];
@@ -536,53 +536,53 @@ public class DiagnosticsRunner : ReportBase
                         {
                             line = line.Replace(CertificateReportHandler.ProxyScript(), Localizer.b("", textKey));
                         }
-                        ReportBase.c(line);
+                        ReportBase.WriteInfo(line);
                     }
-                    this.a(LogLevel.d);
+                    this.SendLogCommand(LogLevel.d);
                     Cursor.Current = previousCursor;
-                    ReportBase.a();
-                    ReportBase.c(Localizer.b("", textKey));
-                    ReportBase.a();
-                    ReportBase.a(Localizer.b("", textKey));
-                    ReportBase.a();
-                    ReportBase.a(Localizer.b("", textKey));
-                    ReportBase.a(Localizer.b("", textKey));
-                    ReportBase.a(Localizer.b("", textKey));
-                    ReportBase.a(string.Format(Localizer.b("", textKey), AppConstants.SecondaryKey));
+                    ReportBase.WriteBlankLine();
+                    ReportBase.WriteInfo(Localizer.b("", textKey));
+                    ReportBase.WriteBlankLine();
+                    ReportBase.WriteNotice(Localizer.b("", textKey));
+                    ReportBase.WriteBlankLine();
+                    ReportBase.WriteNotice(Localizer.b("", textKey));
+                    ReportBase.WriteNotice(Localizer.b("", textKey));
+                    ReportBase.WriteNotice(Localizer.b("", textKey));
+                    ReportBase.WriteNotice(string.Format(Localizer.b("", textKey), AppConstants.SecondaryKey));
                 }
             }
             if (traceController != null)
             {
-                traceController.d();
+                traceController.ClearCollectedLines();
             }
 
             // Summary and elapsed time
             TimeSpan elapsed = DateTime.Now.Subtract(startTime);
-            ReportBase.a();
-            ReportBase.c(Localizer.b("", textKey));
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
+            ReportBase.WriteInfo(Localizer.b("", textKey));
+            ReportBase.WriteBlankLine();
             if (findings.Length > 0)
             {
                 MessageBox.Show(findings.ToString(), AppStrings.PortLabel, MessageBoxButtons.OK);
             }
             if (elapsed.TotalSeconds < 120d)
             {
-                ReportBase.c(Localizer.b("", textKey) + elapsed.TotalSeconds.ToString(Localizer.b("", textKey), CultureInfo.InvariantCulture) + Localizer.b("", textKey));
+                ReportBase.WriteInfo(Localizer.b("", textKey) + elapsed.TotalSeconds.ToString(Localizer.b("", textKey), CultureInfo.InvariantCulture) + Localizer.b("", textKey));
             }
             else
             {
-                ReportBase.c(Localizer.b("", textKey) + elapsed.Minutes.ToString(CultureInfo.InvariantCulture) + Localizer.b("", textKey));
+                ReportBase.WriteInfo(Localizer.b("", textKey) + elapsed.Minutes.ToString(CultureInfo.InvariantCulture) + Localizer.b("", textKey));
             }
         }
         catch (Exception exception)
         {
             int entryId = EntryRegistry.Register(new MessageStep());
-            ReportBase.a(entryId, Localizer.b("", textKey));
-            ReportBase.a(entryId, Localizer.b("", textKey) + exception.Message);
+            ReportBase.WriteError(entryId, Localizer.b("", textKey));
+            ReportBase.WriteError(entryId, Localizer.b("", textKey) + exception.Message);
         }
         finally
         {
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
         }
         Cursor.Current = Cursors.Default;
     }
@@ -591,9 +591,9 @@ public class DiagnosticsRunner : ReportBase
     {
         try
         {
-            if (!ReportBase.a(Markers))
+            if (!ReportBase.WriteNoticeLines(Markers))
             {
-                ReportBase.a(null, Localizer.b("", 10));
+                ReportBase.WriteError(null, Localizer.b("", 10));
             }
             else
             {
@@ -602,8 +602,8 @@ public class DiagnosticsRunner : ReportBase
         }
         catch (Exception exception)
         {
-            ReportBase.a();
-            ReportBase.a(null, exception.Message);
+            ReportBase.WriteBlankLine();
+            ReportBase.WriteError(null, exception.Message);
         }
     }
 
@@ -616,25 +616,25 @@ public class DiagnosticsRunner : ReportBase
             CertificateReportHandler handler = new CertificateReportHandler();
             if (!handler.EditSettings())
             {
-                ReportBase.c(Localizer.b("", textKey));
+                ReportBase.WriteInfo(Localizer.b("", textKey));
                 return;
             }
             handler.RebuildEntries();
             handler.DumpEntries();
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
             int ruleCount = handler.RuleCount();
-            ReportBase.c(ruleCount.ToString() + Localizer.b("", textKey));
-            ReportBase.a();
+            ReportBase.WriteInfo(ruleCount.ToString() + Localizer.b("", textKey));
+            ReportBase.WriteBlankLine();
         }
         catch (Exception exception)
         {
             int entryId = EntryRegistry.Register(new MessageStep());
-            ReportBase.a(entryId, Localizer.b("", textKey));
-            ReportBase.a(entryId, Localizer.b("", textKey) + exception.Message);
+            ReportBase.WriteError(entryId, Localizer.b("", textKey));
+            ReportBase.WriteError(entryId, Localizer.b("", textKey) + exception.Message);
         }
         finally
         {
-            ReportBase.a();
+            ReportBase.WriteBlankLine();
         }
         Cursor.Current = Cursors.Default;
     }

@@ -131,94 +131,94 @@ public class DirectoryImporter : ArchiveJob
             return;
         }
         bool changed = false;
-        RecordView record = CacheManager.b().FindRow(A_0.Name());
+        RecordView record = CacheManager.GetRecords().FindRow(A_0.Name());
         if (record == null)
         {
             changed = true;
-            record = CacheManager.b().NewRow2();
+            record = CacheManager.GetRecords().NewRow2();
             record.Name = A_0.Name();
             record.Path = A_0.Value();
             record.Comment = "Filter Test";
             record.Enabled = false;
-            CacheManager.b().AddRow(record);
+            CacheManager.GetRecords().AddRow(record);
         }
         if (record != null)
         {
             record.SetReadOnly(false);
             if (string.IsNullOrEmpty(record.Path))
             {
-                if (!record.HasField(ColumnNames.c) || string.Compare(record.Path, A_0.Value(), ignoreCase: false) != 0)
+                if (!record.HasField(ColumnNames.SummaryColumn) || string.Compare(record.Path, A_0.Value(), ignoreCase: false) != 0)
                 {
                     record.Path = A_0.Value();
                     changed = true;
                 }
             }
-            if (!record.HasField(ColumnNames.e) || string.Compare(record.Label, A_0.EnumParser(), ignoreCase: false) != 0)
+            if (!record.HasField(ColumnNames.OwnerColumn) || string.Compare(record.Label, A_0.EnumParser(), ignoreCase: false) != 0)
             {
                 record.Label = A_0.EnumParser();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.f) || string.Compare(record.Owner, A_0.Version(), ignoreCase: false) != 0)
+            if (!record.HasField(ColumnNames.CategoryColumn) || string.Compare(record.Owner, A_0.Version(), ignoreCase: false) != 0)
             {
                 record.Owner = A_0.Version();
                 changed = true;
             }
-            if (A_0.ReadInt() != 0 && (!record.HasField(ColumnNames.m) || record.Count != A_0.ReadInt()))
+            if (A_0.ReadInt() != 0 && (!record.HasField(ColumnNames.VersionColumn) || record.Count != A_0.ReadInt()))
             {
                 record.Count = A_0.ReadInt();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.g) || string.Compare(record.Category, ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.LabelColumn) || string.Compare(record.Category, ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion()), ignoreCase: true) != 0)
             {
                 record.Category = ConfigValueMapper.GetNetVersionName(A_0.ReadNetVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.h) || string.Compare(record.Source, ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.AliasColumn) || string.Compare(record.Source, ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion()), ignoreCase: true) != 0)
             {
                 record.Source = ConfigValueMapper.GetVCRedistLabel(A_0.ReadVCRedistVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.i) || string.Compare(record.Target, ArchiveJob.VersionToString(A_0.ReadProductVersion()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.PathColumn) || string.Compare(record.Target, ArchiveJob.VersionToString(A_0.ReadProductVersion()), ignoreCase: true) != 0)
             {
                 record.Target = ArchiveJob.VersionToString(A_0.ReadProductVersion());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.j) || string.Compare(record.Alias, ArchiveJob.VersionToString(A_0.ReadVersionOrDefault()), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.AuthorColumn) || string.Compare(record.Alias, ArchiveJob.VersionToString(A_0.ReadVersionOrDefault()), ignoreCase: true) != 0)
             {
                 record.Alias = ArchiveJob.VersionToString(A_0.ReadVersionOrDefault());
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.k) || TextNormalizer.CompareTextWithPlaceholder(record.Notes, A_0.Culture(), true) != 0)
+            if (!record.HasField(ColumnNames.KeywordsColumn) || TextNormalizer.CompareTextWithPlaceholder(record.Notes, A_0.Culture(), true) != 0)
             {
                 record.Notes = A_0.Culture();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.l) || record.Hidden != A_0.ReadBool())
+            if (!record.HasField(ColumnNames.PublishedColumn) || record.Hidden != A_0.ReadBool())
             {
                 record.Hidden = A_0.ReadBool();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.n) || string.Compare(record.Key, A_0.ReadArchitecture(), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.LocationColumn) || string.Compare(record.Key, A_0.ReadArchitecture(), ignoreCase: true) != 0)
             {
                 record.Key = A_0.ReadArchitecture();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.q) || record.Flag != A_0.ReadFlag())
+            if (!record.HasField(ColumnNames.ActiveColumn) || record.Flag != A_0.ReadFlag())
             {
                 record.Flag = A_0.ReadFlag();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.r) || record.Level != A_0.ReadSize())
+            if (!record.HasField(ColumnNames.PriorityColumn) || record.Level != A_0.ReadSize())
             {
                 record.Level = A_0.ReadSize();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.s) || string.Compare(record.Code, A_0.Label(), ignoreCase: true) != 0)
+            if (!record.HasField(ColumnNames.CommentColumn) || string.Compare(record.Code, A_0.Label(), ignoreCase: true) != 0)
             {
                 record.Code = A_0.Label();
                 changed = true;
             }
-            if (!record.HasField(ColumnNames.t) || record.Active != A_0.ReadEnabled())
+            if (!record.HasField(ColumnNames.HiddenColumn) || record.Active != A_0.ReadEnabled())
             {
                 record.Active = A_0.ReadEnabled();
                 changed = true;
@@ -249,6 +249,6 @@ public class DirectoryImporter : ArchiveJob
             return;
         }
         ArchiveJob.LogInfo("Cache record changed" + ArchiveJob.BaseAddress + "Saving cache");
-        CacheManager.a(CacheManager.b());
+        CacheManager.SaveRecords(CacheManager.GetRecords());
     }
 }

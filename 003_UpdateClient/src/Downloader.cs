@@ -124,32 +124,32 @@ public class Downloader
                 return ErrorCode2.jd;
             }
 
-            if (string.IsNullOrEmpty(context.d()))
+            if (string.IsNullOrEmpty(context.GetSubFolder()))
             {
                 LogError(logPrefix + Localizer.b("", 11));
                 return ErrorCode2.ir;
             }
 
-            settings = ConnectionSettings.a(FtpNode, false);
+            settings = ConnectionSettings.FromSettingsNode(FtpNode, false);
             if (settings == null)
             {
                 LogError(logPrefix + Localizer.b("", 11));
                 return ErrorCode2.je;
             }
 
-            settings.b();
+            settings.ApplyDefaultTimeout();
             result = Download(context, settings, source, target, files, logPrefix);
             if (result == ErrorCode2.Success)
             {
                 return result;
             }
 
-            LogError(logPrefix + Localizer.b("", 11) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 11) + ConfigStrings.FormatErrorCode(result));
         }
         catch (Exception ex)
         {
             result = ExceptionFormatter.ResolveCode(ex, ErrorCode2.i9);
-            LogError(logPrefix + Localizer.b("", 11) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 11) + ConfigStrings.FormatErrorCode(result));
             LogError(ExceptionFormatter.Describe(ex, Localizer.b("", 11)));
         }
 
@@ -179,32 +179,32 @@ public class Downloader
                 return ErrorCode2.jd;
             }
 
-            if (string.IsNullOrEmpty(context.d()))
+            if (string.IsNullOrEmpty(context.GetSubFolder()))
             {
                 LogError(logPrefix + Localizer.b("", 7));
                 return ErrorCode2.ir;
             }
 
-            settings = ProxyResolver.a(HttpNode, false);
+            settings = ProxyResolver.FromSettingsNode(HttpNode, false);
             if (settings == null)
             {
                 LogError(logPrefix + Localizer.b("", 7));
                 return ErrorCode2.je;
             }
 
-            settings.b();
+            settings.ApplyDefaultTimeout();
             result = Download(context, settings, source, target, files, logPrefix);
             if (result == ErrorCode2.Success)
             {
                 return result;
             }
 
-            LogError(logPrefix + Localizer.b("", 7) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 7) + ConfigStrings.FormatErrorCode(result));
         }
         catch (Exception ex)
         {
             result = ExceptionFormatter.ResolveCode(ex, ErrorCode2.i9);
-            LogError(logPrefix + Localizer.b("", 7) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 7) + ConfigStrings.FormatErrorCode(result));
             LogError(ExceptionFormatter.Describe(ex, Localizer.b("", 7)));
         }
 
@@ -236,7 +236,7 @@ public class Downloader
                 return ErrorCode2.jd;
             }
 
-            options = ChannelOptions.a(SecureFtpNode, false);
+            options = ChannelOptions.FromSettingsNode(SecureFtpNode, false);
             if (options == null)
             {
                 LogError(logPrefix + Localizer.b("", 14));
@@ -249,28 +249,28 @@ public class Downloader
                 options.n(AppConfig.e());
             }
 
-            options.c(false);
+            options.SetCompressed(false);
             placeholder = Localizer.b("", 14);
             replacement = Localizer.b("", 14);
 
             if (options.GetPrimaryAddress() != null)
             {
-                options.m(options.GetPrimaryAddress().Replace(placeholder, replacement));
+                options.SetPrimaryAddress(options.GetPrimaryAddress().Replace(placeholder, replacement));
             }
 
             if (options.GetSecondaryAddress() != null)
             {
-                options.l(options.GetSecondaryAddress().Replace(placeholder, replacement));
+                options.SetSecondaryAddress(options.GetSecondaryAddress().Replace(placeholder, replacement));
             }
 
             if (options.GetBackupAddress() != null)
             {
-                options.k(options.GetBackupAddress().Replace(placeholder, replacement));
+                options.SetBackupAddress(options.GetBackupAddress().Replace(placeholder, replacement));
             }
 
             if (options.GetFallbackAddress() != null)
             {
-                options.j(options.GetFallbackAddress().Replace(placeholder, replacement));
+                options.SetFallbackAddress(options.GetFallbackAddress().Replace(placeholder, replacement));
             }
 
             result = Download(context, options, source, target, files, logPrefix);
@@ -279,12 +279,12 @@ public class Downloader
                 return result;
             }
 
-            LogError(logPrefix + Localizer.b("", 14) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 14) + ConfigStrings.FormatErrorCode(result));
         }
         catch (Exception ex)
         {
             result = ExceptionFormatter.ResolveCode(ex, ErrorCode2.i9);
-            LogError(logPrefix + Localizer.b("", 14) + ConfigStrings.c(result));
+            LogError(logPrefix + Localizer.b("", 14) + ConfigStrings.FormatErrorCode(result));
             LogError(ExceptionFormatter.Describe(ex, Localizer.b("", 14)));
         }
 
@@ -328,14 +328,14 @@ public class Downloader
         {
             foreach (FileRecord file in files)
             {
-                if (file == null || string.IsNullOrEmpty(file.c()))
+                if (file == null || string.IsNullOrEmpty(file.GetRecordFileName()))
                 {
                     continue;
                 }
 
-                LogMessage(prefix + Localizer.b("", 8) + file.c());
-                localPath = Path.Combine(target, file.c());
-                remoteName = file.c();
+                LogMessage(prefix + Localizer.b("", 8) + file.GetRecordFileName());
+                localPath = Path.Combine(target, file.GetRecordFileName());
+                remoteName = file.GetRecordFileName();
                 watch = Stopwatch.StartNew();
                 if (!FtpTransfer.RunDownload(context, settings, localPath, remoteName, file.b(), file.a(), prefix))
                 {
@@ -368,14 +368,14 @@ public class Downloader
         {
             foreach (FileRecord file in files)
             {
-                if (file == null || string.IsNullOrEmpty(file.c()))
+                if (file == null || string.IsNullOrEmpty(file.GetRecordFileName()))
                 {
                     continue;
                 }
 
-                LogMessage(prefix + Localizer.b("", 11) + file.c());
-                localPath = Path.Combine(target, file.c());
-                remoteName = file.c();
+                LogMessage(prefix + Localizer.b("", 11) + file.GetRecordFileName());
+                localPath = Path.Combine(target, file.GetRecordFileName());
+                remoteName = file.GetRecordFileName();
                 watch = Stopwatch.StartNew();
                 if (!HttpFileDownloader.DownloadFile(context, settings, localPath, remoteName, file.b(), file.a(), prefix))
                 {
@@ -408,14 +408,14 @@ public class Downloader
         {
             foreach (FileRecord file in files)
             {
-                if (file == null || string.IsNullOrEmpty(file.c()))
+                if (file == null || string.IsNullOrEmpty(file.GetRecordFileName()))
                 {
                     continue;
                 }
 
-                LogMessage(prefix + Localizer.b("", 5) + file.c());
-                localPath = Path.Combine(target, file.c());
-                remoteName = file.c();
+                LogMessage(prefix + Localizer.b("", 5) + file.GetRecordFileName());
+                localPath = Path.Combine(target, file.GetRecordFileName());
+                remoteName = file.GetRecordFileName();
                 watch = Stopwatch.StartNew();
                 if (!FileUpdater.a(source, context, options, localPath, remoteName, file.b(), file.a(), prefix))
                 {
@@ -546,7 +546,7 @@ public class Downloader
             if (value.GetType() == typeof(FileRecord))
             {
                 record = (FileRecord)value;
-                if (record == null || string.IsNullOrEmpty(record.c()))
+                if (record == null || string.IsNullOrEmpty(record.GetRecordFileName()))
                 {
                     continue;
                 }
@@ -593,7 +593,7 @@ public class Downloader
         names = new string[files.Length];
         for (index = 0; index < files.Length; index++)
         {
-            names[index] = files[index].c();
+            names[index] = files[index].GetRecordFileName();
         }
 
         return StringArrayOps.RemoveEmpty(names);

@@ -9,7 +9,7 @@ public class Element : RegistryItem
 	{
 	}
 
-	public static Element[] a(XmlNodeList nodes)
+	public static Element[] FromNodeList(XmlNodeList nodes)
 	{
 		if (nodes == null || nodes.Count <= 0)
 		{
@@ -34,7 +34,7 @@ public class Element : RegistryItem
 		return result;
 	}
 
-	public bool a(string folder)
+	public bool ResolveValueForFolder(string folder)
 	{
 		try
 		{
@@ -48,7 +48,7 @@ public class Element : RegistryItem
 	}
 
 	// the rights the value needs: the current user's hive is the user's, every other the administrator's
-	public UserAccount c()
+	public UserAccount RequiredAccount()
 	{
 		return State == RegistryHive2.CurrentUser ? UserAccount.CreateUser() : UserAccount.CreateAdmin();
 	}

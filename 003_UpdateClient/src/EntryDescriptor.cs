@@ -1,12 +1,12 @@
 public class EntryDescriptor
 {
-	public string a;
+	public string ProgramName;
 
-	public string b;
+	public string ProgramVersion;
 
 	public EntryDescriptor(string name, string version)
 	{
-		a = name;
-		b = version;
+		ProgramName = name;
+		ProgramVersion = version;
 	}
 }

@@ -12,12 +12,12 @@ public class ErrorEventArgs : EventArgs
 		this.message = message;
 	}
 
-	public string a()
+	public string MessageText()
 	{
 		return message;
 	}
 
-	public string b()
+	public string CaptionText()
 	{
 		return caption;
 	}

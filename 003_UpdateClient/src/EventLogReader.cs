@@ -118,9 +118,9 @@ public static class EventLogReader
 		LogInfo(Localizer.b("", 14));
 		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), Environment.MachineName));
 		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), DateTime.Now.ToString(Localizer.b("", 14))));
-		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.d(), SystemInfo.c()));
-		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.b(), SystemInfo.a()));
-		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.f(), SystemInfo.e()));
+		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.GetFirstSwitchName(), SystemInfo.GetFirstSwitchState()));
+		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.GetSecondSwitchName(), SystemInfo.GetSecondSwitchState()));
+		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), SystemInfo.GetThirdSwitchName(), SystemInfo.GetThirdSwitchState()));
 		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), ServicePointManager.EncryptionPolicy));
 		LogInfo(string.Format(Localizer.b("", 14), Localizer.b("", 14), ServicePointManager.SecurityProtocol));
 		if (hasUrl)
@@ -186,7 +186,7 @@ public static class EventLogReader
 		ChannelOptions options = CreateOptions(type);
 		if (!manual)
 		{
-			options.m(options.y().Replace(Localizer.b("", 16), Localizer.b("", 16)).Replace(Localizer.b("", 16), Localizer.b("", 16)));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(Localizer.b("", 16), Localizer.b("", 16)).Replace(Localizer.b("", 16), Localizer.b("", 16)));
 		}
 		string logName = GetLogName(type);
 		CheckConnection(options, manual, logName);
@@ -213,7 +213,7 @@ public static class EventLogReader
 				PingClient client = null;
 				try
 				{
-					string address = options.y();
+					string address = options.GetPrimaryServiceAddress();
 					LogInfo(Localizer.b("", 4));
 					LogInfo(string.Format(Localizer.b("", 4), Localizer.b("", 4), address));
 					client = new PingClient(kind, options, address);
@@ -249,7 +249,7 @@ public static class EventLogReader
 		LogInfo(Localizer.b("", 4));
 		if (code != ErrorCode2.Success)
 		{
-			LogError(string.Format(Localizer.b("", 4), Localizer.b("", 4), ConfigStrings.c(code)));
+			LogError(string.Format(Localizer.b("", 4), Localizer.b("", 4), ConfigStrings.FormatErrorCode(code)));
 		}
 		else
 		{
@@ -263,55 +263,55 @@ public static class EventLogReader
 
 	private static ChannelOptions CreateOptions(string serverUrl)
 	{
-		ChannelOptions options = ChannelOptions.ad();
+		ChannelOptions options = ChannelOptions.CreateDefaultOptions();
 		if (!string.IsNullOrEmpty(serverUrl))
 		{
 			serverUrl = serverUrl.Replace(Localizer.b("", 13), "");
 			serverUrl = serverUrl.Replace(Localizer.b("", 13), "");
-			options.m(options.y().Replace(addressPlaceholder, serverUrl));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, serverUrl));
 		}
 		return options;
 	}
 
 	private static ChannelOptions CreateOptions(Paths type)
 	{
-		ChannelOptions options = ChannelOptions.ad();
+		ChannelOptions options = ChannelOptions.CreateDefaultOptions();
 		if (type == Paths.a)
 		{
 			return options;
 		}
 		if (type == Paths.d)
 		{
-			options.m(options.y().Replace(addressPlaceholder, TokenValidator.Value03));
-			options.m(options.y().Replace(addressPlaceholder, Localizer.b("", 19)));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, TokenValidator.Value03));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, Localizer.b("", 19)));
 		}
 		else if (type == Paths.g)
 		{
-			options.m(options.y().Replace(addressPlaceholder, TokenValidator.Value06));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, TokenValidator.Value06));
 		}
 		else if (type == Paths.j)
 		{
-			options.m(options.y().Replace(addressPlaceholder, TokenValidator.Value09));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, TokenValidator.Value09));
 		}
 		else if (type == Paths.r)
 		{
-			options.m(options.y().Replace(addressPlaceholder, Localizer.b("", 19)));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, Localizer.b("", 19)));
 		}
 		else if (type == Paths.s)
 		{
-			options.m(options.y().Replace(addressPlaceholder, TokenValidator.Value12));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, TokenValidator.Value12));
 		}
 		else if (type == Paths.t)
 		{
-			options.m(options.y().Replace(addressPlaceholder, TokenValidator.Value13));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, TokenValidator.Value13));
 		}
 		else if (type == Paths.w)
 		{
-			options.m(options.y().Replace(addressPlaceholder, Localizer.b("", 19)));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, Localizer.b("", 19)));
 		}
 		else if (type == Paths.x)
 		{
-			options.m(options.y().Replace(addressPlaceholder, Localizer.b("", 19)));
+			options.SetPrimaryAddress(options.GetPrimaryServiceAddress().Replace(addressPlaceholder, Localizer.b("", 19)));
 		}
 		return options;
 	}

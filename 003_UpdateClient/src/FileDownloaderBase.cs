@@ -6,21 +6,21 @@ using System.Diagnostics;
 public abstract class FileDownloaderBase
 {
 	// verbose log, error log, trace on failure, size and hash check after a download
-	public static bool f = false;
-	public static bool g = true;
-	public static bool h = false;
+	public static bool VerboseLog = false;
+	public static bool LogErrors = true;
+	public static bool TracingEnabled = false;
 	public static bool i = true;
 
 	// log line prefixes: the step and the error
-	public static string s = "  ";
-	public static string t = "  ! ";
+	public static string LineIndent = "  ";
+	public static string ErrorLinePrefix = "  ! ";
 
 	public static event EventHandler<LimitChangedArgs> ProgressChanged;
 
 	// trace source started, progress handler attached, the source (update group) of the download
-	protected bool k;
-	protected bool q;
-	protected string p;
+	protected bool traceStarted;
+	protected bool progressHandlerAttached;
+	protected string downloadSource;
 
 	private string name;
 	private string description;
@@ -33,53 +33,53 @@ public abstract class FileDownloaderBase
 
 	protected abstract void CloseConnection();
 
-	protected void d(string value)
+	protected void SetDownloaderName(string value)
 	{
 		name = value;
 	}
 
-	protected void c(string value)
+	protected void SetDownloaderDescription(string value)
 	{
 		description = value;
 	}
 
-	public void e(string value)
+	public void SetLogPrefix(string value)
 	{
 		setting = value;
 	}
 
-	public string e()
+	public string GetLogPrefix()
 	{
 		return setting;
 	}
 
-	protected void a(ClientContext value)
+	protected void SetServerContext(ClientContext value)
 	{
 		context = value;
 	}
 
-	public ClientContext d()
+	public ClientContext GetServerContext()
 	{
 		return context;
 	}
 
-	protected void a(HostListSource value)
+	protected void SetTraceSource(HostListSource value)
 	{
 		trace = value;
 	}
 
-	public HostListSource c()
+	public HostListSource GetTraceSource()
 	{
 		return trace;
 	}
 
-	protected void a(LogLevel value)
+	protected void SetLogLevel(LogLevel value)
 	{
 		level = value;
 	}
 
 	// the remote path of a file: the server's folders joined with '/'
-	public static string a(string root, string folder, string subFolder, string fileName)
+	public static string CombineRemotePath(string root, string folder, string subFolder, string fileName)
 	{
 		string path = "";
 		foreach (string part in new string[] { root, folder, subFolder, fileName })
@@ -92,33 +92,33 @@ public abstract class FileDownloaderBase
 		return path;
 	}
 
-	public static bool a(string text, bool fallback)
+	public static bool ParseBoolOrDefault(string text, bool fallback)
 	{
 		bool value;
 		return bool.TryParse(text, out value) ? value : fallback;
 	}
 
-	public static void a()
+	public static void FlushTrace()
 	{
 		Trace.Flush();
 	}
 
-	public static void b(string message)
+	public static void WriteTraceLine(string message)
 	{
 		Trace.WriteLine(message);
 	}
 
-	public static void a(string message)
+	public static void WriteTraceError(string message)
 	{
-		Trace.WriteLine(t + message);
+		Trace.WriteLine(ErrorLinePrefix + message);
 	}
 
-	public static void a(object sender, string message)
+	public static void OnTraceError(object sender, string message)
 	{
-		a(message);
+		WriteTraceError(message);
 	}
 
-	public static void a(LimitChangedArgs args)
+	public static void RaiseProgressChanged(LimitChangedArgs args)
 	{
 		EventHandler<LimitChangedArgs> handler = ProgressChanged;
 		if (handler != null)

@@ -36,52 +36,52 @@ public class FileEntry
 		this.password = password;
 	}
 
-	public string t()
+	public string GetRuleName()
 	{
 		return this.name;
 	}
 
-	public FtpProxyType s()
+	public FtpProxyType GetProxyType()
 	{
 		return this.type;
 	}
 
-	public Uri l()
+	public Uri GetProxyUri()
 	{
 		return this.uri;
 	}
 
-	public string n()
+	public string GetProxyHost()
 	{
 		return this.host;
 	}
 
-	public int m()
+	public int GetProxyPort()
 	{
 		return this.port;
 	}
 
-	public string o()
+	public string GetProtocolKeyword()
 	{
 		return this.keyword;
 	}
 
-	public string k()
+	public string GetKeyword()
 	{
 		return this.keyword;
 	}
 
-	public string j()
+	public string GetProxyDomain()
 	{
 		return this.domain;
 	}
 
-	public string i()
+	public string GetRuleUser()
 	{
 		return this.user;
 	}
 
-	public string h()
+	public string GetRulePassword()
 	{
 		return this.password;
 	}

@@ -14,33 +14,33 @@ public class FileLocator : DiagnosticBase
 	{
 		if (string.IsNullOrEmpty(this.axl))
 		{
-			DiagnosticBase.a(Localizer.b("", 6) + this.e() + Localizer.b("", 6));
+			DiagnosticBase.LogErrorMessage(Localizer.b("", 6) + this.GetDiagnosticLabel() + Localizer.b("", 6));
 			return false;
 		}
 		try
 		{
-			this.h = Path.GetDirectoryName(this.axl);
+			this.configuredFolder = Path.GetDirectoryName(this.axl);
 		}
 		catch (Exception ex)
 		{
-			this.h = null;
-			DiagnosticBase.a(Localizer.b("", 6) + this.e() + Localizer.b("", 6) + ex.Message);
+			this.configuredFolder = null;
+			DiagnosticBase.LogErrorMessage(Localizer.b("", 6) + this.GetDiagnosticLabel() + Localizer.b("", 6) + ex.Message);
 			return false;
 		}
 		try
 		{
-			this.i = Path.GetFileName(this.axl);
+			this.searchFileName = Path.GetFileName(this.axl);
 		}
 		catch (Exception ex)
 		{
-			this.i = null;
-			DiagnosticBase.a(Localizer.b("", 6) + this.e() + Localizer.b("", 6) + ex.Message);
+			this.searchFileName = null;
+			DiagnosticBase.LogErrorMessage(Localizer.b("", 6) + this.GetDiagnosticLabel() + Localizer.b("", 6) + ex.Message);
 			return false;
 		}
-		this.j = this.h;
-		this.k = this.axm;
-		this.m = this.f;
-		this.n = true;
-		return this.b();
+		this.searchFolder = this.configuredFolder;
+		this.alternativeFileName = this.axm;
+		this.diagnosticLabel = this.configuredLabel;
+		this.isInitialized = true;
+		return this.LocateFile();
 	}
 }

@@ -63,13 +63,13 @@ public class FileNode : PrerequisiteCheck
                 {
                     return false;
                 }
-                if (VersionUtil.b(this.InstalledVersion()))
+                if (VersionUtil.IsComponentInstalled(this.InstalledVersion()))
                 {
                     return false;
                 }
                 return true;
             }
-            if (VersionUtil.a(this.RedistVersion(), this.MinimumVersion()))
+            if (VersionUtil.IsRedistPresent(this.RedistVersion(), this.MinimumVersion()))
             {
                 return false;
             }

@@ -26,7 +26,7 @@ public class FileRecord
 		return size;
 	}
 
-	public string c()
+	public string GetRecordFileName()
 	{
 		return name;
 	}

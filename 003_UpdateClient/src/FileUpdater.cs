@@ -15,8 +15,8 @@ public class FileUpdater : FileDownloaderBase
     public FileUpdater()
     {
         int num = 7;
-        d(Localizer.b("UC.updates", num));
-        c(Localizer.b("UC.updates", num));
+        SetDownloaderName(Localizer.b("UC.updates", num));
+        SetDownloaderDescription(Localizer.b("UC.updates", num));
         channelOptions = null;
         reader = null;
     }
@@ -24,9 +24,9 @@ public class FileUpdater : FileDownloaderBase
     public FileUpdater(ClientContext context, ChannelOptions options)
     {
         int num = 1;
-        d(Localizer.b("UC.updates", num));
-        c(Localizer.b("UC.updates", num));
-        a(context);
+        SetDownloaderName(Localizer.b("UC.updates", num));
+        SetDownloaderDescription(Localizer.b("UC.updates", num));
+        SetServerContext(context);
         channelOptions = options;
         reader = null;
     }
@@ -35,7 +35,7 @@ public class FileUpdater : FileDownloaderBase
     {
         int num = 17;
         ValidateSettings();
-        if (string.IsNullOrEmpty(p))
+        if (string.IsNullOrEmpty(downloadSource))
         {
             throw new Exception(Localizer.b("UC.msg.connectionError", num));
         }
@@ -75,23 +75,23 @@ public class FileUpdater : FileDownloaderBase
         {
             OpenReader(true);
             SetTransferFlag();
-            ErrorCode2 errorCode = reader.Open(channelOptions.ab(), channelOptions.aa(), p, pageSize, channelOptions);
-            ReportOpenResult(base.c(), errorCode);
+            ErrorCode2 errorCode = reader.Open(channelOptions.ab(), channelOptions.aa(), downloadSource, pageSize, channelOptions);
+            ReportOpenResult(base.GetTraceSource(), errorCode);
             if (errorCode != ErrorCode2.Success)
             {
-                throw new Exception(Localizer.b("UC.open.error", num) + ConfigStrings.c(errorCode));
+                throw new Exception(Localizer.b("UC.open.error", num) + ConfigStrings.FormatErrorCode(errorCode));
             }
             byte[] data = null;
             errorCode = reader.ReadRange(remoteName, length, hash, out data);
-            ReportReadResult(base.c(), errorCode);
+            ReportReadResult(base.GetTraceSource(), errorCode);
             if (errorCode != ErrorCode2.Success)
             {
-                throw new Exception(ConfigStrings.c(errorCode));
+                throw new Exception(ConfigStrings.FormatErrorCode(errorCode));
             }
             File.WriteAllBytes(localPath, data);
             if (!File.Exists(localPath))
             {
-                ReportMessage(base.c(), base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.File.Missing", num));
+                ReportMessage(base.GetTraceSource(), base.GetLogPrefix() + FileDownloaderBase.LineIndent + Localizer.b("UC.Error.File.Missing", num));
                 return false;
             }
             if (FileDownloaderBase.i)
@@ -101,7 +101,7 @@ public class FileUpdater : FileDownloaderBase
                     FileInfo fileInfo = new FileInfo(localPath);
                     if (fileInfo.Length != length)
                     {
-                        ReportMessage(base.c(), string.Format(base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.FileLengths.Differ", num), fileInfo.Length, length));
+                        ReportMessage(base.GetTraceSource(), string.Format(base.GetLogPrefix() + FileDownloaderBase.LineIndent + Localizer.b("UC.Error.FileLengths.Differ", num), fileInfo.Length, length));
                         return false;
                     }
                 }
@@ -110,7 +110,7 @@ public class FileUpdater : FileDownloaderBase
                     string text = HashHelper.ComputeFileHash(localPath);
                     if (string.Compare(hash, text, false) != 0)
                     {
-                        ReportMessage(base.c(), base.e() + FileDownloaderBase.s + Localizer.b("UC.Error.Hashes.Differ", num));
+                        ReportMessage(base.GetTraceSource(), base.GetLogPrefix() + FileDownloaderBase.LineIndent + Localizer.b("UC.Error.Hashes.Differ", num));
                         return false;
                     }
                 }
@@ -119,16 +119,16 @@ public class FileUpdater : FileDownloaderBase
         }
         catch (Exception ex)
         {
-            ReportException(base.c(), ex);
+            ReportException(base.GetTraceSource(), ex);
             result = false;
-            FileDownloaderBase.a(base.e() + Localizer.b("UC.updateFile.Name.error", num) + ex.Message);
+            FileDownloaderBase.WriteTraceError(base.GetLogPrefix() + Localizer.b("UC.updateFile.Name.error", num) + ex.Message);
         }
         finally
         {
             CloseConnection();
-            if (base.c() != null)
+            if (base.GetTraceSource() != null)
             {
-                base.c().e();
+                base.GetTraceSource().StopTrace();
             }
             FlushLog("");
         }
@@ -141,8 +141,8 @@ public class FileUpdater : FileDownloaderBase
         try
         {
             updater = new FileUpdater(A_1, A_2);
-            updater.e(A_7);
-            updater.p = A_0;
+            updater.SetLogPrefix(A_7);
+            updater.downloadSource = A_0;
             return updater.DownloadFile(A_3, A_4, A_5, A_6);
         }
         finally
@@ -186,12 +186,12 @@ public class FileUpdater : FileDownloaderBase
     {
         int num = 13;
         reader = null;
-        if (FileDownloaderBase.f)
+        if (FileDownloaderBase.VerboseLog)
         {
-            FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("UC.proxy.in.use", num));
+            FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("UC.proxy.in.use", num));
         }
         reader = new DataPageReader();
-        base.a((HostListSource)null);
+        base.SetTraceSource((HostListSource)null);
     }
 
     private void PrepareChannel()
@@ -206,25 +206,25 @@ public class FileUpdater : FileDownloaderBase
             DataPageReader.MessageLogged += new DataPageReader.LogHandler(OnMessageLogged);
             messageHandlerAdded = true;
         }
-        if (FileDownloaderBase.h && useConsole)
+        if (FileDownloaderBase.TracingEnabled && useConsole)
         {
-            if (k)
+            if (traceStarted)
             {
-                base.c().b();
+                base.GetTraceSource().ApplyTraceLevel();
                 return;
             }
-            FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("UC.console.log.enabled", num));
-            base.a(new ConsoleStatusReporter());
-            base.c().f();
-            base.c().c = true;
-            base.c().b();
-            k = true;
+            FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("UC.console.log.enabled", num));
+            base.SetTraceSource(new ConsoleStatusReporter());
+            base.GetTraceSource().StartTrace();
+            base.GetTraceSource().fullTrace = true;
+            base.GetTraceSource().ApplyTraceLevel();
+            traceStarted = true;
         }
     }
 
     private void SetTransferFlag()
     {
-        q = true;
+        progressHandlerAttached = true;
     }
 
     private void ValidateSettings()
@@ -236,17 +236,17 @@ public class FileUpdater : FileDownloaderBase
     private void ValidateServer()
     {
         int num = 8;
-        if (base.d() == null)
+        if (base.GetServerContext() == null)
         {
             throw new Exception(Localizer.b("UC.error.SSLInfo.null", num));
         }
-        if (string.IsNullOrEmpty(base.d().k()))
+        if (string.IsNullOrEmpty(base.GetServerContext().GetTransferKind()))
         {
             throw new Exception(Localizer.b("UC.cn.value.null", num));
         }
-        if (string.Compare(base.d().k(), Localizer.b("UC.cch.default", num), true) != 0)
+        if (string.Compare(base.GetServerContext().GetTransferKind(), Localizer.b("UC.cch.default", num), true) != 0)
         {
-            throw new Exception(Localizer.b("UC.failed.equality.check", num) + base.d().k() + Localizer.b("UC.no.default.check", num));
+            throw new Exception(Localizer.b("UC.failed.equality.check", num) + base.GetServerContext().GetTransferKind() + Localizer.b("UC.no.default.check", num));
         }
     }
 
@@ -261,7 +261,7 @@ public class FileUpdater : FileDownloaderBase
         errorCode = ChannelOptions.Validate(channelOptions, true, true, stringBuilder);
         if (errorCode != ErrorCode2.Success)
         {
-            throw new Exception(ConfigStrings.c(errorCode));
+            throw new Exception(ConfigStrings.FormatErrorCode(errorCode));
         }
     }
 
@@ -272,11 +272,11 @@ public class FileUpdater : FileDownloaderBase
         {
             if (errorCode != ErrorCode2.Success)
             {
-                source.a(string.Format(Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
+                source.AddTraceLine(string.Format(Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.FormatErrorCode(errorCode)));
             }
             else
             {
-                source.a(Localizer.b("UC.success.error.string", num));
+                source.AddTraceLine(Localizer.b("UC.success.error.string", num));
             }
         }
     }
@@ -288,11 +288,11 @@ public class FileUpdater : FileDownloaderBase
         {
             if (errorCode != ErrorCode2.Success)
             {
-                source.a(string.Format(FileDownloaderBase.s + Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.c(errorCode)));
+                source.AddTraceLine(string.Format(FileDownloaderBase.LineIndent + Localizer.b("UC.failure.error.string", num), (int)errorCode, ConfigStrings.FormatErrorCode(errorCode)));
             }
             else
             {
-                source.a(FileDownloaderBase.s + Localizer.b("UC.success.error.string", num));
+                source.AddTraceLine(FileDownloaderBase.LineIndent + Localizer.b("UC.success.error.string", num));
             }
         }
     }
@@ -301,7 +301,7 @@ public class FileUpdater : FileDownloaderBase
     {
         if (source != null && !string.IsNullOrEmpty(message))
         {
-            source.a(FileDownloaderBase.s + message);
+            source.AddTraceLine(FileDownloaderBase.LineIndent + message);
         }
     }
 
@@ -309,35 +309,35 @@ public class FileUpdater : FileDownloaderBase
     {
         if (source != null && exception != null)
         {
-            source.c = true;
-            source.b();
-            source.a(FileDownloaderBase.s + ExceptionFormatter.Describe(exception, null));
+            source.fullTrace = true;
+            source.ApplyTraceLevel();
+            source.AddTraceLine(FileDownloaderBase.LineIndent + ExceptionFormatter.Describe(exception, null));
         }
     }
 
     public void OnMessageLogged(object sender, LogEntry entry)
     {
-        if (base.c() != null && entry != null)
+        if (base.GetTraceSource() != null && entry != null)
         {
-            base.c().a(entry.d());
+            base.GetTraceSource().AddTraceLine(entry.EntryText());
         }
     }
 
     private void FlushLog(string message)
     {
         int num = 15;
-        if (base.c() == null)
+        if (base.GetTraceSource() == null)
         {
             return;
         }
-        string[] lines = base.c().a();
+        string[] lines = base.GetTraceSource().GetTraceLines();
         if (lines == null || lines.Length == 0)
         {
             return;
         }
-        FileDownloaderBase.a();
-        FileDownloaderBase.b(Localizer.b("UC.reset.count.message", num));
-        base.a(LogLevel.c);
+        FileDownloaderBase.FlushTrace();
+        FileDownloaderBase.WriteTraceLine(Localizer.b("UC.reset.count.message", num));
+        base.SetLogLevel(LogLevel.c);
         for (int i = 0; i < lines.Length; i++)
         {
             string line = lines[i];
@@ -355,8 +355,8 @@ public class FileUpdater : FileDownloaderBase
                     line = line.Substring(0, start) + new string('*', count);
                 }
             }
-            FileDownloaderBase.b(line);
+            FileDownloaderBase.WriteTraceLine(line);
         }
-        base.a(LogLevel.d);
+        base.SetLogLevel(LogLevel.d);
     }
 }

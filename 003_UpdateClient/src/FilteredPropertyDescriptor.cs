@@ -58,7 +58,7 @@ public class FilteredPropertyDescriptor : PropertyDescriptor
                 return this.basePropertyDescriptor.IsReadOnly;
 
             // otherwise the component decides by the property's label..
-            return !this.property.p(attrib.Label);
+            return !this.property.AllowsEditing(attrib.Label);
         }
     }
 

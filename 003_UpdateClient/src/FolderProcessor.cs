@@ -125,7 +125,7 @@ public class FolderProcessor
 		}
 		catch (Exception ex)
 		{
-			result.a();
+			result.MarkFailed();
 			LogError(null, FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 12));
 			LogError(null, FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 12) + ex.Message);
 		}
@@ -454,11 +454,11 @@ public class FolderProcessor
 		{
 			string directory = directories[i];
 			Result result = this.ImportDirectory(directory, sourcePath, excludedNames, excludedPaths, retryNone, callback);
-			if (global::o.c(result))
+			if (global::o.IsSuccess(result))
 			{
 				succeeded = true;
 			}
-			if (global::o.b(result))
+			if (global::o.IsFailure(result))
 			{
 				failed = true;
 			}
@@ -486,7 +486,7 @@ public class FolderProcessor
 			{
 				if (callback != null)
 				{
-					callback.a(true);
+					callback.SetRunFailed(true);
 				}
 				return result;
 			}

@@ -36,11 +36,11 @@ public class FrameworkScanner : CacheBase
 			try
 			{
 				ArgumentBuilder builder = new ArgumentBuilder();
-				builder.a(eNetVersion);
-				builder.r();
-				if (builder.d() && !this.versions.ContainsKey(builder.c()))
+				builder.SetNetVersion(eNetVersion);
+				builder.DetectFramework();
+				if (builder.IsFrameworkInstalled() && !this.versions.ContainsKey(builder.GetNetVersionKey()))
 				{
-					this.versions.Add(builder.c(), builder);
+					this.versions.Add(builder.GetNetVersionKey(), builder);
 				}
 			}
 			catch (Exception)
@@ -74,7 +74,7 @@ public class FrameworkScanner : CacheBase
 		{
 			try
 			{
-				((ArgumentBuilder)this.versions.GetByIndex(i)).s();
+				((ArgumentBuilder)this.versions.GetByIndex(i)).ReportVersion();
 			}
 			catch (Exception)
 			{
@@ -175,11 +175,11 @@ public class FrameworkScanner : CacheBase
 			{
 				DictionaryEntry dictionaryEntry = (DictionaryEntry)obj;
 				ArgumentBuilder builder = (ArgumentBuilder)dictionaryEntry.Value;
-				if ((int)builder.h() < (int)version)
+				if ((int)builder.GetNetVersion() < (int)version)
 				{
 					continue;
 				}
-				bool isFull = FrameworkScanner.IsFullProfile(builder.h());
+				bool isFull = FrameworkScanner.IsFullProfile(builder.GetNetVersion());
 				if (!needsFull || isFull)
 				{
 					return true;

@@ -24,7 +24,7 @@ public static class FtpTransfer
 				{
 					throw;
 				}
-				FileDownloaderBase.b(prefix + ex.Message);
+				FileDownloaderBase.WriteTraceLine(prefix + ex.Message);
 			}
 		}
 		if (size >= 0 && new FileInfo(localPath).Length != size)
@@ -53,17 +53,17 @@ public static class FtpTransfer
 		{
 			Directory.CreateDirectory(directory);
 		}
-		string remotePath = FileDownloaderBase.a(context.f(), context.e(), context.d(), remoteName);
-		FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + context.h() + ":" + context.g() + remotePath);
+		string remotePath = FileDownloaderBase.CombineRemotePath(context.GetRoot(), context.GetFolder(), context.GetSubFolder(), remoteName);
+		FtpWebRequest request = (FtpWebRequest)WebRequest.Create("ftp://" + context.GetHost() + ":" + context.GetPort() + remotePath);
 		request.Method = WebRequestMethods.Ftp.DownloadFile;
 		request.UseBinary = true;
 		request.UsePassive = settings.Passive;
 		request.EnableSsl = settings.Secure;
 		request.Timeout = settings.Timeout * 1000;
 		request.Proxy = null;
-		if (!string.IsNullOrEmpty(context.c()))
+		if (!string.IsNullOrEmpty(context.GetAccountUser()))
 		{
-			request.Credentials = new NetworkCredential(context.c(), context.b());
+			request.Credentials = new NetworkCredential(context.GetAccountUser(), context.GetAccountPassword());
 		}
 		using (WebResponse response = request.GetResponse())
 		using (Stream input = response.GetResponseStream())

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 // A downloader's trace: the lines a transfer logged, and the trace level the c switch asks for (full or basic).
 public abstract class HostListSource
 {
-	public bool c;
+	public bool fullTrace;
 	protected bool bcn;
 	private readonly List<string> lines = new List<string>();
 
@@ -25,21 +25,21 @@ public abstract class HostListSource
 	{
 	}
 
-	public void f()
+	public void StartTrace()
 	{
 		lines.Clear();
 		OnStart();
 	}
 
-	public void e()
+	public void StopTrace()
 	{
 		OnStop();
 	}
 
-	public void b()
+	public void ApplyTraceLevel()
 	{
-		bcn = c;
-		if (c)
+		bcn = fullTrace;
+		if (fullTrace)
 		{
 			EnableFullTrace();
 		}
@@ -49,12 +49,12 @@ public abstract class HostListSource
 		}
 	}
 
-	public void a(string line)
+	public void AddTraceLine(string line)
 	{
 		lines.Add(line);
 	}
 
-	public string[] a()
+	public string[] GetTraceLines()
 	{
 		return lines.ToArray();
 	}

@@ -27,17 +27,17 @@ public class HttpFileDownloader : FileDownloaderBase
 
 	public HttpFileDownloader()
 	{
-		base.d(ProtocolName);
-		base.c(ProtocolDescription);
+		base.SetDownloaderName(ProtocolName);
+		base.SetDownloaderDescription(ProtocolDescription);
 		proxyResolver = null;
 		httpClient = null;
 	}
 
 	public HttpFileDownloader(ClientContext config, ProxyResolver authConfig)
 	{
-		base.d(ProtocolName);
-		base.c(ProtocolDescription);
-		a(config);
+		base.SetDownloaderName(ProtocolName);
+		base.SetDownloaderDescription(ProtocolDescription);
+		SetServerContext(config);
 		proxyResolver = authConfig;
 		httpClient = null;
 	}
@@ -79,15 +79,15 @@ public class HttpFileDownloader : FileDownloaderBase
 			throw new Exception(Localizer.b("", 11) + localFile + Localizer.b("", 11) + ex.Message);
 		}
 		flag = false;
-		text = FileDownloaderBase.a(base.d().f(), base.d().e(), base.d().d(), remoteFile);
+		text = FileDownloaderBase.CombineRemotePath(base.GetServerContext().GetRoot(), base.GetServerContext().GetFolder(), base.GetServerContext().GetSubFolder(), remoteFile);
 		try
 		{
 			EnsureConnected(enableTrace: true);
 			AttachProgressHandler();
 			KeepAlive(text);
-			if (FileDownloaderBase.f)
+			if (FileDownloaderBase.VerboseLog)
 			{
-				FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 11) + text);
+				FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 11) + text);
 			}
 			flag = httpClient.GetFile(localFile, text);
 			if (!flag)
@@ -119,14 +119,14 @@ public class HttpFileDownloader : FileDownloaderBase
 		catch
 		{
 			DeleteFile(localFile);
-			if (FileDownloaderBase.h)
+			if (FileDownloaderBase.TracingEnabled)
 			{
-				if (base.c() != null)
+				if (base.GetTraceSource() != null)
 				{
-					base.c().c = true;
-					((TraceSettings)base.c()).LoadConfigFile(TraceFilePath);
-					base.c().b();
-					base.c().a(FileDownloaderBase.s + Localizer.b("", 11));
+					base.GetTraceSource().fullTrace = true;
+					((TraceSettings)base.GetTraceSource()).LoadConfigFile(TraceFilePath);
+					base.GetTraceSource().ApplyTraceLevel();
+					base.GetTraceSource().AddTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 11));
 				}
 			}
 			if (httpClient != null)
@@ -143,9 +143,9 @@ public class HttpFileDownloader : FileDownloaderBase
 		}
 		finally
 		{
-			if (base.c() != null)
+			if (base.GetTraceSource() != null)
 			{
-				base.c().e();
+				base.GetTraceSource().StopTrace();
 			}
 		}
 	}
@@ -157,7 +157,7 @@ public class HttpFileDownloader : FileDownloaderBase
 		try
 		{
 			downloader = new HttpFileDownloader(config, authConfig);
-			downloader.e(setting);
+			downloader.SetLogPrefix(setting);
 			result = downloader.DownloadFile(localFile, remoteFile, fileSize, checksum);
 		}
 		finally
@@ -202,33 +202,33 @@ public class HttpFileDownloader : FileDownloaderBase
 	private void CreateClient()
 	{
 		httpClient = null;
-		if (FileDownloaderBase.f)
+		if (FileDownloaderBase.VerboseLog)
 		{
-			FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 18));
+			FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 18));
 		}
 		httpClient = new HttpClient();
 		httpClient.Initialize(ClientInfo.a);
-		httpClient.Secure = FileDownloaderBase.a(base.d().j(), true);
-		httpClient.Timeout = proxyResolver.g();
-		httpClient.KeepAlive = proxyResolver.f();
+		httpClient.Secure = FileDownloaderBase.ParseBoolOrDefault(base.GetServerContext().GetScheme(), true);
+		httpClient.Timeout = proxyResolver.GetTimeout();
+		httpClient.KeepAlive = proxyResolver.GetKeepAlive();
 		httpClient.ThrowError = true;
 		httpClient.ProxyHost = "";
 		httpClient.ProxyPort = 0;
 		httpClient.ProxyUser = "";
 		httpClient.ProxyPassword = "";
-		if (!string.IsNullOrEmpty(proxyResolver.k()))
+		if (!string.IsNullOrEmpty(proxyResolver.GetProxyHost()))
 		{
-			if (FileDownloaderBase.f)
+			if (FileDownloaderBase.VerboseLog)
 			{
-				FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 18));
+				FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 18));
 			}
-			httpClient.ProxyType = proxyResolver.m();
-			httpClient.ProxyHost = proxyResolver.k();
-			httpClient.ProxyPort = proxyResolver.j();
-			httpClient.ProxyUser = GetProxyUser(proxyResolver.i());
-			httpClient.ProxyPassword = GetProxyPassword(proxyResolver.h());
+			httpClient.ProxyType = proxyResolver.GetProxyType();
+			httpClient.ProxyHost = proxyResolver.GetProxyHost();
+			httpClient.ProxyPort = proxyResolver.GetProxyPort();
+			httpClient.ProxyUser = GetProxyUser(proxyResolver.GetConfiguredProxyUser());
+			httpClient.ProxyPassword = GetProxyPassword(proxyResolver.GetConfiguredProxyPassword());
 		}
-		base.a((HostListSource)null);
+		base.SetTraceSource((HostListSource)null);
 		httpClient.Trace = false;
 		httpClient.TraceFile = "";
 	}
@@ -237,25 +237,25 @@ public class HttpFileDownloader : FileDownloaderBase
 	{
 		if (httpClient.IsConnected)
 		{
-			if (FileDownloaderBase.f)
+			if (FileDownloaderBase.VerboseLog)
 			{
-				FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 13));
+				FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 13));
 			}
 			return;
 		}
-		if (FileDownloaderBase.f)
+		if (FileDownloaderBase.VerboseLog)
 		{
-			FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 13));
+			FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 13));
 		}
 		try
 		{
-			if (!string.IsNullOrEmpty(base.d().c()))
+			if (!string.IsNullOrEmpty(base.GetServerContext().GetAccountUser()))
 			{
-				httpClient.UserName = base.d().c();
-				httpClient.Password = base.d().b();
+				httpClient.UserName = base.GetServerContext().GetAccountUser();
+				httpClient.Password = base.GetServerContext().GetAccountPassword();
 			}
-			httpClient.Secure = IsSecureScheme(base.d().j());
-			string hostName = base.d().h();
+			httpClient.Secure = IsSecureScheme(base.GetServerContext().GetScheme());
+			string hostName = base.GetServerContext().GetHost();
 			if (hostName.StartsWith(HttpPrefix))
 			{
 				hostName = hostName.Substring(HttpPrefix.Length);
@@ -264,31 +264,31 @@ public class HttpFileDownloader : FileDownloaderBase
 			{
 				hostName = hostName.Substring(HttpsPrefix.Length);
 			}
-			if (!httpClient.Connect(hostName, base.d().g()))
+			if (!httpClient.Connect(hostName, base.GetServerContext().GetPort()))
 			{
 				throw new Exception((httpClient.LastError != 0) ? ErrorMessages.GetErrorMessage(httpClient.LastError) : Localizer.b("", 13));
 			}
 		}
 		catch (HttpClientException ex)
 		{
-			if (FileDownloaderBase.h)
+			if (FileDownloaderBase.TracingEnabled)
 			{
-				if (base.c() != null)
+				if (base.GetTraceSource() != null)
 				{
-					base.c().c = true;
-					((TraceSettings)base.c()).LoadConfigFile(TraceFilePath);
-					base.c().b();
-					base.c().a(FileDownloaderBase.s + Localizer.b("", 13) + ex.Message);
+					base.GetTraceSource().fullTrace = true;
+					((TraceSettings)base.GetTraceSource()).LoadConfigFile(TraceFilePath);
+					base.GetTraceSource().ApplyTraceLevel();
+					base.GetTraceSource().AddTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 13) + ex.Message);
 				}
 			}
-			if (FileDownloaderBase.g)
+			if (FileDownloaderBase.LogErrors)
 			{
-				FileDownloaderBase.a(Localizer.b("", 13));
+				FileDownloaderBase.WriteTraceError(Localizer.b("", 13));
 				for (Exception ex2 = ex; ex2 != null; ex2 = ex2.InnerException)
 				{
 					if (!string.IsNullOrEmpty(ex2.Message))
 					{
-						FileDownloaderBase.a(FileDownloaderBase.s + ex2.Message);
+						FileDownloaderBase.WriteTraceError(FileDownloaderBase.LineIndent + ex2.Message);
 					}
 				}
 			}
@@ -296,24 +296,24 @@ public class HttpFileDownloader : FileDownloaderBase
 		}
 		catch (Exception ex3)
 		{
-			if (FileDownloaderBase.h)
+			if (FileDownloaderBase.TracingEnabled)
 			{
-				if (base.c() != null)
+				if (base.GetTraceSource() != null)
 				{
-					base.c().c = true;
-					((TraceSettings)base.c()).LoadConfigFile(TraceFilePath);
-					base.c().b();
-					base.c().a(FileDownloaderBase.s + Localizer.b("", 13) + ex3.Message);
+					base.GetTraceSource().fullTrace = true;
+					((TraceSettings)base.GetTraceSource()).LoadConfigFile(TraceFilePath);
+					base.GetTraceSource().ApplyTraceLevel();
+					base.GetTraceSource().AddTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 13) + ex3.Message);
 				}
 			}
-			if (FileDownloaderBase.g)
+			if (FileDownloaderBase.LogErrors)
 			{
-				FileDownloaderBase.a(Localizer.b("", 13));
+				FileDownloaderBase.WriteTraceError(Localizer.b("", 13));
 				for (Exception innerException = ex3; innerException != null; innerException = innerException.InnerException)
 				{
 					if (!string.IsNullOrEmpty(innerException.Message))
 					{
-						FileDownloaderBase.a(FileDownloaderBase.s + innerException.Message);
+						FileDownloaderBase.WriteTraceError(FileDownloaderBase.LineIndent + innerException.Message);
 					}
 				}
 			}
@@ -323,17 +323,17 @@ public class HttpFileDownloader : FileDownloaderBase
 
 	private void ConfigureTrace(bool enableTrace)
 	{
-		if (!FileDownloaderBase.h || !enableTrace)
+		if (!FileDownloaderBase.TracingEnabled || !enableTrace)
 		{
 			return;
 		}
-		if (k)
+		if (traceStarted)
 		{
-			base.c().c = true;
-			base.c().b();
+			base.GetTraceSource().fullTrace = true;
+			base.GetTraceSource().ApplyTraceLevel();
 			return;
 		}
-		FileDownloaderBase.b(FileDownloaderBase.s + Localizer.b("", 14));
+		FileDownloaderBase.WriteTraceLine(FileDownloaderBase.LineIndent + Localizer.b("", 14));
 		try
 		{
 			if (!string.IsNullOrEmpty(TraceFilePath) && File.Exists(TraceFilePath))
@@ -343,26 +343,26 @@ public class HttpFileDownloader : FileDownloaderBase
 		}
 		catch (Exception ex)
 		{
-			FileDownloaderBase.a(null, FileDownloaderBase.t + Localizer.b("", 14) + ex.Message);
+			FileDownloaderBase.OnTraceError(null, FileDownloaderBase.ErrorLinePrefix + Localizer.b("", 14) + ex.Message);
 		}
-		a(new TraceSettings());
-		base.c().f();
-		base.c().c = true;
-		base.c().b();
+		SetTraceSource(new TraceSettings());
+		base.GetTraceSource().StartTrace();
+		base.GetTraceSource().fullTrace = true;
+		base.GetTraceSource().ApplyTraceLevel();
 		httpClient.Trace = true;
-		httpClient.TraceFlags = ((TraceSettings)base.c()).Options;
+		httpClient.TraceFlags = ((TraceSettings)base.GetTraceSource()).Options;
 		httpClient.TraceFile = TraceFilePath;
-		k = true;
+		traceStarted = true;
 	}
 
 	private void AttachProgressHandler()
 	{
-		if (httpClient == null || q)
+		if (httpClient == null || progressHandlerAttached)
 		{
 			return;
 		}
 		httpClient.OnProgress += HandleProgress;
-		q = true;
+		progressHandlerAttached = true;
 	}
 
 	private static bool IsSecureScheme(string scheme)
@@ -418,27 +418,27 @@ public class HttpFileDownloader : FileDownloaderBase
 
 	private void ValidateServer()
 	{
-		if (base.d() == null)
+		if (base.GetServerContext() == null)
 		{
 			throw new Exception(Localizer.b("", 9));
 		}
-		if (string.IsNullOrEmpty(base.d().h()))
+		if (string.IsNullOrEmpty(base.GetServerContext().GetHost()))
 		{
 			throw new Exception(Localizer.b("", 9));
 		}
 		try
 		{
 			IPAddress address;
-			if (IPAddress.TryParse(base.d().h(), out address))
+			if (IPAddress.TryParse(base.GetServerContext().GetHost(), out address))
 			{
-				string text = base.d().h();
+				string text = base.GetServerContext().GetHost();
 				if (!text.StartsWith(HttpPrefix) && !text.StartsWith(HttpsPrefix))
 				{
-					if (base.d().g() == 80)
+					if (base.GetServerContext().GetPort() == 80)
 					{
 						text = HttpPrefix + text;
 					}
-					else if (base.d().g() == 443)
+					else if (base.GetServerContext().GetPort() == 443)
 					{
 						text = HttpsPrefix + text;
 					}
@@ -447,7 +447,7 @@ public class HttpFileDownloader : FileDownloaderBase
 			}
 			else
 			{
-				string text2 = base.d().h();
+				string text2 = base.GetServerContext().GetHost();
 				if (!text2.StartsWith(HttpPrefix) && !text2.StartsWith(HttpsPrefix))
 				{
 					text2 = HttpsPrefix + text2;
@@ -459,23 +459,23 @@ public class HttpFileDownloader : FileDownloaderBase
 		{
 			throw new Exception(Localizer.b("", 9), ex);
 		}
-		if (string.IsNullOrEmpty(base.d().k()))
+		if (string.IsNullOrEmpty(base.GetServerContext().GetTransferKind()))
 		{
 			throw new Exception(Localizer.b("", 9));
 		}
-		if (string.Compare(base.d().k(), LookupKeys.LookupKey3, ignoreCase: true) != 0 && string.Compare(base.d().k(), LookupKeys.LookupKey4, ignoreCase: true) != 0)
+		if (string.Compare(base.GetServerContext().GetTransferKind(), LookupKeys.LookupKey3, ignoreCase: true) != 0 && string.Compare(base.GetServerContext().GetTransferKind(), LookupKeys.LookupKey4, ignoreCase: true) != 0)
 		{
-			throw new Exception(Localizer.b("", 9) + base.d().k() + Localizer.b("", 9));
+			throw new Exception(Localizer.b("", 9) + base.GetServerContext().GetTransferKind() + Localizer.b("", 9));
 		}
-		if (string.IsNullOrEmpty(base.d().j()))
-		{
-			throw new Exception(Localizer.b("", 9));
-		}
-		if (string.Compare(base.d().j(), Localizer.b("", 9), ignoreCase: true) != 0 && string.Compare(base.d().j(), Localizer.b("", 9), ignoreCase: true) != 0 && string.Compare(base.d().j(), LookupKeys.LookupKey3, ignoreCase: true) != 0 && string.Compare(base.d().j(), LookupKeys.LookupKey4, ignoreCase: true) != 0)
+		if (string.IsNullOrEmpty(base.GetServerContext().GetScheme()))
 		{
 			throw new Exception(Localizer.b("", 9));
 		}
-		if (base.d().g() < 21)
+		if (string.Compare(base.GetServerContext().GetScheme(), Localizer.b("", 9), ignoreCase: true) != 0 && string.Compare(base.GetServerContext().GetScheme(), Localizer.b("", 9), ignoreCase: true) != 0 && string.Compare(base.GetServerContext().GetScheme(), LookupKeys.LookupKey3, ignoreCase: true) != 0 && string.Compare(base.GetServerContext().GetScheme(), LookupKeys.LookupKey4, ignoreCase: true) != 0)
+		{
+			throw new Exception(Localizer.b("", 9));
+		}
+		if (base.GetServerContext().GetPort() < 21)
 		{
 			throw new Exception(Localizer.b("", 9));
 		}
@@ -487,7 +487,7 @@ public class HttpFileDownloader : FileDownloaderBase
 		{
 			throw new Exception(Localizer.b("", 10));
 		}
-		proxyResolver.a();
+		proxyResolver.ValidateProxyPort();
 	}
 
 	private void ResetKeepAlive()
@@ -522,7 +522,7 @@ public class HttpFileDownloader : FileDownloaderBase
 	{
 		if (e != null)
 		{
-			FileDownloaderBase.a(LimitChangedArgs.Create(0L, e.BytesCopied, e.BytesTotal, e.Percent));
+			FileDownloaderBase.RaiseProgressChanged(LimitChangedArgs.Create(0L, e.BytesCopied, e.BytesTotal, e.Percent));
 		}
 	}
 

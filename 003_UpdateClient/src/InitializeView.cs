@@ -16,13 +16,13 @@ public class InitializeView
 	}
 
 	// the run failed
-	public void a()
+	public void MarkFailed()
 	{
 		failed = true;
 	}
 
 	// some folder was imported (the grid reloads)
-	public bool b()
+	public bool AnySucceeded()
 	{
 		return succeeded;
 	}

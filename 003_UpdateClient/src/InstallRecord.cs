@@ -18,12 +18,12 @@ public class InstallRecord
 
 	public Architecture Architecture { get; private set; }
 
-	public bool a(string text)
+	public bool MatchesLabel(string text)
 	{
 		return string.Compare(label, text, true) == 0;
 	}
 
-	public bool a(int year, Version minimum)
+	public bool CoversVersion(int year, Version minimum)
 	{
 		if (ReleaseYear < 2015)
 		{
@@ -33,20 +33,20 @@ public class InstallRecord
 		{
 			return true;
 		}
-		return b(year, minimum);
+		return IsSameYearAndAtLeast(year, minimum);
 	}
 
-	public bool b(int year, Version minimum)
+	public bool IsSameYearAndAtLeast(int year, Version minimum)
 	{
 		return ReleaseYear == year && version != null && minimum != null && version.CompareTo(minimum) >= 0;
 	}
 
-	public Architecture c()
+	public Architecture GetRecordArchitecture()
 	{
 		return Architecture;
 	}
 
-	public int d()
+	public int GetRecordReleaseYear()
 	{
 		return ReleaseYear;
 	}

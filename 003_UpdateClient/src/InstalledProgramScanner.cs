@@ -38,7 +38,7 @@ public class InstalledProgramScanner : ComponentBase, CacheBase
 	{
 		if (InstalledProgramScanner.IsScanEnabled)
 		{
-			ComponentBase.c(new object[]
+			ComponentBase.WriteInfoLine(new object[]
 			{
 				Localizer.b("", 8)
 			});
@@ -136,15 +136,15 @@ public class InstalledProgramScanner : ComponentBase, CacheBase
 	{
 		try
 		{
-			ComponentBase.b();
-			ComponentBase.c(new object[]
+			ComponentBase.WriteBlankLine();
+			ComponentBase.WriteInfoLine(new object[]
 			{
 				Localizer.b("", 5),
 				true
 			});
 			if (this.versions == null || this.versions.Count == 0)
 			{
-				ComponentBase.c(new object[]
+				ComponentBase.WriteInfoLine(new object[]
 				{
 					ComponentBase.aae + Localizer.b("", 5)
 				});
@@ -152,7 +152,7 @@ public class InstalledProgramScanner : ComponentBase, CacheBase
 			}
 			foreach (string text in this.entries)
 			{
-				ComponentBase.c(new object[]
+				ComponentBase.WriteInfoLine(new object[]
 				{
 					ComponentBase.aae + text
 				});

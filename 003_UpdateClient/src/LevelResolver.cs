@@ -2,13 +2,13 @@
 public static class LevelResolver
 {
 	// minutes
-	public static int b(int value)
+	public static int MinutesToMilliseconds(int value)
 	{
 		return value * 60000;
 	}
 
 	// seconds
-	public static int c(int value)
+	public static int SecondsToMilliseconds(int value)
 	{
 		return value * 1000;
 	}

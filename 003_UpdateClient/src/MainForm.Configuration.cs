@@ -19,11 +19,11 @@ public partial class MainForm : Form
         ViewModes = ConnectionSettings4.SetDocument(ActiveConfig.GetDocument(), AppSettingsKey);
         Downloader.FtpNode = Downloader.HttpNode = ActiveConfig.FindNode(PathKey);
         Downloader.SecureFtpNode = ActiveConfig.FindNode(WcfSettingsKey);
-        ProxyResolver proxy = ProxyResolver.a(Downloader.HttpNode, true);
-        CertificateReportHandler.ProxyAddress = proxy.k();
-        CertificateReportHandler.Port = proxy.j();
-        CertificateReportHandler.Account = proxy.i();
-        CertificateReportHandler.Password = proxy.h();
+        ProxyResolver proxy = ProxyResolver.FromSettingsNode(Downloader.HttpNode, true);
+        CertificateReportHandler.ProxyAddress = proxy.GetProxyHost();
+        CertificateReportHandler.Port = proxy.GetProxyPort();
+        CertificateReportHandler.Account = proxy.GetConfiguredProxyUser();
+        CertificateReportHandler.Password = proxy.GetConfiguredProxyPassword();
     }
 
     private static void LogVerbose(string message)

@@ -17,7 +17,7 @@ public partial class MainForm : Form
         try
         {
             NotifyEmptyInfo();
-            if (ConfigGate.d())
+            if (ConfigGate.IsUacEnabled())
             {
                 LogInfo(logPrefix + Localizer.b("", key));
             }
@@ -29,7 +29,7 @@ public partial class MainForm : Form
 
             try
             {
-                if (ConfigGate.c())
+                if (ConfigGate.IsRunningElevated())
                 {
                     section += Localizer.b("", key);
                 }
@@ -41,7 +41,7 @@ public partial class MainForm : Form
             }
             catch (Exception err)
             {
-                if (ConfigGate.e())
+                if (ConfigGate.IsVerboseReporting())
                 {
                     LogWarning(logPrefix + section + Localizer.b("", key) + err.Message + Localizer.b("", key));
                 }
@@ -54,12 +54,12 @@ public partial class MainForm : Form
             section = Localizer.b("", key);
             try
             {
-                var state = ConfigGate.b();
-                LogInfo(logPrefix + section + ConfigGate.a(state));
+                var state = ConfigGate.GetCurrentUserType();
+                LogInfo(logPrefix + section + ConfigGate.GetUserTypeName(state));
             }
             catch (Exception err)
             {
-                if (ConfigGate.e())
+                if (ConfigGate.IsVerboseReporting())
                 {
                     LogWarning(logPrefix + section + Localizer.b("", key) + err.Message + Localizer.b("", key));
                 }
@@ -73,25 +73,25 @@ public partial class MainForm : Form
         {
         }
 
-        AccessControl2.a();
+        AccessControl2.LoadUserRoles();
         NotifyEmptyInfo();
-        result = AccessControl2.h();
+        result = AccessControl2.IsInAdminRole();
         LogInfo(logPrefix + Localizer.b("", key) + result.ToString());
-        result = AccessControl2.g();
+        result = AccessControl2.IsInPowerUserRole();
         LogInfo(logPrefix + Localizer.b("", key) + result.ToString());
-        result = AccessControl2.f();
+        result = AccessControl2.IsInUserRole();
         LogInfo(logPrefix + Localizer.b("", key) + result.ToString());
-        result = AccessControl2.e();
+        result = AccessControl2.IsInGuestRole();
         LogInfo(logPrefix + Localizer.b("", key) + result.ToString());
 
-        if (AccessControl2.c())
+        if (AccessControl2.IsProcessElevated())
         {
             LogInfo(logPrefix + Localizer.b("", key));
         }
-        LogInfo(logPrefix + Localizer.b("", key) + AccessControl2.d());
-        if (!string.IsNullOrEmpty(AccessControl2.b()))
+        LogInfo(logPrefix + Localizer.b("", key) + AccessControl2.CurrentRoleName());
+        if (!string.IsNullOrEmpty(AccessControl2.RoleCheckError()))
         {
-            LogInfo(logPrefix + Localizer.b("", key) + AccessControl2.b());
+            LogInfo(logPrefix + Localizer.b("", key) + AccessControl2.RoleCheckError());
         }
     }
 

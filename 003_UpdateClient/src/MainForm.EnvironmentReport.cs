@@ -161,7 +161,7 @@ public partial class MainForm : Form
         LogInfo(Localizer.b("", 1));
         try
         {
-            LogInfo(string.Format(Localizer.b("", 1), logPrefix, HostInfo.a()));
+            LogInfo(string.Format(Localizer.b("", 1), logPrefix, HostInfo.GetMachineName()));
         }
         catch
         {
@@ -188,7 +188,7 @@ public partial class MainForm : Form
         {
             LogInfo(logPrefix + Localizer.b("", 1));
         }
-        LogInfo(string.Format(Localizer.b("", 1), logPrefix, global::SystemInfo.f()));
+        LogInfo(string.Format(Localizer.b("", 1), logPrefix, global::SystemInfo.GetThirdSwitchName()));
         try
         {
             TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);

@@ -22,7 +22,7 @@ public partial class MainForm : Form
 			NotifyEmptyInfo();
 			return;
 		}
-		if (!ConfigGate.c())
+		if (!ConfigGate.IsRunningElevated())
 		{
 			MessageBox.Show(Localizer.b("", num), Localizer.b("", num), MessageBoxButtons.OK);
 			LogError(logPrefix + Localizer.b("", num));
@@ -162,14 +162,14 @@ public partial class MainForm : Form
 		try
 		{
 			string suffix = Localizer.b("", num);
-			MessageBox.Show(e.a() + suffix, e.b(), MessageBoxButtons.OK);
+			MessageBox.Show(e.MessageText() + suffix, e.CaptionText(), MessageBoxButtons.OK);
 			NodeTreeManager.Rebuild();
 			SelectTab(activeTab);
 		}
 		catch
 		{
 			LogError(Localizer.b("", num));
-			LogError(logPrefix + e.a());
+			LogError(logPrefix + e.MessageText());
 		}
 	}
 
@@ -183,10 +183,10 @@ public partial class MainForm : Form
 		{
 			int interval = 100;
 			configLoader = new ConfigLoader2(interval, Localizer.b("", num));
-			configLoader.e();
-			configLoader.c(new EventHandler(OnProgressComplete));
+			configLoader.SetFireOnce();
+			configLoader.AddTickHandler(new EventHandler(OnProgressComplete));
 		}
-		configLoader.d();
+		configLoader.RestartTimer();
 	}
 
 	private void OnProgressComplete(object sender, EventArgs e)

@@ -31,7 +31,7 @@ public partial class MainForm : System.Windows.Forms.Form
             original.RefreshState();
 
             XmlConfigNode configNode = XmlConfigNode.FromNode(original.SettingsNode());
-            XmlElement settingsElement = (XmlElement)(object)configNode.c();
+            XmlElement settingsElement = (XmlElement)(object)configNode.GetEditedNode();
 
             PropertyEditorForm editor = new PropertyEditorForm(templateRoot, settingsElement);
             editor.centerToScreen();
@@ -43,7 +43,7 @@ public partial class MainForm : System.Windows.Forms.Form
 
             configNode.LoadNode();
             configNode.TransformValues();
-            ProxyConfig edited = ProxyConfig.FromXmlNode(configNode.c());
+            ProxyConfig edited = ProxyConfig.FromXmlNode(configNode.GetEditedNode());
 
             if (ProxyConfig.AreEqual(original, edited))
             {
@@ -57,7 +57,7 @@ public partial class MainForm : System.Windows.Forms.Form
             edited.GetText();
             edited.CopyTo(ActiveConfig.FindNode(PathKey));
             ActiveConfig.Populate();
-            LogInfo(ConnectionSettings.a(ActiveConfig.FindNode(PathKey), true).c());
+            LogInfo(ConnectionSettings.FromSettingsNode(ActiveConfig.FindNode(PathKey), true).ToLogLine());
             this.ShutdownSession();
         }
         catch (Exception ex)
@@ -112,11 +112,11 @@ public partial class MainForm : System.Windows.Forms.Form
                     }
                     else
                     {
-                        detail = ConfigStrings.c(result);
+                        detail = ConfigStrings.FormatErrorCode(result);
                         LogError(logPrefix + detail);
                         message = detail.Contains(failurePrefix) ? detail : failurePrefix + detail;
 
-                        if (ConfigStrings.a(result))
+                        if (ConfigStrings.IsProxyError(result))
                         {
                             detail = Localizer.b("", 14);
                             LogDetail(logPrefix + detail);

@@ -130,7 +130,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x86;
 		try
 		{
-			if (VersionUtil.a(version, AppStrings.MinimumVersion))
+			if (VersionUtil.IsRedistPresent(version, AppStrings.MinimumVersion))
 			{
 				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥウグ", 12), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆただ", 12));
 				return;
@@ -164,7 +164,7 @@ public partial class MainForm : Form
 		eVCRedistVersion version = UtilityCommon.eVCRedistVersion.eVCR2022x64;
 		try
 		{
-			if (VersionUtil.a(version, AppStrings.MinimumVersion))
+			if (VersionUtil.IsRedistPresent(version, AppStrings.MinimumVersion))
 			{
 				MessageBox.Show(string.Format(Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきくぼげござじずぞだぢづでどばびぶべぼぱひぴふぷへぺほぼぽまみむめもゃやゅゆょよらりるれろわをんゔゕゖ゙゚゛゜ゝゞゟ゠ァアィイゥるれろわをんゔ", 11), VcRedistDetector.GetDisplayName(version), AppStrings.MinimumVersion.ToString(4)), Localizer.b("ﻛﮐﺏ箐礒鲔픖楘漚鹜✞①㤢っしゆたきく", 11));
 				return;

@@ -246,7 +246,7 @@ public partial class MainForm : Form
 
             kt0 = XmlConfigNode.FromNode(ActiveConfig.FindNode(s));
 
-            it = kt0.c().ParentNode as XmlElement;
+            it = kt0.GetEditedNode().ParentNode as XmlElement;
             wcs = new Installer::ProxySettings();
             UtilityCommon.PropertyGrid.Serializer.ReadObject(wcs, it, s);
             spc4 = (Installer::ProxySettings)wcs.Clone();
@@ -269,12 +269,12 @@ public partial class MainForm : Form
 
             UtilityCommon.PropertyGrid.Serializer.WriteObject(spc4, it, s);
             kt0.LoadNode();
-            ConfigLoader3.FromNode(kt0.c()).SaveTo(ActiveConfig.FindNode(s));
+            ConfigLoader3.FromNode(kt0.GetEditedNode()).SaveTo(ActiveConfig.FindNode(s));
             ShutdownSession();
-            ActiveProfile = ChannelOptions.a(ActiveConfig.FindNode(s), true);
+            ActiveProfile = ChannelOptions.FromSettingsNode(ActiveConfig.FindNode(s), true);
             NotifyEmptyInfo();
 
-            LogInfo(ActiveProfile.ac());
+            LogInfo(ActiveProfile.DescribeForLog());
 
             StopWorker();
         }
@@ -326,7 +326,7 @@ public partial class MainForm : Form
 
             k = XmlConfigNode.FromNode(before.SettingsNode());
 
-            xe = (XmlElement)k.c();
+            xe = (XmlElement)k.GetEditedNode();
 
             PropertyEditorForm pef = new PropertyEditorForm(xe0, xe);
 
@@ -339,7 +339,7 @@ public partial class MainForm : Form
 
             k.LoadNode();
             k.TransformValues();
-            after = ProxyConfig.FromXmlNode(k.c());
+            after = ProxyConfig.FromXmlNode(k.GetEditedNode());
 
             if (ProxyConfig.AreEqual(before, after))
             {
@@ -354,7 +354,7 @@ public partial class MainForm : Form
             after.CopyTo(ActiveConfig.FindNode(PathKey));
             ActiveConfig.Populate();
 
-            LogInfo(ProxyResolver.a(ActiveConfig.FindNode(PathKey), true).c());
+            LogInfo(ProxyResolver.FromSettingsNode(ActiveConfig.FindNode(PathKey), true).ToLogLine());
 
             ShutdownSession();
         }

@@ -146,10 +146,10 @@ public partial class MainForm : Form
         else
         {
             NodeTreeManager.AddItem(entry);
-            if (entry.f() == LogLevel.b)
+            if (entry.EntryCommand() == LogLevel.b)
                 logBox.Clear();
             else
-                logBox.AppendText(entry.d() + Environment.NewLine);
+                logBox.AppendText(entry.EntryText() + Environment.NewLine);
         }
     }
 }

@@ -56,19 +56,19 @@ public class NetworkDiagnostics : ReportBase
 	{
 		try
 		{
-			if (ReportBase.a(Messages))
+			if (ReportBase.WriteNoticeLines(Messages))
 			{
 				Diagnose();
 			}
 			else
 			{
-				ReportBase.a(null, Localizer.b("", 9));
+				ReportBase.WriteError(null, Localizer.b("", 9));
 			}
 		}
 		catch (Exception ex)
 		{
-			ReportBase.a();
-			ReportBase.a(null, ex.Message);
+			ReportBase.WriteBlankLine();
+			ReportBase.WriteError(null, ex.Message);
 		}
 	}
 
@@ -78,15 +78,15 @@ public class NetworkDiagnostics : ReportBase
 		bool networkAvailable = false;
 		try
 		{
-			ReportBase.a();
-			base.g();
+			ReportBase.WriteBlankLine();
+			base.WriteTimestamp();
 			DiagnosticSession.aqd = Header();
 			DiagnosticSession.aqe = outputMode;
 			DiagnosticSession session = new DiagnosticSession();
-			bool sessionReady = session.i();
-			base.e();
-			base.d();
-			base.c();
+			bool sessionReady = session.HasProxyToTest();
+			base.WriteUserAndMachine();
+			base.WriteOsVersion();
+			base.WriteRuntimeVersion();
 			if (string.Compare(Environment.UserDomainName, Localizer.b("", 17), true) == 0)
 			{
 				pingTarget = domainHost;
@@ -97,34 +97,34 @@ public class NetworkDiagnostics : ReportBase
 			}
 
 			Cursor.Current = Cursors.WaitCursor;
-			ReportBase.a();
-			ReportBase.a(Header() + Localizer.b("", 17), true);
+			ReportBase.WriteBlankLine();
+			ReportBase.WriteEmphasizedInfo(Header() + Localizer.b("", 17), true);
 			started = DateTime.Now;
-			ReportBase.a();
-			ReportBase.c(ReportBase.rz + Localizer.b("", 17));
+			ReportBase.WriteBlankLine();
+			ReportBase.WriteInfo(ReportBase.SectionIndent + Localizer.b("", 17));
 			networkAvailable = false;
 			try
 			{
 				networkAvailable = NetworkInterface.GetIsNetworkAvailable();
 				if (networkAvailable)
 				{
-					ReportBase.c(ReportBase.sa + Localizer.b("", 17));
+					ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
 				}
 				else
 				{
-					ReportBase.a(null, ReportBase.sa + Localizer.b("", 17));
+					ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17));
 				}
 			}
 			catch (Exception ex)
 			{
-				ReportBase.a(null, ReportBase.sa + ex.Message);
+				ReportBase.WriteError(null, ReportBase.ItemIndent + ex.Message);
 			}
 
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
 			NetworkInterface[] interfaces = null;
 			try
 			{
-				ReportBase.c(Localizer.b("", 17));
+				ReportBase.WriteInfo(Localizer.b("", 17));
 				interfaces = NetworkInterface.GetAllNetworkInterfaces();
 				if (interfaces != null && interfaces.Length != 0)
 				{
@@ -133,23 +133,23 @@ public class NetworkDiagnostics : ReportBase
 					{
 						if (adapter != null)
 						{
-							adapters.AppendFormat(ReportBase.sa + Localizer.b("", 17), adapter.Name, adapter.Description, adapter.NetworkInterfaceType, adapter.OperationalStatus);
+							adapters.AppendFormat(ReportBase.ItemIndent + Localizer.b("", 17), adapter.Name, adapter.Description, adapter.NetworkInterfaceType, adapter.OperationalStatus);
 							adapters.AppendLine();
 						}
 					}
-					ReportBase.c(adapters.ToString());
+					ReportBase.WriteInfo(adapters.ToString());
 				}
 				else
 				{
-					ReportBase.a(null, ReportBase.sa + Localizer.b("", 17));
+					ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17));
 				}
 			}
 			catch (Exception ex)
 			{
-				ReportBase.a(null, ReportBase.sa + ex.Message);
+				ReportBase.WriteError(null, ReportBase.ItemIndent + ex.Message);
 			}
 
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
 			IPAddress[] legacyAddresses = null;
 			string legacyError = null;
 			bool legacyResolved = false;
@@ -190,137 +190,137 @@ public class NetworkDiagnostics : ReportBase
 				resolveError = ex.Message;
 			}
 
-			ReportBase.c(ReportBase.rz + SecondaryStatus() + Localizer.b("", 17));
-			ReportBase.c(ReportBase.sa + Localizer.b("", 17));
+			ReportBase.WriteInfo(ReportBase.SectionIndent + SecondaryStatus() + Localizer.b("", 17));
+			ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
 			if (legacyAddresses != null)
 			{
 				foreach (IPAddress address in legacyAddresses)
 				{
-					ReportBase.c(ReportBase.sb + address.ToString());
+					ReportBase.WriteInfo(ReportBase.DetailIndent + address.ToString());
 				}
 				if (!string.IsNullOrEmpty(legacyError))
 				{
-					ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + legacyError);
+					ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + legacyError);
 				}
 			}
 			else if (string.IsNullOrEmpty(legacyError))
 			{
-				ReportBase.a(null, ReportBase.sb + Localizer.b("", 17));
+				ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17));
 			}
 			else
 			{
-				ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + legacyError);
+				ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + legacyError);
 			}
 
-			ReportBase.c(ReportBase.sa + Localizer.b("", 17));
+			ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
 			if (addresses != null)
 			{
 				foreach (IPAddress address in addresses)
 				{
-					ReportBase.c(ReportBase.sb + address.ToString());
+					ReportBase.WriteInfo(ReportBase.DetailIndent + address.ToString());
 				}
 				if (!string.IsNullOrEmpty(resolveError))
 				{
-					ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + resolveError);
+					ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + resolveError);
 				}
 			}
 			else if (string.IsNullOrEmpty(resolveError))
 			{
-				ReportBase.a(null, ReportBase.sb + Localizer.b("", 17));
+				ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17));
 			}
 			else
 			{
-				ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + resolveError);
+				ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + resolveError);
 			}
 
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
 			PingMonitor hostPing = new PingMonitor();
 			hostPing.Ping(host);
-			ReportBase.c(Localizer.b("", 17) + hostPing.Address);
-			ReportBase.c(ReportBase.sa + Localizer.b("", 17) + hostPing.Busy.ToString());
+			ReportBase.WriteInfo(Localizer.b("", 17) + hostPing.Address);
+			ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17) + hostPing.Busy.ToString());
 			if (!string.IsNullOrEmpty(hostPing.ErrorMessage))
 			{
-				ReportBase.a(null, ReportBase.sa + Localizer.b("", 17) + hostPing.ErrorMessage);
+				ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17) + hostPing.ErrorMessage);
 			}
 			if (!string.IsNullOrEmpty(hostPing.Status))
 			{
-				ReportBase.a(null, ReportBase.sa + Localizer.b("", 17));
+				ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17));
 				try
 				{
 					string[] lines = hostPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 					foreach (string line in lines)
 					{
-						ReportBase.a(null, ReportBase.sb + line);
+						ReportBase.WriteError(null, ReportBase.DetailIndent + line);
 					}
 				}
 				catch (Exception ex)
 				{
-					ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + ex.Message);
+					ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + ex.Message);
 				}
 			}
 
-			ReportBase.a();
-			ReportBase.b();
+			ReportBase.WriteBlankLine();
+			ReportBase.PumpWindowEvents();
 			PingMonitor targetPing = new PingMonitor();
 			targetPing.Ping(pingTarget);
-			ReportBase.c(Localizer.b("", 17) + targetPing.Address);
-			ReportBase.c(ReportBase.sa + Localizer.b("", 17) + targetPing.Busy.ToString());
+			ReportBase.WriteInfo(Localizer.b("", 17) + targetPing.Address);
+			ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17) + targetPing.Busy.ToString());
 			if (!string.IsNullOrEmpty(targetPing.ErrorMessage))
 			{
-				ReportBase.a(null, ReportBase.sa + Localizer.b("", 17) + targetPing.ErrorMessage);
+				ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17) + targetPing.ErrorMessage);
 			}
 			if (!string.IsNullOrEmpty(targetPing.Status))
 			{
-				ReportBase.a(null, ReportBase.sa + Localizer.b("", 17));
+				ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17));
 				try
 				{
 					string[] lines = targetPing.Status.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
 					foreach (string line in lines)
 					{
-						ReportBase.a(null, ReportBase.sb + line);
+						ReportBase.WriteError(null, ReportBase.DetailIndent + line);
 					}
 				}
 				catch (Exception ex)
 				{
-					ReportBase.a(null, ReportBase.sb + Localizer.b("", 17) + ex.Message);
+					ReportBase.WriteError(null, ReportBase.DetailIndent + Localizer.b("", 17) + ex.Message);
 				}
 			}
 
-			ReportBase.a();
-			ReportBase.b();
-			if (ReportBase.rt)
+			ReportBase.WriteBlankLine();
+			ReportBase.PumpWindowEvents();
+			if (ReportBase.TraceRouteEnabled)
 			{
-				ReportBase.c(Localizer.b("", 17) + host);
+				ReportBase.WriteInfo(Localizer.b("", 17) + host);
 				TraceRouteScanner scanner = new TraceRouteScanner();
 				if (scanner.RunTrace(host))
 				{
-					ReportBase.c(ReportBase.sa + Localizer.b("", 17));
+					ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
 				}
 				else
 				{
-					ReportBase.a(null, ReportBase.sa + Localizer.b("", 17) + host);
+					ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17) + host);
 				}
-				ReportBase.a();
-				ReportBase.b();
+				ReportBase.WriteBlankLine();
+				ReportBase.PumpWindowEvents();
 			}
 
-			ReportBase.c(Localizer.b("", 17) + host);
-			ReportBase.c(ReportBase.sa + Localizer.b("", 17));
-			ReportBase.a();
+			ReportBase.WriteInfo(Localizer.b("", 17) + host);
+			ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
+			ReportBase.WriteBlankLine();
 			try
 			{
 				try
 				{
 					if (sessionReady)
 					{
-						session.f();
-						ReportBase.a();
-						ReportBase.a(Header() + Localizer.b("", 17), true);
-						session.h();
-						if (session.v() > 1)
+						session.WriteProxySettings();
+						ReportBase.WriteBlankLine();
+						ReportBase.WriteEmphasizedInfo(Header() + Localizer.b("", 17), true);
+						session.BuildProxyRules();
+						if (session.ProxyRuleCount() > 1)
 						{
 							StringBuilder prompt = new StringBuilder();
-							prompt.AppendFormat(Localizer.b("", 17), session.v(), PrimaryStatus());
+							prompt.AppendFormat(Localizer.b("", 17), session.ProxyRuleCount(), PrimaryStatus());
 							prompt.AppendLine();
 							prompt.AppendLine();
 							prompt.AppendFormat(Localizer.b("", 17));
@@ -331,31 +331,31 @@ public class NetworkDiagnostics : ReportBase
 							prompt.AppendFormat(Localizer.b("", 17));
 							if (MessageBox.Show(prompt.ToString(), AppStrings.ProxyLabel, MessageBoxButtons.OKCancel) == DialogResult.Cancel)
 							{
-								ReportBase.c(Localizer.b("", 17));
+								ReportBase.WriteInfo(Localizer.b("", 17));
 								return;
 							}
 						}
-						session.g();
-						session.d();
-						session.c();
-						session.b();
+						session.ConnectToRulePorts();
+						session.RequestRuleAnswers();
+						session.WriteRuleResults();
+						session.WriteResultCounts();
 					}
 					else
 					{
-						ReportBase.a();
-						ReportBase.a(Header() + Localizer.b("", 17), true);
-						ReportBase.a();
-						ReportBase.c(ReportBase.sa + Localizer.b("", 17));
+						ReportBase.WriteBlankLine();
+						ReportBase.WriteEmphasizedInfo(Header() + Localizer.b("", 17), true);
+						ReportBase.WriteBlankLine();
+						ReportBase.WriteInfo(ReportBase.ItemIndent + Localizer.b("", 17));
 					}
 				}
 				catch (Exception ex)
 				{
-					ReportBase.a(null, ReportBase.sa + Localizer.b("", 17) + ex.Message);
+					ReportBase.WriteError(null, ReportBase.ItemIndent + Localizer.b("", 17) + ex.Message);
 				}
 			}
 			finally
 			{
-				ReportBase.b();
+				ReportBase.PumpWindowEvents();
 			}
 
 			StringBuilder summary = new StringBuilder();
@@ -381,12 +381,12 @@ public class NetworkDiagnostics : ReportBase
 				summary.AppendFormat(Localizer.b("", 17), SecondaryStatus());
 				summary.AppendLine();
 			}
-			else if (legacyResolved || resolved || session.m() || session.l())
+			else if (legacyResolved || resolved || session.ManualProxySucceeded() || session.IsTestRunning())
 			{
 				if (hostPing.Succeeded && !hostPing.Busy && targetPing.Succeeded && !targetPing.Busy)
 				{
-					AccessControl2.a();
-					if (AccessControl2.h())
+					AccessControl2.LoadUserRoles();
+					if (AccessControl2.IsInAdminRole())
 					{
 						summary.AppendLine(Localizer.b("", 17));
 					}
@@ -406,25 +406,25 @@ public class NetworkDiagnostics : ReportBase
 			{
 				summary.AppendFormat(Localizer.b("", 17), PrimaryStatus());
 			}
-			else if (session.m() || session.l())
+			else if (session.ManualProxySucceeded() || session.IsTestRunning())
 			{
-				if (session.m())
+				if (session.ManualProxySucceeded())
 				{
 					summary.AppendFormat(Localizer.b("", 17), PrimaryStatus());
 				}
-				else if (session.l())
+				else if (session.IsTestRunning())
 				{
 					summary.AppendFormat(Localizer.b("", 17), PrimaryStatus());
 				}
 			}
-			else if (session.v() > 1)
+			else if (session.ProxyRuleCount() > 1)
 			{
 				summary.AppendLine(Localizer.b("", 17));
 			}
 
 			if (networkAvailable)
 			{
-				if (session.s() != 0)
+				if (session.SucceededRuleCount() != 0)
 				{
 					summary.AppendFormat(Localizer.b("", 17), PrimaryStatus());
 				}
@@ -436,50 +436,50 @@ public class NetworkDiagnostics : ReportBase
 
 			if (summary.Length > 0)
 			{
-				ReportBase.a();
-				ReportBase.a(Localizer.b("", 17), true);
-				ReportBase.a();
-				ReportBase.c(summary.ToString());
+				ReportBase.WriteBlankLine();
+				ReportBase.WriteEmphasizedInfo(Localizer.b("", 17), true);
+				ReportBase.WriteBlankLine();
+				ReportBase.WriteInfo(summary.ToString());
 			}
 			if (session != null)
 			{
-				ReportBase.a();
-				ReportBase.c(Localizer.b("", 17));
-				ReportBase.a();
-				ReportBase.a(Localizer.b("", 17));
-				ReportBase.a();
-				ReportBase.a(Localizer.b("", 17));
-				ReportBase.a(Localizer.b("", 17));
-				ReportBase.a(Localizer.b("", 17));
-				ReportBase.a(string.Format(Localizer.b("", 17), AppConstants.SecondaryKey));
+				ReportBase.WriteBlankLine();
+				ReportBase.WriteInfo(Localizer.b("", 17));
+				ReportBase.WriteBlankLine();
+				ReportBase.WriteNotice(Localizer.b("", 17));
+				ReportBase.WriteBlankLine();
+				ReportBase.WriteNotice(Localizer.b("", 17));
+				ReportBase.WriteNotice(Localizer.b("", 17));
+				ReportBase.WriteNotice(Localizer.b("", 17));
+				ReportBase.WriteNotice(string.Format(Localizer.b("", 17), AppConstants.SecondaryKey));
 			}
 
 			TimeSpan elapsed = DateTime.Now.Subtract(started);
-			ReportBase.a();
-			ReportBase.c(Localizer.b("", 17));
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
+			ReportBase.WriteInfo(Localizer.b("", 17));
+			ReportBase.WriteBlankLine();
 			if (summary.Length > 0)
 			{
 				MessageBox.Show(summary.ToString(), AppStrings.ProxyLabel, MessageBoxButtons.OK);
 			}
 			if (elapsed.TotalSeconds < 120d)
 			{
-				ReportBase.c(Localizer.b("", 17) + elapsed.TotalSeconds.ToString(Localizer.b("", 17), CultureInfo.InvariantCulture) + Localizer.b("", 17));
+				ReportBase.WriteInfo(Localizer.b("", 17) + elapsed.TotalSeconds.ToString(Localizer.b("", 17), CultureInfo.InvariantCulture) + Localizer.b("", 17));
 			}
 			else
 			{
-				ReportBase.c(Localizer.b("", 17) + elapsed.Minutes.ToString(CultureInfo.InvariantCulture) + Localizer.b("", 17));
+				ReportBase.WriteInfo(Localizer.b("", 17) + elapsed.Minutes.ToString(CultureInfo.InvariantCulture) + Localizer.b("", 17));
 			}
 		}
 		catch (Exception ex)
 		{
 			int entryId = EntryRegistry.Register(new MessageStep());
-			ReportBase.a(entryId, Localizer.b("", 17));
-			ReportBase.a(entryId, Localizer.b("", 17) + ex.Message);
+			ReportBase.WriteError(entryId, Localizer.b("", 17));
+			ReportBase.WriteError(entryId, Localizer.b("", 17) + ex.Message);
 		}
 		finally
 		{
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
 		}
 		Cursor.Current = Cursors.Default;
 	}
@@ -491,19 +491,19 @@ public class NetworkDiagnostics : ReportBase
 	{
 		try
 		{
-			if (ReportBase.a(Messages))
+			if (ReportBase.WriteNoticeLines(Messages))
 			{
 				RunSession();
 			}
 			else
 			{
-				ReportBase.a(null, Localizer.b("", 10));
+				ReportBase.WriteError(null, Localizer.b("", 10));
 			}
 		}
 		catch (Exception ex)
 		{
-			ReportBase.a();
-			ReportBase.a(null, ex.Message);
+			ReportBase.WriteBlankLine();
+			ReportBase.WriteError(null, ex.Message);
 		}
 	}
 
@@ -515,27 +515,27 @@ public class NetworkDiagnostics : ReportBase
 			DiagnosticSession.aqd = Header();
 			DiagnosticSession.aqe = outputMode;
 			DiagnosticSession session = new DiagnosticSession();
-			if (!session.i())
+			if (!session.HasProxyToTest())
 			{
-				ReportBase.c(Localizer.b("", 12));
+				ReportBase.WriteInfo(Localizer.b("", 12));
 				return;
 			}
-			session.h();
-			session.e();
-			ReportBase.a();
-			int issueCount = session.v();
-			ReportBase.c(issueCount.ToString() + Localizer.b("", 12));
-			ReportBase.a();
+			session.BuildProxyRules();
+			session.WriteRuleList();
+			ReportBase.WriteBlankLine();
+			int issueCount = session.ProxyRuleCount();
+			ReportBase.WriteInfo(issueCount.ToString() + Localizer.b("", 12));
+			ReportBase.WriteBlankLine();
 		}
 		catch (Exception ex)
 		{
 			int entryId = EntryRegistry.Register(new MessageStep());
-			ReportBase.a(entryId, Localizer.b("", 12));
-			ReportBase.a(entryId, Localizer.b("", 12) + ex.Message);
+			ReportBase.WriteError(entryId, Localizer.b("", 12));
+			ReportBase.WriteError(entryId, Localizer.b("", 12) + ex.Message);
 		}
 		finally
 		{
-			ReportBase.a();
+			ReportBase.WriteBlankLine();
 		}
 		Cursor.Current = Cursors.Default;
 	}

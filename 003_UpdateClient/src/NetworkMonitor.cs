@@ -138,10 +138,10 @@ public class NetworkMonitor
         if (NetworkMonitor.checkTimer == null)
         {
             NetworkMonitor.checkTimer = new ConfigLoader2(4000, Localizer.b("", 15));
-            NetworkMonitor.checkTimer.e();
-            NetworkMonitor.checkTimer.c(new EventHandler(NetworkMonitor.OnCheckTimer));
+            NetworkMonitor.checkTimer.SetFireOnce();
+            NetworkMonitor.checkTimer.AddTickHandler(new EventHandler(NetworkMonitor.OnCheckTimer));
         }
-        NetworkMonitor.checkTimer.d();
+        NetworkMonitor.checkTimer.RestartTimer();
     }
 
     private static void OnCheckTimer(object sender, EventArgs e)

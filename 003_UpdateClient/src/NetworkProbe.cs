@@ -369,34 +369,34 @@ public class NetworkProbe : ComponentBase, CacheBase
 
     public override void WriteReport()
     {
-        ComponentBase.b();
-        ComponentBase.c(new object[] { Localizer.b("", 10), true });
+        ComponentBase.WriteBlankLine();
+        ComponentBase.WriteInfoLine(new object[] { Localizer.b("", 10), true });
         try
         {
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.GetDomain() + Localizer.b("", 10) });
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.GetDomain() + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             if (this.networkAvailable.HasValue)
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.networkAvailable.ToString() });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.networkAvailable.ToString() });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
             if (!string.IsNullOrEmpty(this.networkAvailableError))
             {
-                ComponentBase.a(new object[] { null, ComponentBase.aaf + Localizer.b("", 10) + this.networkAvailableError });
+                ComponentBase.WriteErrorLine(new object[] { null, ComponentBase.aaf + Localizer.b("", 10) + this.networkAvailableError });
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.securityProtocol) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.securityProtocol) });
             if (this.protocolSettings != null && this.protocolSettings.Count != 0)
             {
-                ComponentBase.b();
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteBlankLine();
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
                 int protocolCount = 0;
                 foreach (Credentials2 setting in this.protocolSettings)
                 {
@@ -406,10 +406,10 @@ public class NetworkProbe : ComponentBase, CacheBase
                     }
                     if (protocolCount == 1)
                     {
-                        ComponentBase.b();
+                        ComponentBase.WriteBlankLine();
                     }
-                    ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, setting.Identifier(), setting.Secret()) });
-                    ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.f, setting.Region) });
+                    ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, setting.Identifier(), setting.Secret()) });
+                    ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.IndentLevel4, setting.Region) });
                     bool warn = false;
                     if (string.Compare(setting.Identifier(), Localizer.b("", 10), true) == 0
                         && string.Compare(setting.Secret(), Localizer.b("", 10), true) == 0
@@ -419,75 +419,75 @@ public class NetworkProbe : ComponentBase, CacheBase
                     }
                     if (warn)
                     {
-                        ComponentBase.a(new object[] { string.Format(Localizer.b("", 10), ComponentBase.f, setting.Account) });
+                        ComponentBase.WriteErrorLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.IndentLevel4, setting.Account) });
                     }
                     else
                     {
-                        ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.f, setting.Account) });
+                        ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.IndentLevel4, setting.Account) });
                     }
                 }
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
 
             string category = Localizer.b("", 10);
             string note = null;
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue1Of32) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue1Of32) });
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue1Of64) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue1Of64) });
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue2Of32) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue1Of32) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue1Of32) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue1Of64) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue1Of64) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue2Of32) });
             if (string.Compare(this.settingValue2Of32, Localizer.b("", 10)) != 0)
             {
                 int entryId = EntryRegistry.Register(new RegistryValueEntry(category, note, RegistryHive.LocalMachine, RegistryView.Registry32, SettingsKeyPath2, ValueName, RequiredValue));
-                ComponentBase.c(new object[] { entryId, string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of32) });
+                ComponentBase.WriteInfoLine(new object[] { entryId, string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of32) });
             }
             else
             {
-                ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of32) });
+                ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of32) });
             }
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue2Of64) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue2Of64) });
             if (string.Compare(this.settingValue2Of64, Localizer.b("", 10)) != 0)
             {
                 int entryId = EntryRegistry.Register(new RegistryValueEntry(category, note, RegistryHive.LocalMachine, RegistryView.Registry64, SettingsKeyPath2, ValueName, RequiredValue));
-                ComponentBase.c(new object[] { entryId, string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of64) });
+                ComponentBase.WriteInfoLine(new object[] { entryId, string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of64) });
             }
             else
             {
-                ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of64) });
+                ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue2Of64) });
             }
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue3Of32) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue3Of32) });
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue3Of64) });
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue3Of64) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue3Of32) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue3Of32) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.namedValue3Of64) });
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aag, this.settingValue3Of64) });
 
             string countText = Localizer.b("", 10);
             if (this.availableCipherSuites != null && this.availableCipherSuites.Count > 0)
             {
                 countText = string.Format(Localizer.b("", 10), this.availableCipherSuites.Count);
             }
-            ComponentBase.b();
-            ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aae, countText) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aae, countText) });
             if (!string.IsNullOrEmpty(this.cipherSuiteError))
             {
-                ComponentBase.a(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.cipherSuiteError });
+                ComponentBase.WriteErrorLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.cipherSuiteError });
             }
             else if (this.availableCipherSuites == null || this.availableCipherSuites.Count == 0)
             {
-                ComponentBase.b(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteWarningLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
             else if (this.detailedOutput)
             {
@@ -508,45 +508,45 @@ public class NetworkProbe : ComponentBase, CacheBase
                     string configured = this.configuredCipherSuites.Contains(name) ? Localizer.b("", 10) : "";
                     if (code < 0)
                     {
-                        ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), new object[] { ComponentBase.aaf, name, group, tertiary, ecdhe, configured }) });
+                        ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), new object[] { ComponentBase.aaf, name, group, tertiary, ecdhe, configured }) });
                     }
                     else
                     {
-                        ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), new object[] { ComponentBase.aaf, name, code, group, tertiary, ecdhe, configured }) });
+                        ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), new object[] { ComponentBase.aaf, name, code, group, tertiary, ecdhe, configured }) });
                     }
                 }
             }
             else
             {
-                ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.availableCipherSuites.Count) });
+                ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.availableCipherSuites.Count) });
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             if (this.cipherSuitesSupported.HasValue)
             {
                 if (this.cipherSuitesSupported.Value)
                 {
-                    ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.supportedCipherSuiteCount, this.knownCipherSuiteCount) });
+                    ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.supportedCipherSuiteCount, this.knownCipherSuiteCount) });
                 }
                 else
                 {
-                    ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.supportedCipherSuiteCount, this.knownCipherSuiteCount) });
+                    ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, this.supportedCipherSuiteCount, this.knownCipherSuiteCount) });
                 }
             }
             else
             {
-                ComponentBase.a(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteErrorLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ipv4Supported.ToString() });
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ipv6Supported.ToString() });
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ipv4Supported.ToString() });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ipv6Supported.ToString() });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             if (!string.IsNullOrEmpty(this.localHostLookupError) || this.localHostAddresses == null || this.localHostAddresses.Count == 0)
             {
-                ComponentBase.a(new object[] { ComponentBase.aaf + this.localHostLookupError });
+                ComponentBase.WriteErrorLine(new object[] { ComponentBase.aaf + this.localHostLookupError });
             }
             else
             {
@@ -554,55 +554,55 @@ public class NetworkProbe : ComponentBase, CacheBase
                 {
                     if (address != null)
                     {
-                        ComponentBase.c(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, address) });
+                        ComponentBase.WriteInfoLine(new object[] { string.Format(Localizer.b("", 10), ComponentBase.aaf, address) });
                     }
                 }
             }
 
-            ComponentBase.b();
+            ComponentBase.WriteBlankLine();
             if (!string.IsNullOrEmpty(this.resolvedHostAddress))
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.resolvedHostAddress });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.resolvedHostAddress });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             }
-            ComponentBase.c(new object[] { ComponentBase.aaf + this.resolvedHostName });
-            ComponentBase.c(new object[] { ComponentBase.aaf + this.resolvedDomainName });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + this.resolvedHostName });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + this.resolvedDomainName });
             if (this.resolvedPort != -1)
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.resolvedPort.ToString() });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.resolvedPort.ToString() });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
 
             if (!string.IsNullOrEmpty(this.localAddress))
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.localAddress });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.localAddress });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             }
-            ComponentBase.c(new object[] { ComponentBase.aaf + this.localHostName });
-            ComponentBase.c(new object[] { ComponentBase.aaf + this.localDomainName });
-            ComponentBase.c(new object[] { ComponentBase.aaf + ConfigValueMapper.ToFamilyName(this.localFamily) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + this.localHostName });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + this.localDomainName });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + ConfigValueMapper.ToFamilyName(this.localFamily) });
             if (this.localPort != -1)
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.localPort.ToString() });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.localPort.ToString() });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
 
             if (this.hostAddresses != null)
             {
-                ComponentBase.b();
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteBlankLine();
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
                 foreach (IPAddress address in this.hostAddresses)
                 {
                     try
@@ -624,7 +624,7 @@ public class NetworkProbe : ComponentBase, CacheBase
                                 line = string.Format(Localizer.b("", 10), address, ConfigValueMapper.ToFamilyName(address.AddressFamily));
                             }
                         }
-                        ComponentBase.c(new object[] { ComponentBase.aaf + line });
+                        ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + line });
                     }
                     catch
                     {
@@ -632,126 +632,126 @@ public class NetworkProbe : ComponentBase, CacheBase
                 }
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             this.WriteProxy(this.systemHttpProxy, this.systemHttpProxyCredentials);
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             this.WriteProxy(this.systemFtpProxy, this.systemFtpProxyCredentials);
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             this.WriteProxy(this.defaultHttpProxy, this.defaultHttpProxyCredentials);
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             this.WriteProxy(this.defaultFtpProxy, this.defaultFtpProxyCredentials);
-            ComponentBase.b();
+            ComponentBase.WriteBlankLine();
             if (this.httpExpect100Continue.HasValue)
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.httpExpect100Continue.Value.ToString() });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.httpExpect100Continue.Value.ToString() });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             }
             if (this.ftpExpect100Continue.HasValue)
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ftpExpect100Continue.Value.ToString() });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) + this.ftpExpect100Continue.Value.ToString() });
             }
             else
             {
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             }
 
             if (this.localDnsServers != null)
             {
-                ComponentBase.b();
-                ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                ComponentBase.WriteBlankLine();
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
                 if (this.localDnsServers.Count != 0)
                 {
                     foreach (string server in this.localDnsServers)
                     {
-                        ComponentBase.c(new object[] { ComponentBase.aaf + server });
+                        ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + server });
                     }
                 }
                 else
                 {
-                    ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
                 }
             }
 
             if (this.otherDnsServers != null)
             {
-                ComponentBase.b();
+                ComponentBase.WriteBlankLine();
                 if (this.otherDnsServers.Count != 0)
                 {
-                    ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
                     foreach (string server in this.otherDnsServers)
                     {
-                        ComponentBase.c(new object[] { ComponentBase.aaf + DescribeDnsServer(server) });
+                        ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + DescribeDnsServer(server) });
                     }
                 }
                 else
                 {
-                    ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
-                    ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
                 }
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             if (this.primaryLookupAddresses != null && this.primaryLookupAddresses.Length != 0)
             {
                 foreach (IPAddress address in this.primaryLookupAddresses)
                 {
-                    ComponentBase.c(new object[] { ComponentBase.aag + address.ToString() });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aag + address.ToString() });
                 }
             }
             if (!string.IsNullOrEmpty(this.primaryLookupError))
             {
-                ComponentBase.a(new object[] { null, ComponentBase.aag + this.primaryLookupError });
+                ComponentBase.WriteErrorLine(new object[] { null, ComponentBase.aag + this.primaryLookupError });
             }
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             if (this.secondaryLookupAddresses != null && this.secondaryLookupAddresses.Length != 0)
             {
                 foreach (IPAddress address in this.secondaryLookupAddresses)
                 {
-                    ComponentBase.c(new object[] { ComponentBase.aag + address.ToString() });
+                    ComponentBase.WriteInfoLine(new object[] { ComponentBase.aag + address.ToString() });
                 }
             }
             if (!string.IsNullOrEmpty(this.secondaryLookupError))
             {
-                ComponentBase.a(new object[] { null, ComponentBase.aag + this.secondaryLookupError });
+                ComponentBase.WriteErrorLine(new object[] { null, ComponentBase.aag + this.secondaryLookupError });
             }
 
-            ComponentBase.b();
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteBlankLine();
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             if (string.IsNullOrEmpty(this.listenerTestError))
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
             else
             {
-                ComponentBase.a(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.listenerTestError });
+                ComponentBase.WriteErrorLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.listenerTestError });
             }
-            ComponentBase.c(new object[] { ComponentBase.aae + Localizer.b("", 10) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aae + Localizer.b("", 10) });
             if (string.IsNullOrEmpty(this.internetTestError))
             {
-                ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
+                ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) });
             }
             else
             {
-                ComponentBase.a(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.internetTestError });
+                ComponentBase.WriteErrorLine(new object[] { ComponentBase.aaf + Localizer.b("", 10) + this.internetTestError });
             }
 
-            if (this.proxyFilters != null && this.proxyFilters.a() > 0)
+            if (this.proxyFilters != null && this.proxyFilters.FilterCount() > 0)
             {
-                ComponentBase.b();
-                ComponentBase.a(new object[] { null, ComponentBase.aad + Localizer.b("", 10) });
-                for (int i = 0; i < this.proxyFilters.a(); i++)
+                ComponentBase.WriteBlankLine();
+                ComponentBase.WriteErrorLine(new object[] { null, ComponentBase.aad + Localizer.b("", 10) });
+                for (int i = 0; i < this.proxyFilters.FilterCount(); i++)
                 {
-                    ProxyItem item = (ProxyItem)this.proxyFilters.b()[i];
-                    ComponentBase.a(new object[] { item.b(), item.a() });
+                    ProxyItem item = (ProxyItem)this.proxyFilters.GetFilters()[i];
+                    ComponentBase.WriteErrorLine(new object[] { item.FindingSource(), item.FindingText() });
                 }
             }
         }
@@ -764,27 +764,27 @@ public class NetworkProbe : ComponentBase, CacheBase
     {
         if (proxyAddress == null)
         {
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
             return;
         }
-        ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) + proxyAddress });
+        ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) + proxyAddress });
         if (credentials == null)
         {
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
             return;
         }
         if (credentials == CredentialCache.DefaultCredentials)
         {
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
             return;
         }
         if (credentials == CredentialCache.DefaultNetworkCredentials)
         {
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
         }
         else
         {
-            ComponentBase.c(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
+            ComponentBase.WriteInfoLine(new object[] { ComponentBase.aaf + Localizer.b("", 2) });
         }
     }
 
@@ -844,9 +844,9 @@ public class NetworkProbe : ComponentBase, CacheBase
                     {
                         continue;
                     }
-                    if (string.Compare(address, entry.a(), true) == 0)
+                    if (string.Compare(address, entry.GetKnownAddress(), true) == 0)
                     {
-                        result = address + ComponentBase.aae + entry.b();
+                        result = address + ComponentBase.aae + entry.GetAddressDescription();
                         break;
                     }
                 }

@@ -374,45 +374,45 @@ public class NodeTreeManager
 		{
 			return;
 		}
-		if (entry.f() == LogLevel.b)
+		if (entry.EntryCommand() == LogLevel.b)
 		{
 			ResetSelection();
 			Refresh();
 			return;
 		}
-		if (entry.f() == LogLevel.c)
+		if (entry.EntryCommand() == LogLevel.c)
 		{
 			BeginBatch();
 			return;
 		}
-		if (entry.f() == LogLevel.d)
+		if (entry.EntryCommand() == LogLevel.d)
 		{
 			EndBatch();
 			return;
 		}
-		if (entry.f() == LogLevel.e)
+		if (entry.EntryCommand() == LogLevel.e)
 		{
 			RefreshView();
 			return;
 		}
-		if (entry.f() == LogLevel.f || entry.f() == LogLevel.g)
+		if (entry.EntryCommand() == LogLevel.f || entry.EntryCommand() == LogLevel.g)
 		{
-			ApplyVisibility(entry.f());
+			ApplyVisibility(entry.EntryCommand());
 			return;
 		}
-		if (string.IsNullOrEmpty(entry.d()))
+		if (string.IsNullOrEmpty(entry.EntryText()))
 		{
 			return;
 		}
 		try
 		{
-			TreeNode node = new TreeNode(entry.d());
-			node.Tag = entry.b();
-			if (entry.c())
+			TreeNode node = new TreeNode(entry.EntryText());
+			node.Tag = entry.EntrySource();
+			if (entry.IsEmphasized())
 			{
 				node.NodeFont = boldFont;
 			}
-			switch (entry.e())
+			switch (entry.EntryLevel())
 			{
 			case LogLevel2.d:
 				node.ForeColor = infoColor;
@@ -436,7 +436,7 @@ public class NodeTreeManager
 			string prefix = "";
 			if (ShowMarkers)
 			{
-				DateTime time = entry.a();
+				DateTime time = entry.EntryTime();
 				prefix = time.ToString(ShowNotes ? dateFormat : timeFormat);
 			}
 			AddNode(node, prefix);

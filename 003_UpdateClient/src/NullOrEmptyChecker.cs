@@ -3,7 +3,7 @@ using System.Data;
 public static class NullOrEmptyChecker
 {
 	// a data set without tables counts as empty
-	public static bool a(DataSet set)
+	public static bool IsEmptyDataSet(DataSet set)
 	{
 		return set == null || set.Tables.Count == 0;
 	}

@@ -93,7 +93,7 @@ public class PageLoader : ArchiveJob
 		LogInfo("");
 
 		SortedList entries = CollectEntries(checker, true);
-		string targetPath = Path.Combine(checker.aa(), "");
+		string targetPath = Path.Combine(checker.InstallFolder(), "");
 		ErrorCode2 result = ErrorCode2.None;
 
 		try
@@ -155,7 +155,7 @@ public class PageLoader : ArchiveJob
 			return;
 		}
 
-		RecordView record = CacheManager.b().FindRow(checker.Name());
+		RecordView record = CacheManager.GetRecords().FindRow(checker.Name());
 
 		if (record == null)
 		{

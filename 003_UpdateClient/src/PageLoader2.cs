@@ -3,14 +3,14 @@ public static partial class PageLoader2
 {
 	public static string LoadItemWithTag(string userName, string password, string name)
 	{
-		ChannelOptions options = ChannelOptions.ad();
-		CertifiedChannelClient client = new CertifiedChannelClient(ChunkKind.Automatic, options, options.y());
+		ChannelOptions options = ChannelOptions.CreateDefaultOptions();
+		CertifiedChannelClient client = new CertifiedChannelClient(ChunkKind.Automatic, options, options.GetPrimaryServiceAddress());
 		try
 		{
 			ErrorCode2 status = client.GetDefaultStatus();
 			if (status != ErrorCode2.Success)
 			{
-				throw new System.Exception(ConfigStrings.c(status));
+				throw new System.Exception(ConfigStrings.FormatErrorCode(status));
 			}
 			XmlSettings request = XmlSettings.CreateDefault();
 			request.Save();

@@ -240,7 +240,7 @@ public class PrerequisiteCheck : ConfigNode
 			{
 				return false;
 			}
-			return !VersionUtil.a(this.RedistVersion(), this.InstalledVersion());
+			return !VersionUtil.IsRedistPresent(this.RedistVersion(), this.InstalledVersion());
 		}
 		if (!this.IsPathMatch())
 		{
@@ -254,7 +254,7 @@ public class PrerequisiteCheck : ConfigNode
 		{
 			return false;
 		}
-		return !VersionUtil.b(this.InstalledVersion());
+		return !VersionUtil.IsComponentInstalled(this.InstalledVersion());
 	}
 
 	[SpecialName]

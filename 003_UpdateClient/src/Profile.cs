@@ -8,13 +8,13 @@ public class Profile
 
 	private Version installed;
 
-	public void r()
+	public void LoadInstalledVersion()
 	{
 		Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
 		installed = assembly.GetName().Version;
 	}
 
-	public bool a(Version version)
+	public bool IsVersionMet(Version version)
 	{
 		return installed != null && version != null && installed.CompareTo(version) >= 0;
 	}

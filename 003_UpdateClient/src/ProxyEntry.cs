@@ -11,12 +11,12 @@ public class ProxyEntry
 		this.description = description;
 	}
 
-	public string a()
+	public string GetKnownAddress()
 	{
 		return this.address;
 	}
 
-	public string b()
+	public string GetAddressDescription()
 	{
 		return this.description;
 	}

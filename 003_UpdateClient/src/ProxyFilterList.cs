@@ -5,12 +5,12 @@ public class ProxyFilterList
 {
 	private readonly ArrayList items = new ArrayList();
 
-	public int a()
+	public int FilterCount()
 	{
 		return this.items.Count;
 	}
 
-	public ArrayList b()
+	public ArrayList GetFilters()
 	{
 		return this.items;
 	}

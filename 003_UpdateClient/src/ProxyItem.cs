@@ -11,12 +11,12 @@ public class ProxyItem
 		this.text = text;
 	}
 
-	public string a()
+	public string FindingText()
 	{
 		return this.text;
 	}
 
-	public object b()
+	public object FindingSource()
 	{
 		return this.source;
 	}

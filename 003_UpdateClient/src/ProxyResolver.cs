@@ -13,7 +13,7 @@ public class ProxyResolver
 	private string proxyUser;
 	private string proxyPassword;
 
-	public static ProxyResolver a(XmlNode node, bool useDefault)
+	public static ProxyResolver FromSettingsNode(XmlNode node, bool useDefault)
 	{
 		if (node == null)
 		{
@@ -37,7 +37,7 @@ public class ProxyResolver
 	}
 
 	// a timeout left out is 60 seconds
-	public void b()
+	public void ApplyDefaultTimeout()
 	{
 		if (timeout <= 0)
 		{
@@ -45,7 +45,7 @@ public class ProxyResolver
 		}
 	}
 
-	public void a()
+	public void ValidateProxyPort()
 	{
 		if (!string.IsNullOrEmpty(proxyHost) && (proxyPort <= 0 || proxyPort > 65535))
 		{
@@ -53,43 +53,43 @@ public class ProxyResolver
 		}
 	}
 
-	public bool f()
+	public bool GetKeepAlive()
 	{
 		return keepAlive;
 	}
 
-	public int g()
+	public int GetTimeout()
 	{
 		return timeout;
 	}
 
-	public string h()
+	public string GetConfiguredProxyPassword()
 	{
 		return proxyPassword;
 	}
 
-	public string i()
+	public string GetConfiguredProxyUser()
 	{
 		return proxyUser;
 	}
 
-	public int j()
+	public int GetProxyPort()
 	{
 		return proxyPort;
 	}
 
-	public string k()
+	public string GetProxyHost()
 	{
 		return proxyHost;
 	}
 
-	public HttpClient.HttpProxyType m()
+	public HttpClient.HttpProxyType GetProxyType()
 	{
 		return proxyType;
 	}
 
 	// the settings as one line of the log (the password left out)
-	public string c()
+	public string ToLogLine()
 	{
 		return "timeout=" + timeout + " keepAlive=" + keepAlive + " proxy=" + proxyType + " " + proxyHost + ":" + proxyPort + " user=" + proxyUser;
 	}

@@ -24,11 +24,11 @@ public class ProxySettings
         new SourceLocation(2, 2, "STR_COMMON_NTLM")
     };
 
-    private static readonly int FirstLevel = LevelResolver.c(10);
-    private static readonly int SecondLevel = LevelResolver.c(30);
-    private static readonly int ThirdLevel = LevelResolver.c(60);
-    private static readonly int FourthLevel = LevelResolver.b(2);
-    private static readonly int FifthLevel = LevelResolver.b(5);
+    private static readonly int FirstLevel = LevelResolver.SecondsToMilliseconds(10);
+    private static readonly int SecondLevel = LevelResolver.SecondsToMilliseconds(30);
+    private static readonly int ThirdLevel = LevelResolver.SecondsToMilliseconds(60);
+    private static readonly int FourthLevel = LevelResolver.MinutesToMilliseconds(2);
+    private static readonly int FifthLevel = LevelResolver.MinutesToMilliseconds(5);
 
     [NonSerialized]
     internal string ProxyHost;

@@ -36,7 +36,7 @@ public class RecordView
 
 	private int ComputeCount()
 	{
-		int count = DefaultValues.o;
+		int count = DefaultValues.DefaultCount;
 		string text = Path;
 		if (text == null)
 		{
@@ -208,25 +208,25 @@ public class RecordView
 		}
 		else
 		{
-			string text = DefaultValues.p;
+			string text = DefaultValues.DefaultRecordCategory;
 			if (string.Compare(Category, text, ignoreCase: false) != 0)
 			{
 				Category = text;
 				result = true;
 			}
-			text = DefaultValues.q;
+			text = DefaultValues.DefaultRecordSource;
 			if (string.Compare(Source, text, ignoreCase: false) != 0)
 			{
 				Source = text;
 				result = true;
 			}
-			text = DefaultValues.t;
+			text = DefaultValues.DefaultRecordTarget;
 			if (string.Compare(Target, text, ignoreCase: false) != 0)
 			{
 				Target = text;
 				result = true;
 			}
-			text = DefaultValues.u;
+			text = DefaultValues.DefaultRecordAlias;
 			if (string.Compare(Alias, text, ignoreCase: false) != 0)
 			{
 				Alias = text;
@@ -287,15 +287,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetIntOrDefault(Row, ColumnNames.a, DefaultValues.c, -1);
+			return DataRowAccess.GetIntOrDefault(Row, ColumnNames.IndexColumn, DefaultValues.DefaultRecordIndex, -1);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.a + Localizer.b("", 0) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.IndexColumn + Localizer.b("", 0) + MessageSuffix);
 			}
-			DataRowAccess.SetInt(Row, ColumnNames.a, value);
+			DataRowAccess.SetInt(Row, ColumnNames.IndexColumn, value);
 		}
 	}
 
@@ -303,15 +303,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.b, DefaultValues.d);
+			return DataRowAccess.GetString(Row, ColumnNames.TitleColumn, DefaultValues.DefaultRecordName);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 1) + ColumnNames.b + Localizer.b("", 1) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 1) + ColumnNames.TitleColumn + Localizer.b("", 1) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.b, value);
+			DataRowAccess.SetValue(Row, ColumnNames.TitleColumn, value);
 		}
 	}
 
@@ -319,15 +319,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.c, DefaultValues.e);
+			return DataRowAccess.GetString(Row, ColumnNames.SummaryColumn, DefaultValues.DefaultRecordPath);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 12) + ColumnNames.c + Localizer.b("", 12) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 12) + ColumnNames.SummaryColumn + Localizer.b("", 12) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.c, value);
+			DataRowAccess.SetValue(Row, ColumnNames.SummaryColumn, value);
 		}
 	}
 
@@ -335,15 +335,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.aq, DefaultValues.f);
+			return DataRowAccess.GetString(Row, ColumnNames.NotesColumn, DefaultValues.DefaultRecordComment);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 3) + ColumnNames.aq + Localizer.b("", 3) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 3) + ColumnNames.NotesColumn + Localizer.b("", 3) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.aq, value);
+			DataRowAccess.SetValue(Row, ColumnNames.NotesColumn, value);
 		}
 	}
 
@@ -351,15 +351,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetBool(Row, ColumnNames.ar, DefaultValues.g);
+			return DataRowAccess.GetBool(Row, ColumnNames.VisibleColumn, DefaultValues.DefaultRecordEnabled);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 7) + ColumnNames.ar + Localizer.b("", 7) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 7) + ColumnNames.VisibleColumn + Localizer.b("", 7) + MessageSuffix);
 			}
-			DataRowAccess.SetBool2(Row, ColumnNames.ar, value);
+			DataRowAccess.SetBool2(Row, ColumnNames.VisibleColumn, value);
 		}
 	}
 
@@ -367,7 +367,7 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetBool(Row, ColumnNames.@as, DefaultValues.h);
+			return DataRowAccess.GetBool(Row, ColumnNames.@as, DefaultValues.DefaultRecordVisible);
 		}
 		set
 		{
@@ -379,11 +379,11 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetBool(Row, ColumnNames.at, DefaultValues.i);
+			return DataRowAccess.GetBool(Row, ColumnNames.PinnedColumn, DefaultValues.DefaultRecordPinned);
 		}
 		set
 		{
-			DataRowAccess.SetBool2(Row, ColumnNames.at, value);
+			DataRowAccess.SetBool2(Row, ColumnNames.PinnedColumn, value);
 		}
 	}
 
@@ -391,15 +391,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.e, DefaultValues.m);
+			return DataRowAccess.GetString(Row, ColumnNames.OwnerColumn, DefaultValues.DefaultRecordLabel);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 13) + ColumnNames.e + Localizer.b("", 13) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 13) + ColumnNames.OwnerColumn + Localizer.b("", 13) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.e, value);
+			DataRowAccess.SetValue(Row, ColumnNames.OwnerColumn, value);
 		}
 	}
 
@@ -407,15 +407,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.f, DefaultValues.n);
+			return DataRowAccess.GetString(Row, ColumnNames.CategoryColumn, DefaultValues.DefaultRecordOwner);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 9) + ColumnNames.f + Localizer.b("", 9) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 9) + ColumnNames.CategoryColumn + Localizer.b("", 9) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.f, value);
+			DataRowAccess.SetValue(Row, ColumnNames.CategoryColumn, value);
 		}
 	}
 
@@ -423,15 +423,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.g, DefaultValues.p);
+			return DataRowAccess.GetString(Row, ColumnNames.LabelColumn, DefaultValues.DefaultRecordCategory);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 13) + ColumnNames.g + Localizer.b("", 13) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 13) + ColumnNames.LabelColumn + Localizer.b("", 13) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.g, value);
+			DataRowAccess.SetValue(Row, ColumnNames.LabelColumn, value);
 		}
 	}
 
@@ -439,15 +439,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.h, DefaultValues.q);
+			return DataRowAccess.GetString(Row, ColumnNames.AliasColumn, DefaultValues.DefaultRecordSource);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 16) + ColumnNames.h + Localizer.b("", 16) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 16) + ColumnNames.AliasColumn + Localizer.b("", 16) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.h, value);
+			DataRowAccess.SetValue(Row, ColumnNames.AliasColumn, value);
 		}
 	}
 
@@ -455,15 +455,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.i, DefaultValues.t);
+			return DataRowAccess.GetString(Row, ColumnNames.PathColumn, DefaultValues.DefaultRecordTarget);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 1) + ColumnNames.i + Localizer.b("", 1) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 1) + ColumnNames.PathColumn + Localizer.b("", 1) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.i, value);
+			DataRowAccess.SetValue(Row, ColumnNames.PathColumn, value);
 		}
 	}
 
@@ -471,15 +471,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.j, DefaultValues.u);
+			return DataRowAccess.GetString(Row, ColumnNames.AuthorColumn, DefaultValues.DefaultRecordAlias);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 19) + ColumnNames.j + Localizer.b("", 19) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 19) + ColumnNames.AuthorColumn + Localizer.b("", 19) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.j, value);
+			DataRowAccess.SetValue(Row, ColumnNames.AuthorColumn, value);
 		}
 	}
 
@@ -487,24 +487,24 @@ public class RecordView
 	{
 		get
 		{
-			if (DataRowAccess.HasColumn(Row, ColumnNames.k))
+			if (DataRowAccess.HasColumn(Row, ColumnNames.KeywordsColumn))
 			{
-				return DataRowAccess.GetString(Row, ColumnNames.k, DefaultValues.x);
+				return DataRowAccess.GetString(Row, ColumnNames.KeywordsColumn, DefaultValues.x);
 			}
 			return DefaultValues.x;
 		}
 		set
 		{
-			if (!DataRowAccess.HasColumn(Row, ColumnNames.k))
+			if (!DataRowAccess.HasColumn(Row, ColumnNames.KeywordsColumn))
 			{
 				return;
 			}
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.k + Localizer.b("", 0) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.KeywordsColumn + Localizer.b("", 0) + MessageSuffix);
 			}
 			value = TextNormalizer.NormalizeText(value);
-			DataRowAccess.SetValue(Row, ColumnNames.k, value);
+			DataRowAccess.SetValue(Row, ColumnNames.KeywordsColumn, value);
 		}
 	}
 
@@ -512,23 +512,23 @@ public class RecordView
 	{
 		get
 		{
-			if (DataRowAccess.HasColumn(Row, ColumnNames.l))
+			if (DataRowAccess.HasColumn(Row, ColumnNames.PublishedColumn))
 			{
-				return DataRowAccess.GetBoolOrDefault(Row, ColumnNames.l, DefaultValues.z);
+				return DataRowAccess.GetBoolOrDefault(Row, ColumnNames.PublishedColumn, DefaultValues.z);
 			}
 			return DefaultValues.z;
 		}
 		set
 		{
-			if (!DataRowAccess.HasColumn(Row, ColumnNames.l))
+			if (!DataRowAccess.HasColumn(Row, ColumnNames.PublishedColumn))
 			{
 				return;
 			}
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 7) + ColumnNames.l + Localizer.b("", 7) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 7) + ColumnNames.PublishedColumn + Localizer.b("", 7) + MessageSuffix);
 			}
-			DataRowAccess.SetBool(Row, ColumnNames.l, value);
+			DataRowAccess.SetBool(Row, ColumnNames.PublishedColumn, value);
 		}
 	}
 
@@ -536,15 +536,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetInt(Row, ColumnNames.m, DefaultValues.o, 0);
+			return DataRowAccess.GetInt(Row, ColumnNames.VersionColumn, DefaultValues.DefaultCount, 0);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 12) + ColumnNames.m + Localizer.b("", 12) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 12) + ColumnNames.VersionColumn + Localizer.b("", 12) + MessageSuffix);
 			}
-			DataRowAccess.SetInt2(Row, ColumnNames.m, value);
+			DataRowAccess.SetInt2(Row, ColumnNames.VersionColumn, value);
 		}
 	}
 
@@ -552,15 +552,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.n, DefaultValues.aa);
+			return DataRowAccess.GetString(Row, ColumnNames.LocationColumn, DefaultValues.aa);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 11) + ColumnNames.n + Localizer.b("", 11) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 11) + ColumnNames.LocationColumn + Localizer.b("", 11) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.n, value);
+			DataRowAccess.SetValue(Row, ColumnNames.LocationColumn, value);
 		}
 	}
 
@@ -568,15 +568,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetBool(Row, ColumnNames.q, DefaultValues.ae);
+			return DataRowAccess.GetBool(Row, ColumnNames.ActiveColumn, DefaultValues.DefaultFlag);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 19) + ColumnNames.q + Localizer.b("", 19) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 19) + ColumnNames.ActiveColumn + Localizer.b("", 19) + MessageSuffix);
 			}
-			DataRowAccess.SetBool2(Row, ColumnNames.q, value);
+			DataRowAccess.SetBool2(Row, ColumnNames.ActiveColumn, value);
 		}
 	}
 
@@ -584,15 +584,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetIntOrDefault(Row, ColumnNames.r, DefaultValues.af, 0);
+			return DataRowAccess.GetIntOrDefault(Row, ColumnNames.PriorityColumn, DefaultValues.af, 0);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 10) + ColumnNames.r + Localizer.b("", 10) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 10) + ColumnNames.PriorityColumn + Localizer.b("", 10) + MessageSuffix);
 			}
-			DataRowAccess.SetInt(Row, ColumnNames.r, value);
+			DataRowAccess.SetInt(Row, ColumnNames.PriorityColumn, value);
 		}
 	}
 
@@ -600,15 +600,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.s, DefaultValues.ag);
+			return DataRowAccess.GetString(Row, ColumnNames.CommentColumn, DefaultValues.ag);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.s + Localizer.b("", 0) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 0) + ColumnNames.CommentColumn + Localizer.b("", 0) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.s, value);
+			DataRowAccess.SetValue(Row, ColumnNames.CommentColumn, value);
 		}
 	}
 
@@ -616,15 +616,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetBool(Row, ColumnNames.t, DefaultValues.ah);
+			return DataRowAccess.GetBool(Row, ColumnNames.HiddenColumn, DefaultValues.ah);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new ReadOnlyException(Localizer.b("", 2) + ColumnNames.t + Localizer.b("", 2) + MessageSuffix);
+				throw new ReadOnlyException(Localizer.b("", 2) + ColumnNames.HiddenColumn + Localizer.b("", 2) + MessageSuffix);
 			}
-			DataRowAccess.SetBool2(Row, ColumnNames.t, value);
+			DataRowAccess.SetBool2(Row, ColumnNames.HiddenColumn, value);
 		}
 	}
 
@@ -632,15 +632,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetString(Row, ColumnNames.au, DefaultValues.at);
+			return DataRowAccess.GetString(Row, ColumnNames.HashColumn, DefaultValues.DefaultRecordTag);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new Exception(Localizer.b("", 17) + ColumnNames.au + Localizer.b("", 17) + MessageSuffix);
+				throw new Exception(Localizer.b("", 17) + ColumnNames.HashColumn + Localizer.b("", 17) + MessageSuffix);
 			}
-			DataRowAccess.SetValue(Row, ColumnNames.au, value);
+			DataRowAccess.SetValue(Row, ColumnNames.HashColumn, value);
 		}
 	}
 
@@ -648,15 +648,15 @@ public class RecordView
 	{
 		get
 		{
-			return DataRowAccess.GetInt(Row, ColumnNames.al, DefaultValues.au, 0);
+			return DataRowAccess.GetInt(Row, ColumnNames.SizeColumn, DefaultValues.au, 0);
 		}
 		set
 		{
 			if (IsReadOnly)
 			{
-				throw new Exception(Localizer.b("", 19) + ColumnNames.al + Localizer.b("", 19) + MessageSuffix);
+				throw new Exception(Localizer.b("", 19) + ColumnNames.SizeColumn + Localizer.b("", 19) + MessageSuffix);
 			}
-			DataRowAccess.SetInt2(Row, ColumnNames.al, value);
+			DataRowAccess.SetInt2(Row, ColumnNames.SizeColumn, value);
 		}
 	}
 

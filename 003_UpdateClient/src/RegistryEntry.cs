@@ -6,21 +6,21 @@ public class RegistryEntry
 
 	private readonly string versionText;
 
-	public readonly Version d;
+	public readonly Version EntryVersion;
 
 	public RegistryEntry(string name, string versionText, Version version)
 	{
 		this.name = name;
 		this.versionText = versionText;
-		d = version;
+		EntryVersion = version;
 	}
 
-	public string a()
+	public string GetComponentName()
 	{
 		return name;
 	}
 
-	public string b()
+	public string GetVersionLabel()
 	{
 		return versionText;
 	}

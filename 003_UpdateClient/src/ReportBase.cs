@@ -5,18 +5,18 @@ using System.Windows.Forms;
 // sb indent a section, its items and their details; rt turns the trace route on, rs the administrator hint
 public abstract class ReportBase
 {
-	public static string rz = "";
+	public static string SectionIndent = "";
 
-	public static string sa = "    ";
+	public static string ItemIndent = "    ";
 
-	public static string sb = "        ";
+	public static string DetailIndent = "        ";
 
-	public static bool rt = true;
+	public static bool TraceRouteEnabled = true;
 
-	public static bool rs = true;
+	public static bool AdminCheckEnabled = true;
 
 	// the lines said before a report starts; false when there is nothing to say
-	public static bool a(string[] messages)
+	public static bool WriteNoticeLines(string[] messages)
 	{
 		if (messages == null)
 		{
@@ -26,66 +26,66 @@ public abstract class ReportBase
 		{
 			if (!string.IsNullOrEmpty(message))
 			{
-				ReportBase.a(message);
+				ReportBase.WriteNotice(message);
 			}
 		}
 		return true;
 	}
 
-	public static void a()
+	public static void WriteBlankLine()
 	{
 		Logger.Write(new LogEntry(LogLevel2.a, ""));
 	}
 
-	public static void a(string text)
+	public static void WriteNotice(string text)
 	{
 		Logger.Write(new LogEntry(LogLevel2.d, text));
 	}
 
-	public static void a(string text, bool emphasized)
+	public static void WriteEmphasizedInfo(string text, bool emphasized)
 	{
 		Logger.Write(new LogEntry(LogLevel2.a, text, emphasized));
 	}
 
-	public static void a(object source, string text)
+	public static void WriteError(object source, string text)
 	{
 		Logger.Write(new LogEntry(source, LogLevel2.h, text));
 	}
 
 	// lets the window draw the lines so far
-	public static void b()
+	public static void PumpWindowEvents()
 	{
 		Application.DoEvents();
 	}
 
-	public static void c(string text)
+	public static void WriteInfo(string text)
 	{
 		Logger.Write(new LogEntry(LogLevel2.a, text));
 	}
 
-	protected void a(LogLevel level)
+	protected void SendLogCommand(LogLevel level)
 	{
 		Logger.Write(new LogEntry(level));
 	}
 
 	// the report's head: when, who, on which system and runtime
-	protected void g()
+	protected void WriteTimestamp()
 	{
-		ReportBase.c(rz + DateTime.Now.ToString("u"));
+		ReportBase.WriteInfo(SectionIndent + DateTime.Now.ToString("u"));
 	}
 
-	protected void e()
+	protected void WriteUserAndMachine()
 	{
-		ReportBase.c(sa + Environment.UserDomainName + "\\" + Environment.UserName + " @ " + Environment.MachineName);
+		ReportBase.WriteInfo(ItemIndent + Environment.UserDomainName + "\\" + Environment.UserName + " @ " + Environment.MachineName);
 	}
 
-	protected void d()
+	protected void WriteOsVersion()
 	{
-		ReportBase.c(sa + Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? " (64 bit)" : " (32 bit)"));
+		ReportBase.WriteInfo(ItemIndent + Environment.OSVersion.VersionString + (Environment.Is64BitOperatingSystem ? " (64 bit)" : " (32 bit)"));
 	}
 
-	protected void c()
+	protected void WriteRuntimeVersion()
 	{
-		ReportBase.c(sa + ".NET " + Environment.Version.ToString());
+		ReportBase.WriteInfo(ItemIndent + ".NET " + Environment.Version.ToString());
 	}
 }

@@ -33,17 +33,17 @@ public static class ResourceCache
 			{
 				return null;
 			}
-			if (NullOrEmptyChecker.a(item.e()))
+			if (NullOrEmptyChecker.IsEmptyDataSet(item.GetDataSet()))
 			{
 				return null;
 			}
 			if (string.Compare(kind, LookupKeys.LookupKey2, ignoreCase: true) == 0)
 			{
-				if (item.d() == null)
+				if (item.GetFtpTable() == null)
 				{
 					return null;
 				}
-				ItemTable itemTable = item.d();
+				ItemTable itemTable = item.GetFtpTable();
 				DataRow itemData = itemTable.FindRow(keys);
 				if (itemData == null)
 				{
@@ -54,15 +54,15 @@ public static class ResourceCache
 				{
 					return null;
 				}
-				return ClientContext.a(itemRow);
+				return ClientContext.FromItemRow(itemRow);
 			}
 			if (string.Compare(kind, LookupKeys.LookupKey3, ignoreCase: true) == 0 || string.Compare(kind, LookupKeys.LookupKey4, ignoreCase: true) == 0)
 			{
-				if (item.c() == null)
+				if (item.GetHttpTable() == null)
 				{
 					return null;
 				}
-				ItemDetailTable detailTable = item.c();
+				ItemDetailTable detailTable = item.GetHttpTable();
 				DataRow detailData = detailTable.FindRow(keys);
 				if (detailData == null)
 				{
@@ -73,17 +73,17 @@ public static class ResourceCache
 				{
 					return null;
 				}
-				return ClientContext.a(detailRow);
+				return ClientContext.FromItemDetailRow(detailRow);
 			}
 			if (string.Compare(kind, LookupKeys.LookupKey5, ignoreCase: true) != 0)
 			{
 				throw new Exception(string.Format(Localizer.b("", messageId), kind));
 			}
-			if (item.b() == null)
+			if (item.GetServiceTable() == null)
 			{
 				return null;
 			}
-			ProcedureRunner runner = item.b();
+			ProcedureRunner runner = item.GetServiceTable();
 			DataRow procedureData = runner.FindRow(keys);
 			if (procedureData == null)
 			{
@@ -94,7 +94,7 @@ public static class ResourceCache
 			{
 				return null;
 			}
-			return ClientContext.a(view);
+			return ClientContext.FromViewRow(view);
 		}
 		catch (Exception ex)
 		{
@@ -126,7 +126,7 @@ public static class ResourceCache
 		CacheItem result = null;
 		try
 		{
-			result = CacheItem.b(XmlStore.ExportFilteredSchema(group, name));
+			result = CacheItem.FromDataSet(XmlStore.ExportFilteredSchema(group, name));
 		}
 		catch (Exception ex)
 		{

@@ -226,12 +226,12 @@ public class ResultGridPresenter {
 				string owner = record.Owner;
 
 				if (Is64BitSystem) {
-					if (MainForm.ViewModes.l() == UtilityCommon.eViewMode.x86) {
+					if (MainForm.ViewModes.CurrentViewMode() == UtilityCommon.eViewMode.x86) {
 						if (string.Compare(owner, Localizer.b("NAtemp", 13), true) == 0) {
 							continue;
 						}
 					}
-					else if (MainForm.ViewModes.l() == UtilityCommon.eViewMode.x64) {
+					else if (MainForm.ViewModes.CurrentViewMode() == UtilityCommon.eViewMode.x64) {
 						if (string.Compare(owner, Localizer.b("NAtemp", 13), true) == 0) {
 							continue;
 						}
@@ -249,12 +249,12 @@ public class ResultGridPresenter {
 				}
 
 				try {
-					bool installed = summary.b();
-					string notes = summary.c();
-					bool available = summary.h();
-					bool outdated = summary.a();
+					bool installed = summary.IsPackageInstalled();
+					string notes = summary.GetInstalledVersionText();
+					bool available = summary.IsOfferedByCatalog();
+					bool outdated = summary.IsOutdated();
 					bool locked = record.Flag;
-					bool hasNotes = summary.k();
+					bool hasNotes = summary.HasReleaseNotes();
 					if (string.IsNullOrEmpty(notes)) {
 						notes = DefaultInfoText;
 					}
@@ -422,10 +422,10 @@ public class ResultGridPresenter {
 				LogError(ex.ToString());
 			}
 		}
-		if (callback.c()) {
+		if (callback.IsRestartRequested()) {
 			MessageBox.Show(ArchiveJob.DefaultName, AppStrings.HostLabel, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 		}
-		if (callback.a()) {
+		if (callback.HasFailed()) {
 			RaiseError(new ErrorEventArgs(AppStrings.HostLabel, ArchiveJob.DefaultKey));
 		}
 		if (processed > 0) {
@@ -466,10 +466,10 @@ public class ResultGridPresenter {
 				LogError(ex.ToString());
 			}
 		}
-		if (callback.c()) {
+		if (callback.IsRestartRequested()) {
 			MessageBox.Show(ArchiveJob.DefaultName, AppStrings.HostLabel, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 		}
-		if (callback.a()) {
+		if (callback.HasFailed()) {
 			RaiseError(new ErrorEventArgs(AppStrings.HostLabel, ArchiveJob.DefaultKey));
 		}
 		if (processed > 0) {
@@ -479,17 +479,17 @@ public class ResultGridPresenter {
 	public void RunStartupFlow() {
 		FolderProcessor.LogBasePath();
 		SettingsStore.Update(AppConfig.f());
-		bool firstOption = MainForm.ViewModes.i();
-		bool secondOption = MainForm.ViewModes.k();
+		bool firstOption = MainForm.ViewModes.GetTrace();
+		bool secondOption = MainForm.ViewModes.GetDebug();
 		CompletionCallback callback = new CompletionCallback();
 		InitializeView result = FolderProcessor.ExecuteRun(null, firstOption, secondOption, false, true, null, null, callback);
-		if (callback.c()) {
+		if (callback.IsRestartRequested()) {
 			MessageBox.Show(ArchiveJob.DefaultName, AppStrings.HostLabel, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 		}
-		if (callback.a()) {
+		if (callback.HasFailed()) {
 			RaiseError(new ErrorEventArgs(AppStrings.HostLabel, ArchiveJob.DefaultKey));
 		}
-		if (result.b()) {
+		if (result.AnySucceeded()) {
 			Reload();
 		}
 	}
@@ -499,11 +499,11 @@ public class ResultGridPresenter {
 			try {
 				Cursor.Current = Cursors.WaitCursor;
 				string target = null;
-				bool viewOption = MainForm.ViewModes.k();
+				bool viewOption = MainForm.ViewModes.GetDebug();
 				bool prompt = interactive;
-				bool viewFlag = MainForm.ViewModes.f();
+				bool viewFlag = MainForm.ViewModes.GetCompress();
 				bool quiet = false;
-				if (o.a(ArchiveJob.CreateDefault().Run(record.Name, record.Path, target, viewOption, quiet, prompt, viewFlag, callback)) && reloadAfter) {
+				if (o.HasChangedFiles(ArchiveJob.CreateDefault().Run(record.Name, record.Path, target, viewOption, quiet, prompt, viewFlag, callback)) && reloadAfter) {
 					Reload();
 				}
 			}
@@ -519,11 +519,11 @@ public class ResultGridPresenter {
 			try {
 				Cursor.Current = Cursors.WaitCursor;
 				string target = null;
-				bool viewOption = MainForm.ViewModes.k();
+				bool viewOption = MainForm.ViewModes.GetDebug();
 				bool prompt = interactive;
-				bool viewFlag = MainForm.ViewModes.f();
+				bool viewFlag = MainForm.ViewModes.GetCompress();
 				bool quiet = false;
-				if (o.a(ArchiveJob.CreateDefault().Run(record.Name, record.Path, target, viewOption, quiet, prompt, viewFlag, callback)) && reloadAfter) {
+				if (o.HasChangedFiles(ArchiveJob.CreateDefault().Run(record.Name, record.Path, target, viewOption, quiet, prompt, viewFlag, callback)) && reloadAfter) {
 					Reload();
 				}
 			}
@@ -543,9 +543,9 @@ public class ResultGridPresenter {
 				LogDetail(Localizer.b("", 5) + record.Path);
 				if (MainForm.ViewModes.h()) {
 					LogDetail(Localizer.b("", 5));
-					if (summary.f() != 0 && DateTime.Compare(summary.e(), summary.j()) > 0) {
+					if (summary.GetUpdateReminderWeeks() != 0 && DateTime.Compare(summary.e(), summary.j()) > 0) {
 						int daysBehind = (int)DateTime.Now.Subtract(summary.e()).TotalDays;
-						if (daysBehind > summary.f() * 7) {
+						if (daysBehind > summary.GetUpdateReminderWeeks() * 7) {
 							LogDetail(LogPrefix + Localizer.b("", 5) + daysBehind.ToString() + Localizer.b("", 5));
 							var message = new StringBuilder();
 							message.AppendFormat(Localizer.b("", 5), record.Path);
@@ -593,8 +593,8 @@ public class ResultGridPresenter {
 			try {
 				Cursor.Current = Cursors.WaitCursor;
 				VcRedistDetector.VerboseLogging = false;
-				bool launchOption = MainForm.ViewModes.g();
-				bool launchFlag = MainForm.ViewModes.e();
+				bool launchOption = MainForm.ViewModes.GetVerbose();
+				bool launchFlag = MainForm.ViewModes.GetKeepAlive();
 				bool launchExtra = false;
 				var launcher = new ProcessLauncher();
 				launcher.RunCommand(record.Name, launchOption, launchFlag, launchExtra);
@@ -610,7 +610,7 @@ public class ResultGridPresenter {
 		case CellKind.Status:
 			try {
 				RowRecord summary = new RowRecord(record);
-				string arguments = summary.g();
+				string arguments = summary.GetHelperArguments();
 				if (arguments == null) {
 					MessageBox.Show(Localizer.b("", 5), Localizer.b("", 5), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
@@ -807,11 +807,11 @@ public class ResultGridPresenter {
 			busy = true;
 			Cursor.Current = Cursors.WaitCursor;
 
-			if (reload || !CacheManager.c()) {
+			if (reload || !CacheManager.IsStoreLoaded()) {
 				lastLoad = DateTime.Now;
 				CurrentStore = OpenDatabase();
 			}
-			this.PopulateRows(CacheManager.b());
+			this.PopulateRows(CacheManager.GetRecords());
 			this.ClearSelection();
 
 			if (reload && SessionState != null) {
@@ -830,7 +830,7 @@ public class ResultGridPresenter {
 	private static RecordStore OpenDatabase() {
 		LogStatus(Localizer.b("OpenDatabasetemp", 9));
 		LogDetail(Localizer.b("", 9));
-		RecordStore store = CacheManager.b();
+		RecordStore store = CacheManager.GetRecords();
 		LogStatus(Localizer.b("OpenDatabasetemp1", 9));
 		bool loggedIn = false;
 		LogStatus(Localizer.b("", 9));
@@ -884,7 +884,7 @@ public class ResultGridPresenter {
 				changed = true;
 			}
 			if (changed) {
-				CacheManager.a(store);
+				CacheManager.SaveRecords(store);
 			}
 			else {
 				LogStatus(Localizer.b("", 9));

@@ -32,19 +32,19 @@ public class RowRecord
 	}
 
 	// installed, and the catalog's product version is newer
-	public bool a()
+	public bool IsOutdated()
 	{
 		Version latest;
 		return installedVersion != null && Version.TryParse(record.Target, out latest) && latest > installedVersion;
 	}
 
-	public bool b()
+	public bool IsPackageInstalled()
 	{
 		return installed;
 	}
 
 	// the installed version, as the grid shows it
-	public string c()
+	public string GetInstalledVersionText()
 	{
 		return ArchiveJob.VersionToString(installedVersion);
 	}
@@ -54,19 +54,19 @@ public class RowRecord
 		return DateTime.MinValue;
 	}
 
-	public int f()
+	public int GetUpdateReminderWeeks()
 	{
 		return 0;
 	}
 
 	// the package's command line for the grid's helper
-	public string g()
+	public string GetHelperArguments()
 	{
 		return string.IsNullOrEmpty(record.Tag) ? null : record.Tag;
 	}
 
 	// offered by the catalog
-	public bool h()
+	public bool IsOfferedByCatalog()
 	{
 		return record.Enabled;
 	}
@@ -77,7 +77,7 @@ public class RowRecord
 		return installed ? File.GetLastWriteTime(installedPath) : DateTime.MinValue;
 	}
 
-	public bool k()
+	public bool HasReleaseNotes()
 	{
 		return !string.IsNullOrEmpty(record.Notes);
 	}

@@ -13,7 +13,7 @@ public static class Status
 
 	public static readonly string lrsfeplsnad = "Error {0}: {1}{2} Please check that {3} exists.";
 
-	public static readonly string em = ".";
+	public static readonly string fullStop = ".";
 
 	public static readonly string lesp = "{0}: its program failed: {1}";
 

@@ -17,32 +17,32 @@ public static class SystemInfo
 		}
 	}
 
-	public static string d()
+	public static string GetFirstSwitchName()
 	{
 		return names[0];
 	}
 
-	public static string c()
+	public static string GetFirstSwitchState()
 	{
 		return values[0];
 	}
 
-	public static string b()
+	public static string GetSecondSwitchName()
 	{
 		return names[1];
 	}
 
-	public static string a()
+	public static string GetSecondSwitchState()
 	{
 		return values[1];
 	}
 
-	public static string f()
+	public static string GetThirdSwitchName()
 	{
 		return names[2];
 	}
 
-	public static string e()
+	public static string GetThirdSwitchState()
 	{
 		return values[2];
 	}

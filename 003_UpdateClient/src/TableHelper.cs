@@ -4,7 +4,7 @@ using System.Data;
 public static class TableHelper
 {
 	// true when there is no table or it holds no row
-	public static bool a(DataTable table)
+	public static bool IsTableEmpty(DataTable table)
 	{
 		return table == null || table.Rows == null || table.Rows.Count == 0;
 	}

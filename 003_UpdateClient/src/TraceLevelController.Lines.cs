@@ -10,7 +10,7 @@ public partial class TraceLevelController
 
 	private bool warnings;
 
-	public void f()
+	public void StartCollecting()
 	{
 		lock (this.lines)
 		{
@@ -29,7 +29,7 @@ public partial class TraceLevelController
 		}
 	}
 
-	public void a(string text)
+	public void AddLine(string text)
 	{
 		lock (this.lines)
 		{
@@ -40,7 +40,7 @@ public partial class TraceLevelController
 		}
 	}
 
-	public string[] a()
+	public string[] CollectedLines()
 	{
 		lock (this.lines)
 		{
@@ -48,12 +48,12 @@ public partial class TraceLevelController
 		}
 	}
 
-	public void e()
+	public void StopCollecting()
 	{
 		this.active = false;
 	}
 
-	public void d()
+	public void ClearCollectedLines()
 	{
 		lock (this.lines)
 		{

@@ -36,20 +36,20 @@ public class TraceSettings : HostListSource {
                 return;
             }
             if (!System.IO.File.Exists(path)) {
-                this.b();
-                base.a(global::Localizer.b("", 13));
+                this.ApplyTraceLevel();
+                base.AddTraceLine(global::Localizer.b("", 13));
                 return;
             }
             string[] lines = System.IO.File.ReadAllLines(path);
             if (StringArrayOps.IsEmptyArray(lines)) {
-                this.b();
-                base.a(global::Localizer.b("", 13));
+                this.ApplyTraceLevel();
+                base.AddTraceLine(global::Localizer.b("", 13));
                 return;
             }
-            this.b();
+            this.ApplyTraceLevel();
             foreach (string line in lines) {
                 if (!string.IsNullOrEmpty(line)) {
-                    base.a(line);
+                    base.AddTraceLine(line);
                 }
             }
         } catch {

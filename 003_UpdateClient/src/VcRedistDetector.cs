@@ -146,7 +146,7 @@ public class VcRedistDetector : ComponentBase
 		try
 		{
 			this.probe = probe;
-			this.SetVersion((UtilityCommon.eVCRedistVersion)this.probe.c());
+			this.SetVersion((UtilityCommon.eVCRedistVersion)this.probe.GetRedistVersion());
 			result = true;
 		}
 		catch
@@ -212,55 +212,55 @@ public class VcRedistDetector : ComponentBase
 		switch (version)
 		{
 			case UtilityCommon.eVCRedistVersion.eVCR2005x86sp1:
-				result = AppInfo.a;
+				result = AppInfo.VcRedist2005X86Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2005x64sp1:
-				result = AppInfo.b;
+				result = AppInfo.VcRedist2005X64Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2008x86sp1:
-				result = AppInfo.c;
+				result = AppInfo.VcRedist2008X86Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2008x64sp1:
-				result = AppInfo.d;
+				result = AppInfo.VcRedist2008X64Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2010x86:
-				result = AppInfo.e;
+				result = AppInfo.VcRedist2010X86DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2010x86sp1:
-				result = AppInfo.f;
+				result = AppInfo.VcRedist2010X86Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2010x64sp1:
-				result = AppInfo.g;
+				result = AppInfo.VcRedist2010X64Sp1DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2012x86up4:
-				result = AppInfo.h;
+				result = AppInfo.VcRedist2012X86Up4DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2012x64up4:
-				result = AppInfo.i;
+				result = AppInfo.VcRedist2012X64Up4DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2015x86:
-				result = AppInfo.k;
+				result = AppInfo.VcRedist2015X86DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2015x64:
-				result = AppInfo.l;
+				result = AppInfo.VcRedist2015X64DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2017x86:
-				result = AppInfo.m;
+				result = AppInfo.VcRedist2017X86DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2017x64:
-				result = AppInfo.n;
+				result = AppInfo.VcRedist2017X64DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2019x86:
-				result = AppInfo.o;
+				result = AppInfo.VcRedist2019X86DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2019x64:
-				result = AppInfo.p;
+				result = AppInfo.VcRedist2019X64DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2022x86:
-				result = AppInfo.r;
+				result = AppInfo.VcRedist2022X86DownloadUrl;
 				break;
 			case UtilityCommon.eVCRedistVersion.eVCR2022x64:
-				result = AppInfo.s;
+				result = AppInfo.VcRedist2022X64DownloadUrl;
 				break;
 		}
 
@@ -277,9 +277,9 @@ public class VcRedistDetector : ComponentBase
 
 		try
 		{
-			if (this.probe != null && this.probe.b() != null)
+			if (this.probe != null && this.probe.GetValueChecks() != null)
 			{
-				RegistryCheck[] u = this.probe.b();
+				RegistryCheck[] u = this.probe.GetValueChecks();
 				for (int num2 = 0, position = 1; num2 < u.Length; num2++, position++)
 				{
 					RegistryCheck check = u[num2];
@@ -287,30 +287,30 @@ public class VcRedistDetector : ComponentBase
 					{
 						this.LogMessage(string.Concat(new string[]
 						{
-							check.d().ToString(),
+							check.GetHive().ToString(),
 							Localizer.b("", textKey),
-							check.c().ToString(),
+							check.GetRegistryView().ToString(),
 							Localizer.b("", textKey),
-							check.b()
+							check.GetKeyPath()
 						}));
-						RegistryKey baseKey = check.d();
-						if (check.c() == RegistryView.Registry32 || check.c() == RegistryView.Registry64)
+						RegistryKey baseKey = check.GetHive();
+						if (check.GetRegistryView() == RegistryView.Registry32 || check.GetRegistryView() == RegistryView.Registry64)
 						{
-							if (check.d() == Microsoft.Win32.Registry.LocalMachine)
+							if (check.GetHive() == Microsoft.Win32.Registry.LocalMachine)
 							{
-								baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.c());
+								baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.GetRegistryView());
 							}
-							if (check.d() == Microsoft.Win32.Registry.CurrentUser)
+							if (check.GetHive() == Microsoft.Win32.Registry.CurrentUser)
 							{
-								baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, check.c());
+								baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, check.GetRegistryView());
 							}
 						}
-						RegistryKey registryKey = baseKey.OpenSubKey(check.b());
+						RegistryKey registryKey = baseKey.OpenSubKey(check.GetKeyPath());
 						if (registryKey == null)
 						{
 							continue;
 						}
-						string text5 = (string)registryKey.GetValue(check.a());
+						string text5 = (string)registryKey.GetValue(check.GetValueName());
 						if (string.IsNullOrEmpty(text5))
 						{
 							continue;
@@ -377,9 +377,9 @@ public class VcRedistDetector : ComponentBase
 		try
 		{
 			this.SetLevel(0);
-			if (this.probe != null && this.probe.a() != null)
+			if (this.probe != null && this.probe.GetKeyChecks() != null)
 			{
-				RegistryCheck[] array = this.probe.a();
+				RegistryCheck[] array = this.probe.GetKeyChecks();
 				for (int k = 0; k < array.Length; k++)
 				{
 					RegistryCheck item = array[k];
@@ -392,33 +392,33 @@ public class VcRedistDetector : ComponentBase
 							bool flag = false;
 							this.LogMessage(string.Concat(new string[]
 							{
-								item.d().ToString(),
+								item.GetHive().ToString(),
 								Localizer.b("", textKey),
-								item.c().ToString(),
+								item.GetRegistryView().ToString(),
 								Localizer.b("", textKey),
-								item.b(),
+								item.GetKeyPath(),
 								Localizer.b("", textKey),
-								item.a()
+								item.GetValueName()
 							}));
-							RegistryKey d = item.d();
-							if (item.c() == RegistryView.Registry32 || item.c() == RegistryView.Registry64)
+							RegistryKey d = item.GetHive();
+							if (item.GetRegistryView() == RegistryView.Registry32 || item.GetRegistryView() == RegistryView.Registry64)
 							{
-								if (item.d() == Microsoft.Win32.Registry.LocalMachine)
+								if (item.GetHive() == Microsoft.Win32.Registry.LocalMachine)
 								{
-									d = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, item.c());
+									d = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, item.GetRegistryView());
 								}
-								if (item.d() == Microsoft.Win32.Registry.CurrentUser)
+								if (item.GetHive() == Microsoft.Win32.Registry.CurrentUser)
 								{
-									d = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, item.c());
+									d = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, item.GetRegistryView());
 								}
 							}
-							registryKey3 = d.OpenSubKey(item.b());
+							registryKey3 = d.OpenSubKey(item.GetKeyPath());
 							if (registryKey3 == null)
 							{
 								this.LogMessage(ComponentBase.aae + Localizer.b("", textKey));
 								continue;
 							}
-							if (item.a() == null)
+							if (item.GetValueName() == null)
 							{
 								str = Localizer.b("", textKey);
 								flag = true;
@@ -427,7 +427,7 @@ public class VcRedistDetector : ComponentBase
 							{
 								try
 								{
-									string text = (string)registryKey3.GetValue(item.a());
+									string text = (string)registryKey3.GetValue(item.GetValueName());
 									if (!string.IsNullOrEmpty(text))
 									{
 										str = text;
@@ -442,7 +442,7 @@ public class VcRedistDetector : ComponentBase
 							if (flag)
 							{
 								this.LogMessage(ComponentBase.aae + Localizer.b("", textKey) + str);
-								this.SetLevel(this.Level() | item.e());
+								this.SetLevel(this.Level() | item.GetCheckFlags());
 								this.matches.Add(item);
 							}
 							else
@@ -464,7 +464,7 @@ public class VcRedistDetector : ComponentBase
 					}
 				}
 			}
-			this.k();
+			this.LogScanResult();
 		}
 		catch
 		{
@@ -475,7 +475,7 @@ public class VcRedistDetector : ComponentBase
 	{
 		if (VcRedistDetector.VerboseLogging)
 		{
-			ComponentBase.a(new LogEntry(LogLevel2.a, message));
+			ComponentBase.WriteLogEntry(new LogEntry(LogLevel2.a, message));
 		}
 	}
 
@@ -503,7 +503,7 @@ public class VcRedistDetector : ComponentBase
 				blurb = blurb + Localizer.b("", textKey) + this.Label() + Localizer.b("", textKey);
 			}
 			blurb += Localizer.b("", textKey);
-			ComponentBase.c(new object[]
+			ComponentBase.WriteInfoLine(new object[]
 			{
 				ComponentBase.aae + blurb
 			});
@@ -535,7 +535,7 @@ public class VcRedistDetector : ComponentBase
 	public static bool VerboseLogging;
 
 	// the outcome of the scan: installed, and the flags of the keys found
-	private void k()
+	private void LogScanResult()
 	{
 		this.LogMessage(ComponentBase.aae + this.VersionName() + ComponentBase.aae + this.IsInstalled() + ComponentBase.aae + this.Level() + ComponentBase.aae + this.matches.Count);
 	}

@@ -9,18 +9,18 @@ public partial class VcRedistDetector2 : CacheBase
 		SetInstance(this);
 	}
 
-	private void a(string text)
+	private void LogLine(string text)
 	{
-		ComponentBase.c(new object[] { text });
+		ComponentBase.WriteInfoLine(new object[] { text });
 	}
 
-	private void a(string text, bool emphasize)
+	private void LogLineEmphasized(string text, bool emphasize)
 	{
-		ComponentBase.c(new object[] { text, emphasize });
+		ComponentBase.WriteInfoLine(new object[] { text, emphasize });
 	}
 
-	private void b()
+	private void LogBlankLine()
 	{
-		ComponentBase.b();
+		ComponentBase.WriteBlankLine();
 	}
 }

@@ -12,7 +12,7 @@ public partial class VcRedistDetector2 : CacheBase
     {
         if (VcRedistDetector2.IsEnabled)
         {
-            this.a(Localizer.b("", 15));
+            this.LogLine(Localizer.b("", 15));
         }
 
         this.BuildIndex();
@@ -65,8 +65,8 @@ public partial class VcRedistDetector2 : CacheBase
     /// </summary>
     public void DumpEntries()
     {
-        this.b();
-        this.a(Localizer.b("", 1), true);
+        this.LogBlankLine();
+        this.LogLineEmphasized(Localizer.b("", 1), true);
 
         if (VcRedistDetector2.entryIndex == null)
         {
@@ -93,12 +93,12 @@ public partial class VcRedistDetector2 : CacheBase
             return;
         }
 
-        this.b();
-        this.a(Localizer.b("", 1), true);
+        this.LogBlankLine();
+        this.LogLineEmphasized(Localizer.b("", 1), true);
 
         foreach (string hint in DiagnosticLog.Hints)
         {
-            this.a(Localizer.b("", 1) + hint);
+            this.LogLine(Localizer.b("", 1) + hint);
         }
     }
 }

@@ -99,7 +99,7 @@ public partial class VcRedistDetector2 : CacheBase
 				Architecture architecture = ConfigValueMapper.GetArchitecture(evcVersion);
 				foreach (InstallRecord record in DiagnosticLog.Tags)
 				{
-					if (record != null && record.d() == releaseYear && record.c() == architecture)
+					if (record != null && record.GetRecordReleaseYear() == releaseYear && record.GetRecordArchitecture() == architecture)
 					{
 						return true;
 					}
@@ -128,18 +128,18 @@ public partial class VcRedistDetector2 : CacheBase
 		{
 			try
 			{
-				if (!record.a(displayName))
+				if (!record.MatchesLabel(displayName))
 				{
 					continue;
 				}
 				if (releaseYear >= 2015)
 				{
-					if (record.a(releaseYear, fileVersion))
+					if (record.CoversVersion(releaseYear, fileVersion))
 					{
 						return true;
 					}
 				}
-				else if (record.b(releaseYear, fileVersion))
+				else if (record.IsSameYearAndAtLeast(releaseYear, fileVersion))
 				{
 					return true;
 				}

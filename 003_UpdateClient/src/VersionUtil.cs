@@ -6,7 +6,7 @@ public static class VersionUtil
 	private static VcRedistDetector2 redistDetector;
 
 	// the redistributable is installed: found by its registry keys, or as an installed program of at least that version
-	public static bool a(eVCRedistVersion version, Version minimum)
+	public static bool IsRedistPresent(eVCRedistVersion version, Version minimum)
 	{
 		if (redistDetector == null)
 		{
@@ -18,19 +18,19 @@ public static class VersionUtil
 	}
 
 	// a component of at least that version is installed
-	public static bool b(Version minimum)
+	public static bool IsComponentInstalled(Version minimum)
 	{
 		return ScanHost.IsVersionPresent(minimum) || ComponentRegistry.HasEntryForVersion(minimum);
 	}
 
 	public static bool IsInstalled(eVCRedistVersion version)
 	{
-		return a(version, new Version(0, 0));
+		return IsRedistPresent(version, new Version(0, 0));
 	}
 
 	public static bool IsInstalled(eVCRedistVersion version, Version minimum)
 	{
-		return a(version, minimum);
+		return IsRedistPresent(version, minimum);
 	}
 
 	public static bool IsInstalled(eNetVersion version)
@@ -40,7 +40,7 @@ public static class VersionUtil
 
 	public static bool IsInstalled(Version minimum)
 	{
-		return b(minimum);
+		return IsComponentInstalled(minimum);
 	}
 
 	// the system is at least of that version

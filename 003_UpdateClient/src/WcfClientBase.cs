@@ -386,7 +386,7 @@ public abstract class WcfClientBase
 
 	protected Binding CreateHttpBinding()
 	{
-		if (Config.t())
+		if (Config.UsesExpect100Continue())
 		{
 			ServicePointManager.Expect100Continue = true;
 		}
@@ -395,15 +395,15 @@ public abstract class WcfClientBase
 			ServicePointManager.Expect100Continue = false;
 		}
 		WSHttpBinding binding = new WSHttpBinding();
-		binding.OpenTimeout = Config.s();
-		binding.CloseTimeout = Config.r();
-		binding.SendTimeout = Config.q();
-		binding.ReceiveTimeout = Config.p();
+		binding.OpenTimeout = Config.GetOpenTimeout();
+		binding.CloseTimeout = Config.GetCloseTimeout();
+		binding.SendTimeout = Config.GetSendTimeout();
+		binding.ReceiveTimeout = Config.GetReceiveTimeout();
 		try
 		{
-			if (Config.u() > binding.ReaderQuotas.MaxStringContentLength)
+			if (Config.GetMaxMessageSize() > binding.ReaderQuotas.MaxStringContentLength)
 			{
-				binding.ReaderQuotas.MaxStringContentLength = Config.u();
+				binding.ReaderQuotas.MaxStringContentLength = Config.GetMaxMessageSize();
 			}
 		}
 		catch (Exception ex)
@@ -412,9 +412,9 @@ public abstract class WcfClientBase
 		}
 		try
 		{
-			if (Config.u() > binding.MaxReceivedMessageSize)
+			if (Config.GetMaxMessageSize() > binding.MaxReceivedMessageSize)
 			{
-				binding.MaxReceivedMessageSize = Config.u();
+				binding.MaxReceivedMessageSize = Config.GetMaxMessageSize();
 			}
 		}
 		catch (Exception ex)
@@ -440,62 +440,62 @@ public abstract class WcfClientBase
 		{
 			binding.Security.Mode = SecurityMode.None;
 		}
-		if (string.Compare(Config.n(), Localizer.b("", 19), true) == 0)
+		if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.Windows;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.UserName;
 		}
-		if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.None;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.None;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Basic;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Digest;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Ntlm;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 19), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
 		}
-		if (string.Compare(Config.l(), Localizer.b("", 19), true) == 0)
+		if (string.Compare(Config.GetProxyMode(), Localizer.b("", 19), true) == 0)
 		{
 			binding.ProxyAddress = null;
 			binding.UseDefaultWebProxy = false;
 		}
-		else if (string.Compare(Config.l(), Localizer.b("", 19), true) == 0)
+		else if (string.Compare(Config.GetProxyMode(), Localizer.b("", 19), true) == 0)
 		{
-			if (!string.IsNullOrEmpty(Config.h()))
+			if (!string.IsNullOrEmpty(Config.GetProxyUserName()))
 			{
-				WebRequest.DefaultWebProxy = new WebProxy(Config.k(), true) { Credentials = new NetworkCredential(Config.h(), Config.g()) };
+				WebRequest.DefaultWebProxy = new WebProxy(Config.GetProxyAddress(), true) { Credentials = new NetworkCredential(Config.GetProxyUserName(), Config.GetProxyUserPassword()) };
 				binding.ProxyAddress = null;
 				binding.UseDefaultWebProxy = true;
 			}
 			else
 			{
-				binding.ProxyAddress = new Uri(Config.k());
+				binding.ProxyAddress = new Uri(Config.GetProxyAddress());
 				binding.UseDefaultWebProxy = false;
 			}
 		}
@@ -503,23 +503,23 @@ public abstract class WcfClientBase
 		{
 			binding.ProxyAddress = null;
 			binding.UseDefaultWebProxy = true;
-			if (string.Compare(Config.i(), Localizer.b("", 19), true) != 0)
+			if (string.Compare(Config.GetProxyAuthentication(), Localizer.b("", 19), true) != 0)
 			{
-				if (string.Compare(Config.i(), Localizer.b("", 19), true) == 0)
+				if (string.Compare(Config.GetProxyAuthentication(), Localizer.b("", 19), true) == 0)
 				{
 					if (WebRequest.DefaultWebProxy != null)
 					{
 						WebRequest.DefaultWebProxy.Credentials = null;
 					}
 				}
-				else if (string.Compare(Config.i(), Localizer.b("", 19), true) == 0)
+				else if (string.Compare(Config.GetProxyAuthentication(), Localizer.b("", 19), true) == 0)
 				{
 					if (WebRequest.DefaultWebProxy != null)
 					{
 						WebRequest.DefaultWebProxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 					}
 				}
-				else if (string.Compare(Config.i(), Localizer.b("", 19), true) == 0)
+				else if (string.Compare(Config.GetProxyAuthentication(), Localizer.b("", 19), true) == 0)
 				{
 					if (WebRequest.DefaultWebProxy != null)
 					{
@@ -528,25 +528,25 @@ public abstract class WcfClientBase
 				}
 			}
 		}
-		if (string.Compare(Config.f(), Localizer.b("", 19), true) != 0)
+		if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) != 0)
 		{
-			if (string.Compare(Config.f(), Localizer.b("", 19), true) == 0)
+			if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) == 0)
 			{
 				binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
 			}
-			else if (string.Compare(Config.f(), Localizer.b("", 19), true) == 0)
+			else if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) == 0)
 			{
 				binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Basic;
 			}
-			else if (string.Compare(Config.f(), Localizer.b("", 19), true) == 0)
+			else if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) == 0)
 			{
 				binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Digest;
 			}
-			else if (string.Compare(Config.f(), Localizer.b("", 19), true) == 0)
+			else if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) == 0)
 			{
 				binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Ntlm;
 			}
-			else if (string.Compare(Config.f(), Localizer.b("", 19), true) == 0)
+			else if (string.Compare(Config.GetProxyCredentialType(), Localizer.b("", 19), true) == 0)
 			{
 				binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Windows;
 			}
@@ -584,15 +584,15 @@ public abstract class WcfClientBase
 	protected Binding CreateTcpBinding()
 	{
 		NetTcpBinding binding = new NetTcpBinding();
-		binding.OpenTimeout = Config.s();
-		binding.CloseTimeout = Config.r();
-		binding.SendTimeout = Config.q();
-		binding.ReceiveTimeout = Config.p();
+		binding.OpenTimeout = Config.GetOpenTimeout();
+		binding.CloseTimeout = Config.GetCloseTimeout();
+		binding.SendTimeout = Config.GetSendTimeout();
+		binding.ReceiveTimeout = Config.GetReceiveTimeout();
 		try
 		{
-			if (Config.u() > binding.ReaderQuotas.MaxStringContentLength)
+			if (Config.GetMaxMessageSize() > binding.ReaderQuotas.MaxStringContentLength)
 			{
-				binding.ReaderQuotas.MaxStringContentLength = Config.u();
+				binding.ReaderQuotas.MaxStringContentLength = Config.GetMaxMessageSize();
 			}
 		}
 		catch (Exception ex)
@@ -601,9 +601,9 @@ public abstract class WcfClientBase
 		}
 		try
 		{
-			if (Config.u() > binding.MaxReceivedMessageSize)
+			if (Config.GetMaxMessageSize() > binding.MaxReceivedMessageSize)
 			{
-				binding.MaxReceivedMessageSize = Config.u();
+				binding.MaxReceivedMessageSize = Config.GetMaxMessageSize();
 			}
 		}
 		catch (Exception ex)
@@ -629,31 +629,31 @@ public abstract class WcfClientBase
 		{
 			binding.Security.Mode = SecurityMode.None;
 		}
-		if (string.Compare(Config.n(), Localizer.b("", 16), true) == 0)
+		if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 16), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.None;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 16), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.Windows;
 		}
-		else if (string.Compare(Config.n(), Localizer.b("", 16), true) == 0)
+		else if (string.Compare(Config.GetMessageCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Message.ClientCredentialType = MessageCredentialType.UserName;
 		}
-		if (string.Compare(Config.m(), Localizer.b("", 16), true) == 0)
+		if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 16), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.None;
 		}
-		else if (string.Compare(Config.m(), Localizer.b("", 16), true) == 0)
+		else if (string.Compare(Config.GetClientCredentialType(), Localizer.b("", 16), true) == 0)
 		{
 			binding.Security.Transport.ClientCredentialType = TcpClientCredentialType.Windows;
 		}

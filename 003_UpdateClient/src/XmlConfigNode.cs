@@ -27,7 +27,7 @@ public class XmlConfigNode
 		return result;
 	}
 
-	public XmlNode c()
+	public XmlNode GetEditedNode()
 	{
 		return node;
 	}

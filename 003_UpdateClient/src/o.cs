@@ -2,19 +2,19 @@
 public static class o
 {
 	// the run changed files: it succeeded, stopped while applying or applied with faults
-	public static bool a(Result result)
+	public static bool HasChangedFiles(Result result)
 	{
 		return result == Result.h || result == Result.e || result == Result.g;
 	}
 
 	// the run succeeded
-	public static bool c(Result result)
+	public static bool IsSuccess(Result result)
 	{
 		return result == Result.h;
 	}
 
 	// the run failed, stopped or left faults
-	public static bool b(Result result)
+	public static bool IsFailure(Result result)
 	{
 		return result == Result.d || result == Result.e || result == Result.f || result == Result.g;
 	}

@@ -89,7 +89,7 @@ public class DeploymentTests : IDisposable
         string path = Package("", "Settings", "Registry");
         DeploymentTask task = DeploymentTask.CreateDefault();
         ConfigChecker config = task.FindNode(path);
-        config.g(Target);
+        config.SetInstallPath(Target);
 
         Assert.Equal(ExecutionResult.Succeeded, Apply(task, config));
         Assert.True(Directory.Exists(Target));
@@ -100,8 +100,8 @@ public class DeploymentTests : IDisposable
         Assert.Equal(path, installed.GetSource());
 
         ConfigChecker again = task.FindNode(path);
-        again.g(Target);
-        ChangeSet changes = again.k(installed, CompareMode.b);
+        again.SetInstallPath(Target);
+        ChangeSet changes = again.CompareWithPackage(installed, CompareMode.b);
         Assert.False(changes.HasPending());
         Assert.Equal(0, changes.Revision);
         Assert.Equal(ExecutionResult.Succeeded, Apply(task, again));
@@ -134,7 +134,7 @@ public class DeploymentTests : IDisposable
     private ConfigChecker Prepared()
     {
         ConfigChecker config = DeploymentTask.CreateDefault().FindNode(Path.Combine(folder, "galvilia.xml"));
-        config.g(Target);
+        config.SetInstallPath(Target);
         return config;
     }
 }

@@ -27,6 +27,6 @@ public class ErrorReporterTests
         }
 
         Assert.IsType<Cookie>(Assert.Single(report));
-        Assert.Contains(entries, entry => entry.e() == LogLevel.Error);
+        Assert.Contains(entries, entry => entry.EntryLevel() == LogLevel.Error);
     }
 }

@@ -129,7 +129,7 @@ public class FileCacheTests : IDisposable
         unextracted.State2 = ExecutionState.Loaded;
         Directory.Delete(unextracted.basePath);
         List<LogEntry> warnings = Logged(() => Assert.False(unextracted.Node()));
-        Assert.NotEmpty(warnings.FindAll(entry => entry.e() == LogLevel.Warning));
+        Assert.NotEmpty(warnings.FindAll(entry => entry.EntryLevel() == LogLevel.Warning));
         Assert.Equal(ExecutionState.Loaded, unextracted.State2);
     }
 
@@ -147,7 +147,7 @@ public class FileCacheTests : IDisposable
 
         ArchiveScanner scanner = new ArchiveScanner();
         Assert.False(scanner.ScanEntry(Path.Combine(root, "absent.zip"), item.basePath));
-        Assert.NotNull(scanner.State().a);
+        Assert.NotNull(scanner.State().extractIOException);
         Assert.Single(scanner.ErrorLog());
     }
 

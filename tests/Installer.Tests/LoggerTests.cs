@@ -21,9 +21,9 @@ public class LoggerTests
         Logger.Initialize();
 
         Assert.Equal(15, entries.Count);
-        Assert.True(entries[1].c());
-        Assert.False(entries[2].c());
-        Assert.All(entries, e => Assert.Equal(LogLevel.Info, e.e()));
-        Assert.EndsWith(StateFlags.SecondaryLabel, entries[9].d());
+        Assert.True(entries[1].IsEmphasized());
+        Assert.False(entries[2].IsEmphasized());
+        Assert.All(entries, e => Assert.Equal(LogLevel.Info, e.EntryLevel()));
+        Assert.EndsWith(StateFlags.SecondaryLabel, entries[9].EntryText());
     }
 }

@@ -41,7 +41,7 @@ public class MainFormTests
         SetStatic("isLocked", false);
         MainForm.ReadArguments(args ?? new string[0]);
         List<string> lines = new List<string>();
-        CacheRecord record = (sender, entry) => lines.Add(entry.d());
+        CacheRecord record = (sender, entry) => lines.Add(entry.EntryText());
         MainForm.AddErrorHandler(record);
         // the log tree controller takes the first tree it is given: each window here brings its own
         SetStatic("attached", false, typeof(TreeController));
@@ -382,7 +382,7 @@ public class MainFormTests
     {
         List<string> tree = null;
         List<string> reported = new List<string>();
-        ServiceClientBase.StateHandler handler = (sender, entry) => reported.Add(entry.d());
+        ServiceClientBase.StateHandler handler = (sender, entry) => reported.Add(entry.EntryText());
         ServiceClientBase.AddHandler(handler);
         try
         {

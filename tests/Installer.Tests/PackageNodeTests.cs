@@ -99,8 +99,8 @@ public class PackageNodeTests
         }
 
         Assert.Single(entries);
-        Assert.Equal(LogLevel.Error, entries[0].e());
-        Assert.StartsWith(PatchNode.InfoPrefix, entries[0].d());
+        Assert.Equal(LogLevel.Error, entries[0].EntryLevel());
+        Assert.StartsWith(PatchNode.InfoPrefix, entries[0].EntryText());
     }
 
     [Fact]
@@ -137,7 +137,7 @@ public class PackageNodeTests
 
         Assert.Single(mine.RegistryEntries());
         Assert.Single(mine.Environments());
-        Assert.Single(mine.r());
+        Assert.Single(mine.GetEntries());
         Assert.Empty(mine.Caches());
         Assert.Equal("Galvilia Tools 2.1.0.0", mine.GetSummary());
 

@@ -20,7 +20,7 @@ public class PrerequisiteDetectionTests
     private static List<string> Capture(Action action)
     {
         List<string> lines = new List<string>();
-        Logger.LogHandler handler = (sender, entry) => lines.Add(entry.d());
+        Logger.LogHandler handler = (sender, entry) => lines.Add(entry.EntryText());
         Logger.AddLogHandler(handler);
         try
         {
@@ -36,20 +36,20 @@ public class PrerequisiteDetectionTests
     private static ItemHandler HandlerOf(NodeTree tree, VcRedistVersion version)
     {
         ItemHandler[] handlers = (ItemHandler[])typeof(NodeTree).GetField("handlers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tree);
-        return Array.Find(handlers, h => h != null && h.c() == version);
+        return Array.Find(handlers, h => h != null && h.GetRedistVersion() == version);
     }
 
     [Fact]
     public void RuntimeIsDetectedFromItsOwnTableKeyAndUndetectedWhenTheKeyGoes()
     {
         NodeTree tree = new NodeTree();
-        RegistryCheck check = HandlerOf(tree, VcRedistVersion.eVCR2008x86).b()[0];
-        Assert.Same(Registry.LocalMachine, check.d());
+        RegistryCheck check = HandlerOf(tree, VcRedistVersion.eVCR2008x86).GetValueChecks()[0];
+        Assert.Same(Registry.LocalMachine, check.GetHive());
         try
         {
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(check.b()))
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(check.GetKeyPath()))
             {
-                key.SetValue(check.a(), "9.0.30729");
+                key.SetValue(check.GetValueName(), "9.0.30729");
             }
             tree.Initialize();
             foreach (VcRedistVersion version in Enum.GetValues(typeof(VcRedistVersion)))
@@ -61,7 +61,7 @@ public class PrerequisiteDetectionTests
         }
         finally
         {
-            Registry.LocalMachine.DeleteSubKeyTree(check.b(), false);
+            Registry.LocalMachine.DeleteSubKeyTree(check.GetKeyPath(), false);
         }
         tree.Initialize();
         Assert.False(NodeTree.IsInstalled(VcRedistVersion.eVCR2008x86));

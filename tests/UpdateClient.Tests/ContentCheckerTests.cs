@@ -37,7 +37,7 @@ public class ContentCheckerTests
         Directory.CreateDirectory(folder);
         File.WriteAllText(Path.Combine(folder, "client.update"), "<package/>");
         List<string> warnings = new List<string>();
-        ArchiveJob.AddLogListener((sender, entry) => warnings.Add(entry.d()));
+        ArchiveJob.AddLogListener((sender, entry) => warnings.Add(entry.EntryText()));
         try
         {
             ArchiveJob loader = ArchiveJob.CreateAlternate();

@@ -153,7 +153,7 @@ public class FileCopyTests : IDisposable
 
         ZipHelper.MyFastZip zip = new ZipHelper.MyFastZip();
         Assert.False(zip.ExtractZip(module.RequiredVersion(), module.TargetDirectory));
-        Assert.NotNull(zip.ExtractDetails.a);
+        Assert.NotNull(zip.ExtractDetails.extractIOException);
         Assert.StartsWith("Error Extracting " + module.RequiredVersion(), (string)Assert.Single(zip.Failures));
 
         CopyOperation blocked = Module(ModuleType.OnlyFiles, "new.txt", "new");

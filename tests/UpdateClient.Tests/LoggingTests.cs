@@ -22,10 +22,10 @@ public class LoggingTests
         }
         lock (received)
         {
-            Installer::LogEntry error = received.Find(e => e.d() == "disk full");
+            Installer::LogEntry error = received.Find(e => e.EntryText() == "disk full");
             Assert.NotNull(error);
-            Assert.Equal(Installer::LogLevel.h, error.e());
-            Assert.True(received[0].f() == LogLevel.c);
+            Assert.Equal(Installer::LogLevel.h, error.EntryLevel());
+            Assert.True(received[0].EntryCommand() == LogLevel.c);
         }
     }
 
@@ -33,7 +33,7 @@ public class LoggingTests
     {
         lock (entries)
         {
-            return entries.Exists(e => e.d() == text);
+            return entries.Exists(e => e.EntryText() == text);
         }
     }
 }

@@ -111,7 +111,7 @@ public partial class MainFormTests
         Record(store, "A" + tag, "2.0", true);
         Record(store, "B" + tag, "1.0", true);
         Record(store, "C" + tag, "1.0", false);
-        CacheManager.a(store);
+        CacheManager.SaveRecords(store);
         string installed = Install("A" + tag);
         Installer::UtilityCommon.eLoginState before = AuthManager.GetLoginState();
         using (MainForm form = new MainForm())

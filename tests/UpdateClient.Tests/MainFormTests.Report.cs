@@ -19,7 +19,7 @@ public partial class MainFormTests
             Assert.Same(Field<TabPage>(form, "activeTab"), Field<TabControl>(form, "mainTabs").SelectedTab);
             Assert.Contains(Environment.UserName, log);
             Assert.Contains(Installer::AccessControl2.GetRoleName(), log);
-            Assert.Contains(Installer::AccessControl2.h().ToString(), log);
+            Assert.Contains(Installer::AccessControl2.IsInAdminRole().ToString(), log);
             Assert.Contains(TimeZone.CurrentTimeZone.StandardName, log);
         }
     }
@@ -31,7 +31,7 @@ public partial class MainFormTests
         {
             CloseDialogsDuring(form, form.Show);
             List<Installer::LogEntry> commands = new List<Installer::LogEntry>();
-            MainForm.LogHandler handler = (sender, entry) => { if (entry.d() == null) commands.Add(entry); };
+            MainForm.LogHandler handler = (sender, entry) => { if (entry.EntryText() == null) commands.Add(entry); };
             MainForm.FilterModeB += handler;
             try
             {
@@ -42,7 +42,7 @@ public partial class MainFormTests
                 Assert.NotEqual(0, tree.Nodes.Count);
                 ClickAndAccept(form, "Tools", "Clear log", open => { });
                 Assert.Single(commands);
-                Assert.True(commands[0].f() == Installer::Level.Second);
+                Assert.True(commands[0].EntryCommand() == Installer::Level.Second);
                 // the log tab's tree (the first window's: the log view is attached once) and its text are cleared
                 Assert.Equal(0, tree.Nodes.Count);
                 Assert.Equal("", Log(form));

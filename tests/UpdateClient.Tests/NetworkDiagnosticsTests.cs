@@ -27,7 +27,7 @@ public class NetworkDiagnosticsTests
 
             Assert.False(scanner.RunTrace("no-such-host.invalid"));
             Assert.Empty(scanner.Hops);
-            Assert.Contains(logged, e => e.e() == Installer::LogLevel.h && e.d().Contains("no-such-host.invalid"));
+            Assert.Contains(logged, e => e.EntryLevel() == Installer::LogLevel.h && e.EntryText().Contains("no-such-host.invalid"));
         }
         finally
         {
@@ -104,10 +104,10 @@ public class NetworkProbeTests
 
         NetworkIdentity.ResetState();
         string address = NetworkIdentity.ResolveHostAddress();
-        Assert.Contains(report, e => e.d().StartsWith(ComponentBase.aae) && e.d().Contains(address));
+        Assert.Contains(report, e => e.EntryText().StartsWith(ComponentBase.aae) && e.EntryText().Contains(address));
         // BCrypt is Windows-only: the suite list stays empty and the load failure is reported as an error
         Assert.Empty(probe.EnumerateCryptoProviders());
-        Assert.Contains(report, e => e.e() == Installer::LogLevel.h && e.d().StartsWith(ComponentBase.aaf) && e.d().ToLowerInvariant().Contains("bcrypt"));
+        Assert.Contains(report, e => e.EntryLevel() == Installer::LogLevel.h && e.EntryText().StartsWith(ComponentBase.aaf) && e.EntryText().ToLowerInvariant().Contains("bcrypt"));
     }
 }
 
@@ -174,7 +174,7 @@ public class ProxyDiagnosisTests : System.IDisposable
     {
         int shown = 0;
         List<string> lines = new List<string>();
-        Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.d() ?? ""); };
+        Installer::Logger.LogHandler handler = (sender, entry) => { lock (lines) lines.Add(entry.EntryText() ?? ""); };
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 200 };
         timer.Tick += delegate
         {

@@ -24,7 +24,7 @@ public class PrerequisiteTests
     static List<string> Capture(Action action)
     {
         List<string> lines = new List<string>();
-        Installer::Logger.LogHandler handler = (sender, entry) => lines.Add(entry.d());
+        Installer::Logger.LogHandler handler = (sender, entry) => lines.Add(entry.EntryText());
         Installer::Logger.AddLogHandler(handler);
         try
         {
@@ -40,13 +40,13 @@ public class PrerequisiteTests
     // the key whose presence gives the 2012 x64 Update 1 runtime its flag 16 (no other runtime reads it)
     static Installer::RegistryCheck Update1Key()
     {
-        Installer::ItemHandler handler = Array.Find(new Installer::NodeTree().Handlers(), h => h != null && h.c() == Installer::VcRedistVersion.eVCR2012x64up1);
-        return Array.Find(handler.a(), c => c.e() == 16);
+        Installer::ItemHandler handler = Array.Find(new Installer::NodeTree().Handlers(), h => h != null && h.GetRedistVersion() == Installer::VcRedistVersion.eVCR2012x64up1);
+        return Array.Find(handler.GetKeyChecks(), c => c.GetCheckFlags() == 16);
     }
 
     static RegistryKey BaseKey(Installer::RegistryCheck check)
     {
-        return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.c());
+        return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, check.GetRegistryView());
     }
 
     static PrerequisiteCheck Node(string xml)
@@ -80,7 +80,7 @@ public class PrerequisiteTests
         {
             detector.LoadEntries();
             before = Installed();
-            BaseKey(key).CreateSubKey(key.b()).Close();
+            BaseKey(key).CreateSubKey(key.GetKeyPath()).Close();
             detector.LoadEntries();
             Assert.DoesNotContain(eVCRedistVersion.eVCR2012x64up1, before);
             before.Add(eVCRedistVersion.eVCR2012x64up1);
@@ -92,7 +92,7 @@ public class PrerequisiteTests
         }
         finally
         {
-            BaseKey(key).DeleteSubKeyTree(key.b(), false);
+            BaseKey(key).DeleteSubKeyTree(key.GetKeyPath(), false);
         }
         detector.LoadEntries();
         before.Remove(eVCRedistVersion.eVCR2012x64up1);
@@ -201,7 +201,7 @@ public class PrerequisiteTests
 
             Assert.True(ScanHost.IsVersionPresent(new Version(2, 3)));
             Assert.False(ScanHost.IsVersionPresent(new Version(2, 4)));
-            Assert.Contains(DiagnosticLog.Pages, page => page.a == "GALVILIA " + Hidden + " Client" && page.b == "2.3.4");
+            Assert.Contains(DiagnosticLog.Pages, page => page.ProgramName == "GALVILIA " + Hidden + " Client" && page.ProgramVersion == "2.3.4");
             Assert.True(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 4)));
             Assert.False(ComponentRegistry.HasEntryForVersion(new Version(2, 3, 5)));
         }

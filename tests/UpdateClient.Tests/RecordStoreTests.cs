@@ -45,7 +45,7 @@ public class RecordStoreTests
         listing.AddRow(row);
 
         Assert.True(kept.Merge(listing, false));
-        Assert.True(new RowRecord(kept.FindRow("Client")).k());
+        Assert.True(new RowRecord(kept.FindRow("Client")).HasReleaseNotes());
     }
 
     [Fact]

@@ -24,6 +24,6 @@ public class TextTests
         Assert.StartsWith("outside the service window", ConfigStrings.ResolveMessage(ErrorCode2.bf));
         Assert.Equal("", ConfigStrings.ResolveMessage(ErrorCode2.Success));
         Assert.Null(ConfigStrings.ResolveMessage(ErrorCode2.d));
-        Assert.Equal("ah (10060)", ConfigStrings.c((ErrorCode2)10060));
+        Assert.Equal("ah (10060)", ConfigStrings.FormatErrorCode((ErrorCode2)10060));
     }
 }

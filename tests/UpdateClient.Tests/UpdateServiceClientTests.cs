@@ -22,7 +22,7 @@ public class UpdateServiceClientTests
 
     private static ErrorCode2 Ping(string address)
     {
-        PingClient client = new PingClient(ChunkKind.h, ChannelOptions.a(null, true), address);
+        PingClient client = new PingClient(ChunkKind.h, ChannelOptions.FromSettingsNode(null, true), address);
         Binding binding = (Binding)typeof(WcfClientBase).GetMethod("CreateTcpBinding", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(client, null);
         client.CreateChannel(binding, new EndpointAddress(address));
         ErrorCode2 result = client.CreateStatus();

@@ -3,11 +3,11 @@ namespace UtilityCommon
 	// registry hive names for WMI registry queries, short and long form (ConfigValueMapper.ParseRegistryHive)
 	public static class eWMIQueryRoot
 	{
-		public const string a = "HKLM";
-		public const string ar = "HKEY_LOCAL_MACHINE";
-		public const string au = "HKCU";
-		public const string av = "HKEY_CURRENT_USER";
-		public const string aw = "HKU";
-		public const string ax = "HKEY_USERS";
+		public const string LocalMachineShortName = "HKLM";
+		public const string LocalMachineLongName = "HKEY_LOCAL_MACHINE";
+		public const string CurrentUserShortName = "HKCU";
+		public const string CurrentUserLongName = "HKEY_CURRENT_USER";
+		public const string UsersShortName = "HKU";
+		public const string UsersLongName = "HKEY_USERS";
 	}
 }

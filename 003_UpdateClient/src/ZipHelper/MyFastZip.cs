@@ -91,14 +91,14 @@ namespace ZipHelper
             }
             catch (IOException ex)
             {
-                ExtractDetails.a = ex;
+                ExtractDetails.extractIOException = ex;
                 s3 = string.Format("Error Extracting {0}\r\n" + "{1}{2}", SourceZIP, ex.GetType(), ex.Message);
                 failures.Add(s3);
                 success = false;
             }
             catch (SystemException ex)
             {
-                ExtractDetails.b = ex;
+                ExtractDetails.extractSystemException = ex;
                 s4 = string.Format("Error Extracting {0}\r\n" + "{1}{2}", SourceZIP, ex.GetType(), ex.Message);
                 failures.Add(s4);
                 success = false;
