@@ -30,7 +30,7 @@ public class BuildInfo
 					if (item != null && item.StartsWith("v"))
 					{
 						year = 0;
-						int.TryParse(item, out year);
+						int.TryParse(item.Substring(1), out year);
 						if (year >= 2000)
 						{
 							break;

@@ -9,6 +9,7 @@ public abstract partial class DeploymentTask
 	public Tier Load(string name, bool force, bool silent)
 	{
 		int num2 = 8;
+		bool wasSuppressed = MessageDialog.SuppressDialogs;
 		Reset();
 		Publish(string.Format(Logger.Decode("", num2), name), true);
 		if (silent)
@@ -23,16 +24,19 @@ public abstract partial class DeploymentTask
 		if (string.IsNullOrEmpty(name))
 		{
 			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Fourth;
 		}
 		if (string.IsNullOrEmpty(PageCache2.GetBasePath()))
 		{
 			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Fourth;
 		}
 		if (!Directory.Exists(PageCache2.GetBasePath()))
 		{
 			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Fourth;
 		}
 		string prefix = Logger.Decode("", num2);
@@ -49,11 +53,13 @@ public abstract partial class DeploymentTask
 		if (string.IsNullOrEmpty(filePath))
 		{
 			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Fourth;
 		}
 		if (!File.Exists(filePath))
 		{
 			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Fourth;
 		}
 		DateTime start = DateTime.Now;
@@ -61,6 +67,7 @@ public abstract partial class DeploymentTask
 		if (page == null)
 		{
 			WarnAbout(Logger.Decode("", num2) + name);
+			MessageDialog.SuppressDialogs = wasSuppressed;
 			return Tier.Third;
 		}
 		string source = page.GetSource();
@@ -88,6 +95,7 @@ public abstract partial class DeploymentTask
 		}
 		Reset();
 		MessageDialog.ShowMessageWithButtons(Logger.Decode("", num2), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+		MessageDialog.SuppressDialogs = wasSuppressed;
 		return result;
 	}
 

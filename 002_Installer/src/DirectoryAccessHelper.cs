@@ -482,7 +482,7 @@ public class DirectoryAccessHelper
             {
                 try
                 {
-                    if (item["SystemDirectory"].ToString() == "windir")
+                    if (item["SystemDirectory"] != null)
                     {
                         string text = item["SystemDirectory"].ToString();
                         if (!string.IsNullOrEmpty(text))

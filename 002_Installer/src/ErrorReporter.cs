@@ -251,7 +251,7 @@ public static class ErrorReporter
 	{
 		int result = -1;
 		try {
-			result = (int)Registry.GetValue(registryKeyPath, registryValueName, RegistryValueKind.DWord);
+			result = (int)Registry.GetValue(registryKeyPath, registryValueName, -1);
 		} catch {
 		}
 		return result;

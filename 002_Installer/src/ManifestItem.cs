@@ -416,7 +416,7 @@ public class ManifestItem : PatchNode
     {
       if (parent == null || string.IsNullOrEmpty(name))
         return (string) null;
-      XmlNode node = parent.SelectSingleNode(string.Format("cl:{0}", name));
+      XmlNode node = parent.SelectSingleNode(name);
       if (node == null)
         return (string) null;
       string str = node.InnerText.Trim();

@@ -299,7 +299,7 @@ public class RegistryValue
 				case RegistryValueKind.MultiString:
 					if (CompOpt != WriteMode.Overwrite)
 					{
-						var strOldValue = rkToUpdate.GetValueKind(keyName);
+						var strOldValue = rkToUpdate.GetValue(keyName) == null ? this.Kind : rkToUpdate.GetValueKind(keyName);
 						if (strOldValue != this.Kind)
 						{
 							throw new Exception(Logger.Decode("", 7) + EnumTextExtensions.ToRegistryTypeName(this.Kind) + Logger.Decode("", 7));

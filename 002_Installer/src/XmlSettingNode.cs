@@ -181,7 +181,7 @@ public class XmlSettingNode : PatchNode
             XmlSettingNode item = array[i];
             try
             {
-                if (string.Compare(item.Name(), target.Name(), false) == 0 && string.Compare(item.Description(), target.Description(), false) == 0 && item.Owner == target.Owner)
+                if (string.Compare(item.Name(), target.Name(), false) == 0 && string.Compare(item.Description(), target.Description(), false) == 0 && item.Owner == target.Owner && item.Module == target.Module)
                 {
                     return item;
                 }

@@ -82,6 +82,22 @@ public class DeploymentTests : IDisposable
         Assert.False(Directory.Exists(Target));
     }
 
+    // a silent load keeps its message boxes shut only while it runs
+    [Fact]
+    public void SilentLoadLeavesTheMessageBoxesAsItFoundThem()
+    {
+        MessageDialog.SuppressDialogs = false;
+        try
+        {
+            Assert.Equal(Tier.Fourth, DeploymentTask.CreateDefault().Load("galvilia", true, true));
+            Assert.False(MessageDialog.SuppressDialogs);
+        }
+        finally
+        {
+            MessageDialog.SuppressDialogs = true;
+        }
+    }
+
     // the sample less its environment setting and registry item, which can't be applied (see the next test)
     [Fact]
     public void PackageIsDeployedAndRecordedAndASecondRunChangesNothing()

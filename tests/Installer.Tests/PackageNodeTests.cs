@@ -72,6 +72,12 @@ public class PackageNodeTests
         Assert.True(((PatchNode)item).HasUpdate());
         Assert.Equal(UpdateStatus.Added, item.Compare(null));
 
+        // a child element read by its name alone (the item's path, S) is compared too
+        mine.SelectSingleNode("/Package/Items/Item/V").InnerText = "2.1.0.0";
+        mine.SelectSingleNode("/Package/Items/Item").AppendChild(mine.CreateElement("S")).InnerText = "bin";
+        Assert.Equal("bin", item.Path());
+        Assert.Equal(UpdateStatus.Newer, item.Compare(match));
+
         XmlSettingNode setting = new XmlSettingNode(SettingOf(mine));
         XmlSettingNode theirSetting = new XmlSettingNode(SettingOf(theirs));
         Assert.Same(theirSetting, XmlSettingNode.Find(new XmlSettingNode[] { theirSetting }, setting));

@@ -70,7 +70,7 @@ public class PrerequisiteDetectionTests
     [Fact]
     public void LaterRuntimeOfTheSameArchitectureSatisfiesAnEarlierOne()
     {
-        EnvironmentPaths.senaryList.Add(new BuildInfo(2022, "", new Version(14, 38, 33130)));
+        EnvironmentPaths.senaryList.Add(BuildInfo.Parse("Visual C++ v2022 Redistributable 14.38.33130"));
         try
         {
             Assert.True(NodeTree.IsRedistInstalled(VcRedistVersion.eVCR2015x86));

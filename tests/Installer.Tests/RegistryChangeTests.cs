@@ -37,6 +37,8 @@ public class RegistryChangeTests
                 Assert.Equal(new string[] { "a" }, (string[])key.GetValue("Paths"));
                 mine.ReadFrom(key, "Paths", WriteMode.Overwrite);
                 Assert.Null(key.GetValue("Paths"));
+                mine.WriteTo(key, "Paths", WriteMode.Update);
+                Assert.Equal(new string[] { "b", "c" }, (string[])key.GetValue("Paths"));
 
                 RegistryValue number = RegistryValue.Create("70000", RegistryValueKind.DWord, null);
                 number.WriteTo(key, "Count", WriteMode.Update);
