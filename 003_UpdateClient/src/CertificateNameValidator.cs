@@ -201,7 +201,7 @@ public class CertificateNameValidator : System.IdentityModel.Selectors.X509Certi
                                 n_keyid_pos = cert_line_str.IndexOf(STR_KEYID);
                                 if (n_keyid_pos >= 0)
                                 {
-                                    str_current_client_keyid = cert_line_str.Substring(n_keyid_pos + 1);
+                                    str_current_client_keyid = cert_line_str.Substring(n_keyid_pos + STR_KEYID.Length);
                                     str_current_client_keyid = str_current_client_keyid.Trim();
                                     if (!string.IsNullOrEmpty(str_current_client_keyid))
                                     {

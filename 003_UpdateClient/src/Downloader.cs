@@ -501,7 +501,7 @@ public class Downloader
                 {
                     name = (string)entry.Key;
                     record = (FileRecord)entry.Value;
-                    key = record.b() * 100L + index;
+                    key = record.b() * (long)fileList.Count + index;
                     if (!ordered.ContainsKey(key))
                     {
                         ordered.Add(key, record);

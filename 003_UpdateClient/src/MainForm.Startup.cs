@@ -100,9 +100,9 @@ public partial class MainForm : Form
             foreach (string Arg in sbArg)
             {
                 LogInfo(logPrefix + Arg);
-                if (Counter > 0 && !Arg.Contains(ConfigGate.ArgumentMarker))
+                if (argIndex == -1 && Counter > 0 && !Arg.Contains(ConfigGate.ArgumentMarker))
                 {
-                    argIndex = 1;
+                    argIndex = Counter;
                 }
 
                 Counter += 1;

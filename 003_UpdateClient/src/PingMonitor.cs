@@ -57,6 +57,7 @@ public class PingMonitor
 		ComponentPro.Net.EchoReplyMessage response;
 
 		Address = address;
+		Succeeded = false;
 		Busy = false;
 		ResponseTime = -1;
 		ErrorMessage = "";
@@ -70,8 +71,6 @@ public class PingMonitor
 		{
 			if ((string.IsNullOrEmpty(address))) return;
 
-			Succeeded = true;
-
 			icmpClient = new ComponentPro.Net.IcmpClient(address);
 			icmpClient.Timeout = timeout;
 
@@ -82,6 +81,7 @@ public class PingMonitor
 
 			if ((response != null))
 			{
+				Succeeded = true;
 				Busy = true;
 				p.Stop();
 				ResponseTime = (p.ElapsedMilliseconds / 5d);

@@ -17,7 +17,7 @@ public static class PropertyXmlSerializer
         context.Target = target;
         if (context.Target == null || parent == null)
             return;
-        context.Element = PropertyXmlSerializer.FindContainer(parent, name, false);
+        context.Element = PropertyXmlSerializer.FindContainer(parent, name, true);
         if (context.Element == null)
             return;
         Action<PropertyInfo, PropertyTextAttribute, TypeConverter> action = new Action<PropertyInfo, PropertyTextAttribute, TypeConverter>(context.ApplySave);
@@ -30,7 +30,9 @@ public static class PropertyXmlSerializer
         context.Target = target;
         if (context.Target == null || parent == null)
             return;
-        context.Element = PropertyXmlSerializer.FindContainer(parent, name, true);
+        context.Element = PropertyXmlSerializer.FindContainer(parent, name, false);
+        if (context.Element == null)
+            return;
         Action<PropertyInfo, PropertyTextAttribute, TypeConverter> action = new Action<PropertyInfo, PropertyTextAttribute, TypeConverter>(context.ApplyLoad);
         PropertyXmlSerializer.ForEachProperty(context.Target, action);
     }
@@ -245,7 +247,7 @@ public static class PropertyXmlSerializer
         }
         internal void ApplyLoad(System.Reflection.PropertyInfo property, PropertyTextAttribute text, System.ComponentModel.TypeConverter converter)
         {
-            PropertyXmlSerializer.WriteProperty(this.Target, this.Element, property, text, converter);
+            PropertyXmlSerializer.ReadProperty(this.Target, this.Element, property, text, converter);
         }
     }
 
@@ -258,7 +260,7 @@ public static class PropertyXmlSerializer
         }
         internal void ApplySave(System.Reflection.PropertyInfo property, PropertyTextAttribute text, System.ComponentModel.TypeConverter converter)
         {
-            PropertyXmlSerializer.ReadProperty(this.Target, this.Element, property, text, converter);
+            PropertyXmlSerializer.WriteProperty(this.Target, this.Element, property, text, converter);
         }
     }
 }

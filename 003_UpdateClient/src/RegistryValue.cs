@@ -321,7 +321,7 @@ public class RegistryValue
 						key.SetValue(name, Messages(), Kind());
 						return true;
 					}
-					RegistryValueKind existingKind = key.GetValueKind(name);
+					RegistryValueKind existingKind = key.GetValue(name) == null ? Kind() : key.GetValueKind(name);
 					if (Kind() != existingKind)
 					{
 						throw new Exception(Localizer.b("箒庑ㅥ欉䐝", stringKey) + ConfigValueMapper.ToRegistryTypeName(Kind()) + Localizer.b("䞵廲镊Ꮜ", stringKey));

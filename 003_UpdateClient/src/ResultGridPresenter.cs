@@ -766,7 +766,7 @@ public class ResultGridPresenter {
 		if (Grid.Rows == null) {
 			return result;
 		}
-		for (int index = 1; index < Grid.Rows.Count; index++) {
+		for (int index = 0; index < Grid.Rows.Count; index++) {
 			RecordView record = (RecordView)Grid.Rows[index].Tag;
 			if (record == null) {
 				continue;

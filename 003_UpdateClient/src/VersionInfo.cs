@@ -74,7 +74,7 @@ public class VersionInfo
                 if (num > 0)
                 {
                     string str =
-                        text.Substring(num + 3);
+                        text.Substring(num + 4);
                     if (!string.IsNullOrEmpty(str))
                     {
                         int num1 = int.Parse(str);

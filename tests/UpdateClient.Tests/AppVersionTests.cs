@@ -25,4 +25,13 @@ public class AppVersionTests
         Assert.Equal(new Version(1, 0, 0), list[3].GetVersion());
         Assert.Same(defaults, VersionInfo.ParseList("", defaults));
     }
+
+    // before Vista the build follows the version's marker; it counts only there
+    [Fact]
+    public void BuildAfterTheMarkerIsReadBeforeVistaOnly()
+    {
+        Assert.Equal(2, new VersionInfo("5.1.2600 (b:2").GetMinor());
+        Assert.Equal(new Version(5, 1, 2600), new VersionInfo("5.1.2600 (b:2").GetVersion());
+        Assert.Equal(0, new VersionInfo("6.1.7601 (b:2").GetMinor());
+    }
 }

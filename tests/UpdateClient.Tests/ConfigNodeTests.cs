@@ -128,6 +128,10 @@ public class ConfigNodeTests
 
             Assert.True(value.SaveTo(key, "Paths", CompareOptions.Exact));
             Assert.Equal(new[] { "b", "c" }, (string[])key.GetValue("Paths"));
+
+            key.DeleteValue("Paths");
+            Assert.True(value.SaveTo(key, "Paths", CompareOptions.Default));
+            Assert.Equal(new[] { "b", "c" }, (string[])key.GetValue("Paths"));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -94,6 +95,20 @@ public class DownloadTests : IDisposable
         Assert.Equal(ErrorCode2.jd, Downloader.DownloadViaFtp(ServerList(port), target, records));
         Assert.Equal(ErrorCode2.jd, Downloader.DownloadViaHttp(ServerList(port), target, records));
         Assert.False(File.Exists(Path.Combine(target, "update.bin")));
+    }
+
+    // the files go smallest first; a list of over a hundred keeps every one of them
+    [Fact]
+    public void LongFileListIsOrderedBySizeAndKeepsEveryFile()
+    {
+        SortedList files = new SortedList();
+        for (int i = 0; i <= 100; i++)
+        {
+            files.Add("f" + i.ToString("000"), new FileRecord("f" + i.ToString("000"), i == 0 ? 1 : 0));
+        }
+        SortedList ordered = (SortedList)typeof(Downloader).GetMethod("OrderBySize", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { files });
+        Assert.Equal(101, ordered.Count);
+        Assert.Equal("f000", ((FileRecord)ordered.GetByIndex(100)).GetRecordFileName());
     }
 
     [Fact]

@@ -42,11 +42,13 @@ public class NetworkDiagnosticsTests
         PingMonitor reached = new PingMonitor();
         reached.Ping("127.0.0.1");
         Assert.True(reached.Busy);
+        Assert.True(reached.Succeeded);
         Assert.Equal("", reached.ErrorMessage);
 
         PingMonitor unknown = new PingMonitor();
         unknown.Ping("no-such-host.invalid", 1000);
         Assert.False(unknown.Busy);
+        Assert.False(unknown.Succeeded);
         Assert.False(string.IsNullOrEmpty(unknown.ErrorMessage));
         Assert.False(string.IsNullOrEmpty(unknown.Status));
     }

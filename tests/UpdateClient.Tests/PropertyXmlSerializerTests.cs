@@ -21,17 +21,17 @@ public class PropertyXmlSerializerTests
         return doc.DocumentElement;
     }
 
-    // Load writes the object's values under the named element; Save reads them back into an object
+    // Save writes the object's values under the named element; Load reads them back into an object
     [Fact]
     public void PropertyObjectWrittenAndReadBack()
     {
         XmlElement root = Root();
         Settings written = new Settings { Host = null, Port = 8443, Mode = Installer::UtilityCommon.eProtocolSequence.FtpsThenHttps, Enabled = true, NotSaved = "x" };
-        PropertyXmlSerializer.Load(written, root, "wcf");
-        PropertyXmlSerializer.Load(new Settings { Port = 1 }, root, "other");
+        PropertyXmlSerializer.Save(written, root, "wcf");
+        PropertyXmlSerializer.Save(new Settings { Port = 1 }, root, "other");
 
         Settings read = new Settings();
-        PropertyXmlSerializer.Save(read, root, "wcf");
+        PropertyXmlSerializer.Load(read, root, "wcf");
 
         Assert.Equal("localhost", read.Host);
         Assert.Equal(8443, read.Port);
@@ -45,14 +45,14 @@ public class PropertyXmlSerializerTests
     public void BadValueIsReportedAndTheOthersStillRead()
     {
         XmlElement root = Root();
-        PropertyXmlSerializer.Load(new Settings { Host = "h", Port = 80 }, root, "wcf");
+        PropertyXmlSerializer.Save(new Settings { Host = "h", Port = 80 }, root, "wcf");
         ((XmlElement)root.SelectSingleNode("*/*[@name='Port']")).SetAttribute("value", "eighty");
         string logged = "";
         PropertyXmlSerializer.MessageLogger = m => logged += m;
         try
         {
             Settings read = new Settings();
-            PropertyXmlSerializer.Save(read, root, "wcf");
+            PropertyXmlSerializer.Load(read, root, "wcf");
             Assert.Equal("h", read.Host);
             Assert.Equal(0, read.Port);
             Assert.Contains("eighty", logged);
@@ -67,7 +67,7 @@ public class PropertyXmlSerializerTests
     public void MissingSectionLeavesTheObjectAsItIs()
     {
         Settings read = new Settings { Port = 5 };
-        PropertyXmlSerializer.Save(read, Root(), "wcf");
+        PropertyXmlSerializer.Load(read, Root(), "wcf");
         Assert.Equal(5, read.Port);
     }
 }
