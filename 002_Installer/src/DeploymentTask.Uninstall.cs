@@ -10,93 +10,93 @@ public abstract partial class DeploymentTask
 	{
 		int num2 = 8;
 		bool wasSuppressed = MessageDialog.SuppressDialogs;
-		Reset();
-		Publish(string.Format(Logger.Decode("", num2), name), true);
-		if (silent)
+		try
 		{
-			MessageDialog.SuppressDialogs = true;
+			Reset();
+			Publish(string.Format(Logger.Decode("", num2), name), true);
+			if (silent)
+			{
+				MessageDialog.SuppressDialogs = true;
+				Reset();
+				ReportInfo(Logger.Decode("", num2));
+			}
 			Reset();
 			ReportInfo(Logger.Decode("", num2));
-		}
-		Reset();
-		ReportInfo(Logger.Decode("", num2));
-		PumpMessages();
-		if (string.IsNullOrEmpty(name))
-		{
-			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Fourth;
-		}
-		if (string.IsNullOrEmpty(PageCache2.GetBasePath()))
-		{
-			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Fourth;
-		}
-		if (!Directory.Exists(PageCache2.GetBasePath()))
-		{
-			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Fourth;
-		}
-		string prefix = Logger.Decode("", num2);
-		if (name.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase))
-		{
-			name = name.Substring(prefix.Length);
-		}
-		string suffix = Logger.Decode("", num2);
-		if (name.EndsWith(suffix, StringComparison.InvariantCultureIgnoreCase))
-		{
-			name = name.Substring(0, name.Length - suffix.Length);
-		}
-		string filePath = PageCache2.GetFilePath(name);
-		if (string.IsNullOrEmpty(filePath))
-		{
-			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Fourth;
-		}
-		if (!File.Exists(filePath))
-		{
-			WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Fourth;
-		}
-		DateTime start = DateTime.Now;
-		ConfigChecker page = PageCache2.OpenPage(name, false, true);
-		if (page == null)
-		{
-			WarnAbout(Logger.Decode("", num2) + name);
-			MessageDialog.SuppressDialogs = wasSuppressed;
-			return Tier.Third;
-		}
-		string source = page.GetSource();
-		Tier result = LoadInternal(name, source, force, silent);
-		if (result == Tier.Seventh || result == Tier.Sixth)
-		{
-			ClearRegistry(page);
-		}
-		DateTime now = DateTime.Now;
-		TimeSpan elapsed = now.Subtract(start);
-		Reset();
-		ReportInfo(Logger.Decode("", num2));
-		if (elapsed.Minutes > 0)
-		{
-			ReportInfo(string.Format(Logger.Decode("", num2), Logger.Decode("", num2), elapsed.Minutes, elapsed.Seconds));
-		}
-		else
-		{
-			int seconds = elapsed.Seconds;
-			if (seconds == 0)
+			PumpMessages();
+			if (string.IsNullOrEmpty(name))
 			{
-				seconds = 1;
+				WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+				return Tier.Fourth;
 			}
-			ReportInfo(string.Format(Logger.Decode("", num2), Logger.Decode("", num2), seconds));
+			if (string.IsNullOrEmpty(PageCache2.GetBasePath()))
+			{
+				WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+				return Tier.Fourth;
+			}
+			if (!Directory.Exists(PageCache2.GetBasePath()))
+			{
+				WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+				return Tier.Fourth;
+			}
+			string prefix = Logger.Decode("", num2);
+			if (name.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase))
+			{
+				name = name.Substring(prefix.Length);
+			}
+			string suffix = Logger.Decode("", num2);
+			if (name.EndsWith(suffix, StringComparison.InvariantCultureIgnoreCase))
+			{
+				name = name.Substring(0, name.Length - suffix.Length);
+			}
+			string filePath = PageCache2.GetFilePath(name);
+			if (string.IsNullOrEmpty(filePath))
+			{
+				WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+				return Tier.Fourth;
+			}
+			if (!File.Exists(filePath))
+			{
+				WarnAbout(string.Format(Logger.Decode("", num2), Logger.Decode("", num2)));
+				return Tier.Fourth;
+			}
+			DateTime start = DateTime.Now;
+			ConfigChecker page = PageCache2.OpenPage(name, false, true);
+			if (page == null)
+			{
+				WarnAbout(Logger.Decode("", num2) + name);
+				return Tier.Third;
+			}
+			string source = page.GetSource();
+			Tier result = LoadInternal(name, source, force, silent);
+			if (result == Tier.Seventh || result == Tier.Sixth)
+			{
+				ClearRegistry(page);
+			}
+			DateTime now = DateTime.Now;
+			TimeSpan elapsed = now.Subtract(start);
+			Reset();
+			ReportInfo(Logger.Decode("", num2));
+			if (elapsed.Minutes > 0)
+			{
+				ReportInfo(string.Format(Logger.Decode("", num2), Logger.Decode("", num2), elapsed.Minutes, elapsed.Seconds));
+			}
+			else
+			{
+				int seconds = elapsed.Seconds;
+				if (seconds == 0)
+				{
+					seconds = 1;
+				}
+				ReportInfo(string.Format(Logger.Decode("", num2), Logger.Decode("", num2), seconds));
+			}
+			Reset();
+			MessageDialog.ShowMessageWithButtons(Logger.Decode("", num2), ResourceStrings.ErrorText, MessageBoxButtons.OK);
+			return result;
 		}
-		Reset();
-		MessageDialog.ShowMessageWithButtons(Logger.Decode("", num2), ResourceStrings.ErrorText, MessageBoxButtons.OK);
-		MessageDialog.SuppressDialogs = wasSuppressed;
-		return result;
+		finally
+		{
+			MessageDialog.SuppressDialogs = wasSuppressed;
+		}
 	}
 
 	[DebuggerHidden]

@@ -18,8 +18,6 @@ public static class PropertyXmlSerializer
         if (context.Target == null || parent == null)
             return;
         context.Element = PropertyXmlSerializer.FindContainer(parent, name, true);
-        if (context.Element == null)
-            return;
         Action<PropertyInfo, PropertyTextAttribute, TypeConverter> action = new Action<PropertyInfo, PropertyTextAttribute, TypeConverter>(context.ApplySave);
         PropertyXmlSerializer.ForEachProperty(context.Target, action);
     }
