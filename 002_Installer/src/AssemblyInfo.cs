@@ -73,9 +73,9 @@ public static class AssemblyInfo
 			for (int index = 0; index < array.Length; index++)
 			{
 				object attribute = array[index];
-				if (attribute != null && attribute.GetType() == typeof(TargetFrameworkAttribute))
+				if (attribute != null && attribute.GetType() == typeof(AssemblyTitleAttribute))
 				{
-					frameworkName = ((TargetFrameworkAttribute)attribute).FrameworkDisplayName;
+					entryTitle = ((AssemblyTitleAttribute)attribute).Title;
 				}
 			}
 		}
@@ -116,9 +116,9 @@ public static class AssemblyInfo
 			for (int index = 0; index < array.Length; index++)
 			{
 				object attribute = array[index];
-				if (attribute != null && attribute.GetType() == typeof(TargetFrameworkAttribute))
+				if (attribute != null && attribute.GetType() == typeof(AssemblyTitleAttribute))
 				{
-					frameworkName = ((TargetFrameworkAttribute)attribute).FrameworkDisplayName;
+					callingTitle = ((AssemblyTitleAttribute)attribute).Title;
 				}
 			}
 		}

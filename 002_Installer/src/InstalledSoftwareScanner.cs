@@ -78,6 +78,10 @@ public class InstalledSoftwareScanner : EventBus, IStateMachine
                                             if (registryKey3.SubKeyCount > 0)
                                             {
                                                 Microsoft.Win32.RegistryKey registryKey4 = registryKey3.OpenSubKey("InstallProperties");
+                                                if (registryKey4 == null)
+                                                {
+                                                    continue;
+                                                }
                                                 string[] valueNames = registryKey4.GetValueNames();
                                                 for (int j = 0; j < valueNames.Length; j++)
                                                 {

@@ -188,6 +188,7 @@ public class PatchComponent : SyncItem
 						startInfo.UseShellExecute = false;
 						if (base.IsHidden())
 						{
+							startInfo.UseShellExecute = true;
 							startInfo.Verb = Logger.Decode("", step);
 						}
 

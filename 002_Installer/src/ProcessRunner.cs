@@ -70,6 +70,8 @@ public class ProcessRunner
 		Process process = null;
 		int key = 14;
 		startTime = DateTime.Now;
+		SetExitCode(null);
+		SetElapsed(null);
 		StatusRecord record = new StatusRecord();
 		output = new StringBuilder();
 		errors = new StringBuilder();
@@ -84,9 +86,10 @@ public class ProcessRunner
 					timeout = 10000;
 				}
 				process = new Process();
-				process.StartInfo.UseShellExecute = false;
-				process.StartInfo.RedirectStandardError = true;
-				process.StartInfo.RedirectStandardOutput = true;
+				// the verb needs the shell, which can't hand on the output: an elevated run's output is not read
+				process.StartInfo.UseShellExecute = elevated;
+				process.StartInfo.RedirectStandardError = !elevated;
+				process.StartInfo.RedirectStandardOutput = !elevated;
 				process.StartInfo.FileName = fileName;
 				if (!string.IsNullOrEmpty(arguments))
 				{
@@ -108,8 +111,11 @@ public class ProcessRunner
 				{
 					throw new Exception(Logger.Decode("", key));
 				}
-				process.BeginOutputReadLine();
-				process.BeginErrorReadLine();
+				if (!elevated)
+				{
+					process.BeginOutputReadLine();
+					process.BeginErrorReadLine();
+				}
 				Thread.Sleep(1000);
 				timeout -= 1000;
 				int iterations = Math.Max(timeout / 50, 1);
@@ -123,8 +129,11 @@ public class ProcessRunner
 					}
 				}
 				Thread.Sleep(50);
-				process.CancelOutputRead();
-				process.CancelErrorRead();
+				if (!elevated)
+				{
+					process.CancelOutputRead();
+					process.CancelErrorRead();
+				}
 				if (!process.HasExited)
 				{
 					try

@@ -176,7 +176,7 @@ public class ShortcutItem : ShortcutEntry {
                 PatchNode.ReportWarning(A_0 + PatchNode.InfoPrefix + Logger.Decode("", 0));
                 return Weight.First;
             }
-            propertiesMatch = string.Compare(base.Hotkey(), iwshShortcut.Arguments) == 0
+            propertiesMatch = string.Compare(base.Hotkey() ?? "", iwshShortcut.Arguments) == 0
                 && this.Arguments().CompareTo(iwshShortcut.Description) == 0
                 && shortcutPath.CompareTo(iwshShortcut.FullName) == 0
                 && (int)base.Node() == iwshShortcut.WindowStyle;

@@ -48,6 +48,7 @@ public partial class CertificateReportHandler
 				{
 					text = text.Replace("///", "");
 					text = text.Replace("//", "");
+					text = text.Split('/')[0];
 					text = text.Trim();
 					if (!string.IsNullOrEmpty(text))
 					{
@@ -203,11 +204,11 @@ public partial class CertificateReportHandler
 		}
 		if (string.Compare(value, "Socks4Proxy", true) == 0)
 		{
-			return FtpProxyType.FtpSite;
+			return FtpProxyType.Socks4;
 		}
 		if (string.Compare(value, "Socks5Proxy", true) == 0)
 		{
-			return FtpProxyType.FtpUser;
+			return FtpProxyType.Socks5;
 		}
 		if (string.Compare(value, "Utility", true) == 0)
 		{

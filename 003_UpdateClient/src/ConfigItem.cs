@@ -1093,7 +1093,13 @@ public abstract class ConfigItem
 
             if (nodes != null)
             {
-                enumerator = nodes.GetEnumerator();
+                // the selection is read as it is enumerated: it is copied before its nodes are removed
+                ArrayList selected = new ArrayList();
+                foreach (XmlNode node in nodes)
+                {
+                    selected.Add(node);
+                }
+                enumerator = selected.GetEnumerator();
                 try
                 {
                     while (enumerator.MoveNext() == true)

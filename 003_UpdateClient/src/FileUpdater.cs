@@ -7,7 +7,7 @@ public class FileUpdater : FileDownloaderBase
     private ChannelOptions channelOptions;
     private DataPageReader reader;
     private int pageSize = 4096;
-    private static bool messageHandlerAdded;
+    private bool messageHandlerAdded;
 
     [NonSerialized]
     internal string savedPath;
@@ -166,6 +166,8 @@ public class FileUpdater : FileDownloaderBase
             {
             }
             reader = null;
+            DataPageReader.MessageLogged -= new DataPageReader.LogHandler(OnMessageLogged);
+            messageHandlerAdded = false;
         }
     }
 

@@ -331,6 +331,7 @@ public class FolderProcessor
 	private bool CollectFolder(string path, bool isRoot)
 	{
 		DirectoryScanner scanner = new DirectoryScanner(path);
+		bool taken = false;
 		string[] directories = scanner.Directories();
 		for (int i = 0; i < directories.Length; i++)
 		{
@@ -379,6 +380,7 @@ public class FolderProcessor
 					this.CreateOutputDirectory();
 					ZipExtractor zip = new ZipExtractor();
 					zip.ExtractZip(file, this.OutputDirectory, (string)null);
+					taken = true;
 				}
 			}
 		}
@@ -410,11 +412,11 @@ public class FolderProcessor
 				{
 					LogInfo(FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 19));
 					this.CreateOutputDirectory();
-					CopyFile(scanner.FilteredFileNames()[0], this.OutputDirectory);
+					taken = CopyFile(scanner.FilteredFileNames()[0], this.OutputDirectory);
 					files = scanner.FilteredFiles();
 					for (int i = 0; i < files.Length; i++)
 					{
-						CopyFile(files[i], this.OutputDirectory);
+						taken &= CopyFile(files[i], this.OutputDirectory);
 					}
 				}
 			}
@@ -425,7 +427,7 @@ public class FolderProcessor
 			string fileCount = scanner.FilteredFileCount().ToString();
 			LogError(null, FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 19) + nameCount + Localizer.b("MW|g$|!ff", 19) + fileCount + Localizer.b("MW|g$|!ff", 19));
 		}
-		if (this.deleteSourceFiles)
+		if (this.deleteSourceFiles && (taken || scanner.FileCount() == 0))
 		{
 			DeleteFiles(path);
 			LogInfo(FolderProcessor.errorPrefix + Localizer.b("MW|g$|!ff", 19) + path);
@@ -545,24 +547,27 @@ public class FolderProcessor
 		}
 	}
 
-	private static void CopyFile(string file, string directory)
+	private static bool CopyFile(string file, string directory)
 	{
 		try
 		{
 			if (string.IsNullOrEmpty(file) || string.IsNullOrEmpty(directory))
 			{
-				return;
+				return false;
 			}
 			if (!File.Exists(file) || !Directory.Exists(directory))
 			{
-				return;
+				return false;
 			}
 			FileInfo info = new FileInfo(file);
 			string target = Path.Combine(directory, info.Name);
 			File.Copy(file, target, true);
+			return true;
 		}
-		catch
+		catch (Exception ex)
 		{
+			LogError(null, FolderProcessor.errorPrefix + ex.Message);
+			return false;
 		}
 	}
 

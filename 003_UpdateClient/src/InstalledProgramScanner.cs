@@ -77,11 +77,15 @@ public class InstalledProgramScanner : ComponentBase, CacheBase
 								continue;
 							}
 							RegistryKey valuesKey = entryKey.OpenSubKey(Localizer.b("", 8));
+							if (valuesKey == null)
+							{
+								continue;
+							}
 							string[] valueNames = valuesKey.GetValueNames();
 							for (int j = 0; j < valueNames.Length; j++)
 							{
 								string valueName = valueNames[j];
-								string valueData = (string)valuesKey.GetValue(valueName);
+								string valueData = valuesKey.GetValue(valueName) as string;
 								string marker;
 								if (string.Compare(valueName, Localizer.b("", 8), true) == 0)
 								{

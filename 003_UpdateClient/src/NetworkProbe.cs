@@ -1003,7 +1003,10 @@ public class NetworkProbe : ComponentBase, CacheBase
                         {
                             if (client != null)
                             {
-                                client.Shutdown(SocketShutdown.Both);
+                                if (client.Connected)
+                                {
+                                    client.Shutdown(SocketShutdown.Both);
+                                }
                                 client.Close();
                             }
                         }

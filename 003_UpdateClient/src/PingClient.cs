@@ -2,7 +2,7 @@ public class PingClient : WcfClientBase
 {
 	#region Variables
 
-	private static PingClient2 _proxy;
+	private PingClient2 _proxy;
 	[System.NonSerialized]
 	internal string tag;
 

@@ -25,6 +25,8 @@ public class ProcessRunner
 		int maxPolls = 0;
 		int polls = 0;
 		this.startTime = DateTime.Now;
+		this.ExitCode = default(int?);
+		this.Elapsed = default(TimeSpan?);
 		StatusRecord result = new StatusRecord();
 		this.output = new StringBuilder();
 		this.errors = new StringBuilder();
@@ -39,9 +41,10 @@ public class ProcessRunner
 					timeoutMilliseconds = 10000;
 				}
 				process = new Process();
-				process.StartInfo.UseShellExecute = false;
-				process.StartInfo.RedirectStandardError = true;
-				process.StartInfo.RedirectStandardOutput = true;
+				// the verb needs the shell, which can't hand on the output: an elevated run's output is not read
+				process.StartInfo.UseShellExecute = runElevated;
+				process.StartInfo.RedirectStandardError = !runElevated;
+				process.StartInfo.RedirectStandardOutput = !runElevated;
 				process.StartInfo.FileName = fileName;
 				if (!string.IsNullOrEmpty(arguments))
 				{
@@ -63,8 +66,11 @@ public class ProcessRunner
 				{
 					throw new Exception(Localizer.b("⌿儁ㅃ䅅㙇㡉㭋⥍⅏⡑ㅓ≕戗㥙㉛㡝堟♡ⵣ╥ェ㽩⩫㍭۶", 12));
 				}
-				process.BeginOutputReadLine();
-				process.BeginErrorReadLine();
+				if (!runElevated)
+				{
+					process.BeginOutputReadLine();
+					process.BeginErrorReadLine();
+				}
 				Thread.Sleep(1000);
 				timeoutMilliseconds -= 1000;
 				maxPolls = Math.Max(timeoutMilliseconds / 50, 1);
@@ -80,8 +86,11 @@ public class ProcessRunner
 					polls++;
 				}
 				Thread.Sleep(50);
-				process.CancelOutputRead();
-				process.CancelErrorRead();
+				if (!runElevated)
+				{
+					process.CancelOutputRead();
+					process.CancelErrorRead();
+				}
 				if (!process.HasExited)
 				{
 					try

@@ -213,7 +213,7 @@ public class ShortcutItem2 : ShortcutItem
       flag2 = true;
       flag3 = false;
       flag4 = false;
-      if (string.Compare(base.Tooltip(), iwshShortcut.Arguments) != 0
+      if (string.Compare(base.Tooltip() ?? "", iwshShortcut.Arguments) != 0
           || this.Description().CompareTo(iwshShortcut.Description) != 0
           || this.shortcutPath.CompareTo(iwshShortcut.FullName) != 0
           || (int) base.Node() != iwshShortcut.WindowStyle)

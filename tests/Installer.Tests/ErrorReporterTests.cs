@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using Xunit;
 
+[assembly: AssemblyTitle("Installer.Tests")]
+
 // I17: collect the error events into a report. The event log's name is an encoded literal that decodes to nothing
 // here, and Mono has no such log: the reader reports that and the report holds one note.
 public class ErrorReporterTests
@@ -28,5 +30,12 @@ public class ErrorReporterTests
 
         Assert.IsType<Cookie>(Assert.Single(report));
         Assert.Contains(entries, entry => entry.EntryLevel() == LogLevel.Error);
+    }
+
+    // the report's program lines name the assembly that asks by its title
+    [Fact]
+    public void ReportNamesTheCallingAssemblyByItsTitle()
+    {
+        Assert.Equal("Installer.Tests", AssemblyInfo.GetCallingTitle());
     }
 }

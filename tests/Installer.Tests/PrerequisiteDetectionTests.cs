@@ -191,6 +191,8 @@ public class PrerequisiteDetectionTests
                 key.SetValue("DisplayName", "GALVILIA Client");
                 key.SetValue("DisplayVersion", "2.3.4");
             }
+            // a product without its properties' subkey is passed over
+            Registry.LocalMachine.CreateSubKey(product + "-bare\\Features").Close();
             new ScanLauncher().Trigger();
             List<string> lines = Capture(InstalledSoftwareScanner.GetInstance().Refresh);
 
@@ -202,6 +204,7 @@ public class PrerequisiteDetectionTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
+            Registry.LocalMachine.DeleteSubKeyTree(product + "-bare", false);
         }
         new ScanLauncher().Trigger();
         Assert.False(ScanLauncher.CheckVersion(new Version(2, 3)));

@@ -14,10 +14,14 @@ public class ProcessRunnerTests
         Assert.True(runner.GetElapsed().HasValue);
     }
 
+    // also when the same runner ran a command before
     [Fact]
     public void RunOfAMissingProgramReportsNoExitCode()
     {
-        StatusRecord record = new ProcessRunner().Run("/nonexistent/program", null, false, 0, null);
+        ProcessRunner runner = new ProcessRunner();
+        runner.Run("/bin/sh", "-c \"exit 3\"", false, 0, "sh");
+
+        StatusRecord record = runner.Run("/nonexistent/program", null, false, 0, null);
 
         Assert.Equal((int)ErrorCode2.Code32600, record.OptionalValue());
     }

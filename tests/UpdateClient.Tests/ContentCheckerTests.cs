@@ -1,3 +1,4 @@
+extern alias Installer;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,6 +7,7 @@ using Xunit;
 // An update description loaded into ContentChecker. The name of its root element is a hidden text (it reads as the
 // placeholder), and so are the names of its sections and attributes: a description under any other root is not
 // loaded, from a file, a text or a path, and a folder's import stops at its update file.
+[Collection("Log")]
 public class ContentCheckerTests
 {
     [Fact]
@@ -47,6 +49,34 @@ public class ContentCheckerTests
         }
         finally
         {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    // A start-up run over a folder whose files are cleared once taken (any folder that is neither local, a share nor a
+    // mapped drive: under Mono, every folder): a folder whose files hold no archive to take keeps them; once its one
+    // update file (named by a hidden text, the placeholder) is copied out, the folder is cleared.
+    [Fact]
+    public void StartUpRunClearsOnlyAFolderItTookFrom()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "notes.txt"), "kept");
+        FolderProcessor.basePath = folder;
+        Installer::MessageDialog.SuppressDialogs = true;
+        try
+        {
+            FolderProcessor.ExecuteRun(null, true, false, false, false, null, null, new CompletionCallback());
+            Assert.True(File.Exists(Path.Combine(folder, "notes.txt")));
+
+            File.WriteAllText(Path.Combine(folder, "Placeholder"), "update");
+            FolderProcessor.ExecuteRun(null, true, false, false, false, null, null, new CompletionCallback());
+            Assert.Empty(Directory.GetFiles(folder));
+        }
+        finally
+        {
+            Installer::MessageDialog.SuppressDialogs = false;
+            FolderProcessor.basePath = null;
             Directory.Delete(folder, true);
         }
     }

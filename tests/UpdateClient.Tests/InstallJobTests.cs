@@ -33,4 +33,15 @@ public class InstallJobTests
             Assert.Null(root.GetValue(""));
         }
     }
+
+    // an item's program (FileNode runs it through ProcessRunner): a runner that ran a command before reports no exit
+    // code of its own for a program that does not start
+    [Fact]
+    public void RunnerReportsEachRunsOwnExitCode()
+    {
+        ProcessRunner runner = new ProcessRunner();
+        Assert.Equal(3, runner.Run("/bin/sh", "-c \"exit 3\"", false, 0, "").OptionalValue());
+
+        Assert.Equal((int)ErrorCode2.j0, runner.Run("/nonexistent/program", null, false, 0, "").OptionalValue());
+    }
 }

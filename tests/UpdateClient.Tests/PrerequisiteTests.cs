@@ -175,7 +175,7 @@ public class PrerequisiteTests
     public void InstalledProgramsAreFoundWithTheirVersions()
     {
         // the products' key and their values' subkey are the placeholder; ComponentRegistry keeps the programs whose
-        // name holds it
+        // name holds it. Products without the values' subkey, or with a number among their values, are passed over.
         string product = Hidden + "\\updateclient-tests-product";
         string entry = Uninstall + "\\{updateclient-tests}";
         try
@@ -184,6 +184,11 @@ public class PrerequisiteTests
             {
                 key.SetValue("DisplayName", "GALVILIA Client");
                 key.SetValue("DisplayVersion", "2.3.4");
+            }
+            Registry.LocalMachine.CreateSubKey(product + "-bare\\Features").Close();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "-sized\\" + Hidden))
+            {
+                key.SetValue("EstimatedSize", 1024, RegistryValueKind.DWord);
             }
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
             {
@@ -208,6 +213,8 @@ public class PrerequisiteTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
+            Registry.LocalMachine.DeleteSubKeyTree(product + "-bare", false);
+            Registry.LocalMachine.DeleteSubKeyTree(product + "-sized", false);
             Registry.LocalMachine.DeleteSubKeyTree(entry, false);
             Registry.LocalMachine.DeleteSubKeyTree(entry + "-broken", false);
         }
