@@ -191,8 +191,11 @@ public class PrerequisiteDetectionTests
                 key.SetValue("DisplayName", "GALVILIA Client");
                 key.SetValue("DisplayVersion", "2.3.4");
             }
-            // a product without its properties' subkey is passed over
-            Registry.LocalMachine.CreateSubKey(product + "-bare\\Features").Close();
+            // products without their properties' subkey are passed over, in whatever order the registry lists them
+            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            {
+                Registry.LocalMachine.CreateSubKey(product + bare + "\\Features").Close();
+            }
             new ScanLauncher().Trigger();
             List<string> lines = Capture(InstalledSoftwareScanner.GetInstance().Refresh);
 
@@ -204,7 +207,10 @@ public class PrerequisiteDetectionTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
-            Registry.LocalMachine.DeleteSubKeyTree(product + "-bare", false);
+            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(product + bare, false);
+            }
         }
         new ScanLauncher().Trigger();
         Assert.False(ScanLauncher.CheckVersion(new Version(2, 3)));

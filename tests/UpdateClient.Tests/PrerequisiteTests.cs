@@ -175,7 +175,8 @@ public class PrerequisiteTests
     public void InstalledProgramsAreFoundWithTheirVersions()
     {
         // the products' key and their values' subkey are the placeholder; ComponentRegistry keeps the programs whose
-        // name holds it. Products without the values' subkey, or with a number among their values, are passed over.
+        // name holds it. A number among the values and products without the values' subkey (in whatever order the
+        // registry lists them) are passed over.
         string product = Hidden + "\\updateclient-tests-product";
         string entry = Uninstall + "\\{updateclient-tests}";
         try
@@ -184,11 +185,11 @@ public class PrerequisiteTests
             {
                 key.SetValue("DisplayName", "GALVILIA Client");
                 key.SetValue("DisplayVersion", "2.3.4");
-            }
-            Registry.LocalMachine.CreateSubKey(product + "-bare\\Features").Close();
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "-sized\\" + Hidden))
-            {
                 key.SetValue("EstimatedSize", 1024, RegistryValueKind.DWord);
+            }
+            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            {
+                Registry.LocalMachine.CreateSubKey(product + bare + "\\Features").Close();
             }
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(entry))
             {
@@ -213,8 +214,10 @@ public class PrerequisiteTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
-            Registry.LocalMachine.DeleteSubKeyTree(product + "-bare", false);
-            Registry.LocalMachine.DeleteSubKeyTree(product + "-sized", false);
+            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(product + bare, false);
+            }
             Registry.LocalMachine.DeleteSubKeyTree(entry, false);
             Registry.LocalMachine.DeleteSubKeyTree(entry + "-broken", false);
         }
