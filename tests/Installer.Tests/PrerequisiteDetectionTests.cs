@@ -184,6 +184,7 @@ public class PrerequisiteDetectionTests
     public void InstalledSoftwareIsListedWithItsVersion()
     {
         string product = "galvilia-client-product";
+        string[] bareProducts = { "-bare1", "-bare2", "-bare3" };
         try
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "\\InstallProperties"))
@@ -192,7 +193,7 @@ public class PrerequisiteDetectionTests
                 key.SetValue("DisplayVersion", "2.3.4");
             }
             // products without their properties' subkey are passed over, in whatever order the registry lists them
-            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            foreach (string bare in bareProducts)
             {
                 Registry.LocalMachine.CreateSubKey(product + bare + "\\Features").Close();
             }
@@ -207,7 +208,7 @@ public class PrerequisiteDetectionTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
-            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            foreach (string bare in bareProducts)
             {
                 Registry.LocalMachine.DeleteSubKeyTree(product + bare, false);
             }

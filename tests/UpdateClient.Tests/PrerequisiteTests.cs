@@ -179,6 +179,7 @@ public class PrerequisiteTests
         // registry lists them) are passed over.
         string product = Hidden + "\\updateclient-tests-product";
         string entry = Uninstall + "\\{updateclient-tests}";
+        string[] bareProducts = { "-bare1", "-bare2", "-bare3" };
         try
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(product + "\\" + Hidden))
@@ -187,7 +188,7 @@ public class PrerequisiteTests
                 key.SetValue("DisplayVersion", "2.3.4");
                 key.SetValue("EstimatedSize", 1024, RegistryValueKind.DWord);
             }
-            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            foreach (string bare in bareProducts)
             {
                 Registry.LocalMachine.CreateSubKey(product + bare + "\\Features").Close();
             }
@@ -214,7 +215,7 @@ public class PrerequisiteTests
         finally
         {
             Registry.LocalMachine.DeleteSubKeyTree(product, false);
-            foreach (string bare in new[] { "-bare1", "-bare2", "-bare3" })
+            foreach (string bare in bareProducts)
             {
                 Registry.LocalMachine.DeleteSubKeyTree(product + bare, false);
             }
