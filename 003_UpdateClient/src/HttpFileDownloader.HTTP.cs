@@ -438,7 +438,7 @@ public class HttpFileDownloader : FileDownloaderBase
 					{
 						text = HttpPrefix + text;
 					}
-					else if (base.GetServerContext().GetPort() == 443)
+					else
 					{
 						text = HttpsPrefix + text;
 					}

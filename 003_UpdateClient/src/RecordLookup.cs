@@ -33,11 +33,6 @@ public static class RecordLookup
             return defaultValue;
         }
 
-        if (line < 0 || line >= locations.Length)
-        {
-            return defaultValue;
-        }
-
         foreach (SourceLocation location in locations)
         {
             if (location.Line == line)

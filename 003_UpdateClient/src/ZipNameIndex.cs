@@ -108,7 +108,7 @@ public class ZipNameIndex
                     continue;
                 }
                 ZipEntry item = (ZipEntry)current;
-                if (!item.IsFile)
+                if (!item.IsFile && !item.Name.EndsWith("\\"))
                 {
                     continue;
                 }

@@ -99,6 +99,7 @@ public class ConnectionSettingsTests
             Assert.Equal(text.Invoke(null, new object[] { type }), RecordLookup.FindName((int)type, ProxySettings.FtpProxyTypes, 0));
         }
         Assert.Equal(FtpProxyType.Http11, (FtpProxyType)RecordLookup.FindOrDefault(6, ProxySettings.FtpProxyTypes, 0));
+        Assert.Equal(3, RecordLookup.FindOrDefault(7, new[] { new SourceLocation(7, 3, "STR_COMMON_NOPROXY") }, 0));
         Assert.Equal("STR_COMMON_NTLM", RecordLookup.FindName((int)ProxyHttpConnectAuthMethod.Ntlm, ProxySettings.HttpConnectAuthMethods, 0));
 
         Assert.Equal(new[] { 0, 10000, 30000, 60000, 120000, 300000 },

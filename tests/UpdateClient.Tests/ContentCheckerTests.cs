@@ -2,6 +2,7 @@ extern alias Installer;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 // An update description loaded into ContentChecker. The name of its root element is a hidden text (it reads as the
@@ -78,6 +79,30 @@ public class ContentCheckerTests
             Installer::MessageDialog.SuppressDialogs = false;
             FolderProcessor.basePath = null;
             Directory.Delete(folder, true);
+        }
+    }
+
+    // The start-up run's archive check: an archive is extracted when it holds the update file (its hidden name, matched
+    // in any case) and a folder entry written with a backslash (kept as it is written: the writer's name transform is
+    // off), and copied as it is when it holds neither.
+    [Fact]
+    public void AnArchiveMatchesByItsUpdateFileAndItsBackslashFolderEntry()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "archive-" + Guid.NewGuid().ToString("N") + ".zip");
+        try
+        {
+            using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)) { NameTransform = null })
+            {
+                zip.PutNextEntry(new ZipEntry("placeholder"));
+                zip.PutNextEntry(new ZipEntry("bin\\"));
+            }
+            ZipNameIndex index = new ZipNameIndex(path);
+            Assert.True(index.IsFullyMatched());
+            Assert.False(index.IsUnmatched());
+        }
+        finally
+        {
+            File.Delete(path);
         }
     }
 }
